@@ -1,0 +1,55 @@
+using Android.App;
+using Android.Content;
+using Android.OS;
+using QuanoLin.Mobile.Infrastructure;
+
+namespace QuanoLin.Mobile 
+{
+  [Activity(Theme="@android:style/Theme.NoDisplay")]
+  public class ErrorPageLauncherActivity : FragmentActivityBase
+  {
+    public class IntentKeys
+    {
+      public const string GatewayId = "GatewayId";
+      public const string Description = "Description";
+      public const string FaultCode = "FaultCode";
+      public const string IsBlocking = "IsBlocking";
+      public const string IsResettable = "IsResettable";
+      public const string FaultIndex = "FaultIndex";
+      public const string Multiplicity = "Multiplicity";
+    }
+
+    protected override void OnCreate(Bundle bundle)
+    {
+      base.OnCreate(bundle);
+
+      var licenseNumber = Intent.GetStringExtra(IntentKeys.GatewayId);
+      var faultDescription = Intent.GetStringExtra(IntentKeys.Description);
+      var faultCode = Intent.GetStringExtra(IntentKeys.FaultCode);
+      var isBlockingFault = Intent.GetBooleanExtra(IntentKeys.IsBlocking, false);
+      var isResettableFault = Intent.GetBooleanExtra(IntentKeys.IsResettable, false);
+      var faultIndex = Intent.GetIntExtra(IntentKeys.FaultIndex, -1);
+      var multiplicity = Intent.GetIntExtra(IntentKeys.Multiplicity, -1);
+      var tipsIntent = new Intent(this, typeof(ErrorPageActivity));
+
+      tipsIntent.PutExtra(IntentKeys.GatewayId, licenseNumber);
+      tipsIntent.PutExtra(IntentKeys.Description, faultDescription);
+      tipsIntent.PutExtra(IntentKeys.FaultCode, faultCode);
+      tipsIntent.PutExtra(IntentKeys.IsBlocking, isBlockingFault);
+      tipsIntent.PutExtra(IntentKeys.IsResettable, isResettableFault);
+      tipsIntent.PutExtra(IntentKeys.FaultIndex, faultIndex);
+      tipsIntent.PutExtra(IntentKeys.Multiplicity, multiplicity);
+
+      // Check if FAULT is outside APP or not
+      if (!AppState.AuthToken.Authenticated)
+        tipsIntent.PutExtra(ErrorPageActivity.IntentKeys.LaunchAppOnBackPressed, true);
+
+      StartActivity(tipsIntent);
+
+      // Don't add launch animation as this activity has no display
+      Finish();
+    }
+
+    protected override bool _RequiresAuthentication => false; // Don't login on startup. FAULT PAGE has special login management
+  }
+}

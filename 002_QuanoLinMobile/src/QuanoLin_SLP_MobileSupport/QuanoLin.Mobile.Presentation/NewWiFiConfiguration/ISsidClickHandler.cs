@@ -1,0 +1,7 @@
+namespace QuanoLin.Mobile.NewWiFiConfiguration
+{
+    public interface ISsidClickHandler
+    {
+        void OnSsidClick(string ssid);
+    }
+}

@@ -1,0 +1,5 @@
+namespace QuanoLin.Mobile {
+    public interface IButtonWithArrowClickHandler {
+        void OnContentClick(string id);
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace QuanoLin.Mobile.Communications
+{
+    public interface
+    IHttpUtils
+    {
+        String UrlEncode(String value);
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+
+namespace QuanoLin.Mobile.Core
+{
+    public interface IDataSynchronizationEngineLoop : IDisposable
+    {
+        void Run();
+    }
+}

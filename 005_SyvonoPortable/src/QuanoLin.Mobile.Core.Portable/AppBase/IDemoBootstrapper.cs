@@ -1,0 +1,7 @@
+namespace QuanoLin.Mobile.Core
+{
+    public interface IDemoBootstrapper
+    {
+        void Run();
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuanoLin.Mobile.Core.Analitics
+{
+  public interface IAnalyticsServiceImpl
+  {
+    void LogEvent(string eventName);
+  }
+}

@@ -1,0 +1,7 @@
+namespace QuanoLin.Mobile.Core.CloudMessages
+{
+  public interface ICloudNotificationEnrollerFactory
+  {
+    ICloudNotificationEnroller Create();
+  }
+}

@@ -1,0 +1,19 @@
+using QuanoLin.Mobile.Communications;
+using QuanoLin.Mobile.Entities;
+using System.Threading;
+using System.Threading.Tasks;
+using UtilsLite;
+
+namespace QuanoLin.Mobile.Core.Services
+{
+  public interface IAuthService
+  {
+    Task<IResultInfo<AuthToken>> SignIn(string usr, string pwd, CancellationToken cancellationToken);
+    Task<IResultInfo<Null>> SignOut(bool unsubscribeFromPushNotifications, CancellationToken cancellationToken);
+
+    Option<AuthToken> CreateAuthToken(Login login);
+    Task<IResultInfo<Null>> AcceptGdprTermsAndConds(AuthToken authToken, CancellationToken cancellationToken);
+
+    void NotifyNewMobileAppUserSessionIfNeeded(CancellationToken cancellationToken);
+  }
+}

@@ -1,0 +1,7 @@
+namespace QuanoLin.Mobile.Core.Services
+{
+  public interface IWheCalculatorFactory
+  {
+    IWheCalculator Create(string gatewayId);
+  }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+using UtilsLite;
+using UtilsLite.Diagnostics;
+
+using QuanoLin.Mobile.Core;
+using BrineNex.Common.Communications.Models;
+using QuanoLin.Mobile.Communications;
+using QuanoLin.Mobile.Communications.Proxies;
+
+namespace QuanoLin.Mobile.Demo
+{
+	public class MobileAppProxyDemo : ProxyDemoBase, IMobileAppProxy
+	{
+		//************************************************************************
+
+		private readonly IMobileAppProxy m_mobileAppProxy;
+		const int k_delay = 500;
+
+		//************************************************************************
+
+		public MobileAppProxyDemo(IMobileAppProxy mobileAppProxy)
+		{
+			Check.That<PreCondition>().WithId("710201001642").IsNotNull(mobileAppProxy);
+
+			m_mobileAppProxy = mobileAppProxy;
+		}
+
+		public async Task<ProxyResult<bool>> CheckVersion(eMobileOperatingSystemDTO operatingSystem, Version appVersion, string appId, CancellationToken cancellationToken)
+		{
+			if (!AppState.Value.DemoMode)
+				return await m_mobileAppProxy.CheckVersion(operatingSystem, appVersion, appId, cancellationToken);
+
+			await TaskEx.Delay(k_delay, cancellationToken);
+			return new ProxyResult<bool>(isSucceeded: true, retCode: 200, value: true);
+		}
+
+		public async Task<ProxyResult<Null>> Register(AuthToken authToken, MobileAppRegistrationDTO registrationDTO, CancellationToken cancellationToken)
+		{
+			if (!AppState.Value.DemoMode)
+				return await m_mobileAppProxy.Register(authToken, registrationDTO, cancellationToken);
+
+			await TaskEx.Delay(k_delay, cancellationToken);
+			return new ProxyResult<Null>(isSucceeded: true, retCode: 200, value: Null.Instance);
+		}
+
+		public async Task<ProxyResult<Null>> Unregister(AuthToken authToken, string registrationId, CancellationToken cancellationToken)
+		{
+			if (!AppState.Value.DemoMode)
+				return await m_mobileAppProxy.Unregister(authToken, registrationId, cancellationToken);
+
+			await TaskEx.Delay(k_delay, cancellationToken);
+			return new ProxyResult<Null>(isSucceeded:true, retCode:200, value:Null.Instance);
+		}
+
+		public async Task<ProxyResult<MobileDebugPropertiesDTO>> MobileDebugProperties(CancellationToken cancellationToken)
+		{
+			if (!AppState.Value.DemoMode)
+				return await m_mobileAppProxy.MobileDebugProperties(cancellationToken);
+
+			await TaskEx.Delay(k_delay, cancellationToken);
+			var features = new MobileDebugPropertiesDTO();
+			return new ProxyResult<MobileDebugPropertiesDTO>(isSucceeded: true, retCode: 200, value: features);
+		}
+	}
+}

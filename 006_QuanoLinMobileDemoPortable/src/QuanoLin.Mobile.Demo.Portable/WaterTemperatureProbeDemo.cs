@@ -1,0 +1,7 @@
+namespace QuanoLin.Mobile.Demo
+{
+    public class WaterTemperatureProbeDemo
+    {
+        public decimal Value { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace QuanoLin.Mobile.Entities.Repos
+{
+    public interface IBusErrorRepository : IRepository<BusError>
+    {
+        IList<BusError> Where(string gatewayId);
+    }
+}

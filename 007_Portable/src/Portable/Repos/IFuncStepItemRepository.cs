@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace QuanoLin.Mobile.Entities.Repos
+{
+    public interface IFuncStepItemRepository : IRepository<FuncStepItem>
+    {
+        void RemoveWhere(string gatewayId);
+
+        IList<FuncStepItem> Where(string gatewayId);
+    }
+}

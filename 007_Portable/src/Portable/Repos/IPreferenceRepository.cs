@@ -1,0 +1,7 @@
+namespace QuanoLin.Mobile.Entities.Repos
+{
+    public interface IPreferenceRepository : IRepository<Preference>
+    {        
+        Preference GetDefault();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace QuanoLin.Mobile.Entities.Repos
+{
+    public interface ITransaction : IDisposable
+    {
+        void Commit();
+    }
+}

@@ -1,0 +1,8 @@
+namespace QuanoLin.Mobile.Entities
+{
+    public enum eBrand
+    {
+        Syvono = 1,
+        Melsavik = 2
+    }
+}

@@ -1,0 +1,32 @@
+using SQLite;
+
+namespace QuanoLin.Mobile.Entities
+{
+    /// <summary>
+    /// http://www.xe.com/iso4217.php
+    /// </summary>
+    [StoreAsText]
+    public enum eCurrency
+    {
+        ArgentinePeso = 1,
+        Euro = 2,
+        BelarusianRuble = 3,
+        ChineseYuan = 4,
+        CroatianKuna = 5,
+        CzechKoruna = 6,
+        DanishKrone = 7,
+        HongKongDollar = 8,
+        HungarianForint = 9,
+        IranianRial = 10,
+        KazakhstaniTenge = 11,
+        SwissFranc = 12,
+        MacanesePataca = 13,
+        PolishZwoty = 14,
+        RomanianLeu = 15,
+        RussianRuble = 16,
+        TurkishLira = 17,
+        UkrainianHryvnia = 18,
+        BritishPound = 19,
+        UnitedStatesDollar = 20
+    }
+}

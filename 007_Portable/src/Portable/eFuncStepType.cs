@@ -1,0 +1,10 @@
+using SQLite;
+
+namespace QuanoLin.Mobile.Entities
+{
+    [StoreAsText]
+    public enum eFuncStepType : byte
+    {
+        WheTemperatureVsShowers
+    }
+}

@@ -1,0 +1,13 @@
+using SQLite;
+
+namespace QuanoLin.Mobile.Entities
+{
+    [StoreAsText]
+    public enum eSlpHpState
+    {
+        Idle = 1,
+        Heating,
+        AntilegionellaOn,
+        AntifreezeOn
+    }
+}

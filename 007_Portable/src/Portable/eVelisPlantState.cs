@@ -1,0 +1,13 @@
+using SQLite;
+
+namespace QuanoLin.Mobile.Entities
+{
+    [StoreAsText]
+    public enum eVelisPlantState
+    {
+        Idle = 0,
+        Heating1,
+        Heating2,
+        Heating3
+    }
+}

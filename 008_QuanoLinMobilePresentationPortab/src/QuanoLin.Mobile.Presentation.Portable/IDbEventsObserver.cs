@@ -1,0 +1,9 @@
+namespace QuanoLin.Mobile.Presentation
+{
+    public interface IDbEventsObserver
+    {
+        void StartListeningDbEvents();
+
+        void StopListeningDbEvents();
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuanoLin.Mobile.Presentation
+{
+    internal interface IEnablable
+    {
+        bool Enabled { get; set; }
+    }
+}

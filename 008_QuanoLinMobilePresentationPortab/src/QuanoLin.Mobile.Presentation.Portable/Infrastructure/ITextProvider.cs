@@ -1,0 +1,7 @@
+namespace QuanoLin.Mobile.Presentation.Infrastructure
+{
+    public interface ITextProvider
+    {
+        string UnitOfMeasure();
+    }
+}

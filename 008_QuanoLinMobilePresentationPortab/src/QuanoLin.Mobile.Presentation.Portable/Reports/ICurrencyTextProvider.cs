@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using QuanoLin.Mobile.Entities;
+
+namespace QuanoLin.Mobile.Presentation.Reports
+{
+    public interface ICurrencyTextProvider
+	{
+        Dictionary<eCurrency, string> GetMap();
+	}
+}

@@ -1,0 +1,6 @@
+namespace UtilsLite.Net.Ftp {
+
+public enum eFtpEntryKind {
+    File=1,
+    Directory=2}
+}
