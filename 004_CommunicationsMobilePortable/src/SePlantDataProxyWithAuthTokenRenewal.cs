@@ -25,7 +25,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var result = await m_plantProxy.GetData(authToken, gatewayId, cancellationToken);
 
-            if (result.StatusCode == eProxyStatus.Unauthorized_405
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
             {
                 result = await m_plantProxy.GetData(authToken, gatewayId, cancellationToken);
@@ -42,7 +42,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var result = await m_plantProxy.SetPlantMode(authToken, gatewayId, mode, oldMode, cancellationToken);
 
-            if (result.StatusCode == eProxyStatus.Unauthorized_405
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
             {
                 result = await m_plantProxy.SetPlantMode(authToken, gatewayId, mode, oldMode, cancellationToken);
@@ -58,7 +58,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var result = await m_plantProxy.Switch(authToken, gatewayId, turnOn, cancellationToken);
 
-            if (result.StatusCode == eProxyStatus.Unauthorized_405
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
             {
                 result = await m_plantProxy.Switch(authToken, gatewayId, turnOn, cancellationToken);
@@ -79,7 +79,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
                                                                     oldTemperature,
                                                                     cancellationToken);
 
-            if (result.StatusCode == eProxyStatus.Unauthorized_405
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
             {
                 result = await m_plantProxy.SetRequestedTemperature(authToken,
@@ -104,7 +104,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
                                                                         oldTemp, 
                                                                         cancellationToken);
 
-            if (result.StatusCode == eProxyStatus.Unauthorized_405
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
             {
                 result = await m_plantProxy.SetRequestedBoostTemperature(authToken, 
@@ -121,7 +121,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var result = await m_plantProxy.GetSettings(authToken, gatewayId, cancellationToken);
 
-            if (result.StatusCode == eProxyStatus.Unauthorized_405
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
             {
                 result = await m_plantProxy.GetSettings(authToken, gatewayId, cancellationToken);
@@ -137,7 +137,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var result = await m_plantProxy.SetSettings(authToken, gatewayId, dict, cancellationToken);
 
-            if (result.StatusCode == eProxyStatus.Unauthorized_405
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
             {
                 result = await m_plantProxy.SetSettings(authToken, gatewayId, dict, cancellationToken);

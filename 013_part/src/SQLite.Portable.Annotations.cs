@@ -52,7 +52,7 @@ namespace SQLite
 	[AttributeUsage(AttributeTargets.Property)]
 	public class NotNullAttribute : Attribute { }
 	/// <summary>Marks a type as to be stored as text.</summary>
-	[AttributeUsage(AttributeTargets.Class)]
+	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Enum)]
 	public class StoreAsTextAttribute : Attribute {
 		public StoreAsTextAttribute() {
 		}

@@ -7,12 +7,12 @@ namespace QuanoLin.Mobile.Core.Broker
 	{
 		public Task ConnectAsync()
 		{
-			return TaskEx.FromResult(0);
+			return Task.FromResult(0);
 		}
 
 		public Task DisconnectAsync()
 		{
-			return TaskEx.FromResult(0);
+			return Task.FromResult(0);
 		}
 		public bool Pause { get; set; }
 	}

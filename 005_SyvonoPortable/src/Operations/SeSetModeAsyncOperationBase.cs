@@ -6,7 +6,6 @@ using QuanoLin.Mobile.Entities;
 using UtilsLite;
 using UtilsLite.Diagnostics;
 using UtilsLite.Patterns;
-using Microsoft.Runtime.CompilerServices;
 
 namespace QuanoLin.Mobile.Core.Operations
 {

@@ -4,7 +4,6 @@ using QuanoLin.Mobile.Communications.Proxies;
 using QuanoLin.Mobile.Entities;
 using UtilsLite;
 using UtilsLite.Patterns;
-using Microsoft.Runtime.CompilerServices;
 
 namespace QuanoLin.Mobile.Core.Operations
 {

@@ -58,7 +58,7 @@ namespace QuanoLin.Mobile.Core {
         }
 
         public static LoginWorkflowResult GatewayOffline(Plant plant) {
-            return new LoginWorkflowResult(plant.IsOffline48H? eLoginWorkflowResult.Offline48H : eLoginWorkflowResult.Offline,string.Empty)
+            return new LoginWorkflowResult(plant.IsOffline48H? eLoginWorkflowResult.GatewayOffline48H : eLoginWorkflowResult.GatewayOffline,string.Empty)
                 ._WithPlant(plant);
         }
 

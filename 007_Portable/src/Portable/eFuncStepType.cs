@@ -5,6 +5,7 @@ namespace QuanoLin.Mobile.Entities
     [StoreAsText]
     public enum eFuncStepType : byte
     {
-        WheTemperatureVsShowers
+        WheTemperatureVsShowers,
+        TemperatureVsShowers = WheTemperatureVsShowers
     }
 }

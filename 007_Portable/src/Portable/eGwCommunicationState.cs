@@ -7,6 +7,10 @@ namespace QuanoLin.Mobile.Entities
     {
         Ok,
         ServerError,
-        GatewayOffline
+        GatewayOffline,
+        NONE = Ok,
+        ERROR = GatewayOffline,
+        ServerConnectedNoDevice = GatewayOffline,
+        ServerDisconnected = ServerError
     }
 }

@@ -20,6 +20,7 @@ namespace QuanoLin.Mobile.Entities
         CoolZn5,
         CoolZn6,
         Extra1,
-        Extra2
+        Extra2,
+        eProgIdCirculationPump_Slp = Dhw
     }
 }

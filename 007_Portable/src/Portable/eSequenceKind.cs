@@ -16,6 +16,11 @@ namespace QuanoLin.Mobile.Entities
         DhwResistorElec = 9,
         DhwBoilerGas = 10,
         ChVmcElec = 11,
-        CoolVmcElec = 12
+        CoolVmcElec = 12,
+        KwhConsumption = Dhw,
+        ElConsumption = DhwHeatingPumpElec,
+        GasConsumption = DhwBoilerGas,
+        HotConsumption = Dhw,
+        Consumption = Dhw
     }
 }

@@ -8,6 +8,9 @@ namespace QuanoLin.Mobile.Entities
         Idle = 1,
         Heating,
         AntilegionellaOn,
-        AntifreezeOn
+        AntifreezeOn,
+        Off = Idle,
+        On = Heating,
+        Pending = 5
     }
 }

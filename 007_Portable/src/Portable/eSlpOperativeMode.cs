@@ -9,6 +9,15 @@ namespace QuanoLin.Mobile.Entities
         Comfort,
         Fast,
         Auto,
-        HcHp
+        HcHp,
+        HeatPump = HcHp,
+        Eco = Green,
+        Plus = Fast,
+        iComfort = Auto,
+        Idle = HcHp,
+        ExtremeEconomy = Green,
+        Boost = Fast,
+        Economy = Auto,
+        Boiler = HcHp
     }
 }

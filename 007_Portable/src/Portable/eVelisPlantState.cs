@@ -8,6 +8,8 @@ namespace QuanoLin.Mobile.Entities
         Idle = 0,
         Heating1,
         Heating2,
-        Heating3
+        Heating3,
+        Normal = Idle,
+        Heating = Heating1
     }
 }

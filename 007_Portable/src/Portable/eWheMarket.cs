@@ -12,6 +12,8 @@ namespace QuanoLin.Mobile.Entities
         MktIn = 7,
         MktVn = 8,
         MktSr = 9,
-        MktCn = 10
+        MktCn = 10,
+        TwentyFour = MktIn,
+        TwentyTwo = MktRu
     }
 }

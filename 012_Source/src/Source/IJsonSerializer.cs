@@ -8,7 +8,7 @@ namespace JsonGen
 	{
 		bool CanSerialize (Type type);
 
-		string Serialize (object obj, bool indented);
+		string Serialize (object obj, bool indented = false);
 		string Serialize<T> (T obj, bool indented);
 		string Serialize (DateTime dateTime);
 	}

@@ -16,7 +16,7 @@ namespace JsonGen
 	{
 		////////////////////////////////////////////////////////////////////////////////
 
-		public static bool IsNullablePrimitive (Type type)
+		public static bool IsNullablePrimitive (this Type type)
 		{
 			if (type.IsGenericType)
 			{
@@ -29,7 +29,7 @@ namespace JsonGen
 			return false;
 		}
 
-		public static bool IsGenericList (Type type)
+		public static bool IsGenericList (this Type type)
 		{
 			if (type.IsGenericType)
 			{
@@ -43,7 +43,7 @@ namespace JsonGen
 			return false;
 		}
 
-		public static bool IsGenericDictionary (Type type)
+		public static bool IsGenericDictionary (this Type type)
 		{
 			if (type.IsGenericType)
 			{
@@ -71,7 +71,7 @@ namespace JsonGen
 			return elemType;
 		}
 
-		public static bool IsPrimitiveType (Type type)
+		public static bool IsPrimitiveType (this Type type)
 		{
 			return
 				type == typeof(bool) ||

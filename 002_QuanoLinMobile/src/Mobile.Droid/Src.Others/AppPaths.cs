@@ -60,7 +60,7 @@ namespace QuanoLin.Mobile.Configuration
 
         public string PerfEventsFileName(string phase)
         {
-            Check.That<PreCondition>().WithId(id: "180314080325").IsNotNullOrEmpty(phase, ignoreWhiteSpaceStr: true);
+            Check.That<PreCondition>().WithId(id: "180314080325").IsNotNullOrEmpty(phase, trim: true);
             return "perfEvents_{0}.txt".FormatMe(phase.Trim().ToLower());
         }
         public string PerfEventsFilePath(string phase)

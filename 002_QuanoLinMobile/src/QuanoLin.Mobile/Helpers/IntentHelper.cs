@@ -17,9 +17,9 @@ namespace QuanoLin.Mobile.Infrastructure
 			Check
 				.That<PreCondition>()
 					.WithId("161115143555")
-						.IsNotNullOrEmpty(one, trimmed: true)
+						.IsNotNullOrEmpty(one, trim: true)
 					.WithId("161115143612")
-						.IsNotNullOrEmpty(other, trimmed: true);
+						.IsNotNullOrEmpty(other, trim: true);
 
 			var sb = new StringBuilder();
 			sb
@@ -43,7 +43,7 @@ namespace QuanoLin.Mobile.Infrastructure
 					.WithId("161115143823")
 						.IsNotNull(self)
 					.WithId("161115143838")
-						.IsNotNullOrEmpty(key, trimmed: true);
+						.IsNotNullOrEmpty(key, trim: true);
 
 			var numericVariable = new NumericVariable();
 			ReflectionHelper
@@ -87,7 +87,7 @@ namespace QuanoLin.Mobile.Infrastructure
 					.WithId("161115143910")
 						.IsNotNull(numericVariable)
 					.WithId("161115144100")
-						.IsNotNullOrEmpty(key, trimmed: true);
+						.IsNotNullOrEmpty(key, trim: true);
 
 			numericVariable
 				.RunActionForProperty(x => x.Max,

@@ -10,7 +10,7 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case BrineNex.Common.Communications.Models.eFuncStepTypeDTO.eFuncTp_DhwComfortPwrProfile:  return QuanoLin.Mobile.Entities.eFuncStepType.eFuncTp_DhwComfortPwrProfile_Restricted;
+							case BrineNex.Common.Communications.Models.eFuncStepTypeDTO.WheTemperatureVsShowers:  return QuanoLin.Mobile.Entities.eFuncStepType.WheTemperatureVsShowers;
 
 							default: return defaultValue;
 						}	
@@ -22,41 +22,41 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_BVV_TempSetpoint:  	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_BVV_TempSetpoint;							  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_DisplayUnits:         	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_DisplayUnits;							  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_FglControlSystem:     	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_FglControlSystem;					  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_FglHeatingCurve:      	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_FglHeatingCurve;						  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_FglMaxTSetpoint:      	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_FglMaxTSetpoint;						  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_FglMinTSetpoint:      	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_FglMinTSetpoint;						  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_PhotovoltaicSystem:   	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_PhotovoltaicSystem;				  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_SYS_ClockMode:        	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_SYS_ClockMode;						  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_VL_Heating_Type:      	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_VL_Heating_Type;						  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_SYS_PWD:              	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_SYS_PWD;							  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_LanguageKey:         	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_LanguageKey;						  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_CH_EcoEnableCode:     	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_CH_EcoEnableCode;					  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_CH_Temp_Antifreeze:  	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_CH_Temp_Antifreeze;				  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_CH_SummerWinter:     	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_CH_SummerWinter;					  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_CH_ScreedDryingCode:  	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_CH_ScreedDryingCode;				  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_CH_AF_PumpManagement:  	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_CH_AF_PumpManagement;				  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_CH_AF_ProbeType:       	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_CH_AF_ProbeType;					  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_HPump_CapFcMin:        	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_HPump_CapFcMin;						  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_HPump_PwrCapMax:       	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_HPump_PwrCapMax;					  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_FwHeater_On:		    	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_FwHeater_On;						  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_FwHeater_PwrMax:  	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_FwHeater_PwrMax;					  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_SlpHpCtr_On:	      	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_SlpHpCtr_On;						  	
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_STA_FC:   			    return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_STA_FC;								
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_STA_Active:		    	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_STA_Active;							
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_STA_PriorityCold: 	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_STA_PriorityCold;					
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_HPump_LF_Mode:		    return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_HPump_LF_Mode;						
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_STA_DHWT_Temp:     	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_STA_DHWT_Temp;						
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_STA_PriorityHot:    return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_STA_PriorityHot;					
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_AntiLegionella:     	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_AntiLegionella;
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_EcoMode:            	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_EcoMode;
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_NightMode:          	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_NightMode;
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_ShowerNumber:       	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_ShowerNumber;
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_MaxTSetpoint:       	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_MaxTSetpoint;
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_MinTSetpoint:       	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_MinTSetpoint;
-							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_HolidayMode:        	return QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_HolidayMode;
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeAntilegionellaOnOff:  	return QuanoLin.Mobile.Entities.ePlantSettingId.SeAntilegionellaOnOff;							  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeMaxSetpointTemperature:         	return QuanoLin.Mobile.Entities.ePlantSettingId.SeMaxSetpointTemperature;							  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeMaxSetpointTemperatureMin:     	return QuanoLin.Mobile.Entities.ePlantSettingId.SeMaxSetpointTemperatureMin;					  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeMaxSetpointTemperatureMax:      	return QuanoLin.Mobile.Entities.ePlantSettingId.SeMaxSetpointTemperatureMax;						  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SePermanentBoostOnOff:      	return QuanoLin.Mobile.Entities.ePlantSettingId.SePermanentBoostOnOff;						  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeAntiCoolingTemperature:      	return QuanoLin.Mobile.Entities.ePlantSettingId.SeAntiCoolingTemperature;						  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeAntiCoolingTemperatureMin:   	return QuanoLin.Mobile.Entities.ePlantSettingId.SeAntiCoolingTemperatureMin;				  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeAntiCoolingTemperatureMax:        	return QuanoLin.Mobile.Entities.ePlantSettingId.SeAntiCoolingTemperatureMax;						  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeAntiCoolingOnOff:      	return QuanoLin.Mobile.Entities.ePlantSettingId.SeAntiCoolingOnOff;						  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightModeOnOff:              	return QuanoLin.Mobile.Entities.ePlantSettingId.SeNightModeOnOff;							  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightBeginAsMinutes:         	return QuanoLin.Mobile.Entities.ePlantSettingId.SeNightBeginAsMinutes;						  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightEndAsMinutes:     	return QuanoLin.Mobile.Entities.ePlantSettingId.SeNightEndAsMinutes;					  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeHeatingRate:  	return QuanoLin.Mobile.Entities.ePlantSettingId.SeHeatingRate;				  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeMaxGreenSetpointTemperature:     	return QuanoLin.Mobile.Entities.ePlantSettingId.SeMaxGreenSetpointTemperature;					  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightBeginMinAsMinutes:  	return QuanoLin.Mobile.Entities.ePlantSettingId.SeNightBeginMinAsMinutes;				  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightBeginMaxAsMinutes:  	return QuanoLin.Mobile.Entities.ePlantSettingId.SeNightBeginMaxAsMinutes;				  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightEndMinAsMinutes:       	return QuanoLin.Mobile.Entities.ePlantSettingId.SeNightEndMinAsMinutes;					  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightEndMaxAsMinutes:        	return QuanoLin.Mobile.Entities.ePlantSettingId.SeNightEndMaxAsMinutes;						  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.MedAntilegionellaOnOff:       	return QuanoLin.Mobile.Entities.ePlantSettingId.MedAntilegionellaOnOff;					  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.MedHeatingRate:		    	return QuanoLin.Mobile.Entities.ePlantSettingId.MedHeatingRate;						  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.MedMaxSetpointTemperature:  	return QuanoLin.Mobile.Entities.ePlantSettingId.MedMaxSetpointTemperature;					  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.MedMaxSetpointTemperatureMin:	      	return QuanoLin.Mobile.Entities.ePlantSettingId.MedMaxSetpointTemperatureMin;						  	
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.MedMaxSetpointTemperatureMax:   			    return QuanoLin.Mobile.Entities.ePlantSettingId.MedMaxSetpointTemperatureMax;								
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMaxGreenTemperature:		    	return QuanoLin.Mobile.Entities.ePlantSettingId.SlpMaxGreenTemperature;							
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMaxSetpointTemperature: 	return QuanoLin.Mobile.Entities.ePlantSettingId.SlpMaxSetpointTemperature;					
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMaxSetpointTemperatureMin:		    return QuanoLin.Mobile.Entities.ePlantSettingId.SlpMaxSetpointTemperatureMin;						
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMaxSetpointTemperatureMax:     	return QuanoLin.Mobile.Entities.ePlantSettingId.SlpMaxSetpointTemperatureMax;						
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMinSetpointTemperature:    return QuanoLin.Mobile.Entities.ePlantSettingId.SlpMinSetpointTemperature;					
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMinSetpointTemperatureMin:     	return QuanoLin.Mobile.Entities.ePlantSettingId.SlpMinSetpointTemperatureMin;
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMinSetpointTemperatureMax:            	return QuanoLin.Mobile.Entities.ePlantSettingId.SlpMinSetpointTemperatureMax;
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpAntilegionellaOnOff:          	return QuanoLin.Mobile.Entities.ePlantSettingId.SlpAntilegionellaOnOff;
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpPreHeatingOnOff:       	return QuanoLin.Mobile.Entities.ePlantSettingId.SlpPreHeatingOnOff;
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpHeatingRate:       	return QuanoLin.Mobile.Entities.ePlantSettingId.SlpHeatingRate;
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpHcHpMode:       	return QuanoLin.Mobile.Entities.ePlantSettingId.SlpHcHpMode;
+							case BrineNex.Common.Communications.Models.ePlantSettingIdDTO.WheMarket:        	return QuanoLin.Mobile.Entities.ePlantSettingId.WheMarket;
 
 							default: return defaultValue;
 						}	
@@ -68,18 +68,18 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_DhwDailySummer :     		return QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_DhwDailySummer ;     		
-							case BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_DhwDailyWinter :     		return QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_DhwDailyWinter ;     		
-							case BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_DhwSummer :           		return QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_DhwSummer ;           		
-							case BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_DhwWinter :           		return QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_DhwWinter ;           		
-							case BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_HpDailySummer :      		return QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_HpDailySummer ;      		
-							case BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_HpDailyWinter :      		return QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_HpDailyWinter ;      		
-							case BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_HpSummer :            		return QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_HpSummer ;            		
-							case BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_HpWinter :            		return QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_HpWinter ;            		
-							case BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_StdSummer :           		return QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_StdSummer ;
-							case BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_StdWinter :           		return QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_StdWinter ;
-							case BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_StdSummerDailyProfile:    	return QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_StdSummerDailyProfile;    	
-							case BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKing_StdWinterDailyProfile:    	return QuanoLin.Mobile.Entities.eSequenceKind.eSeqKing_StdWinterDailyProfile;    	
+							case BrineNex.Common.Communications.Models.eSequenceKindDTO.Ch :     		return QuanoLin.Mobile.Entities.eSequenceKind.Ch ;     		
+							case BrineNex.Common.Communications.Models.eSequenceKindDTO.Dhw :     		return QuanoLin.Mobile.Entities.eSequenceKind.Dhw ;     		
+							case BrineNex.Common.Communications.Models.eSequenceKindDTO.Cool :           		return QuanoLin.Mobile.Entities.eSequenceKind.Cool ;           		
+							case BrineNex.Common.Communications.Models.eSequenceKindDTO.Solar :           		return QuanoLin.Mobile.Entities.eSequenceKind.Solar ;           		
+							case BrineNex.Common.Communications.Models.eSequenceKindDTO.ChHeatingPumpElec :      		return QuanoLin.Mobile.Entities.eSequenceKind.ChHeatingPumpElec ;      		
+							case BrineNex.Common.Communications.Models.eSequenceKindDTO.ChResistorElec :      		return QuanoLin.Mobile.Entities.eSequenceKind.ChResistorElec ;      		
+							case BrineNex.Common.Communications.Models.eSequenceKindDTO.ChBoilerGas :            		return QuanoLin.Mobile.Entities.eSequenceKind.ChBoilerGas ;            		
+							case BrineNex.Common.Communications.Models.eSequenceKindDTO.DhwHeatingPumpElec :            		return QuanoLin.Mobile.Entities.eSequenceKind.DhwHeatingPumpElec ;            		
+							case BrineNex.Common.Communications.Models.eSequenceKindDTO.DhwResistorElec :           		return QuanoLin.Mobile.Entities.eSequenceKind.DhwResistorElec ;
+							case BrineNex.Common.Communications.Models.eSequenceKindDTO.DhwBoilerGas :           		return QuanoLin.Mobile.Entities.eSequenceKind.DhwBoilerGas ;
+							case BrineNex.Common.Communications.Models.eSequenceKindDTO.ChVmcElec:    	return QuanoLin.Mobile.Entities.eSequenceKind.ChVmcElec;    	
+							case BrineNex.Common.Communications.Models.eSequenceKindDTO.CoolVmcElec:    	return QuanoLin.Mobile.Entities.eSequenceKind.CoolVmcElec;    	
 
 							default: return defaultValue;
 						}	
@@ -91,10 +91,10 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case BrineNex.Common.Communications.Models.eSequencePeriodDTO.eSeqPeriod_DAILY:	        	return QuanoLin.Mobile.Entities.eSequencePeriod.eSeqPeriod_DAILY;	        
-							case BrineNex.Common.Communications.Models.eSequencePeriodDTO.eSeqPeriod_FRIDAY:        	return QuanoLin.Mobile.Entities.eSequencePeriod.eSeqPeriod_FRIDAY;        
-							case BrineNex.Common.Communications.Models.eSequencePeriodDTO.eSeqPeriod_MON_TO_FRI:    	return QuanoLin.Mobile.Entities.eSequencePeriod.eSeqPeriod_MON_TO_FRI;    
-							case BrineNex.Common.Communications.Models.eSequencePeriodDTO.eSeqPeriod_SAT_SUN:       	return QuanoLin.Mobile.Entities.eSequencePeriod.eSeqPeriod_SAT_SUN;       
+							case BrineNex.Common.Communications.Models.eSequencePeriodDTO.Last24Hours:	        	return QuanoLin.Mobile.Entities.eSequencePeriod.Last24Hours;	        
+							case BrineNex.Common.Communications.Models.eSequencePeriodDTO.Last7Days:        	return QuanoLin.Mobile.Entities.eSequencePeriod.Last7Days;        
+							case BrineNex.Common.Communications.Models.eSequencePeriodDTO.Last30Days:    	return QuanoLin.Mobile.Entities.eSequencePeriod.Last30Days;    
+							case BrineNex.Common.Communications.Models.eSequencePeriodDTO.Last12Months:       	return QuanoLin.Mobile.Entities.eSequencePeriod.Last12Months;       
 
 							default: return defaultValue;
 						}	
@@ -106,10 +106,10 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case BrineNex.Common.Communications.Models.eSlpHpStateDTO.eSlpHpState_Idle:      	return QuanoLin.Mobile.Entities.eSlpHpState.eSlpHpState_Idle;      	
-							case BrineNex.Common.Communications.Models.eSlpHpStateDTO.eSlpHpState_Unknown:	    return QuanoLin.Mobile.Entities.eSlpHpState.eSlpHpState_Unknown;	
-							case BrineNex.Common.Communications.Models.eSlpHpStateDTO.eSlpHpState_Working:    	return QuanoLin.Mobile.Entities.eSlpHpState.eSlpHpState_Working;    
-							case BrineNex.Common.Communications.Models.eSlpHpStateDTO.eSlpHpState_WorkingAux: 	return QuanoLin.Mobile.Entities.eSlpHpState.eSlpHpState_WorkingAux; 
+							case BrineNex.Common.Communications.Models.eSlpHpStateDTO.Idle:      	return QuanoLin.Mobile.Entities.eSlpHpState.Idle;      	
+							case BrineNex.Common.Communications.Models.eSlpHpStateDTO.Heating:	    return QuanoLin.Mobile.Entities.eSlpHpState.Heating;	
+							case BrineNex.Common.Communications.Models.eSlpHpStateDTO.AntilegionellaOn:    	return QuanoLin.Mobile.Entities.eSlpHpState.AntilegionellaOn;    
+							case BrineNex.Common.Communications.Models.eSlpHpStateDTO.AntifreezeOn: 	return QuanoLin.Mobile.Entities.eSlpHpState.AntifreezeOn; 
 
 							default: return defaultValue;
 						}	
@@ -121,11 +121,11 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.eSlpOpMode_Manual:    	return QuanoLin.Mobile.Entities.eSlpOperativeMode.eSlpOpMode_Manual;    
-							case BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.eSlpOpMode_Off:       	return QuanoLin.Mobile.Entities.eSlpOperativeMode.eSlpOpMode_Off;       
-							case BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.eSlpOpMode_On:        	return QuanoLin.Mobile.Entities.eSlpOperativeMode.eSlpOpMode_On;        
-							case BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.eSlpOpMode_Timer:     	return QuanoLin.Mobile.Entities.eSlpOperativeMode.eSlpOpMode_Timer;     
-							case BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.elpOpMode_Unknown:    	return QuanoLin.Mobile.Entities.eSlpOperativeMode.elpOpMode_Unknown;    
+							case BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.Green:    	return QuanoLin.Mobile.Entities.eSlpOperativeMode.Green;    
+							case BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.Comfort:       	return QuanoLin.Mobile.Entities.eSlpOperativeMode.Comfort;       
+							case BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.Fast:        	return QuanoLin.Mobile.Entities.eSlpOperativeMode.Fast;        
+							case BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.Auto:     	return QuanoLin.Mobile.Entities.eSlpOperativeMode.Auto;     
+							case BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.HcHp:    	return QuanoLin.Mobile.Entities.eSlpOperativeMode.HcHp;    
 
 							default: return defaultValue;
 						}	
@@ -137,8 +137,8 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case BrineNex.Common.Communications.Models.eSlpPlantModeDTO.eSlpPlMode_CH:              	return QuanoLin.Mobile.Entities.eSlpPlantMode.eSlpPlMode_CH;              
-							case BrineNex.Common.Communications.Models.eSlpPlantModeDTO.eSlpPlMode_DHW:             	return QuanoLin.Mobile.Entities.eSlpPlantMode.eSlpPlMode_DHW;             
+							case BrineNex.Common.Communications.Models.eSlpPlantModeDTO.Program:              	return QuanoLin.Mobile.Entities.eSlpPlantMode.Program;              
+							case BrineNex.Common.Communications.Models.eSlpPlantModeDTO.Manual:             	return QuanoLin.Mobile.Entities.eSlpPlantMode.Manual;             
 
 							default: return defaultValue;
 						}	
@@ -150,17 +150,17 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_AUS :      			return QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_AUS ;     	
-							case BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_BE:        			return QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_BE;       	
-							case BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_IT:        			return QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_IT;       	
-							case BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_NL:        			return QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_NL;       	
-							case BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_NZ:        			return QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_NZ;       	
-							case BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_RU:        			return QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_RU;       	
-							case BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_UK:        			return QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_UK;       	
-							case BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_Undefined: 			return QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_Undefined;
-							case BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_DE:        			return QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_DE;       	
-							case BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_FR:		    		return QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_FR;	    	
-							case BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_TW: 					return QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_TW; 					
+							case BrineNex.Common.Communications.Models.eWheMarketDTO.MktOc :      			return QuanoLin.Mobile.Entities.eWheMarket.MktOc ;     	
+							case BrineNex.Common.Communications.Models.eWheMarketDTO.MktEu:        			return QuanoLin.Mobile.Entities.eWheMarket.MktEu;       	
+							case BrineNex.Common.Communications.Models.eWheMarketDTO.MktSp:        			return QuanoLin.Mobile.Entities.eWheMarket.MktSp;       	
+							case BrineNex.Common.Communications.Models.eWheMarketDTO.MktIn:        			return QuanoLin.Mobile.Entities.eWheMarket.MktIn;       	
+							case BrineNex.Common.Communications.Models.eWheMarketDTO.MktVn:        			return QuanoLin.Mobile.Entities.eWheMarket.MktVn;       	
+							case BrineNex.Common.Communications.Models.eWheMarketDTO.MktRu:        			return QuanoLin.Mobile.Entities.eWheMarket.MktRu;       	
+							case BrineNex.Common.Communications.Models.eWheMarketDTO.MktUk:        			return QuanoLin.Mobile.Entities.eWheMarket.MktUk;       	
+							case BrineNex.Common.Communications.Models.eWheMarketDTO.Undefined: 			return QuanoLin.Mobile.Entities.eWheMarket.Undefined;
+							case BrineNex.Common.Communications.Models.eWheMarketDTO.MktSr:        			return QuanoLin.Mobile.Entities.eWheMarket.MktSr;       	
+							case BrineNex.Common.Communications.Models.eWheMarketDTO.MktFr:		    		return QuanoLin.Mobile.Entities.eWheMarket.MktFr;	    	
+							case BrineNex.Common.Communications.Models.eWheMarketDTO.MktCn: 					return QuanoLin.Mobile.Entities.eWheMarket.MktCn; 					
 
 							default: return defaultValue;
 						}	
@@ -172,12 +172,12 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case BrineNex.Common.Communications.Models.eWheTypeDTO.eWheType_1:            return QuanoLin.Mobile.Entities.eWheType.eWheType_1;           	
-							case BrineNex.Common.Communications.Models.eWheTypeDTO.eWheType_2:            return QuanoLin.Mobile.Entities.eWheType.eWheType_2;           	
-							case BrineNex.Common.Communications.Models.eWheTypeDTO.eWheType_3:            return QuanoLin.Mobile.Entities.eWheType.eWheType_3;           	
-							case BrineNex.Common.Communications.Models.eWheTypeDTO.eWheType_4:            return QuanoLin.Mobile.Entities.eWheType.eWheType_4;           	
-							case BrineNex.Common.Communications.Models.eWheTypeDTO.eWheType_5:            return QuanoLin.Mobile.Entities.eWheType.eWheType_5;           	
-							case BrineNex.Common.Communications.Models.eWheTypeDTO.eWheType_6:            return QuanoLin.Mobile.Entities.eWheType.eWheType_6;          	
+							case BrineNex.Common.Communications.Models.eWheTypeDTO.Velis:            return QuanoLin.Mobile.Entities.eWheType.Velis;           	
+							case BrineNex.Common.Communications.Models.eWheTypeDTO.SuperEfficient:            return QuanoLin.Mobile.Entities.eWheType.SuperEfficient;           	
+							case BrineNex.Common.Communications.Models.eWheTypeDTO.Med:            return QuanoLin.Mobile.Entities.eWheType.Med;           	
+							case BrineNex.Common.Communications.Models.eWheTypeDTO.SplitLongPipe:            return QuanoLin.Mobile.Entities.eWheType.SplitLongPipe;           	
+							case BrineNex.Common.Communications.Models.eWheTypeDTO.Andris:            return QuanoLin.Mobile.Entities.eWheType.Andris;           	
+							case BrineNex.Common.Communications.Models.eWheTypeDTO.PowerRussis:            return QuanoLin.Mobile.Entities.eWheType.PowerRussis;          	
 
 							default: return defaultValue;
 						}	
@@ -190,7 +190,7 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case QuanoLin.Mobile.Entities.eFuncStepType.eFuncTp_DhwComfortPwrProfile_Restricted :   return BrineNex.Common.Communications.Models.eFuncStepTypeDTO.eFuncTp_DhwComfortPwrProfile;   
+							case QuanoLin.Mobile.Entities.eFuncStepType.WheTemperatureVsShowers :   return BrineNex.Common.Communications.Models.eFuncStepTypeDTO.WheTemperatureVsShowers;   
 
 							default: return defaultValue;
 						}	
@@ -202,41 +202,41 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_BVV_TempSetpoint:       		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_BVV_TempSetpoint;       	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_DisplayUnits:	        		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_DisplayUnits;	        	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_FglControlSystem:	    		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_FglControlSystem;	    	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_FglHeatingCurve:          		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_FglHeatingCurve;          	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_FglMaxTSetpoint:          		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_FglMaxTSetpoint;          	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_FglMinTSetpoint:          		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_FglMinTSetpoint;          	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_PhotovoltaicSystem:       		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_PhotovoltaicSystem;       	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_SYS_ClockMode:            		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_SYS_ClockMode;            	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_VL_Heating_Type:          		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_VL_Heating_Type;          	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_SYS_PWD:                      		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_SYS_PWD;                	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_LanguageKey:                  		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_LanguageKey;               	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_CH_EcoEnableCode:             		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_CH_EcoEnableCode;         	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_CH_Temp_Antifreeze:           		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_CH_Temp_Antifreeze;       	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_CH_SummerWinter:              		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_CH_SummerWinter;          	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_CH_ScreedDryingCode:          		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_CH_ScreedDryingCode;      	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_CH_AF_PumpManagement:         		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_CH_AF_PumpManagement;     	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_CH_AF_ProbeType:              		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_CH_AF_ProbeType;          	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_HPump_CapFcMin:               		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_HPump_CapFcMin;          	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_HPump_PwrCapMax:              		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_HPump_PwrCapMax;          	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_FwHeater_On:		           		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_FwHeater_On;	           	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_FwHeater_PwrMax:         		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_FwHeater_PwrMax;        	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_SlpHpCtr_On:	              		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_SlpHpCtr_On;	          	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_STA_FC:   			              	return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_STA_FC;   			      
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_STA_Active:		           		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_STA_Active;		          	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_STA_PriorityCold: 	              	return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_STA_PriorityCold; 	      	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_HPump_LF_Mode:		              	return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_HPump_LF_Mode;		      	
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_STA_DHWT_Temp:     	              	return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_STA_DHWT_Temp;     	      
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_STA_PriorityHot:    	              	return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_STA_PriorityHot;    	      
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_AntiLegionella:               		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_AntiLegionella;
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_EcoMode:                      		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_EcoMode;
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_NightMode:                    		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_NightMode;
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_ShowerNumber:                 		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_ShowerNumber;
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_MaxTSetpoint:                 		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_MaxTSetpoint;
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_MinTSetpoint:                 		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_MinTSetpoint;
-							case QuanoLin.Mobile.Entities.ePlantSettingId.ePlantSettingId_HolidayMode:                  		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.ePlantSettingId_HolidayMode;
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeAntilegionellaOnOff:       		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeAntilegionellaOnOff;       	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeMaxSetpointTemperature:	        		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeMaxSetpointTemperature;	        	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeMaxSetpointTemperatureMin:	    		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeMaxSetpointTemperatureMin;	    	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeMaxSetpointTemperatureMax:          		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeMaxSetpointTemperatureMax;          	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SePermanentBoostOnOff:          		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SePermanentBoostOnOff;          	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeAntiCoolingTemperature:          		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeAntiCoolingTemperature;          	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeAntiCoolingTemperatureMin:       		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeAntiCoolingTemperatureMin;       	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeAntiCoolingTemperatureMax:            		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeAntiCoolingTemperatureMax;            	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeAntiCoolingOnOff:          		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeAntiCoolingOnOff;          	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeNightModeOnOff:                      		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightModeOnOff;                	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeNightBeginAsMinutes:                  		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightBeginAsMinutes;               	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeNightEndAsMinutes:             		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightEndAsMinutes;         	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeHeatingRate:           		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeHeatingRate;       	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeMaxGreenSetpointTemperature:              		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeMaxGreenSetpointTemperature;          	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeNightBeginMinAsMinutes:          		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightBeginMinAsMinutes;      	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeNightBeginMaxAsMinutes:         		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightBeginMaxAsMinutes;     	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeNightEndMinAsMinutes:              		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightEndMinAsMinutes;          	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SeNightEndMaxAsMinutes:               		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SeNightEndMaxAsMinutes;          	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.MedAntilegionellaOnOff:              		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.MedAntilegionellaOnOff;          	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.MedHeatingRate:		           		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.MedHeatingRate;	           	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.MedMaxSetpointTemperature:         		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.MedMaxSetpointTemperature;        	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.MedMaxSetpointTemperatureMin:	              		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.MedMaxSetpointTemperatureMin;	          	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.MedMaxSetpointTemperatureMax:   			              	return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.MedMaxSetpointTemperatureMax;   			      
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SlpMaxGreenTemperature:		           		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMaxGreenTemperature;		          	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SlpMaxSetpointTemperature: 	              	return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMaxSetpointTemperature; 	      	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SlpMaxSetpointTemperatureMin:		              	return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMaxSetpointTemperatureMin;		      	
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SlpMaxSetpointTemperatureMax:     	              	return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMaxSetpointTemperatureMax;     	      
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SlpMinSetpointTemperature:    	              	return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMinSetpointTemperature;    	      
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SlpMinSetpointTemperatureMin:               		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMinSetpointTemperatureMin;
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SlpMinSetpointTemperatureMax:                      		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpMinSetpointTemperatureMax;
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SlpAntilegionellaOnOff:                    		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpAntilegionellaOnOff;
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SlpPreHeatingOnOff:                 		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpPreHeatingOnOff;
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SlpHeatingRate:                 		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpHeatingRate;
+							case QuanoLin.Mobile.Entities.ePlantSettingId.SlpHcHpMode:                 		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.SlpHcHpMode;
+							case QuanoLin.Mobile.Entities.ePlantSettingId.WheMarket:                  		return BrineNex.Common.Communications.Models.ePlantSettingIdDTO.WheMarket;
 
 							default: return defaultValue;
 						}	
@@ -248,18 +248,18 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_DhwDailySummer :     		return BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_DhwDailySummer ;     		
-							case QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_DhwDailyWinter :     		return BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_DhwDailyWinter ;     		
-							case QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_DhwSummer :           		return BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_DhwSummer ;           		
-							case QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_DhwWinter :           		return BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_DhwWinter ;           		
-							case QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_HpDailySummer :      		return BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_HpDailySummer ;      		
-							case QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_HpDailyWinter :      		return BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_HpDailyWinter ;      		
-							case QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_HpSummer :            		return BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_HpSummer ;            		
-							case QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_HpWinter :            		return BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_HpWinter ;            		
-							case QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_StdSummer :           		return BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_StdSummer ;
-							case QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_StdWinter :           		return BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_StdWinter ;
-							case QuanoLin.Mobile.Entities.eSequenceKind.eSeqKind_StdSummerDailyProfile:    	return BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKind_StdSummerDailyProfile;    	
-							case QuanoLin.Mobile.Entities.eSequenceKind.eSeqKing_StdWinterDailyProfile:    	return BrineNex.Common.Communications.Models.eSequenceKindDTO.eSeqKing_StdWinterDailyProfile;    	
+							case QuanoLin.Mobile.Entities.eSequenceKind.Ch :     		return BrineNex.Common.Communications.Models.eSequenceKindDTO.Ch ;     		
+							case QuanoLin.Mobile.Entities.eSequenceKind.Dhw :     		return BrineNex.Common.Communications.Models.eSequenceKindDTO.Dhw ;     		
+							case QuanoLin.Mobile.Entities.eSequenceKind.Cool :           		return BrineNex.Common.Communications.Models.eSequenceKindDTO.Cool ;           		
+							case QuanoLin.Mobile.Entities.eSequenceKind.Solar :           		return BrineNex.Common.Communications.Models.eSequenceKindDTO.Solar ;           		
+							case QuanoLin.Mobile.Entities.eSequenceKind.ChHeatingPumpElec :      		return BrineNex.Common.Communications.Models.eSequenceKindDTO.ChHeatingPumpElec ;      		
+							case QuanoLin.Mobile.Entities.eSequenceKind.ChResistorElec :      		return BrineNex.Common.Communications.Models.eSequenceKindDTO.ChResistorElec ;      		
+							case QuanoLin.Mobile.Entities.eSequenceKind.ChBoilerGas :            		return BrineNex.Common.Communications.Models.eSequenceKindDTO.ChBoilerGas ;            		
+							case QuanoLin.Mobile.Entities.eSequenceKind.DhwHeatingPumpElec :            		return BrineNex.Common.Communications.Models.eSequenceKindDTO.DhwHeatingPumpElec ;            		
+							case QuanoLin.Mobile.Entities.eSequenceKind.DhwResistorElec :           		return BrineNex.Common.Communications.Models.eSequenceKindDTO.DhwResistorElec ;
+							case QuanoLin.Mobile.Entities.eSequenceKind.DhwBoilerGas :           		return BrineNex.Common.Communications.Models.eSequenceKindDTO.DhwBoilerGas ;
+							case QuanoLin.Mobile.Entities.eSequenceKind.ChVmcElec:    	return BrineNex.Common.Communications.Models.eSequenceKindDTO.ChVmcElec;    	
+							case QuanoLin.Mobile.Entities.eSequenceKind.CoolVmcElec:    	return BrineNex.Common.Communications.Models.eSequenceKindDTO.CoolVmcElec;    	
 
 							default: return defaultValue;
 						}	
@@ -271,10 +271,10 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case QuanoLin.Mobile.Entities.eSequencePeriod.eSeqPeriod_DAILY:	        	return BrineNex.Common.Communications.Models.eSequencePeriodDTO.eSeqPeriod_DAILY;	        
-							case QuanoLin.Mobile.Entities.eSequencePeriod.eSeqPeriod_FRIDAY:        	return BrineNex.Common.Communications.Models.eSequencePeriodDTO.eSeqPeriod_FRIDAY;        
-							case QuanoLin.Mobile.Entities.eSequencePeriod.eSeqPeriod_MON_TO_FRI:    	return BrineNex.Common.Communications.Models.eSequencePeriodDTO.eSeqPeriod_MON_TO_FRI;    
-							case QuanoLin.Mobile.Entities.eSequencePeriod.eSeqPeriod_SAT_SUN:       	return BrineNex.Common.Communications.Models.eSequencePeriodDTO.eSeqPeriod_SAT_SUN;       
+							case QuanoLin.Mobile.Entities.eSequencePeriod.Last24Hours:	        	return BrineNex.Common.Communications.Models.eSequencePeriodDTO.Last24Hours;	        
+							case QuanoLin.Mobile.Entities.eSequencePeriod.Last7Days:        	return BrineNex.Common.Communications.Models.eSequencePeriodDTO.Last7Days;        
+							case QuanoLin.Mobile.Entities.eSequencePeriod.Last30Days:    	return BrineNex.Common.Communications.Models.eSequencePeriodDTO.Last30Days;    
+							case QuanoLin.Mobile.Entities.eSequencePeriod.Last12Months:       	return BrineNex.Common.Communications.Models.eSequencePeriodDTO.Last12Months;       
 
 							default: return defaultValue;
 						}	
@@ -286,10 +286,10 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case QuanoLin.Mobile.Entities.eSlpHpState.eSlpHpState_Idle:      	return BrineNex.Common.Communications.Models.eSlpHpStateDTO.eSlpHpState_Idle;      	
-							case QuanoLin.Mobile.Entities.eSlpHpState.eSlpHpState_Unknown:	    return BrineNex.Common.Communications.Models.eSlpHpStateDTO.eSlpHpState_Unknown;	
-							case QuanoLin.Mobile.Entities.eSlpHpState.eSlpHpState_Working:    	return BrineNex.Common.Communications.Models.eSlpHpStateDTO.eSlpHpState_Working;    
-							case QuanoLin.Mobile.Entities.eSlpHpState.eSlpHpState_WorkingAux: 	return BrineNex.Common.Communications.Models.eSlpHpStateDTO.eSlpHpState_WorkingAux; 
+							case QuanoLin.Mobile.Entities.eSlpHpState.Idle:      	return BrineNex.Common.Communications.Models.eSlpHpStateDTO.Idle;      	
+							case QuanoLin.Mobile.Entities.eSlpHpState.Heating:	    return BrineNex.Common.Communications.Models.eSlpHpStateDTO.Heating;	
+							case QuanoLin.Mobile.Entities.eSlpHpState.AntilegionellaOn:    	return BrineNex.Common.Communications.Models.eSlpHpStateDTO.AntilegionellaOn;    
+							case QuanoLin.Mobile.Entities.eSlpHpState.AntifreezeOn: 	return BrineNex.Common.Communications.Models.eSlpHpStateDTO.AntifreezeOn; 
 
 							default: return defaultValue;
 						}	
@@ -301,11 +301,11 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case QuanoLin.Mobile.Entities.eSlpOperativeMode.eSlpOpMode_Manual:    	return BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.eSlpOpMode_Manual;    
-							case QuanoLin.Mobile.Entities.eSlpOperativeMode.eSlpOpMode_Off:       	return BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.eSlpOpMode_Off;       
-							case QuanoLin.Mobile.Entities.eSlpOperativeMode.eSlpOpMode_On:        	return BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.eSlpOpMode_On;        
-							case QuanoLin.Mobile.Entities.eSlpOperativeMode.eSlpOpMode_Timer:     	return BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.eSlpOpMode_Timer;     
-							case QuanoLin.Mobile.Entities.eSlpOperativeMode.elpOpMode_Unknown:    	return BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.elpOpMode_Unknown;    
+							case QuanoLin.Mobile.Entities.eSlpOperativeMode.Green:    	return BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.Green;    
+							case QuanoLin.Mobile.Entities.eSlpOperativeMode.Comfort:       	return BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.Comfort;       
+							case QuanoLin.Mobile.Entities.eSlpOperativeMode.Fast:        	return BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.Fast;        
+							case QuanoLin.Mobile.Entities.eSlpOperativeMode.Auto:     	return BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.Auto;     
+							case QuanoLin.Mobile.Entities.eSlpOperativeMode.HcHp:    	return BrineNex.Common.Communications.Models.eSlpOperativeModeDTO.HcHp;    
 
 							default: return defaultValue;
 						}	
@@ -317,8 +317,8 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case QuanoLin.Mobile.Entities.eSlpPlantMode.eSlpPlMode_CH:              	return BrineNex.Common.Communications.Models.eSlpPlantModeDTO.eSlpPlMode_CH;              
-							case QuanoLin.Mobile.Entities.eSlpPlantMode.eSlpPlMode_DHW:             	return BrineNex.Common.Communications.Models.eSlpPlantModeDTO.eSlpPlMode_DHW;             
+							case QuanoLin.Mobile.Entities.eSlpPlantMode.Program:              	return BrineNex.Common.Communications.Models.eSlpPlantModeDTO.Program;              
+							case QuanoLin.Mobile.Entities.eSlpPlantMode.Manual:             	return BrineNex.Common.Communications.Models.eSlpPlantModeDTO.Manual;             
 
 							default: return defaultValue;
 						}	
@@ -330,17 +330,17 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_AUS :      				return BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_AUS ;     	
-							case QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_BE:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_BE;       	
-							case QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_IT:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_IT;       	
-							case QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_NL:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_NL;       	
-							case QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_NZ:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_NZ;       	
-							case QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_RU:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_RU;       	
-							case QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_UK:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_UK;       	
-							case QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_Undefined: 				return BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_Undefined; 
-							case QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_DE:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_DE;       	
-							case QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_FR:				        return BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_FR;				
-							case QuanoLin.Mobile.Entities.eWheMarket.eWheMarket_TW:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.eWheMarket_TW;
+							case QuanoLin.Mobile.Entities.eWheMarket.MktOc :      				return BrineNex.Common.Communications.Models.eWheMarketDTO.MktOc ;     	
+							case QuanoLin.Mobile.Entities.eWheMarket.MktEu:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.MktEu;       	
+							case QuanoLin.Mobile.Entities.eWheMarket.MktSp:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.MktSp;       	
+							case QuanoLin.Mobile.Entities.eWheMarket.MktIn:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.MktIn;       	
+							case QuanoLin.Mobile.Entities.eWheMarket.MktVn:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.MktVn;       	
+							case QuanoLin.Mobile.Entities.eWheMarket.MktRu:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.MktRu;       	
+							case QuanoLin.Mobile.Entities.eWheMarket.MktUk:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.MktUk;       	
+							case QuanoLin.Mobile.Entities.eWheMarket.Undefined: 				return BrineNex.Common.Communications.Models.eWheMarketDTO.Undefined; 
+							case QuanoLin.Mobile.Entities.eWheMarket.MktSr:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.MktSr;       	
+							case QuanoLin.Mobile.Entities.eWheMarket.MktFr:				        return BrineNex.Common.Communications.Models.eWheMarketDTO.MktFr;				
+							case QuanoLin.Mobile.Entities.eWheMarket.MktCn:        				return BrineNex.Common.Communications.Models.eWheMarketDTO.MktCn;
 
 							default: return defaultValue;
 						}	
@@ -352,12 +352,12 @@ namespace QuanoLin.Mobile
 					{
 						switch (source)
 						{
-							case QuanoLin.Mobile.Entities.eWheType.eWheType_1:             return BrineNex.Common.Communications.Models.eWheTypeDTO.eWheType_1;                   
-							case QuanoLin.Mobile.Entities.eWheType.eWheType_2:             return BrineNex.Common.Communications.Models.eWheTypeDTO.eWheType_2;                   
-							case QuanoLin.Mobile.Entities.eWheType.eWheType_3:             return BrineNex.Common.Communications.Models.eWheTypeDTO.eWheType_3;                   
-							case QuanoLin.Mobile.Entities.eWheType.eWheType_4:             return BrineNex.Common.Communications.Models.eWheTypeDTO.eWheType_4;                   
-							case QuanoLin.Mobile.Entities.eWheType.eWheType_5:             return BrineNex.Common.Communications.Models.eWheTypeDTO.eWheType_5;                   
-							case QuanoLin.Mobile.Entities.eWheType.eWheType_6:             return BrineNex.Common.Communications.Models.eWheTypeDTO.eWheType_6;                   
+							case QuanoLin.Mobile.Entities.eWheType.Velis:             return BrineNex.Common.Communications.Models.eWheTypeDTO.Velis;                   
+							case QuanoLin.Mobile.Entities.eWheType.SuperEfficient:             return BrineNex.Common.Communications.Models.eWheTypeDTO.SuperEfficient;                   
+							case QuanoLin.Mobile.Entities.eWheType.Med:             return BrineNex.Common.Communications.Models.eWheTypeDTO.Med;                   
+							case QuanoLin.Mobile.Entities.eWheType.SplitLongPipe:             return BrineNex.Common.Communications.Models.eWheTypeDTO.SplitLongPipe;                   
+							case QuanoLin.Mobile.Entities.eWheType.Andris:             return BrineNex.Common.Communications.Models.eWheTypeDTO.Andris;                   
+							case QuanoLin.Mobile.Entities.eWheType.PowerRussis:             return BrineNex.Common.Communications.Models.eWheTypeDTO.PowerRussis;                   
 
 							default: return defaultValue;
 						}	

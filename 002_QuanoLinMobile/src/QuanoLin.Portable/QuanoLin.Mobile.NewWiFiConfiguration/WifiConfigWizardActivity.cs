@@ -17,6 +17,7 @@ using System.Threading;
 using Android.Content;
 using QuanoLin.Mobile.Communications.Proxies;
 using UtilsLite.Patterns;
+using UtilsLite;
 using BrineNex.Common.Communications.Models;
 using UtilsLite.Diagnostics;
 using System;

@@ -11,7 +11,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
             (
             string            usr,
             string            pwd,
-            bool              ssl,
+            bool              secure,
             bool              impersonate,
             CancellationToken cancellationToken
             );

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using UtilsLite.Diagnostics;
 using UtilsLite.Extensions;
+using UtilsLite.Patterns;
 
 namespace QuanoLin.Mobile.Communications
 {
@@ -76,5 +77,8 @@ namespace QuanoLin.Mobile.Communications
             m_value = newValueMaybe;
             return true;
         }
+
+        public Task<bool> TryRenewAsync(LazyInjectable<IAuthTokenRenewalService> renewalService, CancellationToken cancellationToken)
+            => TryRenewAsync(renewalService._, cancellationToken);
     }
 }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Diagnostics.CodeAnalysis;
+using JetBrains.Annotations;
 using System.Globalization;
 using BrineNex.Common.Communications.Models;
 using UtilsLite.Diagnostics;

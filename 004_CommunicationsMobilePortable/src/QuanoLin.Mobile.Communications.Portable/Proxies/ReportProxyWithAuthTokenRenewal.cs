@@ -24,7 +24,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
                                                                          CancellationToken cancellationToken)
       {
          var proxyResult = await m_reportProxy.ConsKwhSequences(authToken, gatewayId, usages, cancellationToken);
-         if (proxyResult.StatusCode == 405 &&
+         if (proxyResult.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed &&
              await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
          {
             proxyResult = await m_reportProxy.ConsKwhSequences(authToken, gatewayId, usages, cancellationToken);
@@ -35,7 +35,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
       public async Task<ProxyResult<Null>> Reset(AuthToken authToken, string gatewayId, CancellationToken cancellationToken)
       {
          var proxyResult = await m_reportProxy.Reset(authToken, gatewayId, cancellationToken);
-         if (proxyResult.StatusCode == 405 &&
+         if (proxyResult.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed &&
              await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
          {
             proxyResult = await m_reportProxy.Reset(authToken, gatewayId, cancellationToken);

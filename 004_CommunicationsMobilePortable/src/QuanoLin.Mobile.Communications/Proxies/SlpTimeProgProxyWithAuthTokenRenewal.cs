@@ -18,7 +18,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
     public async Task<ProxyResult<BrineNex.Common.Communications.Models.Remote.TimeProg.PackedWeeklyPlanDTO>> GetTimeProg(AuthToken authToken, string gatewayId, CancellationToken cancellationToken)
     {
       var retValue = await m_slpTimeProgProxy.GetTimeProg(authToken, gatewayId, cancellationToken);
-      if (retValue.StatusCode != eRestResult.AuthTokenNotAuthenticated)
+      if (retValue.StatusCode != System.Net.HttpStatusCode.MethodNotAllowed)
       {
         return retValue;
       }
@@ -34,7 +34,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
     public async Task<ProxyResult<Null>> SetTimeProg(AuthToken authToken, string gatewayId, BrineNex.Common.Communications.Models.Remote.TimeProg.PackedWeeklyPlanDTO packedWeeklyPlan, CancellationToken cancellationToken)
     {
       var retValue = await m_slpTimeProgProxy.SetTimeProg(authToken, gatewayId, packedWeeklyPlan, cancellationToken);
-      if (retValue.StatusCode != eRestResult.AuthTokenNotAuthenticated)
+      if (retValue.StatusCode != System.Net.HttpStatusCode.MethodNotAllowed)
       {
         return retValue;
       }

@@ -34,7 +34,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
 		{
 			var result = await m_plantProxy.GetData(authToken, gatewayId, cancellationToken);
 
-			if (result.StatusCode == eHttpStatusCode.AuthTokenExpired)
+			if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
 			{
 				var renewed = await authToken.TryRenewAsync( RenewalService.Value, cancellationToken );
 
@@ -51,7 +51,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
 		{
 			var result = await m_plantProxy.Switch(authToken, gatewayId, turnOn, cancellationToken);
 
-			if (result.StatusCode == eHttpStatusCode.AuthTokenExpired)
+			if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
 			{
 				var renewed = await authToken.TryRenewAsync( RenewalService.Value, cancellationToken );
 
@@ -68,7 +68,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
 		{
 			var result = await m_plantProxy.SetPlantMode(authToken, gatewayId, newMode, oldMode, cancellationToken);
 
-			if (result.StatusCode == eHttpStatusCode.AuthTokenExpired)
+			if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
 			{
 				var renewed = await authToken.TryRenewAsync( RenewalService.Value, cancellationToken );
 
@@ -85,7 +85,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
 		{
 			var result = await m_plantProxy.SetTemperatures(authToken, gatewayId, data, cancellationToken);
 
-			if (result.StatusCode == eHttpStatusCode.AuthTokenExpired)
+			if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
 			{
 				var renewed = await authToken.TryRenewAsync( RenewalService.Value, cancellationToken );
 
@@ -102,7 +102,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var result = await m_plantProxy.TurnBoostOn(authToken, gatewayId, cancellationToken);
 
-            if (result.StatusCode == eHttpStatusCode.AuthTokenExpired)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 var renewed = await authToken.TryRenewAsync(RenewalService.Value, cancellationToken);
 
@@ -119,7 +119,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var result = await m_plantProxy.TurnBoostOff(authToken, gatewayId, cancellationToken);
 
-            if (result.StatusCode == eHttpStatusCode.AuthTokenExpired)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 var renewed = await authToken.TryRenewAsync(RenewalService.Value, cancellationToken);
 
@@ -136,7 +136,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var result = await m_plantProxy.GetSettings(authToken, gatewayId, cancellationToken);
 
-            if (result.StatusCode == eHttpStatusCode.AuthTokenExpired)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 var renewed = await authToken.TryRenewAsync(RenewalService.Value, cancellationToken);
 
@@ -153,7 +153,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var result = await m_plantProxy.SetSettings(authToken, gatewayId, dict, cancellationToken);
 
-            if (result.StatusCode == eHttpStatusCode.AuthTokenExpired)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 var renewed = await authToken.TryRenewAsync(RenewalService.Value, cancellationToken);
 
@@ -170,7 +170,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var result = await m_plantProxy.SetOperativeMode(authToken, gatewayId, newMode, oldMode, cancellationToken);
 
-            if (result.StatusCode == eHttpStatusCode.AuthTokenExpired)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 var renewed = await authToken.TryRenewAsync(RenewalService.Value, cancellationToken);
 
@@ -187,7 +187,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var result = await m_plantProxy.SetHoliday(authToken, gatewayId, newValue, oldValue, cancellationToken);
 
-            if (result.StatusCode == eHttpStatusCode.AuthTokenExpired)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 var renewed = await authToken.TryRenewAsync(RenewalService.Value, cancellationToken);
 

@@ -35,10 +35,10 @@ namespace QuanoLin.Mobile.Core.Operations
             }
 
             var result2 = await PlantService._.GetBusErrors(
-                token: token,
+                cancellationToken: token,
                 authToken: m_appState.AuthToken,
                 gatewayId: m_appState.CurrentGatewayId,
-                requestedLanguage: AppEnvironment._.SystemCulture,
+                systemCulture: AppEnvironment._.SystemCulture,
                 policy: m_policy);
 
             if (!result2.Success)

@@ -42,8 +42,8 @@ namespace QuanoLin.Mobile.Core.Operations
                 authToken: m_appState.AuthToken,
                 gatewayId: m_appState.CurrentGatewayId,
                 newMode: m_newMode,
-                previousMode: m_prevPlantData.Mode,
-                token: m_cancellationTokenSource.Token);
+                oldMode: m_prevPlantData.Mode,
+                cancellationToken: m_cancellationTokenSource.Token);
 
             if (!result.Success)
             {

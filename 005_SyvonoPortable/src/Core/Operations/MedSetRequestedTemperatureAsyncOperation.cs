@@ -32,10 +32,10 @@ namespace QuanoLin.Mobile.Core.Operations
             var result = await PlantDataProxy._.SetRequestedTemperature(
                 authToken: m_appState.AuthToken,
                 gatewayId: m_appState.CurrentGatewayId,
-                newTemp: m_newTemp,
-                previousTemp: m_prevPlantData.RequestedTemperature,
-                resetPlantModeToManual: m_ecoWasActive,
-                token: m_cancellationTokenSource.Token);
+                newTemperature: m_newTemp,
+                oldTemperature: m_prevPlantData.RequestedTemperature,
+                ecoActive: m_ecoWasActive,
+                cancellationToken: m_cancellationTokenSource.Token);
 
             if (!result.Success)
             {

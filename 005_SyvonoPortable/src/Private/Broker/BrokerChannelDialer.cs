@@ -97,7 +97,7 @@ namespace QuanoLin.Mobile.Core.Broker
 		Task IBrokerChannelDialer.ConnectAsync()
 		{
 			m_reconnectTimer.Start();
-			return TaskEx.FromResult(0);
+			return Task.FromResult(0);
 		}
 
 		async Task IBrokerChannelDialer.DisconnectAsync()
@@ -105,7 +105,7 @@ namespace QuanoLin.Mobile.Core.Broker
 			m_reconnectTimer.Stop();
 			while (m_handlingTimeElapsedEvent)
 			{
-				await TaskEx.Delay(100);
+				await Task.Delay(100);
 			}
 			try
 			{

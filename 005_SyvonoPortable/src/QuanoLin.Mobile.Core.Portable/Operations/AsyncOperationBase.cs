@@ -59,7 +59,7 @@ namespace QuanoLin.Mobile.Core.Operations
 
                 if (ThreadHelper.IsOnMainThread)
                 {
-                    TaskEx.Run(() => m_cancellationTokenSource.Cancel());
+                    Task.Run(() => m_cancellationTokenSource.Cancel());
                 }
             }
         }
@@ -177,7 +177,7 @@ namespace QuanoLin.Mobile.Core.Operations
             {
                 try
                 {
-                    await TaskEx.Delay(RunDelay.Value, m_cancellationTokenSource.Token);
+                    await Task.Delay(RunDelay.Value, m_cancellationTokenSource.Token);
                 }
                 catch (TaskCanceledException)
                 {

@@ -612,7 +612,7 @@ namespace QuanoLin.Mobile.Core.Services
    if (!proxyRes.Success)
     return ResultInfo.Failure(proxyRes.StatusCode.ToFailureReason());
 
-   p.Currency = consumptionsSettings.Currency;
+   p.Currency = EnumMapper.Map(consumptionsSettings.Currency).To<eCurrency>(false);
    p.ElectricityCost = consumptionsSettings.ElectricityCost;
 
    Database.GetResult().Plants.AddOrUpdate(p);

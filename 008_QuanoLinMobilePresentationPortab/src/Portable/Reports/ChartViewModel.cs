@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using QuanoLin.Mobile.Core.Configuration;
 using QuanoLin.Mobile.Core.Infrastructure;
 using QuanoLin.Mobile.Entities;
@@ -34,7 +35,7 @@ namespace QuanoLin.Mobile.Presentation.Reports
 			return new RelayCommand<eChartCmdId>(eChartCmdId.Set24HoursPeriod, (token, objects) =>
 			{
 				CurrentPeriod = eSequencePeriod.Set24HoursPeriod;
-				return TaskEx.FromResult<IResultInfo<Null>>(ResultInfo.Success<Null>(null));
+				return Task.FromResult<IResultInfo<Null>>(ResultInfo.Success<Null>(null));
 			});
 		}
 
@@ -43,7 +44,7 @@ namespace QuanoLin.Mobile.Presentation.Reports
 			return new RelayCommand<eChartCmdId>(eChartCmdId.Set7DaysPeriod, (token, objects) =>
 			{
 				CurrentPeriod = eSequencePeriod.Set7DaysPeriod;
-				return TaskEx.FromResult<IResultInfo<Null>>(ResultInfo.Success<Null>(null));
+				return Task.FromResult<IResultInfo<Null>>(ResultInfo.Success<Null>(null));
 			});
 		}
 
@@ -52,7 +53,7 @@ namespace QuanoLin.Mobile.Presentation.Reports
 			return new RelayCommand<eChartCmdId>(eChartCmdId.Set30DaysPeriod, (token, objects) =>
 			{
 				CurrentPeriod = eSequencePeriod.Set30DaysPeriod;
-				return TaskEx.FromResult<IResultInfo<Null>>(ResultInfo.Success<Null>(null));
+				return Task.FromResult<IResultInfo<Null>>(ResultInfo.Success<Null>(null));
 			});
 		}
 
@@ -61,7 +62,7 @@ namespace QuanoLin.Mobile.Presentation.Reports
 			return new RelayCommand<eChartCmdId>(eChartCmdId.Set365DayPeriod, (token, objects) =>
 			{
 				CurrentPeriod = eSequencePeriod.Set365DaysPeriod;
-				return TaskEx.FromResult<IResultInfo<Null>>(ResultInfo.Success<Null>(null));
+				return Task.FromResult<IResultInfo<Null>>(ResultInfo.Success<Null>(null));
 			});
 		}
 

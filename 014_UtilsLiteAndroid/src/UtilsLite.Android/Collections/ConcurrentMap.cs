@@ -75,10 +75,10 @@ public class ConcurrentMapFactory : IConcurrentMapFactory
     readonly int m_concurrencyLevel;
     readonly int m_capacity;
 
-    public ConcurrentMapFactory(int concurrencyLevel, int capacity)
+    public ConcurrentMapFactory(int concurrencyLevel, int initialCapacity)
     {
         m_concurrencyLevel = concurrencyLevel;
-        m_capacity = capacity;
+        m_capacity = initialCapacity;
     }
 
     public IConcurrentMap<TKey, TValue> Create<TKey, TValue>()

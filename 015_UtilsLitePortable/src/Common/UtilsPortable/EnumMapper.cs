@@ -108,12 +108,12 @@ namespace UtilsLite
             
             return (TSource src, TDest defaultVal) => (TDest)func.Value(src, defaultVal);
         }
-        public static void RegisterMappingFunc<TSource, TDest>(Func<TSource, TDest, TDest> func)
+        public static void RegisterMappingFunc<TSource, TDest>(Func<TSource, TDest, TDest> map)
             where TSource : struct, IComparable, IFormattable
             where TDest : struct, IComparable, IFormattable
         {
-            Check.That<Diagnostics.PreCondition>().WithId("191116193604").IsNotNull(func);
-            var wrapper = new Func<object, object, object>((src, defaultVal) => func((TSource)src, (TDest)defaultVal));
+            Check.That<Diagnostics.PreCondition>().WithId("191116193604").IsNotNull(map);
+            var wrapper = new Func<object, object, object>((src, defaultVal) => map((TSource)src, (TDest)defaultVal));
             var key = Tuple.Create(typeof(TSource), typeof(TDest));
             var done = ms_funcMap.TryAdd(key, wrapper);
             Check.That<Diagnostics.PostCondition>().WithId("191116193654").IsTrue(done);

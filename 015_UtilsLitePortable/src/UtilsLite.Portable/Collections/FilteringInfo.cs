@@ -37,7 +37,7 @@ namespace UtilsLite.Collections
 		public FilteringInfo( string propertyName, object value )
 		{
 
-			Check.That<PreCondition>().WithId( "180225170637" ).IsNotNullOrEmpty( propertyName, trimFirst: true );
+			Check.That<PreCondition>().WithId( "180225170637" ).IsNotNullOrEmpty( propertyName, trim: true );
 
 			m_propertyName = propertyName;
 			m_value = value;

@@ -3,10 +3,10 @@ using UtilsLite.Diagnostics;
 
 namespace UtilsLite.Threading
 {
-	public abstract class AsyncFuncInvoker<TFactory>
+	public abstract class AsyncInvoker<TFactory>
 		where TFactory : ITaskFactory
 	{
-		static AsyncFuncInvoker()
+		static AsyncInvoker()
 		{
 			SilentlyCatchExceptions = true;
 			ms_taskFactory = Activator.CreateInstance<TFactory>();

@@ -176,7 +176,7 @@ namespace QuanoLin.Mobile
 
             Logger.LoggingLevel = eLoggingLevel.All;
 
-            Logger.Culture.TryInitialize(cultureInfo: CultureInfo.GetCultureInfo("it-IT"));
+            Logger.Culture.TryInitialize(CultureInfo.GetCultureInfo("it-IT"));
 
             var onDebug = true;
 

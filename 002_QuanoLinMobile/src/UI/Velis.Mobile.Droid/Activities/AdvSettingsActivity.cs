@@ -101,7 +101,7 @@ namespace QuanoLin.Mobile
                 }
                 catch (Exception ex)
                 {
-                    QuanoLin.Mobile.ExceptionManager.Manage(ex);
+                    ExceptionManager.Manage(ex);
 
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.ErrorOperationNotPossibile));
                 }

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 using BrineNex.Common.Communications.Models;
+using QuanoLin.Mobile.Communications.Infrastructure.Extensions;
 using UtilsLite;
 using UtilsLite.Diagnostics;
 

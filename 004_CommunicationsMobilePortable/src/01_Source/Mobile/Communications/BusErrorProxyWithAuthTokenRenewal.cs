@@ -25,7 +25,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<List<BusErrorDTO>> proxyResult = await m_busErrorProxy.All(authToken, gatewayId,systemCulture, cancellationToken);
 
-            if (proxyResult.StatusCode == ResultCode.UNAUTHORIZED && await authToken.TryRenewAsync( RenewalService, cancellationToken))
+            if (proxyResult.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync( RenewalService, cancellationToken))
                 return await m_busErrorProxy.All(authToken, gatewayId,systemCulture, cancellationToken);
 
             return proxyResult;
@@ -36,7 +36,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> proxyResult = await m_busErrorProxy.Reset(authToken, gatewayId,faultIndex,multiplicity, cancellationToken);
 
-            if (proxyResult.StatusCode == ResultCode.UNAUTHORIZED && await authToken.TryRenewAsync( RenewalService, cancellationToken))
+            if (proxyResult.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync( RenewalService, cancellationToken))
                 return await m_busErrorProxy.Reset(authToken, gatewayId,faultIndex,multiplicity, cancellationToken);
 
             return proxyResult;

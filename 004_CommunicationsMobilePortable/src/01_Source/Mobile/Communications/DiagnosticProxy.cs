@@ -1,6 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
 using BrineNex.Common.Communications.Models;
+using QuanoLin.Mobile.Communications.Infrastructure.Extensions;
 using UtilsLite.Diagnostics;
 
 namespace QuanoLin.Mobile.Communications.Proxies

@@ -27,7 +27,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> proxyResult = await m_mobileAppProxy.Register(authToken, registrationDTO, cancellationToken);
 
-            if (proxyResult.StatusCode == ResultCode.UNAUTHORIZED && await authToken.TryRenewAsync( RenewalService, cancellationToken))
+            if (proxyResult.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync( RenewalService, cancellationToken))
                 return await m_mobileAppProxy.Register(authToken, registrationDTO, cancellationToken);
 
             return proxyResult;
@@ -37,7 +37,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> proxyResult = await m_mobileAppProxy.Unregister(authToken, registrationId, cancellationToken);
 
-            if (proxyResult.StatusCode == ResultCode.UNAUTHORIZED && await authToken.TryRenewAsync(RenewalService, cancellationToken))
+            if (proxyResult.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync(RenewalService, cancellationToken))
                 return await m_mobileAppProxy.Unregister(authToken, registrationId, cancellationToken);
 
             return proxyResult;

@@ -2,6 +2,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using BrineNex.Common.Communications.Models;
 using QuanoLin.Mobile.Communications.Infrastructure;
+using QuanoLin.Mobile.Communications.Infrastructure.Extensions;
 using UtilsLite;
 using UtilsLite.Diagnostics;
 using BrineNex.Common.Communications.Models.Devices;

@@ -25,7 +25,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var proxyResult = await m_geonameProxy.Countries(authToken, culture, cancellationToken);
 
-            if (ProxyResultStatusCode.AuthorizationTokenExpired == proxyResult.StatusCode && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
+            if (proxyResult.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
                 proxyResult = await m_geonameProxy.Countries(authToken, culture, cancellationToken);
 
             return proxyResult;
@@ -35,7 +35,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var proxyResult = await m_geonameProxy.Admin1Divisions(authToken, countryCode, culture, cancellationToken);
 
-            if (ProxyResultStatusCode.AuthorizationTokenExpired == proxyResult.StatusCode && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
+            if (proxyResult.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
                 proxyResult = await m_geonameProxy.Admin1Divisions(authToken, countryCode, culture, cancellationToken);
 
             return proxyResult;
@@ -45,7 +45,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var proxyResult = await m_geonameProxy.ChildDivisions(authToken, geonameId, culture, cancellationToken);
 
-            if (ProxyResultStatusCode.AuthorizationTokenExpired == proxyResult.StatusCode && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
+            if (proxyResult.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
                 proxyResult = await m_geonameProxy.ChildDivisions(authToken, geonameId, culture, cancellationToken);
 
             return proxyResult;
@@ -55,7 +55,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var proxyResult = await m_geonameProxy.DescendantCities(authToken, geonameId, culture, cancellationToken);
 
-            if (ProxyResultStatusCode.AuthorizationTokenExpired == proxyResult.StatusCode && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
+            if (proxyResult.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
                 proxyResult = await m_geonameProxy.DescendantCities(authToken, geonameId, culture, cancellationToken);
 
             return proxyResult;
@@ -65,7 +65,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var proxyResult = await m_geonameProxy.Resolve(authToken, googleMapsData, culture, cancellationToken);
 
-            if (ProxyResultStatusCode.AuthorizationTokenExpired == proxyResult.StatusCode && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
+            if (proxyResult.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
                 proxyResult = await m_geonameProxy.Resolve(authToken, googleMapsData, culture, cancellationToken);
 
             return proxyResult;
@@ -75,7 +75,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var proxyResult = await m_geonameProxy.FromGpsCoords(authToken, latitude, longitude, culture, cancellationToken);
 
-            if (ProxyResultStatusCode.AuthorizationTokenExpired == proxyResult.StatusCode && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
+            if (proxyResult.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
                 proxyResult = await m_geonameProxy.FromGpsCoords(authToken, latitude, longitude, culture, cancellationToken);
 
             return proxyResult;
@@ -85,7 +85,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var proxyResult = await m_geonameProxy.HierarchyFromGpsCoords(authToken, latitude, longitude, culture, cancellationToken);
 
-            if (ProxyResultStatusCode.AuthorizationTokenExpired == proxyResult.StatusCode && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
+            if (proxyResult.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync(RenewalService.Value, cancellationToken))
                 proxyResult = await m_geonameProxy.HierarchyFromGpsCoords(authToken, latitude, longitude, culture, cancellationToken);
 
             return proxyResult;

@@ -163,7 +163,7 @@ namespace QuanoLin.Mobile.Core.Operations
 
          var stopwatch = new UtilsLite.Diagnostics.Stopwatch();
          stopwatch.Start();
-         TaskEx.Run(() =>
+         Task.Run(() =>
          {
             lock ( m_operations )
             {

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using BrineNex.Common.Communications.Models;
 using QuanoLin.Mobile.Core.Configuration;
 using QuanoLin.Mobile.Core.Infrastructure;
-using QuanoLin.Mobile.Communications.Models;
 using QuanoLin.Mobile.Communications.Proxies;
 using UtilsLite;
 using UtilsLite.Diagnostics;

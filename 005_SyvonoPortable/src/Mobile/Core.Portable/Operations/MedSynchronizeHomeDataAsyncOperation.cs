@@ -1,10 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
-using QuanoLin.Mobile.Communications.Constants;
 using QuanoLin.Mobile.Communications.Proxies;
-using QuanoLin.Mobile.Core.Channels;
-using QuanoLin.Mobile.Core.Db;
-using QuanoLin.Mobile.Core.Operations.Executer;
 using QuanoLin.Mobile.Core.Services;
 using QuanoLin.Mobile.Core.Services.CachePolicies;
 using QuanoLin.Mobile.Entities;

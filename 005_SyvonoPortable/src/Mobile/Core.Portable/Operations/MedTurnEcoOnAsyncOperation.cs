@@ -1,7 +1,4 @@
 using System.Threading.Tasks;
-using QuanoLin.Mobile.Core.Channels;
-using QuanoLin.Mobile.Core.Db;
-using QuanoLin.Mobile.Core.Operations.Executer;
 using QuanoLin.Mobile.Entities;
 using QuanoLin.Mobile.Entities.Repos;
 using QuanoLin.Mobile.Communications.Proxies;

@@ -1,8 +1,5 @@
 using System.Threading.Tasks;
 using QuanoLin.Mobile.Communications.Proxies;
-using QuanoLin.Mobile.Core.Channels;
-using QuanoLin.Mobile.Core.Db;
-using QuanoLin.Mobile.Core.Operations.Executer;
 using QuanoLin.Mobile.Entities;
 using QuanoLin.Mobile.Entities.Repos;
 using UtilsLite;

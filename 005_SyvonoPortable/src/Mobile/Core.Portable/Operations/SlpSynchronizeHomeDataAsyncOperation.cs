@@ -25,7 +25,7 @@ namespace QuanoLin.Mobile.Core.Operations {
                                                                      CacheExpirationPolicy.AlwaysExpired,
                                                                      ct,
                                                                      this,
-                                                                     hasToUpdateDataQueue: false);
+                                                                     isFirstRoundTrip: false);
             if (!newPlantDataResult.Success) return ResultInfo.Failure();
 
             

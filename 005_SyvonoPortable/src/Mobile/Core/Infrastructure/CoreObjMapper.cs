@@ -95,7 +95,7 @@ namespace QuanoLin.Mobile.Core.Infrastructure
             destination.UtcOffset   = source.UtcOffset;
             destination.IsHpSystem  = source.IsHpSystem;
 
-            destination.WheType      = EnumMapper.Map(source.WheType).To<eWheType>(shouldFailIfInvalid: true);
+            destination.WheType      = EnumMapper.Map(source.WheType).To<eWheType>(ignoreMissingMapping: false);
             destination.WheModelType = source.WheModelType;
 
             destination.IsOffline48H   = source.IsOffline48H;
@@ -224,9 +224,9 @@ namespace QuanoLin.Mobile.Core.Infrastructure
             destination.ComfortTemperature           = source.ComfortTemperature;
             destination.ReducedTemperature           = source.ReducedTemperature;
             destination.ProcessedRequestedTemperature   = source.ProcessedRequestedTemperature;
-            destination.PlantMode                    = EnumMapper.Map(source.PlantMode).To<eSlpPlantMode>(shouldFailIfInvalid: true);
-            destination.OperativeMode                = EnumMapper.Map(source.OperativeMode).To<eSlpOperativeMode>(shouldFailIfInvalid: true);
-            destination.HpState                        = EnumMapper.Map(source.HpState).To<eSlpHpState>(shouldFailIfInvalid: true);
+            destination.PlantMode                    = EnumMapper.Map(source.PlantMode).To<eSlpPlantMode>(ignoreMissingMapping: false);
+            destination.OperativeMode                = EnumMapper.Map(source.OperativeMode).To<eSlpOperativeMode>(ignoreMissingMapping: false);
+            destination.HpState                        = EnumMapper.Map(source.HpState).To<eSlpHpState>(ignoreMissingMapping: false);
             destination.HolidayUntil                = source.HolidayUntil;
 
             return destination;
@@ -352,7 +352,7 @@ namespace QuanoLin.Mobile.Core.Infrastructure
                 return null;
 
             //---
-            destination.Type = EnumMapper.Map(source.Type).To<eFuncStepType>(shouldFailIfInvalid: true);
+            destination.Type = EnumMapper.Map(source.Type).To<eFuncStepType>(ignoreMissingMapping: false);
             destination.X    = source.X;
             destination.Y    = source.Y;
 
@@ -366,7 +366,7 @@ namespace QuanoLin.Mobile.Core.Infrastructure
                 return null;
 
             //---
-            destination.Type = EnumMapper.Map(source.Type).To<eFuncStepTypeDTO>(shouldFailIfInvalid: true);
+            destination.Type = EnumMapper.Map(source.Type).To<eFuncStepTypeDTO>(ignoreMissingMapping: false);
             destination.X    = source.X;
             destination.Y    = source.Y;
 

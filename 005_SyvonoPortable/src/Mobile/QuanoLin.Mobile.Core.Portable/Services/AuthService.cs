@@ -318,7 +318,7 @@ namespace QuanoLin.Mobile.Core.Services
 			{
 				var result = await this.AccountProxy._.NewMobileAppUserSession(
 					authToken: authToken,
-					newMobileAppUserSessionDTO: newMobileAppUserSessionDTO,
+					session: newMobileAppUserSessionDTO,
 					cancellationToken: cancellationToken
 				);
 				if (!result.Success)

@@ -40,7 +40,7 @@ namespace QuanoLin.Mobile.Core.Operations
             {
                 return ResultInfo.Failure("SlpTimeProgService.GetTimeProg failed (GW_{0})".FormatMe(m_appState.CurrentGatewayId));
             }
-            IResultInfo<SlpPlantData> r1 = await PlantService.@_.GetSlpData(m_appState.AuthToken, m_appState.CurrentGatewayId, m_policy, cancellationToken);
+            IResultInfo<SlpPlantData> r1 = await PlantService.@_.GetSlpData(m_appState.AuthToken, m_appState.CurrentGatewayId, m_policy, cancellationToken, this);
             if (!r1.Success)
             {
                 return ResultInfo.Failure("PlantService.GetSlpData failed (GW_{0})".FormatMe(m_appState.CurrentGatewayId));

@@ -27,7 +27,7 @@ namespace QuanoLin.Mobile.Core.Operations
 
         protected override async Task<IResultInfo<Null>> _DoRunAsync()
         {
-            await TaskEx.Delay(2000, m_cancellationTokenSource.Token);
+            await Task.Delay(2000, m_cancellationTokenSource.Token);
             string gwId = m_appState.CurrentGatewayId;
             ProxyResult<BrineNex.Common.Communications.Models.Velis.TimeProg.PackedWeeklyPlanDTO> proxyResult = await TimeProgProxy.
                 @_.GetTimeProg(m_appState.AuthToken, gwId, m_cancellationTokenSource.Token);

@@ -4,7 +4,7 @@ using QuanoLin.Mobile.Core.Services;
 using QuanoLin.Mobile.Entities;
 using UtilsLite;
 using UtilsLite.Diagnostics;
-using UtilsLite.Extensions.StringEx;
+using static UtilsLite.Extensions.StringEx;
 using UtilsLite.Patterns;
 
 namespace QuanoLin.Mobile.Core.Operations

@@ -9,7 +9,7 @@ using QuanoLin.Mobile.Entities;
 using QuanoLin.Mobile.Entities.Repos;
 using UtilsLite;
 using UtilsLite.Diagnostics;
-using UtilsLite.Extensions.StringEx;
+using static UtilsLite.Extensions.StringEx;
 using UtilsLite.Patterns;
 
 namespace QuanoLin.Mobile.Core.Operations

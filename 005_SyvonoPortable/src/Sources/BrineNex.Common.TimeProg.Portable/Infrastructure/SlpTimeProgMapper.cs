@@ -49,7 +49,7 @@ namespace QuanoLin.Mobile.Core.Infrastructure
                 destination.PilotExtras = new TimePrograming.PilotExtras
                 {
                     Hidden = pilotExtras.Hidden,
-                    ProgType = pilotExtras.ProgType.Map().To<TimePrograming.PilotExtras.eProgType>(failSafe: false),
+                    ProgType = pilotExtras.ProgType.Map().To<TimePrograming.PilotExtras.eProgType>(ignoreMissingMapping: false),
                     ComfortTemp = pilotExtras.ComfortTemp,
                     PilotQuality = pilotExtras.PilotQuality,
                     PilotPeriodicity = pilotExtras.PilotPeriodicity,
@@ -128,7 +128,7 @@ namespace QuanoLin.Mobile.Core.Infrastructure
                 destination.PilotExtras = new PilotExtrasDTO
                 {
                     Hidden = pilotExtras.Hidden,
-                    ProgType = pilotExtras.ProgType.Map().To<PilotExtrasDTO.eProgType>(failSafe: false),
+                    ProgType = pilotExtras.ProgType.Map().To<PilotExtrasDTO.eProgType>(ignoreMissingMapping: false),
                     ComfortTemp = pilotExtras.ComfortTemp,
                     PilotQuality = pilotExtras.PilotQuality,
                     PilotPeriodicity = pilotExtras.PilotPeriodicity,

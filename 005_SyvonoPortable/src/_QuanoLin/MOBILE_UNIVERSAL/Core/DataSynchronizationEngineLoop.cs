@@ -35,7 +35,7 @@ namespace QuanoLin.Mobile.Core
                 {
                     while (!m_cancellationToken.IsCancellationRequested)
                     {
-                        await TaskEx.Delay(3000, m_cancellationToken);
+                        await Task.Delay(3000, m_cancellationToken);
                         var appStateSnapshot = AppState.Value.TakeSnapshot();
                         var currentGateway = appStateSnapshot.CurrentGatewayId;
                         if (appStateSnapshot.AuthToken.Authenticated && !currentGateway.IsNullOrBlank(true))

@@ -20,7 +20,7 @@ namespace QuanoLin.Mobile.Core
         protected async Task _ThrowTaskCanceledExceptionIfNeeded()
         {
             m_cancellationToken.ThrowIfCancellationRequested();
-            await TaskEx.Delay(100, m_cancellationToken);
+            await Task.Delay(100, m_cancellationToken);
             if (OperationQueue.@_.AnyPendingOperations())
                 throw new TaskCanceledException();
         }

@@ -33,8 +33,8 @@ namespace QuanoLin.Mobile.Demo
 			if (!AppState.Value.DemoMode)
 				return await m_mobileAppProxy.CheckVersion(operatingSystem, appVersion, appId, cancellationToken);
 
-			await TaskEx.Delay(k_delay, cancellationToken);
-			return new ProxyResult<bool>(isSucceeded: true, retCode: 200, value: true);
+			await Task.Delay(k_delay, cancellationToken);
+			return new ProxyResult<bool>(success: true, statusCode: 200, result: true);
 		}
 
 		public async Task<ProxyResult<Null>> Register(AuthToken authToken, MobileAppRegistrationDTO registrationDTO, CancellationToken cancellationToken)
@@ -42,8 +42,8 @@ namespace QuanoLin.Mobile.Demo
 			if (!AppState.Value.DemoMode)
 				return await m_mobileAppProxy.Register(authToken, registrationDTO, cancellationToken);
 
-			await TaskEx.Delay(k_delay, cancellationToken);
-			return new ProxyResult<Null>(isSucceeded: true, retCode: 200, value: Null.Instance);
+			await Task.Delay(k_delay, cancellationToken);
+			return new ProxyResult<Null>(success: true, statusCode: 200, result: Null.Instance);
 		}
 
 		public async Task<ProxyResult<Null>> Unregister(AuthToken authToken, string registrationId, CancellationToken cancellationToken)
@@ -51,8 +51,8 @@ namespace QuanoLin.Mobile.Demo
 			if (!AppState.Value.DemoMode)
 				return await m_mobileAppProxy.Unregister(authToken, registrationId, cancellationToken);
 
-			await TaskEx.Delay(k_delay, cancellationToken);
-			return new ProxyResult<Null>(isSucceeded:true, retCode:200, value:Null.Instance);
+			await Task.Delay(k_delay, cancellationToken);
+			return new ProxyResult<Null>(success: true, statusCode: 200, result: Null.Instance);
 		}
 
 		public async Task<ProxyResult<MobileDebugPropertiesDTO>> MobileDebugProperties(CancellationToken cancellationToken)
@@ -60,9 +60,9 @@ namespace QuanoLin.Mobile.Demo
 			if (!AppState.Value.DemoMode)
 				return await m_mobileAppProxy.MobileDebugProperties(cancellationToken);
 
-			await TaskEx.Delay(k_delay, cancellationToken);
+			await Task.Delay(k_delay, cancellationToken);
 			var features = new MobileDebugPropertiesDTO();
-			return new ProxyResult<MobileDebugPropertiesDTO>(isSucceeded: true, retCode: 200, value: features);
+			return new ProxyResult<MobileDebugPropertiesDTO>(success: true, statusCode: 200, result: features);
 		}
 	}
 }

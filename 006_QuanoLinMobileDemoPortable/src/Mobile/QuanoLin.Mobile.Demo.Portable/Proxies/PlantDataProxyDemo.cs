@@ -30,14 +30,14 @@ namespace QuanoLin.Mobile.Demo
 
         public async Task<ProxyResult<PlantDataDTO>> GetData(AuthToken authToken, string gatewayId, CancellationToken cancellationToken)
         {
-            if (AppState.Get().DemoMode == false)
+            if (AppState.Get.DemoMode == false)
             {
                 return await m_plantDataProxy.GetData(authToken, gatewayId, cancellationToken);
             }
 
-            PlantData plantData = Database.Get().PlantData.Get(gatewayId);
+            PlantData plantData = Database.Get.PlantData.Get(gatewayId);
 
-            await TaskEx.Delay(500, cancellationToken);
+            await Task.Delay(500, cancellationToken);
 
             var plantDataDTO = new PlantDataDTO
                 {
@@ -46,16 +46,16 @@ namespace QuanoLin.Mobile.Demo
                     On                       = plantData.On,
                     RequestedShowers         = plantData.RequestedShowers,
                     GatewayId                = gatewayId,
-                    WaterTemperature         = Probe.Get().Value,
-                    AvailableShowers         = BoilerManagerDemo.Get().AvailableShowers(),
+                    WaterTemperature         = Probe.Get.Value,
+                    AvailableShowers         = BoilerManagerDemo.Get.AvailableShowers(),
                     MaxAvailableShowers      = plantData.MaxAvailableShowers,
                     MaxRequestableShowers    = plantData.MaxRequestableShowers
                 };
 
-            if (BoilerManagerDemo.Get().HeatRequestFor(gatewayId))
+            if (BoilerManagerDemo.Get.HeatRequestFor(gatewayId))
             {
                 plantDataDTO.State = (int)ePlantState.HEATING;
-                plantDataDTO.RemainingTime = BoilerManagerDemo.Get().RemainingTimeFor(gatewayId);
+                plantDataDTO.RemainingTime = BoilerManagerDemo.Get.RemainingTimeFor(gatewayId);
             }
             else
             {
@@ -63,55 +63,55 @@ namespace QuanoLin.Mobile.Demo
                 plantDataDTO.RemainingTime = TimeSpan.Zero;
             }
 
-            plantDataDTO.ProcessedRequestedShowers = BoilerManagerDemo.Get().ProcessedRequestedShowersFor(gatewayId);
+            plantDataDTO.ProcessedRequestedShowers = BoilerManagerDemo.Get.ProcessedRequestedShowersFor(gatewayId);
 
             return new ProxyResult<PlantDataDTO>(true, 200, plantDataDTO);
         }
 
         public async Task<ProxyResult<Null>> SetPlantMode(AuthToken authToken, string gatewayId, eVelisPlantMode mode, eVelisPlantMode oldMode, CancellationToken cancellationToken)
         {
-            if (AppState.Get().DemoMode == false)
+            if (AppState.Get.DemoMode == false)
             {
                 return await m_plantDataProxy.SetPlantMode(authToken, gatewayId, mode, oldMode, cancellationToken);
             }
 
-			await TaskEx.Delay(500, cancellationToken);
+			await Task.Delay(500, cancellationToken);
 
             return new ProxyResult<Null>(true, 200, null);
          }
 
         public async Task<ProxyResult<Null>> Switch(AuthToken authToken, string gatewayId, bool turnOn, CancellationToken cancellationToken)
         {
-            if (false == AppState.Get().DemoMode)
+            if (false == AppState.Get.DemoMode)
             {
                 return await m_plantDataProxy.Switch(authToken, gatewayId, turnOn, cancellationToken);
             }
 
-            await TaskEx.Delay(500, cancellationToken);
+            await Task.Delay(500, cancellationToken);
 
             return new ProxyResult<Null>(true, 200, null);
         }
 
         public async Task<ProxyResult<Null>> SwitchEco(AuthToken authToken, string gatewayId, bool turnOn, CancellationToken cancellationToken)
         {
-            if (false == AppState.Get().DemoMode)
+            if (false == AppState.Get.DemoMode)
             {
                 return await m_plantDataProxy.SwitchEco(authToken, gatewayId, turnOn, cancellationToken);
             }
 
-            await TaskEx.Delay(500, cancellationToken);
+            await Task.Delay(500, cancellationToken);
 
             return new ProxyResult<Null>(true, 200, null);
         }
 
         public async Task<ProxyResult<Null>> SetRequestedShowers(AuthToken authToken, string gatewayId, int newShowers, int oldShowers, CancellationToken cancellationToken)
         {
-            if (false == AppState.Get().DemoMode)
+            if (false == AppState.Get.DemoMode)
             {
                 return await m_plantDataProxy.SetRequestedShowers(authToken, gatewayId, newShowers, oldShowers, cancellationToken);
             }
 
-            await TaskEx.Delay(500, cancellationToken);
+            await Task.Delay(500, cancellationToken);
 
             return new ProxyResult<Null>(true, 200, null);
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using QuanoLin.Mobile.Core.Defines;
 using QuanoLin.Mobile.Core.Operations;
 using UtilsLite;
 using UtilsLite.Diagnostics;

@@ -9,7 +9,6 @@ using UtilsLite;
 using UtilsLite.Diagnostics;
 using UtilsLite.Extensions;
 using UtilsLite.Patterns;
-using Microsoft.Threading.Tasks;
 
 namespace QuanoLin.Mobile.Presentation.Home
 {

@@ -102,7 +102,7 @@ namespace UtilsLite.Patterns.Mvvm {
     }
 
 
-    public void ResetDirty(bool withoutPulse) {
+    public void ResetDirty(bool withoutPulse = false) {
 
       if (withoutPulse) {
         m_isDirty.SetValueWithoutPulse(false);

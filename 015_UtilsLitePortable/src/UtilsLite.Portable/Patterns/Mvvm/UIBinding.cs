@@ -45,7 +45,7 @@ namespace UtilsLite.Patterns.Mvvm   {
         m_toUIElement((TProp)value);
       } else if (m_command != null) {
         var value = m_command.Enabled.Value;
-        m_toUIElement((TProp)value);
+        m_toUIElement((TProp)(object)value);
       }
     }
 

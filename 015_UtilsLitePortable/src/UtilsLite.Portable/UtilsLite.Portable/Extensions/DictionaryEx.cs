@@ -1,6 +1,7 @@
 namespace UtilsLite.Extensions
 {
     using System.Collections.Generic;
+    using System.Collections.ObjectModel;
     using Collections;
     using Diagnostics;
 
@@ -22,6 +23,9 @@ namespace UtilsLite.Extensions
             Check.That<PreCondition>().WithId("150218085034").IsNotNull(self);
             return new ReadOnlyDictionary<TKey, TValue>(self);
         }
+
+        // net10's CollectionExtensions.AsReadOnly(IDictionary) makes dictionary.AsReadOnly() ambiguous: this closer match settles it.
+        public static IDictionary<TKey, TValue> AsReadOnly<TKey, TValue>(this Dictionary<TKey, TValue> self) => AsReadOnly((IDictionary<TKey, TValue>)self);
 
         public static TValue GetValueOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> self, TKey key, TValue defaultValue)
         {

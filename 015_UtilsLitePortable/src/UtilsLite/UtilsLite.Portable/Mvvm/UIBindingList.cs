@@ -49,9 +49,9 @@ namespace UtilsLite.Patterns.Mvvm
 
          //=== Methods......................................................................................
 
-         public OneWayBindingBuilder<TProp> ToUIElement(Action<TProp> action)
+         public OneWayBindingBuilder<TProp> ToUIElement(Action<TProp> set)
             {
-            m_toUIElement = action;
+            m_toUIElement = set;
             return this;
             }
 
@@ -101,9 +101,9 @@ namespace UtilsLite.Patterns.Mvvm
          /// <summary>
          /// Used when the model property and the UI element are of different types.
          /// </summary>
-         public new TwoWayBindingBuilder<TProp> ToUIElement(Action<TProp> action)
+         public new TwoWayBindingBuilder<TProp> ToUIElement(Action<TProp> set)
             {
-            m_toUIElement = action;
+            m_toUIElement = set;
             return this;
             }
          }
@@ -223,7 +223,7 @@ namespace UtilsLite.Patterns.Mvvm
 
       //=== Methods -> implement IUIBindingList .............................................................
 
-      VwModel IUIBindingList.Model
+      public VwModel Model
          {
          get { return m_model; }
          }

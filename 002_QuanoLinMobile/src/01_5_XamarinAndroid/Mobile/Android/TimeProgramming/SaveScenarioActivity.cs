@@ -51,7 +51,7 @@ namespace QuanoLin.Mobile.TimeProgramming
 			foreach (var item in m_database.Value.Scenarios.UserDefined().OrderBy(s=>s.Name))
 				_AddNewScenarioButton(layout, item.Name, item.Name);
 
-			using (var handle = TempDataRegistry.Handle<WeeklyPlan>(Intent.GetStringExtra(IntentKeys.WeeklyPlan)))
+			using (var handle = (TempDataRegistry.Handle<WeeklyPlan>)(Intent.GetStringExtra(IntentKeys.WeeklyPlan)))
 				m_weeklyPlan = handle.GetObject();
 		}
 

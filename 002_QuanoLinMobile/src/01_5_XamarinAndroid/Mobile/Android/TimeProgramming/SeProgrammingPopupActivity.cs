@@ -76,7 +76,7 @@ namespace QuanoLin.Mobile.TimeProgramming
 			FindViewById<TextView> (Resource.Id.weekDayText).Text = SystemCulture.Current.DateTimeFormat.DayNames[(int)dayOfWeek].Capitalize();
 			var adding = Intent.GetBooleanExtra(IntentKeys.Adding, false);
 			m_enableToggleButtons = Intent.GetBooleanExtra(IntentKeys.EnableToggleButtons, false);
-			var handleScheduledShowersArray = TempDataRegistry.Handle<ScheduledShowers[]>(Intent.GetStringExtra (IntentKeys.ScheduledShowersArray));
+			var handleScheduledShowersArray = (TempDataRegistry.Handle<ScheduledShowers[]>)(Intent.GetStringExtra (IntentKeys.ScheduledShowersArray));
 			m_scheduledShowersList.AddRange(handleScheduledShowersArray.GetObject());
 			m_hours[0] = m_scheduledShowersList[0].TimeOfDay.Hours;
 			m_minutes[0] = m_scheduledShowersList[0].TimeOfDay.Minutes;

@@ -19,7 +19,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var result = await m_diagnosticProxy.FtpSetup(authToken, name, cancellationToken);
 
-            if (result.StatusCode == 405)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 if (await authToken.TryRenewAsync(RenewalService,cancellationToken))
                 {

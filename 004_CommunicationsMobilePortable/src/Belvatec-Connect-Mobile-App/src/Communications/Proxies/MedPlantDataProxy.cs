@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using BrineNex.Common.Communications.Models;
 using BrineNex.Common.Communications.Models.Velis;
 using QuanoLin.Mobile.Entities;
+using QuanoLin.Mobile.Communications.Infrastructure.Extensions;
 using UtilsLite;
 using UtilsLite.Diagnostics;
 using UtilsLite.Extensions;

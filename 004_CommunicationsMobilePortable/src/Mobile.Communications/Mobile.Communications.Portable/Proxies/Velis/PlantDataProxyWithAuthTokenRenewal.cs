@@ -25,7 +25,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
     public async Task<ProxyResult<PlantDataDTO>> GetData( AuthToken authToken, string gatewayId, CancellationToken cancellationToken )
     {
       var result = await m_plantProxy.GetData( authToken, gatewayId, cancellationToken );
-      if ( result.StatusCode == 405 && await authToken.TryRenewAsync( RenewalService.Value, cancellationToken ) )
+      if ( result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync( RenewalService.Value, cancellationToken ) )
       {
         result = await m_plantProxy.GetData(authToken, gatewayId, cancellationToken);
       }
@@ -35,7 +35,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
     public async Task<ProxyResult<Null>> SetPlantMode( AuthToken authToken, string gatewayId, eVelisPlantMode mode, eVelisPlantMode oldMode, CancellationToken cancellationToken )
     {
       var result = await m_plantProxy.SetPlantMode( authToken, gatewayId, mode, oldMode, cancellationToken );
-      if ( result.StatusCode == 405 && await authToken.TryRenewAsync( RenewalService.Value, cancellationToken ) )
+      if ( result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync( RenewalService.Value, cancellationToken ) )
       {
         result = await m_plantProxy.SetPlantMode( authToken, gatewayId, mode, oldMode, cancellationToken );
       }
@@ -45,7 +45,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
     public async Task<ProxyResult<Null>> Switch( AuthToken authToken, string gatewayId, bool turnOn, CancellationToken cancellationToken )
     {
       var result = await m_plantProxy.Switch( authToken, gatewayId, turnOn, cancellationToken );
-      if ( result.StatusCode == 405 && await authToken.TryRenewAsync( RenewalService.Value, cancellationToken ) )
+      if ( result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync( RenewalService.Value, cancellationToken ) )
       {
         result = await m_plantProxy.Switch( authToken, gatewayId, turnOn, cancellationToken );
       }
@@ -55,7 +55,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
     public async Task<ProxyResult<Null>> SwitchEco( AuthToken authToken, string gatewayId, bool turnOn, CancellationToken cancellationToken )
     {
       var result = await m_plantProxy.SwitchEco( authToken, gatewayId, turnOn, cancellationToken );
-      if ( result.StatusCode == 405 && await authToken.TryRenewAsync( RenewalService.Value, cancellationToken ) )
+      if ( result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync( RenewalService.Value, cancellationToken ) )
       {
         result = await m_plantProxy.SwitchEco( authToken, gatewayId, turnOn, cancellationToken );
       }
@@ -76,7 +76,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         newShowers,
         oldShowers,
         cancellationToken );
-      if ( result.StatusCode == 405 && await authToken.TryRenewAsync( RenewalService.Value, cancellationToken ) )
+      if ( result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed && await authToken.TryRenewAsync( RenewalService.Value, cancellationToken ) )
       {
         result = await m_plantProxy.SetRequestedShowers(
         authToken,

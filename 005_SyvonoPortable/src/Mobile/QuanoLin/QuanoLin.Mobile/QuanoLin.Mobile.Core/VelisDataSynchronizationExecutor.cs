@@ -8,6 +8,7 @@ using QuanoLin.Mobile.Core.Operations;
 using QuanoLin.Mobile.Entities;
 using QuanoLin.Mobile.Communications;
 using QuanoLin.Mobile.Core.Services;
+using CachePolicies = QuanoLin.Mobile.Core.Services.CachePolicies;
 
 namespace QuanoLin.Mobile.Core
 {

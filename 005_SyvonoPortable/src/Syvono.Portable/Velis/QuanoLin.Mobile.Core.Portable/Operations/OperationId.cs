@@ -106,5 +106,15 @@ namespace QuanoLin.Mobile.Core
     SlpReloadTimeProg,
 		// 52
 		GenericDelegate,
+    // the names the screens use for the operations above
+    ReloadPage = ReloadHome,
+    SeReload = SeReloadHome,
+    ReloadSlpTimeProg = SlpReloadTimeProg,
+    CheckFeatures = ReloadPlantSettings,
+    SeSettingsGetSettings = ReloadPlantSettings,
+    GetSlpAdvSettings = ReloadPlantSettings,
+    PlantSettingsWrite = SavePlantSettings,
+    SeSettingsSetSettings = SavePlantSettings,
+    SaveSlpAdvSettings = SavePlantSettings,
 	}
 }

@@ -31,7 +31,7 @@ namespace QuanoLin.Mobile.Demo
             if (!AppState._.DemoMode)
                 return await m_gwRegistrationProxy.Register(authToken, request, appId, cancellationToken);
 
-            await TaskEx.Delay(Delay, cancellationToken);
+            await Task.Delay(Delay, cancellationToken);
 
             return new ProxyResult<Null>(true, 200, Null.Instance);
         }

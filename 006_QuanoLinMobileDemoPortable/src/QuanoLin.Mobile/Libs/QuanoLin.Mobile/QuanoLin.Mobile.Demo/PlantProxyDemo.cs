@@ -34,7 +34,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await TaskEx.Delay(500, cancellationToken);
+                await Task.Delay(500, cancellationToken);
                 return new ProxyResult<List<VelisPlantDTO>>(true, 200, Database._.Plants.All().Select(Map).ToList());
             }
 
@@ -45,7 +45,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await TaskEx.Delay(500, cancellationToken);
+                await Task.Delay(500, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -56,7 +56,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await TaskEx.Delay(500, cancellationToken);
+                await Task.Delay(500, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -67,7 +67,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await TaskEx.Delay(500, cancellationToken);
+                await Task.Delay(500, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -78,7 +78,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await TaskEx.Delay(500, cancellationToken);
+                await Task.Delay(500, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -89,7 +89,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await TaskEx.Delay(500, cancellationToken);
+                await Task.Delay(500, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -100,7 +100,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await TaskEx.Delay(500, cancellationToken);
+                await Task.Delay(500, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -111,7 +111,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await TaskEx.Delay(500, cancellationToken);
+                await Task.Delay(500, cancellationToken);
                 var items = Database._.FuncStepItems.Where(gatewayId).Select(x => DemoObjMapper._.Map(x, new FuncStepItemDTO())).ToList();
                 return new ProxyResult<List<FuncStepItemDTO>>(true, 200, items);
             }
@@ -145,7 +145,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await TaskEx.Delay(500, cancellationToken);
+                await Task.Delay(500, cancellationToken);
                 return new ProxyResult<Null>(true, 200, Null.Instance);
             }
 
@@ -156,7 +156,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await TaskEx.Delay(500, cancellationToken);
+                await Task.Delay(500, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -168,7 +168,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await TaskEx.Delay(500, cancellationToken);
+                await Task.Delay(500, cancellationToken);
                 return new ProxyResult<GatewayInfoDTO>(true, 200, new GatewayInfoDTO() {IsOnline = true});
             }
 
@@ -179,7 +179,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await TaskEx.Delay(500, cancellationToken);
+                await Task.Delay(500, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -190,7 +190,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await TaskEx.Delay(500, cancellationToken);
+                await Task.Delay(500, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 

@@ -150,7 +150,7 @@ namespace QuanoLin.Mobile.Bridge.WiFiConfiguration
 		{
 			try
 			{
-				var num = DateTimeConverter.Default.ToInt64(DateTime.UtcNow);
+				var num = UtilsLite.DateTimeConverter.Default.ToInt64(DateTime.UtcNow);
 				var url = "http://www.heater-cloud.example/diagnostic/loremipsum?empty=y&rnd=" + num;
 
 				Logger.WriteInfo("Pinging URL " + url);

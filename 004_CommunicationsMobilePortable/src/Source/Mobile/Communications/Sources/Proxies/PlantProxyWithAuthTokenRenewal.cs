@@ -24,7 +24,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<List<VelisPlantDTO>> result = await m_plantProxy.AllMy(authToken, appId, cancellationToken);
 
-            if (result.StatusCode == StatusCode.TOKEN_EXPIRED_MARKER_STATUS_CODE)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 Boolean shouldRetry = await authToken.TryRenewAsync(RenewalService, cancellationToken);
                 if (shouldRetry)
@@ -40,7 +40,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> result = await m_plantProxy.RenamePlant(authToken, gatewayId, plantName, cancellationToken);
 
-            if (result.StatusCode == StatusCode.TOKEN_EXPIRED_MARKER_STATUS_CODE)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 Boolean shouldRetry = await authToken.TryRenewAsync(RenewalService, cancellationToken);
                 if (shouldRetry)
@@ -56,7 +56,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> result = await m_plantProxy.SetLocation(authToken, gatewayId, location, cancellationToken);
 
-            if (result.StatusCode == StatusCode.TOKEN_EXPIRED_MARKER_STATUS_CODE)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 Boolean shouldRetry = await authToken.TryRenewAsync(RenewalService, cancellationToken);
                 if (shouldRetry)
@@ -72,7 +72,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> result = await m_plantProxy.RemovePlant(authToken, gatewayId, cancellationToken);
 
-            if (result.StatusCode == StatusCode.TOKEN_EXPIRED_MARKER_STATUS_CODE)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 Boolean shouldRetry = await authToken.TryRenewAsync(RenewalService, cancellationToken);
                 if (shouldRetry)
@@ -88,7 +88,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> result = await m_plantProxy.SetNotifyOnErrorsPreference(authToken, gatewayId, notify, cancellationToken);
 
-            if (result.StatusCode == StatusCode.TOKEN_EXPIRED_MARKER_STATUS_CODE)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 Boolean shouldRetry = await authToken.TryRenewAsync(RenewalService, cancellationToken);
                 if (shouldRetry)
@@ -104,7 +104,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> result = await m_plantProxy.SetNotifyOnReadyShowersPreference(authToken, gatewayId, notify, cancellationToken);
 
-            if (result.StatusCode == StatusCode.TOKEN_EXPIRED_MARKER_STATUS_CODE)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 Boolean shouldRetry = await authToken.TryRenewAsync(RenewalService, cancellationToken);
                 if (shouldRetry)
@@ -120,7 +120,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> result = await m_plantProxy.SetNotifyOnCondensateTankFullPreference(authToken, gatewayId, notify, cancellationToken);
 
-            if (result.StatusCode == StatusCode.TOKEN_EXPIRED_MARKER_STATUS_CODE)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 Boolean shouldRetry = await authToken.TryRenewAsync(RenewalService, cancellationToken);
                 if (shouldRetry)
@@ -136,7 +136,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<List<FuncStepItemDTO>> result = await m_plantProxy.GetFuncStepItems(authToken, gatewayId, cancellationToken);
 
-            if (result.StatusCode == StatusCode.TOKEN_EXPIRED_MARKER_STATUS_CODE)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 Boolean shouldRetry = await authToken.TryRenewAsync(RenewalService, cancellationToken);
                 if (shouldRetry)
@@ -152,7 +152,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> result = await m_plantProxy.Reset(authToken, gatewayId, type, cancellationToken);
 
-            if (result.StatusCode == StatusCode.TOKEN_EXPIRED_MARKER_STATUS_CODE)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 Boolean shouldRetry = await authToken.TryRenewAsync(RenewalService, cancellationToken);
                 if (shouldRetry)
@@ -168,7 +168,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> result = await m_plantProxy.ConsumptionsSettings(authToken, gatewayId, consumptionSettings, cancellationToken);
 
-            if (result.StatusCode == StatusCode.TOKEN_EXPIRED_MARKER_STATUS_CODE)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 Boolean shouldRetry = await authToken.TryRenewAsync(RenewalService, cancellationToken);
                 if (shouldRetry)
@@ -184,7 +184,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<GatewayInfoDTO> result = await m_plantProxy.GatewayInfo(authToken, gatewayId, cancellationToken);
 
-            if (result.StatusCode == StatusCode.TOKEN_EXPIRED_MARKER_STATUS_CODE)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 Boolean shouldRetry = await authToken.TryRenewAsync(RenewalService, cancellationToken);
                 if (shouldRetry)
@@ -200,7 +200,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> result = await m_plantProxy.SetGmapsLocation(authToken, gatewayId, GoogleMapsData, cancellationToken);
 
-            if (result.StatusCode == StatusCode.TOKEN_EXPIRED_MARKER_STATUS_CODE)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 Boolean shouldRetry = await authToken.TryRenewAsync(RenewalService, cancellationToken);
                 if (shouldRetry)
@@ -216,7 +216,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> result = await m_plantProxy.RenamePlantEtc(authToken, gatewayId, renamePlantEtc, cancellationToken);
 
-            if (result.StatusCode == StatusCode.TOKEN_EXPIRED_MARKER_STATUS_CODE)
+            if (result.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed)
             {
                 Boolean shouldRetry = await authToken.TryRenewAsync(RenewalService, cancellationToken);
                 if (shouldRetry)

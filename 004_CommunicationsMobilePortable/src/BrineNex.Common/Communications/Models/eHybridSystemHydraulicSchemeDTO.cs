@@ -1,0 +1,12 @@
+namespace BrineNex.Common.Communications.Models
+{
+    /// <summary>
+    /// A hybrid system hydraulic scheme (values 0..2), as the wire carries it.
+    /// </summary>
+    /// <remarks>
+    /// The values are those EnumHelperLoader registers; the code names none of them.
+    /// </remarks>
+    public enum eHybridSystemHydraulicSchemeDTO
+    {
+    }
+}

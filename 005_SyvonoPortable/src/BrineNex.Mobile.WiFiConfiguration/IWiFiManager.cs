@@ -1,0 +1,12 @@
+namespace BrineNex.Mobile.WiFiConfiguration
+{
+    public interface IWiFiManager
+    {
+        /// <summary>
+        /// The IP address of the gateway of the WiFi network the phone is connected to.
+        /// </summary>
+        string CurrentGateway();
+
+        void EndScanWiFiNetworks();
+    }
+}

@@ -1,0 +1,10 @@
+namespace UtilsLite
+{
+	/// <summary>
+	/// The outcome of an operation.
+	/// </summary>
+	public interface IResult
+	{
+		bool Success { get; }
+	}
+}

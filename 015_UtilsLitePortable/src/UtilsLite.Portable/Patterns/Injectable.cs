@@ -1,0 +1,48 @@
+namespace UtilsLite.Patterns
+{
+	/// <summary>
+	/// A dependency: <c>public readonly Injectable&lt;IX&gt; X = new Injectable&lt;IX&gt;();</c>, read as <c>X._</c>.
+	/// It resolves through <see cref="InjectableBase.DependencyResolver"/> at its first read (or in the constructor
+	/// of an <see cref="InjectableBase"/>, see there) and keeps the object.
+	/// </summary>
+	public class Injectable<T> : IEarlyLoadable
+	{
+		private readonly object m_locker = new object();
+		private volatile bool m_resolved;
+		private T m_value;
+
+		public T _
+		{
+			get
+			{
+				if ( !m_resolved )
+				{
+					lock ( m_locker )
+					{
+						if ( !m_resolved )
+						{
+							m_value = InjectableBase._Resolve<T>();
+							m_resolved = true;
+						}
+					}
+				}
+				return m_value;
+			}
+		}
+
+		#region OTHER NAMES OF _ (used by the callers)
+		public T Value => _;
+		public T Instance => _;
+		public T Ref => _;
+		public T V => _;
+		public T Get => _;
+		public T GetResult() => _;
+		public T get() => _;
+		#endregion
+
+		void IEarlyLoadable._Load()
+		{
+			var unused = _;
+		}
+	}
+}

@@ -1,0 +1,122 @@
+// Stand-in for Android.Net.Wifi (Android platform): the phone's WiFi, on and connected to a home network; a scan
+// finds the networks listed in QuanoLin.AndroidStandIn.Host.VisibleWifiNetworks, and enabling a configured network
+// connects the phone to it.
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Net;
+using QuanoLin.AndroidStandIn;
+
+namespace Android.Net.Wifi
+{
+    public enum KeyManagementType
+    {
+        None = 0,
+    }
+
+    public class WifiConfiguration : Java.Lang.Object
+    {
+        public string Ssid { get; set; }
+
+        public int NetworkId { get; set; } = -1;
+
+        public Java.Util.BitSet AllowedKeyManagement { get; } = new Java.Util.BitSet();
+    }
+
+    public class WifiInfo : Java.Lang.Object
+    {
+        internal WifiInfo(string ssid)
+        {
+            SSID = ssid;
+        }
+
+        /// <summary>The network's name in double quotes, as Android gives it.</summary>
+        public string SSID { get; }
+
+        public string MacAddress
+        {
+            get { return "a4:5e:60:c1:22:7b"; }
+        }
+    }
+
+    public class ScanResult : Java.Lang.Object
+    {
+        internal ScanResult(string ssid)
+        {
+            Ssid = ssid;
+        }
+
+        public string Ssid { get; }
+    }
+
+    public class WifiManager : Java.Lang.Object
+    {
+        public const string ScanResultsAvailableAction = "android.net.wifi.SCAN_RESULTS";
+
+        private readonly List<WifiConfiguration> m_configured = new List<WifiConfiguration>();
+        private string m_connectedSsid;
+
+        internal WifiManager()
+        {
+            m_connectedSsid = Host.VisibleWifiNetworks.FirstOrDefault();
+        }
+
+        public bool IsWifiEnabled { get; private set; } = true;
+
+        public bool SetWifiEnabled(bool enabled)
+        {
+            IsWifiEnabled = enabled;
+            return true;
+        }
+
+        public WifiInfo ConnectionInfo
+        {
+            get { return new WifiInfo(m_connectedSsid == null ? "<unknown ssid>" : "\"" + m_connectedSsid + "\""); }
+        }
+
+        public DhcpInfo DhcpInfo { get; } = new DhcpInfo();
+
+        public IList<WifiConfiguration> ConfiguredNetworks
+        {
+            get { return m_configured.ToArray(); }
+        }
+
+        public IList<ScanResult> ScanResults
+        {
+            get { return Host.VisibleWifiNetworks.Select(x => new ScanResult(x)).ToArray(); }
+        }
+
+        public int AddNetwork(WifiConfiguration config)
+        {
+            config.NetworkId = m_configured.Count + 1;
+            m_configured.Add(config);
+            return config.NetworkId;
+        }
+
+        public bool EnableNetwork(int netId, bool attemptConnect)
+        {
+            var config = m_configured.FirstOrDefault(x => x.NetworkId == netId);
+            if (config == null)
+            {
+                return false;
+            }
+            if (attemptConnect)
+            {
+                m_connectedSsid = config.Ssid.Trim('"');
+            }
+            return true;
+        }
+
+        public bool SaveConfiguration()
+        {
+            return true;
+        }
+
+        /// <summary>Scans: the registered receivers get ScanResultsAvailableAction after the current work.</summary>
+        public bool StartScan()
+        {
+            Host.Application.SendBroadcast(new Intent(ScanResultsAvailableAction));
+            return true;
+        }
+    }
+}

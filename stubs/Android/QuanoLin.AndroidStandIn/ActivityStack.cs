@@ -1,0 +1,207 @@
+// Stand-in for the Android activity manager: the task's back stack, starting and finishing activities, results, and
+// the lifecycle calls (OnCreate, OnStart, OnResume, OnPause, OnStop, OnDestroy) in the order a phone makes them.
+using System;
+using System.Collections.Generic;
+using Android.App;
+using Android.Content;
+using Android.OS;
+
+namespace QuanoLin.AndroidStandIn
+{
+    /// <summary>Where an activity or fragment is in its lifecycle.</summary>
+    internal enum LifecycleState
+    {
+        Initial = 0,
+        Created = 1,
+        Started = 2,
+        Resumed = 3,
+    }
+
+    internal static class ActivityStack
+    {
+        private static readonly List<Activity> ms_stack = new List<Activity>();
+
+        public static IReadOnlyList<Activity> Activities
+        {
+            get { return ms_stack.ToArray(); }
+        }
+
+        public static Activity Top
+        {
+            get { return ms_stack.Count == 0 ? null : ms_stack[ms_stack.Count - 1]; }
+        }
+
+        /// <summary>Starts the activity of the intent, on the UI thread after the caller's work (as startActivity does).</summary>
+        public static void Start(Context from, Intent intent, int requestCode)
+        {
+            if (intent.ComponentType == null && intent.Action != null)
+            {
+                // Another app of the phone (browser, WiFi settings...) handles it: recorded for the phone to show.
+                Host.ExternalIntents.Add(intent);
+                return;
+            }
+            if (intent.ComponentType == null || !typeof(Activity).IsAssignableFrom(intent.ComponentType))
+            {
+                throw new ActivityNotFoundException("No activity to handle an intent without a class");
+            }
+            var caller = requestCode >= 0 ? from as Activity : null;
+            Host.UiThread.Post(() => _Launch(intent, caller, requestCode));
+        }
+
+        public static void Finish(Activity activity)
+        {
+            if (activity.IsFinishing)
+            {
+                return;
+            }
+            activity.IsFinishing = true;
+            Host.UiThread.Post(() => _Remove(activity));
+        }
+
+        private static void _Launch(Intent intent, Activity caller, int requestCode)
+        {
+            var flags = intent.Flags;
+            if ((flags & ActivityFlags.NewTask) != 0 && (flags & ActivityFlags.ClearTask) != 0)
+            {
+                _RemoveAbove(-1);
+            }
+            else if ((flags & ActivityFlags.ClearTop) != 0)
+            {
+                int index = ms_stack.FindLastIndex(x => x.GetType() == intent.ComponentType);
+                if (index >= 0)
+                {
+                    _RemoveAbove(index);
+                    if ((flags & ActivityFlags.SingleTop) != 0)
+                    {
+                        _NewIntent(ms_stack[index], intent);
+                        return;
+                    }
+                    ms_stack[index].IsFinishing = true;
+                    _Remove(ms_stack[index]);
+                }
+            }
+            else if ((flags & ActivityFlags.SingleTop) != 0 && Top != null && Top.GetType() == intent.ComponentType)
+            {
+                _NewIntent(Top, intent);
+                return;
+            }
+
+            var previous = Top;
+            if (previous != null)
+            {
+                _Pause(previous);
+            }
+
+            var activity = (Activity)Activator.CreateInstance(intent.ComponentType, true);
+            activity.Intent = intent;
+            activity.Caller = caller;
+            activity.RequestCode = requestCode;
+            ms_stack.Add(activity);
+
+            activity.PerformCreate(null);
+            if (!activity.IsFinishing)
+            {
+                activity.PerformStart();
+            }
+            if (!activity.IsFinishing)
+            {
+                activity.PerformResume();
+            }
+
+            if (activity.IsFinishing)
+            {
+                // Finish() during creation: the removal it posted brings the previous activity back.
+                return;
+            }
+            if (previous != null && ms_stack.Contains(previous))
+            {
+                _Stop(previous);
+            }
+        }
+
+        /// <summary>Finishes at once every activity above that index, the top first.</summary>
+        private static void _RemoveAbove(int index)
+        {
+            var above = ms_stack.GetRange(index + 1, ms_stack.Count - index - 1);
+            foreach (var activity in above)
+            {
+                activity.IsFinishing = true;
+            }
+            for (int i = above.Count - 1; i >= 0; i--)
+            {
+                _Remove(above[i]);
+            }
+        }
+
+        private static void _NewIntent(Activity activity, Intent intent)
+        {
+            bool resumed = activity.State == LifecycleState.Resumed;
+            if (resumed)
+            {
+                activity.PerformPause();
+            }
+            activity.PerformNewIntent(intent);
+            if (activity.State < LifecycleState.Started)
+            {
+                activity.PerformStart();
+            }
+            activity.PerformResume();
+        }
+
+        private static void _Remove(Activity activity)
+        {
+            int index = ms_stack.IndexOf(activity);
+            if (index < 0)
+            {
+                return;
+            }
+            bool wasTop = index == ms_stack.Count - 1;
+            ms_stack.RemoveAt(index);
+
+            if (activity.State == LifecycleState.Resumed)
+            {
+                activity.PerformPause();
+            }
+
+            if (activity.Caller != null && activity.Caller.State != LifecycleState.Initial)
+            {
+                activity.Caller.PerformActivityResult(activity.RequestCode, activity.ResultCode, activity.ResultData);
+            }
+
+            if (wasTop && Top != null && !Top.IsFinishing)
+            {
+                if (Top.State < LifecycleState.Started)
+                {
+                    Top.PerformStart();
+                }
+                Top.PerformResume();
+            }
+
+            if (activity.State == LifecycleState.Started)
+            {
+                activity.PerformStop();
+            }
+            if (activity.State == LifecycleState.Created)
+            {
+                activity.PerformDestroy();
+            }
+        }
+
+        private static void _Pause(Activity activity)
+        {
+            if (activity.State == LifecycleState.Resumed)
+            {
+                activity.PerformPause();
+            }
+        }
+
+        private static void _Stop(Activity activity)
+        {
+            if (activity.State == LifecycleState.Started)
+            {
+                activity.PerformSaveInstanceState(new Bundle());
+                activity.PerformStop();
+            }
+        }
+    }
+}

@@ -1,0 +1,201 @@
+using System;
+using System.IO;
+using System.Linq;
+using JsonGen;
+using QuanoLin.Common.TimeProg;
+using QuanoLin.Mobile.Entities;
+using QuanoLin.Mobile.Entities.Cryptography;
+using QuanoLin.Mobile.Repositories.SQLiteDb;
+using QuanoLin.Mobile.Repositories.SQLiteDb.Infrastructure;
+using SQLite;
+using UtilsLite;
+using UtilsLite.Collections;
+using UtilsLite.Patterns;
+using UtilsLite.Serialization;
+using Xunit;
+
+namespace QuanoLin.Tests
+{
+    /// <summary>Parts 007, 009, 010, 013: the entities stored by SqlDatabase in a real SQLite file.</summary>
+    public class SqliteDatabaseTests : IDisposable
+    {
+        #region Services, registered as MyApplication does
+
+        private static string ms_dbFilePath;
+
+        static SqliteDatabaseTests()
+        {
+            // MyApplication.OnCreate: the maps of the JsonGen registries the JSON converter goes through
+            JsonParserRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
+            JsonSerializerRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
+            ArrayParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
+            DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
+
+            var container = TestContainer.Container;
+            // MyApplication: new SQLiteConnectionFactory(m_appPaths.GetDbFilePath(6)); here a new file per test
+            container.Register<ISQLiteConnectionFactory, SQLiteConnectionFactory>(_ => new SQLiteConnectionFactory(ms_dbFilePath), eReuse.PerInstance);
+            container.Register<IClock, TestClock>(_ => new TestClock(), eReuse.PerApp);
+            container.Register<ISqlObjMapper, SqlObjMapper>(_ => new SqlObjMapper(), eReuse.PerApp);
+            container.Register<IJsonConverter, JsonConverter>(_ => new JsonConverter(), eReuse.PerApp);
+            container.Register<ICryptoProvider, XorCryptoProvider>(_ => new XorCryptoProvider(), eReuse.PerApp);
+        }
+
+        private readonly SqlDatabase m_db;
+
+        public SqliteDatabaseTests()
+        {
+            ms_dbFilePath = Path.Combine(Path.GetTempPath(), "QuanoLinTests_" + Guid.NewGuid().ToString("N") + ".db3");
+            m_db = new SqlDatabase();
+        }
+
+        public void Dispose()
+        {
+            m_db.Dispose();
+            File.Delete(ms_dbFilePath);
+        }
+
+        /// <summary>Runs <paramref name="action"/> on another SqlDatabase on the same file, as after a restart of the app.</summary>
+        private static void _Reopened(Action<SqlDatabase> action)
+        {
+            var db = new SqlDatabase();
+            try
+            {
+                action(db);
+            }
+            finally
+            {
+                db.Dispose();
+            }
+        }
+
+        #endregion
+
+        [Fact]
+        public void A_login_and_a_plant_with_its_data_are_stored_read_back_updated_and_removed()
+        {
+            m_db.Logins.AddOrUpdate(new Login { UserName = "anna@example.com", Password = "secret", FirstName = "Anna", AuthToken = "tok" });
+            m_db.Plants.AddOrUpdate(new Plant { GatewayId = "GW1", GatewaySerial = "S1", Name = "Home", WheType = eWheType.SuperEfficient, Currency = eCurrency.Euro, ElectricityCost = 0.21 });
+            m_db.PlantData.AddOrUpdate(new PlantData
+            {
+                GatewayId = "GW1", On = true, Mode = eVelisPlantMode.WeeklyProg, State = eVelisPlantState.Heating2,
+                WaterTemperature = 41.5m, RemainingTime = TimeSpan.FromMinutes(25),
+            });
+
+            _Reopened(db =>
+            {
+                Login login = db.Logins.TryGet("anna@example.com");
+                Assert.Equal(("secret", "Anna", "tok"), (login.Password, login.FirstName, login.AuthToken));
+                Plant plant = db.Plants.Get("GW1");
+                Assert.Equal(("Home", eWheType.SuperEfficient, eCurrency.Euro, (double?)0.21), (plant.Name, plant.WheType, plant.Currency, plant.ElectricityCost));
+                PlantData data = db.PlantData.Get("GW1");
+                Assert.Equal((true, eVelisPlantMode.WeeklyProg, eVelisPlantState.Heating2, 41.5m, TimeSpan.FromMinutes(25)),
+                             (data.On, data.Mode, data.State, data.WaterTemperature, data.RemainingTime));
+
+                Assert.True(db.Plants.TryUpdate("GW1", x => x.Name = "Cottage"));
+                db.PlantData.AddOrUpdate(new PlantData { GatewayId = "GW1", Mode = eVelisPlantMode.Night });
+            });
+
+            _Reopened(db =>
+            {
+                Assert.Equal("Cottage", db.Plants.Get("GW1").Name);
+                Assert.Equal((false, eVelisPlantMode.Night), (db.PlantData.Get("GW1").On, db.PlantData.Get("GW1").Mode));
+
+                Assert.True(db.PlantData.Remove(db.PlantData.Get("GW1")));
+                Assert.True(db.Plants.Remove(db.Plants.Get("GW1")));
+                Assert.False(db.Plants.Remove(new Plant { GatewayId = "GW1", GatewaySerial = "S1" }));
+            });
+
+            Assert.Null(m_db.Plants.TryGet("GW1"));
+            Assert.Null(m_db.PlantData.TryGet("GW1"));
+            Assert.Single(m_db.Logins.All());
+        }
+
+        [Fact]
+        public void A_transaction_that_is_not_committed_leaves_nothing()
+        {
+            using (m_db.BeginTransaction())
+            {
+                m_db.Plants.AddOrUpdate(new Plant { GatewayId = "GW1", GatewaySerial = "S1" });
+                m_db.PlantData.AddOrUpdate(new PlantData { GatewayId = "GW1", Mode = eVelisPlantMode.Manual });
+            }
+            using (var t = m_db.BeginTransaction())
+            {
+                m_db.Plants.AddOrUpdate(new Plant { GatewayId = "GW2", GatewaySerial = "S2" });
+                t.Commit();
+            }
+
+            Assert.Null(m_db.Plants.TryGet("GW1"));
+            Assert.Null(m_db.PlantData.TryGet("GW1"));
+            Assert.Equal(new[] { "GW2" }, m_db.Plants.All().Select(x => x.GatewayId));
+        }
+
+        [Fact]
+        public void The_login_of_the_last_sign_in_is_the_most_recent_and_SignOut_keeps_it_without_its_secrets()
+        {
+            // AuthService.SignIn: Logins.RemoveAll() then AddOrUpdate(the new login)
+            m_db.Logins.RemoveAll();
+            m_db.Logins.AddOrUpdate(new Login { UserName = "anna@example.com", Password = "a", AuthToken = "tok-a", AuthTokenObtainedOn = DateTime.UtcNow });
+            Assert.Equal("anna@example.com", m_db.Logins.TryGetMostRecent().UserName);
+            m_db.Logins.RemoveAll();
+            m_db.Logins.AddOrUpdate(new Login
+            {
+                UserName = "bob@example.com", Password = "b", AuthToken = "tok-b", AuthTokenObtainedOn = DateTime.UtcNow,
+                PushNotificationsToken = "push", RegisteredForPushNotificationsOn = DateTime.UtcNow,
+            });
+
+            Login recent = m_db.Logins.TryGetMostRecent();
+            Assert.Equal(("bob@example.com", "tok-b"), (recent.UserName, recent.AuthToken));
+            Assert.True(recent.RememberMe());
+
+            // AuthService.SignOut
+            m_db.Logins.SignOut();
+
+            _Reopened(db =>
+            {
+                Login kept = Assert.Single(db.Logins.All());
+                Assert.Equal("bob@example.com", db.Logins.TryGetMostRecent().UserName);
+                Assert.False(kept.RememberMe());
+                Assert.True(string.IsNullOrEmpty(kept.AuthToken));
+                Assert.Null(kept.AuthTokenObtainedOn);
+                Assert.Null(kept.PushNotificationsToken);
+                Assert.Null(kept.RegisteredForPushNotificationsOn);
+            });
+        }
+
+        [Fact]
+        public void A_weekly_plan_survives_its_json_column()
+        {
+            var plan = new WeeklyPlan();
+            plan[DayOfWeek.Monday].AddShowers(TimeSpan.FromHours(7), 2);
+            plan[DayOfWeek.Monday].Add(new ScheduledShowers { TimeOfDay = new TimeSpan(21, 30, 0), Quantity = 1, Temperature = 45.5m });
+            plan[DayOfWeek.Saturday].AddShowers(TimeSpan.FromHours(9), 3);
+            m_db.TimeProgs.AddOrUpdate(new TimeProg { GatewayId = "GW1", WeeklyPlan = plan });
+
+            _Reopened(db =>
+            {
+                WeeklyPlan read = db.TimeProgs.Get("GW1").WeeklyPlan;
+                foreach (DayOfWeek day in Enum.GetValues(typeof(DayOfWeek)))
+                    Assert.Equal(plan[day], read[day]);
+                Assert.Equal(45.5m, read[DayOfWeek.Monday].Single(x => x.Quantity == 1).Temperature);
+            });
+        }
+
+        #region Stand-ins
+
+        /// <summary>Stands in for JavaClock (part 002, Android).</summary>
+        private sealed class TestClock : IClock
+        {
+            public DateTime UtcNow => DateTime.UtcNow;
+            public DateTime Now => DateTime.Now;
+        }
+
+        /// <summary>Stands in for AesCryptoProvider (part 003, Android): reversible and deterministic, as the stored keys need.</summary>
+        private sealed class XorCryptoProvider : ICryptoProvider
+        {
+            public byte[] Encrypt(byte[] bytesToEncrypt) => bytesToEncrypt.Select(b => (byte)(b ^ 0x5A)).Reverse().ToArray();
+            public byte[] Decrypt(byte[] encryptedBytes) => encryptedBytes.Reverse().Select(b => (byte)(b ^ 0x5A)).ToArray();
+        }
+
+        #endregion
+    }
+}
