@@ -38,7 +38,6 @@ namespace QuanoLin.Tests
         private static SqlDatabase ms_db;
         private static AppState    ms_appState;
         private static Cloud       ms_accountProxy, ms_mobileAppProxy, ms_plantProxy;
-        private static readonly TestClock ms_clock = new TestClock();
 
         static CoreServicesTests()
         {
@@ -49,12 +48,11 @@ namespace QuanoLin.Tests
             ArrayParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
             DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
 
-            var container = new FastIocContainer(24);
+            var container = TestContainer.Container;
             // the database and the state are new for each test
-            container.Register<ISQLiteConnectionFactory, SQLiteConnectionFactory>(_ => new SQLiteConnectionFactory(ms_dbFilePath), eReuse.PerInstance);
             container.Register<IDatabase, SqlDatabase>(_ => ms_db, eReuse.PerInstance);
             container.RegisterSelf(_ => ms_appState, eReuse.PerInstance);
-            container.Register<IClock, TestClock>(_ => ms_clock, eReuse.PerApp);
+            container.Register<IClock, TestClock>(_ => new TestClock(), eReuse.PerApp);
             container.Register<ISqlObjMapper, SqlObjMapper>(_ => new SqlObjMapper(), eReuse.PerApp);
             container.Register<IJsonConverter, JsonConverter>(_ => new JsonConverter(), eReuse.PerApp);
             container.Register<ICoreObjMapper, CoreObjMapper>(_ => new CoreObjMapper(), eReuse.PerApp);
@@ -72,12 +70,13 @@ namespace QuanoLin.Tests
             container.Register<IDemoEnvironment, IDemoEnvironment>(_ => Cloud.Of<IDemoEnvironment>(("IsDemoUser", a => false)).As<IDemoEnvironment>(), eReuse.PerApp);
             container.Register<ICloudNotificationEnrollerFactory, ICloudNotificationEnrollerFactory>(_ => Cloud.Of<ICloudNotificationEnrollerFactory>(
                 ("Create", a => Cloud.Of<ICloudNotificationEnroller>(("Enroll", b => Task.FromResult(ResultInfo.Success()))).As<ICloudNotificationEnroller>())).As<ICloudNotificationEnrollerFactory>(), eReuse.PerApp);
-            InjectableBase.DependencyResolver.TryInitialize(container.Resolver());
         }
 
         public CoreServicesTests()
         {
             ms_dbFilePath = Path.Combine(Path.GetTempPath(), "QuanoLinCoreTests_" + Guid.NewGuid().ToString("N") + ".db3");
+            // registered here, not once: other test classes register their own database file in the one container
+            TestContainer.Container.Register<ISQLiteConnectionFactory, SQLiteConnectionFactory>(_ => new SQLiteConnectionFactory(ms_dbFilePath), eReuse.PerInstance);
             ms_db = new SqlDatabase();
             ms_appState = new AppState();
             ms_accountProxy = Cloud.Of<IAccountProxy>(("Login", a => _Ok(new LoginResultDTO_V2 { AuthToken = "new-token", Account = new AccountDTO { FirstName = "Anna" } })));
@@ -114,7 +113,8 @@ namespace QuanoLin.Tests
         [InlineData(36, "new-token", 1)]
         public async Task SignIn_ReusesARememberedTokenYoungerThan35Hours_AndSignsInAgainWhenOlder(int tokenAgeHours, string expectedToken, int cloudLogins)
         {
-            ms_db.Logins.AddOrUpdate(new Login { UserName = "anna@example.com", Password = "secret", AuthToken = "old-token", AuthTokenObtainedOn = ms_clock.UtcNow.AddHours(-tokenAgeHours) });
+            var obtainedOn = new Injectable<IClock>()._.UtcNow.AddHours(-tokenAgeHours);
+            ms_db.Logins.AddOrUpdate(new Login { UserName = "anna@example.com", Password = "secret", AuthToken = "old-token", AuthTokenObtainedOn = obtainedOn });
 
             var result = await new AuthService().SignIn("anna@example.com", "secret", CancellationToken.None);
 
@@ -204,8 +204,8 @@ namespace QuanoLin.Tests
         /// <summary>Stands in for JavaClock (part 002, Android).</summary>
         private sealed class TestClock : IClock
         {
-            public DateTime UtcNow { get; } = new DateTime(2026, 12, 10, 12, 0, 0, DateTimeKind.Utc);
-            public DateTime Now => UtcNow.ToLocalTime();
+            public DateTime UtcNow => DateTime.UtcNow;
+            public DateTime Now => DateTime.Now;
         }
 
         #endregion

@@ -42,15 +42,13 @@ namespace QuanoLin.Tests
         [Fact]
         public void An_Injectable_field_resolves_through_the_resolver_InjectableBase_holds()
         {
-            var container = new FastIocContainer(4);
-            container.Register<IClock, FixedClock>(_ => new FixedClock(), eReuse.PerApp);
-            // both settings hold for the whole process: another test may have set the resolver already (with its own IClock)
+            TestContainer.Container.Register<IProbe, Probe>(_ => new Probe(), eReuse.PerApp);
+            // set for the whole process, as MyApplication sets it
             InjectableBase.EarlyLoadingDisabled.TryInitialize(true);
-            InjectableBase.DependencyResolver.TryInitialize(container.Resolver());
 
-            var holder = new ClockUser();
+            var holder = new ProbeUser();
 
-            Assert.Same(InjectableBase.DependencyResolver._.Resolve<IClock>(), holder.Clock._);
+            Assert.Same(InjectableBase.DependencyResolver._.Resolve<IProbe>(), holder.Probe._);
         }
 
         private sealed class FixedClock : IClock
@@ -59,9 +57,17 @@ namespace QuanoLin.Tests
             public DateTime Now { get { return UtcNow.ToLocalTime(); } }
         }
 
-        private sealed class ClockUser : InjectableBase
+        private interface IProbe
         {
-            public readonly Injectable<IClock> Clock = new Injectable<IClock>();
+        }
+
+        private sealed class Probe : IProbe
+        {
+        }
+
+        private sealed class ProbeUser : InjectableBase
+        {
+            public readonly Injectable<IProbe> Probe = new Injectable<IProbe>();
         }
     }
 }

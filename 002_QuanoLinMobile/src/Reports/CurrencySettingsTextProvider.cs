@@ -1,6 +1,6 @@
 using BrineNex.Mobile.Presentation.Reports;
 
-namespace QuanoLin.Mobile.Screens.Reports
+namespace QuanoLin.Mobile.Infrastructure
 {
     public class CurrencySettingsTextProvider : ICurrencySettingsTextProvider
     {

@@ -5,7 +5,7 @@ using UtilsLite;
 using Android.Content;
 
 
-namespace QuanoLin.Mobile.Screens
+namespace QuanoLin.Mobile.Infrastructure
 {    
     public class CurrencyTextProvider : ICurrencyTextProvider
     {

@@ -209,7 +209,12 @@ namespace Android.Content
         /// <summary>Delivers the intent, on the UI thread, to every registered receiver whose filter has its action.</summary>
         public void SendBroadcast(Intent intent)
         {
-            var context = this;
+            Deliver(this, intent);
+        }
+
+        /// <summary>Delivers a broadcast (of the app or of the phone's system) to the registered receivers, after the current UI work.</summary>
+        internal static void Deliver(Context context, Intent intent)
+        {
             Host.UiThread.Post(() =>
             {
                 List<BroadcastReceiver> receivers = new List<BroadcastReceiver>();

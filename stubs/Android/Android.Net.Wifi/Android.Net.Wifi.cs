@@ -115,7 +115,7 @@ namespace Android.Net.Wifi
         /// <summary>Scans: the registered receivers get ScanResultsAvailableAction after the current work.</summary>
         public bool StartScan()
         {
-            Host.Application.SendBroadcast(new Intent(ScanResultsAvailableAction));
+            Context.Deliver(Host.Application, new Intent(ScanResultsAvailableAction));
             return true;
         }
     }

@@ -13,8 +13,6 @@ using BrineNex.Common.Communications.Models;
 using QuanoLin.Mobile.Communications.Proxies;
 using QuanoLin.Mobile.Core;
 using QuanoLin.Mobile.Core.Services;
-using QuanoLin.Mobile.Demo.Engineering;
-using QuanoLin.Mobile.Demo.Infrastructure.Configuration;
 using QuanoLin.Mobile.Entities;
 using QuanoLin.Mobile.Entities.Repos;
 using QuanoLin.Mobile.Infrastructure;

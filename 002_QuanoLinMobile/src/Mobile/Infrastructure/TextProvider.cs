@@ -4,7 +4,6 @@ using Android.App;
 using Android.Content;
 using Android.Bluetooth;
 using UtilsLite.Droid;
-using QuanoLin.Mobile.Core.Constants;
 
 namespace QuanoLin.Mobile.Infrastructure
 {

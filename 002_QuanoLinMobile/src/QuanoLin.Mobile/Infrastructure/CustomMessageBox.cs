@@ -170,6 +170,20 @@ namespace QuanoLin.Mobile.Infrastructure
             Task.Delay(longDuration ? 3500 : 2000).ContinueWith(t => m_toastShown = false);
         }
 
+        /// <inheritdoc/>
+        public IDisposable ShowWait(Context context, System.Threading.CancellationTokenSource cancellationTokenSource, string msg = null)
+        {
+            Check.That<PreCondition>().WithId("261210181501").IsNotNull(context);
+
+            var dialog = WaitDialog.Create(context, cancellationTokenSource, msg);
+
+            return UtilsLite.Patterns.DisposableAction.Create(dialog.Show, () =>
+            {
+                dialog.Dismiss();
+                dialog.Dispose();
+            });
+        }
+
         #endregion
 
     }

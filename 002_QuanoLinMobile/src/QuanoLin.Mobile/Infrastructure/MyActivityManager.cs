@@ -65,7 +65,7 @@ namespace QuanoLin.Mobile.Infrastructure
             {
                 if (!RuntimePermissionsHelper.HasAccessFineLocationRuntimePermissions(Application.Context) || GeolocationManager._.IsGeolocationActive() == false) //Android requires location permissions when scanning for wifi since Android Pie
                 {
-                    new RemoteGwThermoSsidProbingService().ProbeAsync().FireAndForget();
+                    new RemoteGwThermoSsidProbingService().ProbeAsync(System.Threading.CancellationToken.None).FireAndForget();
                 }
             }
 

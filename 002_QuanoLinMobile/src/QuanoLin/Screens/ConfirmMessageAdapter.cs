@@ -4,7 +4,7 @@ using Android.Content;
 using UtilsLite.Patterns;
 using UtilsLite.Patterns.Mvvm;
 
-namespace QuanoLin.Mobile.Screens
+namespace QuanoLin.Mobile.Infrastructure
 {
     public class ConfirmMessageAdapter : IConfirmMessage
     {

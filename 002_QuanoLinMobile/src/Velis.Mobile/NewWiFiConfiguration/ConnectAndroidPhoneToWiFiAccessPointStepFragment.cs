@@ -34,7 +34,7 @@ namespace QuanoLin.Mobile.NewWiFiConfiguration
                 .ToUIElement(enabled => linkSkipWiFiConfig.Visible(enabled))
                 .Add();
 
-            var linkActiveColor = Resources.GetString(QuanoLin.Mobile.Infrastructure.Resource.string_.WiFiCfgCounterBalance_WhatAreYouDoing_HtmlText_Fmt);
+            var linkActiveColor = Resources.GetString(Resource.String.WiFiCfgCounterBalance_WhatAreYouDoing_HtmlText_Fmt);
             linkSkipWiFiConfig.TextFormatted = Html.FromHtml(linkActiveColor.FormatMe(QuanoLin.Mobile.Infrastructure.MyLink.WiFiCfg.SkipWiFiConfig));
             linkSkipWiFiConfig.MovementMethod = Android.Text.Method.LinkMovementMethod.Instance;
 

@@ -202,21 +202,17 @@ namespace QuanoLin.Mobile
 
                     switch (loginResult.Result)
                     {
-                        case eLoginWorkflowResult.UserNotConfirmed:
-                            MessageBox.ShowInfo(this, Resources.GetText(Resource.String.LoginResult_UserNotConfirmed));
-                            break;
-
-                        case eLoginWorkflowResult.UserNotExist:
+                        case eLoginWorkflowResult.AuthFailed:
                             MessageBox.ShowInfo(this, Resources.GetText(Resource.String.LoginResult_UserNotFound));
                             break;
 
-                        case eLoginWorkflowResult.GatewayUnconfigured:
+                        case eLoginWorkflowResult.NoPlants:
                             WifiConfigWizardActivity.StartMe(this);
                             Finish();
                             break;
 
-                        case eLoginWorkflowResult.UnclaimedError:
-                        case eLoginWorkflowResult.Obsolescence:
+                        case eLoginWorkflowResult.ServerError:
+                        case eLoginWorkflowResult.AppRequiresUpgrade:
                             CommunicationErrorActivity.StartMe(this,
                                                                loginResult.GatewayId,
                                                                loginResult.GatewaySerial,
@@ -224,7 +220,7 @@ namespace QuanoLin.Mobile
                         Finish();
                             break;
 
-                        case eLoginWorkflowResult.GatewayNotConnectedError:
+                        case eLoginWorkflowResult.GatewayOffline48H:
                             CommunicationErrorActivity.StartMe(this,
                                                                loginResult.GatewayId,
                                                                loginResult.GatewaySerial,
@@ -232,7 +228,7 @@ namespace QuanoLin.Mobile
                             Finish();
                             break;
 
-                        case eLoginWorkflowResult.GatewayIsInUnknownState:
+                        case eLoginWorkflowResult.GatewayOffline:
                             CommunicationErrorActivity.StartMe(this,
                                                                loginResult.GatewayId,
                                                                loginResult.GatewaySerial,
@@ -240,14 +236,14 @@ namespace QuanoLin.Mobile
                             Finish();
                             break;
 
-                        case eLoginWorkflowResult.ForceUpdate:
+                        case eLoginWorkflowResult.MissingPlant:
                             AppLauncherActivity.StartAsRoot(this, false);
                             Finish();
                             break;
 
                         case eLoginWorkflowResult.Success:
-                        case eLoginWorkflowResult.NoPlantsAkaFistLogin:
-                            if (loginResult.Result == eLoginWorkflowResult.NoPlantsAkaFistLogin)
+                        case eLoginWorkflowResult.MultiPlant:
+                            if (loginResult.Result == eLoginWorkflowResult.MultiPlant)
                                 ChoosePlantActivity.StartMe(this, true);
                             else if (loginResult.Result == eLoginWorkflowResult.Success)
                                 MainActivity.StartAsRoot(this, loginResult.GatewayId, Database._);

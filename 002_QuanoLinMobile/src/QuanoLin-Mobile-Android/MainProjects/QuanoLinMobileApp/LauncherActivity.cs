@@ -1,7 +1,4 @@
-using QuanoLin.Viewers.Android.QuanoLinMobileApp.DialogFragments;
-using QuanoLin.Mobile.DialogFragments;
 using QuanoLin.Mobile.Infrastructure;
-using QuanoLin.Mobile.Modules;
 using UtilsLite;
 using UtilsLite.Diagnostics;
 using UtilsLite.Patterns;
@@ -10,8 +7,6 @@ using Android.OS;
 using Android.Views;
 using Android.App;
 using Android.Widget;
-using QuanoLin.Mobile.Core.Presenters;
-using QuanoLin.Mobile.Presentation.Presenters;
 
 namespace QuanoLin.Mobile
 {

@@ -6,24 +6,20 @@ using Android.Support.V4.Content;
 using QuanoLin.Mobile.Core.Services;
 using QuanoLin.Mobile.Entities;
 using QuanoLin.Mobile.Infrastructure;
-using QuanoLin.Viewers.Android.QuanoLinMobileApp.Controls;
 using UtilsLite;
 using UtilsLite.Diagnostics;
 using UtilsLite.Droid;
 using UtilsLite.Patterns;
 using UtilsLite.Reflection;
-using ListView = QuanoLin.Viewers.Android.QuanoLinMobileApp.Controls.ListView;
 using Math = System.Math;
 using Animation = Android.Views.Animations.Animation;
 
 using Android.OS;
 using Android.Views;
 using Android.Views.Animations;
-using QuanoLin.Mobile.Presentation.Presenters;
 using Android.Widget;
-using QuanoLin.Mobile.WidgetsLib.Droid;
 
-namespace QuanoLin.Mobile.Controls
+namespace QuanoLin.Mobile
 {
 
     public class ShowersFragment : FragmentBase<ShowersFragment.MyState>, View.IOnTouchListener

@@ -17,9 +17,6 @@ using BrineNex.Mobile.Presentation.Reports;
 using BrineNex.Mobile.WiFiConfiguration;
 using QuanoLin.Mobile.Bridge;
 using QuanoLin.Mobile.Bridge.Cryptography;
-using QuanoLin.Mobile.Bridge.Communications;
-using QuanoLin.Mobile.Bridge.Communications.Broker;
-using QuanoLin.Mobile.Bridge.Communications.Proxies;
 using QuanoLin.Mobile.Bridge.WiFiConfiguration;
 using QuanoLin.Mobile.Communications;
 using QuanoLin.Mobile.CloudMessages;
@@ -69,6 +66,7 @@ using UtilsLite.Patterns;
 using UtilsLite.Serialization;
 using UtilsLite.Threading;
 using SQLite;
+using JsonSerializer = QuanoLin.Mobile.Infrastructure.JsonSerializer;
 
 namespace QuanoLin.Mobile
 {
@@ -94,7 +92,7 @@ namespace QuanoLin.Mobile
         private readonly int m_sdkVersion = (int)Build.VERSION.SdkInt;
         private readonly string m_manufacturer = Build.Manufacturer;
         private readonly string m_model = Build.Model;
-        private readonly SecureStore m_secureStore = new SecureStore(AppId, useHardwareStore: true);
+        private readonly SecureStore m_secureStore = new SecureStore(AppId, isAndroid: true);
 
         public MyApplication(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
         {
@@ -115,7 +113,7 @@ namespace QuanoLin.Mobile
 
             InjectableBase.ReflectionDisabled.TryInitialize(true);
 
-            EnumMapper.MapFactory.Value = new NotThreadSafeMapFactory(initialCapacity: 23);
+            EnumMapper.MapFactory.Value = new NotThreadSafeMapFactory(capacity: 23);
             EnumHelper.MapFactory.Value = new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 79);
             JsonParserRegistry.MapFactory.Value = new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 29);
             JsonSerializerRegistry.MapFactory.Value = new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 29);

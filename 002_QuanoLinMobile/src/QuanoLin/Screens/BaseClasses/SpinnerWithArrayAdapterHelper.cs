@@ -3,7 +3,7 @@ using Android.Widget;
 using Java.Lang;
 using UtilsLite.Diagnostics;
 
-namespace QuanoLin.Mobile.Screens.BaseClasses
+namespace QuanoLin.Mobile.Infrastructure
 {
     public class SpinnerItem<TValue> : Java.Lang.Object
     {

@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using QuanoLin.Mobile.Core.Configuration;
 using UtilsLite.Patterns;
 
-namespace QuanoLin.Mobile.Screens.BaseClasses
+namespace QuanoLin.Mobile.Infrastructure
 {
     public static class UIHelper
     {

@@ -15,7 +15,7 @@ using UtilsLite.Extensions;
 using UtilsLite.Patterns;
 using UtilsLite.Patterns.Mvvm;
 
-namespace QuanoLin.Mobile.Screens.Places
+namespace QuanoLin.Mobile.Infrastructure
 {
     [Activity(Theme = "@style/PlacesSearchTheme"
         , WindowSoftInputMode = SoftInput.StateVisible

@@ -7,7 +7,7 @@ using UtilsLite.Diagnostics;
 
 namespace QuanoLin.Mobile.Presentation.Home
 {
-    internal class HomeCommand : IHomeCommand
+    internal class HomeCommand : IHomeCommand, IEnablable
     {
         private readonly eHomeCmdId m_id;
         private readonly Func<Object[], AsyncOperationBase> m_factory;

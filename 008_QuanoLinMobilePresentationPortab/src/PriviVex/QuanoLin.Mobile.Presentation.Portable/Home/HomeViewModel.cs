@@ -76,7 +76,7 @@ namespace QuanoLin.Mobile.Presentation.Home
                 RequestedShowers = plantData.ProcessedRequestedShowers;
                 AvailableShowers = plantData.AvailableShowers;
                 WaterTemperature = plantData.WaterTemperature;
-                Heating = plantData.State != PlantData.ePlantState.DontHeat;
+                Heating = plantData.State != eVelisPlantState.Idle;
                 if (On == false)
                 {
                     RemainingTimeText = RemainingTimeTextProvider._.OffWithReadyShowers(AvailableShowers);

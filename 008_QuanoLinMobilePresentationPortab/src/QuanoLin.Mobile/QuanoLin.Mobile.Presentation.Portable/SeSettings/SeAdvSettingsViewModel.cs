@@ -12,6 +12,7 @@ using UtilsLite;
 using UtilsLite.Extensions;
 using UtilsLite.Patterns;
 using UtilsLite.Patterns.Mvvm;
+using CachePolicies = QuanoLin.Mobile.Core.Services.CachePolicies;
 
 #pragma warning disable CS4014
 namespace QuanoLin.Mobile.Presentation.SeSettings

@@ -12,6 +12,7 @@ using UtilsLite;
 using UtilsLite.Extensions;
 using UtilsLite.Patterns;
 using UtilsLite.Patterns.Mvvm;
+using CachePolicies = QuanoLin.Mobile.Core.Services.CachePolicies;
 
 namespace QuanoLin.Mobile.Presentation.MedSettings
 {

@@ -4,7 +4,7 @@ using QuanoLin.Mobile.Presentation.SlpSettings;
 using UtilsLite.Extensions;
 using UtilsLite.Reflection;
 
-namespace QuanoLin.Mobile.Screens.BaseClasses.SlpAdvBasePage
+namespace QuanoLin.Mobile.Infrastructure
 {
     public class SlpAdvSettingsTextProvider : ISlpAdvSettingsTextProvider
     {

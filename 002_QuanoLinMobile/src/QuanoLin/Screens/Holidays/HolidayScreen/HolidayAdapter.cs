@@ -15,7 +15,7 @@ using UtilsLite.Diagnostics;
 using UtilsLite.Patterns;
 using QuanoLin.Mobile.Presentation.Styles;
 
-namespace QuanoLin.Mobile.Screens.Holidays.HolidayScreen
+namespace QuanoLin.Mobile.Infrastructure
 {
     public class HolidayAdapter : BaseAdapter<DateTime>, AbsListView.IOnScrollListener
     {

@@ -22,7 +22,6 @@ using QuanoLin.Mobile.Core.Operations;
 using QuanoLin.Mobile.Core.Services;
 using QuanoLin.Mobile.Entities;
 using QuanoLin.Mobile.Entities.Repos;
-using QuanoLin.Mobile.Entities.Repos.Queries;
 using QuanoLin.Mobile.Infrastructure;
 using QuanoLin.Mobile.Presentation.DroidViewStates;
 using UtilsLite;

@@ -80,28 +80,28 @@ namespace QuanoLin.Mobile
                     LoginWorkflowResult result = await LoginWorkflow._.CompleteLogin(id, cts.Token);
                     switch (result.Result)
                     {
-                        case eLoginWorkflowResult.Error:
-                        case eLoginWorkflowResult.AlarmInvalidRegOrServerError:
+                        case eLoginWorkflowResult.ServerError:
+                        case eLoginWorkflowResult.BusAccessError:
                             CommunicationErrorActivity.StartMe(this, result.GatewayId, result.GatewaySerial, CommunicationErrorActivity.eErrorType.ServerError);
                             Finish();
                             break;
 
-                        case eLoginWorkflowResult.Offline48H:
+                        case eLoginWorkflowResult.GatewayOffline48H:
                             CommunicationErrorActivity.StartMe(this, result.GatewayId, result.GatewaySerial, CommunicationErrorActivity.eErrorType.Offline48H);
                             Finish();
                             break;
 
-                        case eLoginWorkflowResult.Offline:
+                        case eLoginWorkflowResult.GatewayOffline:
                             CommunicationErrorActivity.StartMe(this, result.GatewayId, result.GatewaySerial, CommunicationErrorActivity.eErrorType.Offline);
                             Finish();
                             break;
 
-                        case eLoginWorkflowResult.AlarmRecoveryToTile:
+                        case eLoginWorkflowResult.MissingPlant:
                             AppLauncherActivity.StartAsRoot(this, false);
                             Finish();
                             break;
 
-                        case eLoginWorkflowResult.OK:
+                        case eLoginWorkflowResult.Success:
                             MainActivity.StartAsRoot(this, result.GatewayId, Database._);
                             break;
                         default:

@@ -9,11 +9,11 @@ namespace QuanoLin.Mobile.Core.Services
   public interface IAuthService
   {
     Task<IResultInfo<AuthToken>> SignIn(string usr, string pwd, CancellationToken cancellationToken);
-    Task<IResultInfo<Null>> SignOut(bool unsubscribeFromPushNotifications, CancellationToken cancellationToken);
+    Task<IResultInfo<Null>> SignOut(bool unsubscribeFromPushNotifications = true, CancellationToken cancellationToken = default(CancellationToken));
 
     Option<AuthToken> CreateAuthToken(Login login);
     Task<IResultInfo<Null>> AcceptGdprTermsAndConds(AuthToken authToken, CancellationToken cancellationToken);
 
-    void NotifyNewMobileAppUserSessionIfNeeded(CancellationToken cancellationToken);
+    void NotifyNewMobileAppUserSessionIfNeeded(CancellationToken cancellationToken = default(CancellationToken));
   }
 }

@@ -35,7 +35,9 @@ namespace QuanoLin.Mobile.Demo
             if (AppState._.DemoMode)
             {
                 await Task.Delay(500, cancellationToken);
-                return new ProxyResult<List<VelisPlantDTO>>(true, 200, Database._.Plants.All().Select(Map).ToList());
+                // the product registration user has no plant yet
+                var plants = Environment._.IsRegisterProductUser(authToken.UserName) ? new List<VelisPlantDTO>() : Database._.Plants.All().Select(Map).ToList();
+                return new ProxyResult<List<VelisPlantDTO>>(true, 200, plants);
             }
 
             return await m_plantProxy.AllMy(authToken, appId, cancellationToken);
@@ -136,7 +138,7 @@ namespace QuanoLin.Mobile.Demo
                 SystemType = eGwSystemTypeDTO.Velis,
                 UtcOffset = x.UtcOffset,
                 WeatherProvider = eWeatherProviderDTO.NoProvider,
-                ConsumptionsSettings = new ConsumptionsSettingsDTO() {Currency = x.Currency, ElectricityCost = x.ElectricityCost, },
+                ConsumptionsSettings = new ConsumptionsSettingsDTO() {Currency = EnumMapper.Map(x.Currency).To<eCurrencyDTO>(false), ElectricityCost = x.ElectricityCost, },
                 WheModelType = x.WheModelType
             };
         }

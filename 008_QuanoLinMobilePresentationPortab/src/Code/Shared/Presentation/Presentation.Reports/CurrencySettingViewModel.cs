@@ -106,7 +106,7 @@ namespace QuanoLin.Mobile.Presentation.Reports
                 var consumptionDto = new ConsumptionsSettingsDTO()
                 {
                     ElectricityCost = this.HasElectricitySection.Value ? new double?(Math.Round(cost, CurrencyHelper.Decimals(this.Currency.Value))) : null,
-                    Currency = this.Currency.Value,
+                    Currency = EnumMapper.Map(this.Currency.Value).To<eCurrencyDTO>(false),
                 };
                 var serviceResult = await PlantService._.SetConsumptionsSettings(AppState._.AuthToken, AppState._.CurrentGatewayId, consumptionDto, ct);
 

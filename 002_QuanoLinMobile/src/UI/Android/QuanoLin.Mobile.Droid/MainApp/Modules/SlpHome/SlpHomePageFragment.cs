@@ -9,7 +9,6 @@ using QuanoLin.Mobile.Demo;
 using QuanoLin.Mobile.Entities;
 using QuanoLin.Mobile.Entities.Repos;
 using QuanoLin.Mobile.Infrastructure;
-using QuanoLin.Mobile.Infrastructure.Commands;
 using QuanoLin.Mobile.Presentation.SlpHome;
 using QuanoLin.Mobile.WidgetsLib;
 using System;

@@ -178,6 +178,23 @@ namespace QuanoLin.Mobile
 			global::PCLCrypto.Resource.String.Hello = global::QuanoLin.Mobile.Resource.String.Hello;
 		}
 		
+		public class Anim
+		{
+			
+			public const int alpha_disapiring = 2130771984;
+			
+			public const int alpha_disapiring_reversed = 2130771985;
+			
+			static Anim()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Anim()
+			{
+			}
+		}
+		
 		public class Animation
 		{
 			public const int fade_in = 2130771968;
@@ -197,6 +214,20 @@ namespace QuanoLin.Mobile
 			public const int slideout_to_left = 2130771975;
 			
 			public const int slideout_to_right = 2130771976;
+			
+			public const int alphaBarAnim = 2130771977;
+			
+			public const int clockwise = 2130771978;
+			
+			public const int rotateDocciaAnim = 2130771979;
+			
+			public const int slide_in_from_left = 2130771980;
+			
+			public const int slide_in_from_right = 2130771981;
+			
+			public const int slide_out_to_left = 2130771982;
+			
+			public const int slide_out_to_right = 2130771983;
 			
 			static Animation()
 			{
@@ -495,6 +526,40 @@ namespace QuanoLin.Mobile
 			
 			public const int transparent_color = 2130968650;
 			
+			public const int HeatingGreen = 2130968651;
+			
+			public const int HeatingGrey = 2130968652;
+			
+			public const int TouchDown = 2130968653;
+			
+			public const int TouchUp = 2130968654;
+			
+			public const int btnCyan = 2130968655;
+			
+			public const int color_text_form = 2130968656;
+			
+			public const int comfort = 2130968657;
+			
+			public const int dark_grey = 2130968658;
+			
+			public const int economy = 2130968659;
+			
+			public const int font = 2130968660;
+			
+			public const int gatewayIsOffline48H = 2130968661;
+			
+			public const int genericGray = 2130968662;
+			
+			public const int hoverCell = 2130968663;
+			
+			public const int info = 2130968664;
+			
+			public const int item_text_default_color = 2130968665;
+			
+			public const int normalCell = 2130968666;
+			
+			public const int syvono_electric_blue = 2130968667;
+			
 			static Color()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -603,6 +668,8 @@ namespace QuanoLin.Mobile
 			public const int view_text_size_small = 2131034158;
 			
 			public const int width_programming_bar = 2131034159;
+			
+			public const int label_dayofweek_height = 2131034160;
 			
 			static Dimension()
 			{
@@ -1276,6 +1343,80 @@ namespace QuanoLin.Mobile
 			public const int wifi_symbol = 2131099976;
 			
 			public const int wificfg_gateway_registration = 2131099977;
+			
+			public const int Delete = 2131099978;
+			
+			public const int Dot_indicator = 2131099979;
+			
+			public const int Dot_indicator_color = 2131099980;
+			
+			public const int Home_indicator = 2131099981;
+			
+			public const int Home_indicator_color = 2131099982;
+			
+			public const int alert_button = 2131099983;
+			
+			public const int app_logo = 2131099984;
+			
+			public const int background_label_dayofweek = 2131099985;
+			
+			public const int background_label_dayofweek_disable = 2131099986;
+			
+			public const int background_label_dayofweek_selected = 2131099987;
+			
+			public const int bkg_btn_not_selected = 2131099988;
+			
+			public const int bkg_btn_selected = 2131099989;
+			
+			public const int error_blocking = 2131099990;
+			
+			public const int error_not_blocking = 2131099991;
+			
+			public const int ic_action_restart = 2131099992;
+			
+			public const int ic_action_restart_error = 2131099993;
+			
+			public const int ic_action_restart_success = 2131099994;
+			
+			public const int ic_stat_name = 2131099995;
+			
+			public const int montegratis_button_auto = 2131099996;
+			
+			public const int montegratis_button_auto_off = 2131099997;
+			
+			public const int montegratis_button_comfort = 2131099998;
+			
+			public const int montegratis_button_comfort_off = 2131099999;
+			
+			public const int montegratis_button_fast = 2131100000;
+			
+			public const int montegratis_button_fast_off = 2131100001;
+			
+			public const int montegratis_button_green = 2131100002;
+			
+			public const int montegratis_button_green_off = 2131100003;
+			
+			public const int montegratis_button_hc_hp = 2131100004;
+			
+			public const int montegratis_button_hc_hp_off = 2131100005;
+			
+			public const int no_tabbar_indicator = 2131100006;
+			
+			public const int no_tabbar_indicator_rounded = 2131100007;
+			
+			public const int shower_0 = 2131100008;
+			
+			public const int shower_1 = 2131100009;
+			
+			public const int shower_2 = 2131100010;
+			
+			public const int shower_3 = 2131100011;
+			
+			public const int shower_4 = 2131100012;
+			
+			public const int shower_5 = 2131100013;
+			
+			public const int tabbar_indicator = 2131100014;
 			
 			static Drawable()
 			{
@@ -2500,6 +2641,952 @@ namespace QuanoLin.Mobile
 			
 			public const int wizStepContainer = 2131165788;
 			
+			public const int ActionButtonContainerLayout = 2131165789;
+			
+			public const int AddButton = 2131165790;
+			
+			public const int AddHour_1 = 2131165791;
+			
+			public const int AddMinute_1 = 2131165792;
+			
+			public const int AddingNuovoVelisBtn = 2131165793;
+			
+			public const int AntiLegionellaIcon = 2131165794;
+			
+			public const int AntiLegionellaImage = 2131165795;
+			
+			public const int AvailableVersionTextView = 2131165796;
+			
+			public const int BoostModeButton = 2131165797;
+			
+			public const int Bt_Setting_Hour_First = 2131165798;
+			
+			public const int Bt_Setting_Hour_Five = 2131165799;
+			
+			public const int Bt_Setting_Hour_Four = 2131165800;
+			
+			public const int Bt_Setting_Hour_Second = 2131165801;
+			
+			public const int Bt_Setting_Hour_Three = 2131165802;
+			
+			public const int BtnWeekProgSaveAsMyScenario = 2131165803;
+			
+			public const int BtnWeekProgScenariosMenu = 2131165804;
+			
+			public const int BtnWorkbarButtonCancelEdit = 2131165805;
+			
+			public const int BtnWorkbarButtonSaveEdit = 2131165806;
+			
+			public const int ButtonShower1 = 2131165807;
+			
+			public const int ButtonShower2 = 2131165808;
+			
+			public const int CustomScenariosFragmentContainer = 2131165809;
+			
+			public const int DatePickerTxt = 2131165810;
+			
+			public const int DecrementButton = 2131165811;
+			
+			public const int DeleteButton = 2131165812;
+			
+			public const int EcoModeButton = 2131165813;
+			
+			public const int EcoModeButtonAqua = 2131165814;
+			
+			public const int EnergySaveButton = 2131165815;
+			
+			public const int FormatTemperature = 2131165816;
+			
+			public const int GreenModeButton = 2131165817;
+			
+			public const int HolidaysButton = 2131165818;
+			
+			public const int Hour_Setting_First_Setting = 2131165819;
+			
+			public const int Hour_Setting_Second_Setting = 2131165820;
+			
+			public const int ImemoryModeButton = 2131165821;
+			
+			public const int IncrementButton = 2131165822;
+			
+			public const int KnobButtonsContainer = 2131165823;
+			
+			public const int KnobGroup = 2131165824;
+			
+			public const int LayoutRoot = 2131165825;
+			
+			public const int LearningButton = 2131165826;
+			
+			public const int MBB_Context = 2131165827;
+			
+			public const int MBB_ErrorIcon = 2131165828;
+			
+			public const int MBB_InformationIcon = 2131165829;
+			
+			public const int MBB_PageIndicatorContainer = 2131165830;
+			
+			public const int MBB_RefreshIcon = 2131165831;
+			
+			public const int MBB_SettingsIcon = 2131165832;
+			
+			public const int ManualModeButton = 2131165833;
+			
+			public const int MapLayout = 2131165834;
+			
+			public const int MapsFragment_AddressLine1 = 2131165835;
+			
+			public const int MapsFragment_AddressLine2 = 2131165836;
+			
+			public const int MapsFragment_AddressLine3 = 2131165837;
+			
+			public const int MapsFragment_FragmentArea = 2131165838;
+			
+			public const int MapsFragment_RadiusSeekbar = 2131165839;
+			
+			public const int MapsFragment_RadiusSeekbarTexts = 2131165840;
+			
+			public const int MapsFragment_SatelliteButton = 2131165841;
+			
+			public const int MapsFragment_SearchWrapper = 2131165842;
+			
+			public const int MapsFragment_SeekBarWrapper = 2131165843;
+			
+			public const int MapsFragment_SubHeader = 2131165844;
+			
+			public const int MapsFragment_SuggestionTitle = 2131165845;
+			
+			public const int ModeButtonGroup = 2131165846;
+			
+			public const int NumShowersPannel = 2131165847;
+			
+			public const int OnOffToggleButton = 2131165848;
+			
+			public const int PageIndicator_Bullet1 = 2131165849;
+			
+			public const int PageIndicator_Bullet2 = 2131165850;
+			
+			public const int PageIndicator_Bullet3 = 2131165851;
+			
+			public const int PageIndicator_Bullet4 = 2131165852;
+			
+			public const int PageIndicator_Bullet5 = 2131165853;
+			
+			public const int PowerOption = 2131165854;
+			
+			public const int ProgramModeButton = 2131165855;
+			
+			public const int RLayoutWeekProg = 2131165856;
+			
+			public const int RLayoutWorkbar_EditTime = 2131165857;
+			
+			public const int RememberMeButton = 2131165858;
+			
+			public const int ResetButton = 2131165859;
+			
+			public const int SaveButton = 2131165860;
+			
+			public const int SaveScenarioButtonsLayout = 2131165861;
+			
+			public const int SaveScenarioLayout = 2131165862;
+			
+			public const int ScheduledShowersLayout = 2131165863;
+			
+			public const int SeAdvSettings_BtnBack = 2131165864;
+			
+			public const int SeAdvSettings_BtnRemovePlant = 2131165865;
+			
+			public const int SeAdvSettings_BtnResetMemory = 2131165866;
+			
+			public const int SeAdvSettings_BtnResetStats = 2131165867;
+			
+			public const int SeAdvSettings_BtnSave = 2131165868;
+			
+			public const int SeAdvSettings_ChkAntiCooling = 2131165869;
+			
+			public const int SeAdvSettings_ChkAntilegionella = 2131165870;
+			
+			public const int SeAdvSettings_ChkBoostPermanent = 2131165871;
+			
+			public const int SeAdvSettings_ChkNightMode = 2131165872;
+			
+			public const int SeAdvSettings_CoolingMinTemperatureUnit = 2131165873;
+			
+			public const int SeAdvSettings_EndNightModeUnit = 2131165874;
+			
+			public const int SeAdvSettings_MainView = 2131165875;
+			
+			public const int SeAdvSettings_StartNightModeUnit = 2131165876;
+			
+			public const int SeAdvSettings_TxtCoolingMinTemperature = 2131165877;
+			
+			public const int SeAdvSettings_TxtEndNightMode = 2131165878;
+			
+			public const int SeAdvSettings_TxtMaxTemp = 2131165879;
+			
+			public const int SeAdvSettings_TxtStartNightMode = 2131165880;
+			
+			public const int SeekBarKnob = 2131165881;
+			
+			public const int SeekBarPi = 2131165882;
+			
+			public const int Shower12Indicators = 2131165883;
+			
+			public const int Shower1Button = 2131165884;
+			
+			public const int Shower2Button = 2131165885;
+			
+			public const int SlpAdvSettingsActivity_BtnBack = 2131165886;
+			
+			public const int SlpAdvSettingsActivity_BtnRemovePlant = 2131165887;
+			
+			public const int SlpAdvSettingsActivity_BtnResetMemory = 2131165888;
+			
+			public const int SlpAdvSettingsActivity_BtnResetStats = 2131165889;
+			
+			public const int SlpAdvSettingsActivity_BtnSave = 2131165890;
+			
+			public const int SlpAdvSettingsActivity_ChkAntilegionella = 2131165891;
+			
+			public const int SlpAdvSettingsActivity_ChkPreHeating = 2131165892;
+			
+			public const int SlpAdvSettingsActivity_MainView = 2131165893;
+			
+			public const int SlpAdvSettingsActivity_PopupMaxTemp = 2131165894;
+			
+			public const int SlpAdvSettingsActivity_PopupMinTemp = 2131165895;
+			
+			public const int SubHour_1 = 2131165896;
+			
+			public const int SubMinute_1 = 2131165897;
+			
+			public const int TVScenarios = 2131165898;
+			
+			public const int TVWeekProg_SummerTemp = 2131165899;
+			
+			public const int TVWeekProg_WinterTemp = 2131165900;
+			
+			public const int Text = 2131165901;
+			
+			public const int TextLine = 2131165902;
+			
+			public const int Title = 2131165903;
+			
+			public const int ToggleOnOff = 2131165904;
+			
+			public const int TopLayout = 2131165905;
+			
+			public const int TpResetCounterButton = 2131165906;
+			
+			public const int WaitDialog_TextView = 2131165907;
+			
+			public const int WiFiCfgKeyboard = 2131165908;
+			
+			public const int Yes = 2131165909;
+			
+			public const int anti_legionella_icon = 2131165910;
+			
+			public const int bottomBarArea = 2131165911;
+			
+			public const int btNo = 2131165912;
+			
+			public const int btYes = 2131165913;
+			
+			public const int btnCloseActivity = 2131165914;
+			
+			public const int btnDaily = 2131165915;
+			
+			public const int btnDisconnect = 2131165916;
+			
+			public const int btnMan_1 = 2131165917;
+			
+			public const int btnMan_2 = 2131165918;
+			
+			public const int btnMan_3 = 2131165919;
+			
+			public const int btnMan_4 = 2131165920;
+			
+			public const int btnMinus_Grade = 2131165921;
+			
+			public const int btnNight = 2131165922;
+			
+			public const int btnOpenWiFiSettings = 2131165923;
+			
+			public const int btnPlaceholder = 2131165924;
+			
+			public const int btnPlus_Grade = 2131165925;
+			
+			public const int btnReportError = 2131165926;
+			
+			public const int btnShower_1 = 2131165927;
+			
+			public const int btnShower_2 = 2131165928;
+			
+			public const int btnShower_3 = 2131165929;
+			
+			public const int btnShower_4 = 2131165930;
+			
+			public const int btn_Login = 2131165931;
+			
+			public const int btn_LoginDemo = 2131165932;
+			
+			public const int btn_LostPwd = 2131165933;
+			
+			public const int btn_Register = 2131165934;
+			
+			public const int btn_back = 2131165935;
+			
+			public const int btn_blackArrow = 2131165936;
+			
+			public const int btn_edit_currency = 2131165937;
+			
+			public const int btn_edit_user_profile_save = 2131165938;
+			
+			public const int btn_edit_velis_name = 2131165939;
+			
+			public const int btn_help_center = 2131165940;
+			
+			public const int btn_multiplant_management = 2131165941;
+			
+			public const int btn_none_state_1 = 2131165942;
+			
+			public const int btn_none_state_2 = 2131165943;
+			
+			public const int btn_none_state_4 = 2131165944;
+			
+			public const int btn_product_help_center = 2131165945;
+			
+			public const int btn_product_information_admin_level_first = 2131165946;
+			
+			public const int btn_product_information_admin_level_second = 2131165947;
+			
+			public const int btn_product_information_city = 2131165948;
+			
+			public const int btn_product_information_country = 2131165949;
+			
+			public const int btn_product_information_save = 2131165950;
+			
+			public const int btn_save = 2131165951;
+			
+			public const int btn_set_Info = 2131165952;
+			
+			public const int btn_set_location = 2131165953;
+			
+			public const int btn_set_params = 2131165954;
+			
+			public const int btn_sub = 2131165955;
+			
+			public const int btnview_scenarios = 2131165956;
+			
+			public const int buttonCancel = 2131165957;
+			
+			public const int buttonOk = 2131165958;
+			
+			public const int button_clear = 2131165959;
+			
+			public const int button_copy_apply_copy = 2131165960;
+			
+			public const int button_day = 2131165961;
+			
+			public const int cancelBtn = 2131165962;
+			
+			public const int cancel_button = 2131165963;
+			
+			public const int centerArea = 2131165964;
+			
+			public const int chkEco = 2131165965;
+			
+			public const int chk_CondenseTank = 2131165966;
+			
+			public const int chk_OnError = 2131165967;
+			
+			public const int chk_ReadyShower = 2131165968;
+			
+			public const int choosePlantActivity_brandContainer = 2131165969;
+			
+			public const int choosePlantActivity_ivBack = 2131165970;
+			
+			public const int clearButton = 2131165971;
+			
+			public const int comfort_label = 2131165972;
+			
+			public const int communicationErrorActivity_btnConfig = 2131165973;
+			
+			public const int communicationErrorActivity_btnConfigSerial = 2131165974;
+			
+			public const int communicationErrorActivity_btnRefresh = 2131165975;
+			
+			public const int communicationErrorActivity_btnRefreshSerial = 2131165976;
+			
+			public const int communicationErrorActivity_gatewayOfflineVersion = 2131165977;
+			
+			public const int communicationErrorActivity_gatewayOfflineVersionSerial = 2131165978;
+			
+			public const int communicationErrorActivity_genericVersion = 2131165979;
+			
+			public const int communicationErrorActivity_menu = 2131165980;
+			
+			public const int communicationErrorActivity_tvSubtitle = 2131165981;
+			
+			public const int communicationErrorActivity_tvTitle = 2131165982;
+			
+			public const int containerShower1 = 2131165983;
+			
+			public const int containerShower2 = 2131165984;
+			
+			public const int containerShower3 = 2131165985;
+			
+			public const int containerShower4 = 2131165986;
+			
+			public const int containerShower5 = 2131165987;
+			
+			public const int containerShower_1 = 2131165988;
+			
+			public const int containerShower_2 = 2131165989;
+			
+			public const int containerShower_3 = 2131165990;
+			
+			public const int containerShower_4 = 2131165991;
+			
+			public const int content_wizard = 2131165992;
+			
+			public const int control = 2131165993;
+			
+			public const int ctrlPager = 2131165994;
+			
+			public const int currencySettingsAction_goBackImage = 2131165995;
+			
+			public const int day0_timebar_container = 2131165996;
+			
+			public const int day1_timebar_container = 2131165997;
+			
+			public const int day2_timebar_container = 2131165998;
+			
+			public const int day3_timebar_container = 2131165999;
+			
+			public const int day4_timebar_container = 2131166000;
+			
+			public const int day5_timebar_container = 2131166001;
+			
+			public const int day6_timebar_container = 2131166002;
+			
+			public const int dayChart = 2131166003;
+			
+			public const int dayLayout1 = 2131166004;
+			
+			public const int dayLayout2 = 2131166005;
+			
+			public const int dayLayout3 = 2131166006;
+			
+			public const int dayLayout4 = 2131166007;
+			
+			public const int dayLayout5 = 2131166008;
+			
+			public const int dayLayout6 = 2131166009;
+			
+			public const int dayLayout7 = 2131166010;
+			
+			public const int dayProg_addSliceButton = 2131166011;
+			
+			public const int dayProg_cancelButton = 2131166012;
+			
+			public const int dayProg_daySliceTable = 2131166013;
+			
+			public const int dayProg_saveButton = 2131166014;
+			
+			public const int dayProg_scenariosButton = 2131166015;
+			
+			public const int dayProg_titleText = 2131166016;
+			
+			public const int day_add = 2131166017;
+			
+			public const int day_first = 2131166018;
+			
+			public const int day_second = 2131166019;
+			
+			public const int decrementButton = 2131166020;
+			
+			public const int deleteImageButton = 2131166021;
+			
+			public const int dhwtemp_list = 2131166022;
+			
+			public const int dialog_error_title = 2131166023;
+			
+			public const int dialog_root = 2131166024;
+			
+			public const int dialog_slps_title = 2131166025;
+			
+			public const int dialog_title = 2131166026;
+			
+			public const int dialog_warning_title = 2131166027;
+			
+			public const int doneBtn = 2131166028;
+			
+			public const int econ_label = 2131166029;
+			
+			public const int electricityCostUnit = 2131166030;
+			
+			public const int fragment = 2131166031;
+			
+			public const int fragmentSelectOperativeMode_relComfort = 2131166032;
+			
+			public const int fragmentSelectOperativeMode_relEco = 2131166033;
+			
+			public const int fragmentSelectOperativeMode_relInversion = 2131166034;
+			
+			public const int fragmentSelectOperativeMode_relPlus = 2131166035;
+			
+			public const int fragmentSelectOperativeMode_reliComfort = 2131166036;
+			
+			public const int gTop0 = 2131166037;
+			
+			public const int gTop1 = 2131166038;
+			
+			public const int gTop2 = 2131166039;
+			
+			public const int gTop3 = 2131166040;
+			
+			public const int gTop4 = 2131166041;
+			
+			public const int gTop5 = 2131166042;
+			
+			public const int gTop6 = 2131166043;
+			
+			public const int global_error_background = 2131166044;
+			
+			public const int global_error_icon = 2131166045;
+			
+			public const int hcl10_btn_arrow_down_hour = 2131166046;
+			
+			public const int hcl10_btn_arrow_down_minute = 2131166047;
+			
+			public const int hcl10_btn_arrow_up_hour = 2131166048;
+			
+			public const int hcl10_btn_arrow_up_minute = 2131166049;
+			
+			public const int hcl10_btn_delete = 2131166050;
+			
+			public const int hcl10_tb_shower_1 = 2131166051;
+			
+			public const int hcl10_tb_shower_2 = 2131166052;
+			
+			public const int hcl10_tb_shower_3 = 2131166053;
+			
+			public const int hcl10_tb_shower_4 = 2131166054;
+			
+			public const int hcl10_tv_hour = 2131166055;
+			
+			public const int hcl10_tv_minute = 2131166056;
+			
+			public const int holidayAction_goBackImage = 2131166057;
+			
+			public const int holidayListView = 2131166058;
+			
+			public const int holidayTitleTextView = 2131166059;
+			
+			public const int holiday_until = 2131166060;
+			
+			public const int hourSeparator = 2131166061;
+			
+			public const int imageLogin = 2131166062;
+			
+			public const int imageViewDeleteScenario = 2131166063;
+			
+			public const int imgBarAnim_1 = 2131166064;
+			
+			public const int imgBarAnim_2 = 2131166065;
+			
+			public const int imgBarAnim_3 = 2131166066;
+			
+			public const int imgBarAnim_4 = 2131166067;
+			
+			public const int imgBarOff_1 = 2131166068;
+			
+			public const int imgBarOff_2 = 2131166069;
+			
+			public const int imgBarOff_3 = 2131166070;
+			
+			public const int imgBarOff_4 = 2131166071;
+			
+			public const int imgBarOn_1 = 2131166072;
+			
+			public const int imgBarOn_2 = 2131166073;
+			
+			public const int imgBarOn_3 = 2131166074;
+			
+			public const int imgBarOn_4 = 2131166075;
+			
+			public const int imgMan1 = 2131166076;
+			
+			public const int imgMan2 = 2131166077;
+			
+			public const int imgMan3 = 2131166078;
+			
+			public const int imgMan4 = 2131166079;
+			
+			public const int imgMan5 = 2131166080;
+			
+			public const int imgShower1 = 2131166081;
+			
+			public const int imgShower2 = 2131166082;
+			
+			public const int imgShower3 = 2131166083;
+			
+			public const int imgShower4 = 2131166084;
+			
+			public const int imgShower5 = 2131166085;
+			
+			public const int incrementButton = 2131166086;
+			
+			public const int item_endTimeText = 2131166087;
+			
+			public const int item_startTimeText = 2131166088;
+			
+			public const int ivBack = 2131166089;
+			
+			public const int iv_Grade = 2131166090;
+			
+			public const int knobButtonsContainer = 2131166091;
+			
+			public const int knobSeekArc = 2131166092;
+			
+			public const int lab_none_state_2_error_part1 = 2131166093;
+			
+			public const int lab_none_state_2_error_part2 = 2131166094;
+			
+			public const int lab_none_state_3_error_part1 = 2131166095;
+			
+			public const int lab_none_state_3_error_part2 = 2131166096;
+			
+			public const int layout_none_state_one = 2131166097;
+			
+			public const int layout_none_state_tree = 2131166098;
+			
+			public const int layout_none_state_two = 2131166099;
+			
+			public const int lbTemperature = 2131166100;
+			
+			public const int lin_main = 2131166101;
+			
+			public const int linearLayout00 = 2131166102;
+			
+			public const int linearLayout02 = 2131166103;
+			
+			public const int linearLayout04 = 2131166104;
+			
+			public const int linearLayout06 = 2131166105;
+			
+			public const int linearLayout08 = 2131166106;
+			
+			public const int linearLayout10 = 2131166107;
+			
+			public const int linearLayout16 = 2131166108;
+			
+			public const int linearLayout18 = 2131166109;
+			
+			public const int linearLayout22 = 2131166110;
+			
+			public const int linearLayout24 = 2131166111;
+			
+			public const int linkSkipWiFiConfig = 2131166112;
+			
+			public const int llPlant = 2131166113;
+			
+			public const int llValues = 2131166114;
+			
+			public const int ll_main = 2131166115;
+			
+			public const int mainContainer = 2131166116;
+			
+			public const int mainGrid = 2131166117;
+			
+			public const int mainlayout = 2131166118;
+			
+			public const int minusAmico = 2131166119;
+			
+			public const int montegratis_knob_group = 2131166120;
+			
+			public const int monthChart = 2131166121;
+			
+			public const int navIcon = 2131166122;
+			
+			public const int noDhcpLayout = 2131166123;
+			
+			public const int notInListButton = 2131166124;
+			
+			public const int on_off_button = 2131166125;
+			
+			public const int oneWeekProgMainView_day0_container = 2131166126;
+			
+			public const int oneWeekProgMainView_day0_label = 2131166127;
+			
+			public const int oneWeekProgMainView_day1_container = 2131166128;
+			
+			public const int oneWeekProgMainView_day1_label = 2131166129;
+			
+			public const int oneWeekProgMainView_day2_container = 2131166130;
+			
+			public const int oneWeekProgMainView_day2_label = 2131166131;
+			
+			public const int oneWeekProgMainView_day3_container = 2131166132;
+			
+			public const int oneWeekProgMainView_day3_label = 2131166133;
+			
+			public const int oneWeekProgMainView_day4_container = 2131166134;
+			
+			public const int oneWeekProgMainView_day4_label = 2131166135;
+			
+			public const int oneWeekProgMainView_day5_container = 2131166136;
+			
+			public const int oneWeekProgMainView_day5_label = 2131166137;
+			
+			public const int oneWeekProgMainView_day6_container = 2131166138;
+			
+			public const int oneWeekProgMainView_day6_label = 2131166139;
+			
+			public const int operation_modifier_boost = 2131166140;
+			
+			public const int operation_modifier_holidaycountdown = 2131166141;
+			
+			public const int operation_modifier_modemanual = 2131166142;
+			
+			public const int operation_modifier_modeprog = 2131166143;
+			
+			public const int operation_modifier_opmode = 2131166144;
+			
+			public const int operation_modifier_opmode_off = 2131166145;
+			
+			public const int p10_btn_copy = 2131166146;
+			
+			public const int p10_btn_copy_me = 2131166147;
+			
+			public const int p10_btn_day_week = 2131166148;
+			
+			public const int p10_btn_paste = 2131166149;
+			
+			public const int p10_rtl_top = 2131166150;
+			
+			public const int p110_btn_cancel = 2131166151;
+			
+			public const int p110_btn_ok = 2131166152;
+			
+			public const int p110_ll_hour1 = 2131166153;
+			
+			public const int p110_ll_hour2 = 2131166154;
+			
+			public const int p110_tv_day_of_week = 2131166155;
+			
+			public const int plotView_dayChart = 2131166156;
+			
+			public const int plotView_monthChart = 2131166157;
+			
+			public const int plotView_weekChart = 2131166158;
+			
+			public const int plotView_yearChart = 2131166159;
+			
+			public const int plusAmico = 2131166160;
+			
+			public const int pnlapply = 2131166161;
+			
+			public const int pnlapply_copy = 2131166162;
+			
+			public const int programmingHour = 2131166163;
+			
+			public const int programmingMinutes = 2131166164;
+			
+			public const int progress_bar = 2131166165;
+			
+			public const int rbCurrency = 2131166166;
+			
+			public const int rbPollGrop = 2131166167;
+			
+			public const int resultList = 2131166168;
+			
+			public const int rootLayout = 2131166169;
+			
+			public const int rtr110_main = 2131166170;
+			
+			public const int safeTemperatureIndicatorIcon = 2131166171;
+			
+			public const int saveScenarioView = 2131166172;
+			
+			public const int saveScenarioView_nameEdit = 2131166173;
+			
+			public const int saveScenarioView_saveButton = 2131166174;
+			
+			public const int searchInput = 2131166175;
+			
+			public const int segment_0 = 2131166176;
+			
+			public const int segment_1 = 2131166177;
+			
+			public const int segment_2 = 2131166178;
+			
+			public const int segment_3 = 2131166179;
+			
+			public const int segment_4 = 2131166180;
+			
+			public const int segment_5 = 2131166181;
+			
+			public const int segment_6 = 2131166182;
+			
+			public const int segment_7 = 2131166183;
+			
+			public const int settings = 2131166184;
+			
+			public const int settings_ll = 2131166185;
+			
+			public const int showersFrag = 2131166186;
+			
+			public const int site_address_editText = 2131166187;
+			
+			public const int site_admin1_spinner = 2131166188;
+			
+			public const int site_admin2_spinner = 2131166189;
+			
+			public const int site_admin3_spinner = 2131166190;
+			
+			public const int site_city_spinner = 2131166191;
+			
+			public const int site_country_spinner = 2131166192;
+			
+			public const int site_geonameId_spinner = 2131166193;
+			
+			public const int site_nickname_editText = 2131166194;
+			
+			public const int slpsScenariosContainer = 2131166195;
+			
+			public const int storefrontLink = 2131166196;
+			
+			public const int temp_View = 2131166197;
+			
+			public const int temperatureListDialog_container = 2131166198;
+			
+			public const int temperatureListDialog_titleText = 2131166199;
+			
+			public const int textEnergyTipLink = 2131166200;
+			
+			public const int textEnergyTipLink1 = 2131166201;
+			
+			public const int textEnergyTipLink2 = 2131166202;
+			
+			public const int textEnergyTipText = 2131166203;
+			
+			public const int textEnergyTipText2 = 2131166204;
+			
+			public const int textPwdLogin = 2131166205;
+			
+			public const int textUsrLogin = 2131166206;
+			
+			public const int textView_maxValueDay = 2131166207;
+			
+			public const int textView_maxValueMonth = 2131166208;
+			
+			public const int textView_maxValueWeek = 2131166209;
+			
+			public const int textView_maxValueYear = 2131166210;
+			
+			public const int textView_todayDate = 2131166211;
+			
+			public const int textview00 = 2131166212;
+			
+			public const int timeProgrammingLayout = 2131166213;
+			
+			public const int time_selector_list = 2131166214;
+			
+			public const int title_back_btn = 2131166215;
+			
+			public const int toggleButtonLastDay = 2131166216;
+			
+			public const int toggleButtonLastMonth = 2131166217;
+			
+			public const int toggleButtonLastWeek = 2131166218;
+			
+			public const int toggleButtonLastYear = 2131166219;
+			
+			public const int toggleButtonScenarioFragment = 2131166220;
+			
+			public const int topSaveNewScenarioButton = 2131166221;
+			
+			public const int topbar_backArrow = 2131166222;
+			
+			public const int tvAlert = 2131166223;
+			
+			public const int tvMessage = 2131166224;
+			
+			public const int tv_pumpModeTitle_ut = 2131166225;
+			
+			public const int txbElectricityCost = 2131166226;
+			
+			public const int txtCAP = 2131166227;
+			
+			public const int txtChartBottom0 = 2131166228;
+			
+			public const int txtChartBottom1 = 2131166229;
+			
+			public const int txtChartBottom10 = 2131166230;
+			
+			public const int txtChartBottom11 = 2131166231;
+			
+			public const int txtChartBottom2 = 2131166232;
+			
+			public const int txtChartBottom3 = 2131166233;
+			
+			public const int txtChartBottom4 = 2131166234;
+			
+			public const int txtChartBottom5 = 2131166235;
+			
+			public const int txtChartBottom6 = 2131166236;
+			
+			public const int txtChartBottom7 = 2131166237;
+			
+			public const int txtChartBottom8 = 2131166238;
+			
+			public const int txtChartBottom9 = 2131166239;
+			
+			public const int txtEditPlantNameValue = 2131166240;
+			
+			public const int txtGatewaySerial = 2131166241;
+			
+			public const int txtHeader = 2131166242;
+			
+			public const int txtProvince = 2131166243;
+			
+			public const int txtRegion = 2131166244;
+			
+			public const int txt_edit_user_profile_mail = 2131166245;
+			
+			public const int txt_edit_user_profile_mobile = 2131166246;
+			
+			public const int txt_edit_user_profile_name = 2131166247;
+			
+			public const int txt_edit_user_profile_number = 2131166248;
+			
+			public const int txt_edit_user_profile_senmail = 2131166249;
+			
+			public const int txt_edit_user_profile_surname = 2131166250;
+			
+			public const int txt_product_information_address = 2131166251;
+			
+			public const int txt_product_information_nickname = 2131166252;
+			
+			public const int value = 2131166253;
+			
+			public const int webview1 = 2131166254;
+			
+			public const int weekChart = 2131166255;
+			
+			public const int weekDayText = 2131166256;
+			
+			public const int weekprog_list_title = 2131166257;
+			
+			public const int wizContentLayout = 2131166258;
+			
+			public const int wprog_cancel = 2131166259;
+			
+			public const int wprog_save_edit = 2131166260;
+			
+			public const int yearChart = 2131166261;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -2755,6 +3842,154 @@ namespace QuanoLin.Mobile
 			public const int wificfg_search_wifi_access_point_step_fragment = 2131296365;
 			
 			public const int wificfg_wifi_configuration_wizard = 2131296366;
+			
+			public const int AcceptTermsAndCondsOfGdpr = 2131296367;
+			
+			public const int Activity_CurrencySettings = 2131296368;
+			
+			public const int Activity_Holiday = 2131296369;
+			
+			public const int AdvSettings = 2131296370;
+			
+			public const int AppLauncher = 2131296371;
+			
+			public const int Blank = 2131296372;
+			
+			public const int ButtonSsid = 2131296373;
+			
+			public const int ButtonWithArrowFragment = 2131296374;
+			
+			public const int ChartsPage = 2131296375;
+			
+			public const int ChooseWifiNetwork_Step = 2131296376;
+			
+			public const int ConfigurationNewEnterPlantDataStep = 2131296377;
+			
+			public const int ConfirmBoxLayout = 2131296378;
+			
+			public const int CustomScenarioButton = 2131296379;
+			
+			public const int CustomSpinnerItem = 2131296380;
+			
+			public const int DatePickerPeriodsItemView = 2131296381;
+			
+			public const int EditGmapsLocation = 2131296382;
+			
+			public const int EnergyTipsIndiaMediaFragmentLayout = 2131296383;
+			
+			public const int EnergyTipsMediaFragmentLayout = 2131296384;
+			
+			public const int EnergyTipsMediaFragmentLayout_se = 2131296385;
+			
+			public const int EnergyTipsPage = 2131296386;
+			
+			public const int EnergyTipsSpainPage = 2131296387;
+			
+			public const int FragmentGatewayRegistrationStep = 2131296388;
+			
+			public const int FragmentNotInListStep = 2131296389;
+			
+			public const int FragmentSearchForWiFiAccessPointStep = 2131296390;
+			
+			public const int LoginLayout = 2131296391;
+			
+			public const int MainActivity = 2131296392;
+			
+			public const int MapsFragment = 2131296393;
+			
+			public const int NewWiFiCfg_FragmentConfirmAssociationBetweenFinalUserAndGateway = 2131296394;
+			
+			public const int NewWiFiCfg_FragmentConnectAndroidPhoneToWifiAccessPoint = 2131296395;
+			
+			public const int NewWiFiCfg_FragmentDiferAssociationBetweenFinalUserAndGateway = 2131296396;
+			
+			public const int NewWiFiConfigurationConfigureWiFiNetworkLayout = 2131296397;
+			
+			public const int NumericUpDownPopupLayout = 2131296398;
+			
+			public const int Page_Interni = 2131296399;
+			
+			public const int PlacesSearch = 2131296400;
+			
+			public const int ProgrammingPopup = 2131296401;
+			
+			public const int SaveProgrammingScenario = 2131296402;
+			
+			public const int SaveProgrammingScenario_Element = 2131296403;
+			
+			public const int ScenariosActivity = 2131296404;
+			
+			public const int SeAdvSettings = 2131296405;
+			
+			public const int SeHomePage = 2131296406;
+			
+			public const int SettingsLayout = 2131296407;
+			
+			public const int ShowersViewApp4 = 2131296408;
+			
+			public const int ShowersViewForIndiaApp3 = 2131296409;
+			
+			public const int SingleTempListItem = 2131296410;
+			
+			public const int SlpAdvSettingsActivity = 2131296411;
+			
+			public const int SlpHomeFragment = 2131296412;
+			
+			public const int SlpScenariosDialog = 2131296413;
+			
+			public const int SpinnerItem = 2131296414;
+			
+			public const int TimeProgramming_Day_and_SetHour = 2131296415;
+			
+			public const int TimeProgramming_Day_and_SetHourOriginal = 2131296416;
+			
+			public const int WaitDialog_Layout = 2131296417;
+			
+			public const int WizShellSpinnerItemLayout = 2131296418;
+			
+			public const int activity_medHome = 2131296419;
+			
+			public const int activity_medHome_temp = 2131296420;
+			
+			public const int activity_wifi_config = 2131296421;
+			
+			public const int choose_plant_activity = 2131296422;
+			
+			public const int day_prog_day_slice_table_row = 2131296423;
+			
+			public const int dhw_temp_list_fragment = 2131296424;
+			
+			public const int dialog = 2131296425;
+			
+			public const int edit_geonames_location_layout = 2131296426;
+			
+			public const int fragment_week_program_slp = 2131296427;
+			
+			public const int layout_edit_user_profile = 2131296428;
+			
+			public const int layout_none_state = 2131296429;
+			
+			public const int layout_product_information = 2131296430;
+			
+			public const int myAlertDialog = 2131296431;
+			
+			public const int plant_settings_layout = 2131296432;
+			
+			public const int slp_feature_statusbar_select_mode_dialog = 2131296433;
+			
+			public const int spinner_item = 2131296434;
+			
+			public const int temperature_list_dialog_custom_title = 2131296435;
+			
+			public const int time_list = 2131296436;
+			
+			public const int time_list_item = 2131296437;
+			
+			public const int timebar = 2131296438;
+			
+			public const int webview_layout = 2131296439;
+			
+			public const int weekprog_list_view = 2131296440;
 			
 			static Layout()
 			{
@@ -3760,6 +4995,478 @@ namespace QuanoLin.Mobile
 			
 			public const int yourHome = 2131427812;
 			
+			public const int AccessPointNotFound = 2131427813;
+			
+			public const int AddressInfoMessage = 2131427814;
+			
+			public const int AddressIsMandatory = 2131427815;
+			
+			public const int AddressSubheaderInfoText = 2131427816;
+			
+			public const int Admin1NameIsMandatory = 2131427817;
+			
+			public const int Admin2NameIsMandatory = 2131427818;
+			
+			public const int AppVersionNumber = 2131427819;
+			
+			public const int App_AnUnexpectedErrorOccurred = 2131427820;
+			
+			public const int AreYouSureWheInEco = 2131427821;
+			
+			public const int AreYouSureWheOff = 2131427822;
+			
+			public const int AskForAborting = 2131427823;
+			
+			public const int AuthenticatingWelcome = 2131427824;
+			
+			public const int BuildNumber = 2131427825;
+			
+			public const int CITY = 2131427826;
+			
+			public const int CONFIRM_ABORT_OPERATION = 2131427827;
+			
+			public const int COUNTRY = 2131427828;
+			
+			public const int CannotRetrieveWiFiConfigFromGateway = 2131427829;
+			
+			public const int CityIsMandatory = 2131427830;
+			
+			public const int ConfirmPlantDelete = 2131427831;
+			
+			public const int ConnectionProblems = 2131427832;
+			
+			public const int CopyStarted = 2131427833;
+			
+			public const int CountryNameIsMandatory = 2131427834;
+			
+			public const int CountryNotSupported = 2131427835;
+			
+			public const int DOWNLOADSTARTED = 2131427836;
+			
+			public const int DiscardChangesMessage = 2131427837;
+			
+			public const int DisconnectedFromRemoteGwThermoAccessPoint = 2131427838;
+			
+			public const int DnsIsInvalid = 2131427839;
+			
+			public const int DnsIsMandatory = 2131427840;
+			
+			public const int ErrorCannotResetEnergyData = 2131427841;
+			
+			public const int ErrorCountryNonAmmesso = 2131427842;
+			
+			public const int ErrorEnterStreet = 2131427843;
+			
+			public const int ErrorNoLatitude = 2131427844;
+			
+			public const int ErrorNoLongitude = 2131427845;
+			
+			public const int ErrorOperationNotPossibile = 2131427846;
+			
+			public const int GatewayIsInvalid = 2131427847;
+			
+			public const int GatewayIsMandatory = 2131427848;
+			
+			public const int GatewayRegisteredSuccessfully = 2131427849;
+			
+			public const int GatewayRegistrationFailed = 2131427850;
+			
+			public const int GatewaySerialIsInvalid = 2131427851;
+			
+			public const int GmapUpdateFailed = 2131427852;
+			
+			public const int GmapsMoveMarkerInstructions = 2131427853;
+			
+			public const int HomePage = 2131427854;
+			
+			public const int INTERNETUNREACHABLE = 2131427855;
+			
+			public const int INVALIDADDRESS = 2131427856;
+			
+			public const int InternetUnreachableError = 2131427857;
+			
+			public const int InvalidTimeTableDetailed = 2131427858;
+			
+			public const int InvalidTimeTableDetailed_SlpSmartStart = 2131427859;
+			
+			public const int IpAddressIsInvalid = 2131427860;
+			
+			public const int Label_Offline = 2131427861;
+			
+			public const int Label_Saving = 2131427862;
+			
+			public const int LatitudeIsInvalid = 2131427863;
+			
+			public const int LoginResult_UserNotConfirmed = 2131427864;
+			
+			public const int LoginResult_UserNotFound = 2131427865;
+			
+			public const int LongitudeIsInvalid = 2131427866;
+			
+			public const int MENSAJE_0011 = 2131427867;
+			
+			public const int MSG_IMEMORY_MODE_POPUP_TITLE = 2131427868;
+			
+			public const int MSG_YOUR_PLANT_IS_MISSING = 2131427869;
+			
+			public const int MainActivity_ConfirmRemovePlant = 2131427870;
+			
+			public const int MainActivity_ConfirmResetMemory = 2131427871;
+			
+			public const int MainActivity_ConfirmResetStats = 2131427872;
+			
+			public const int MainActivity_ErrorResetStats = 2131427873;
+			
+			public const int MainActivity_InternetStatusAbsent = 2131427874;
+			
+			public const int MainActivity_MsgPlantRemovalFailed = 2131427875;
+			
+			public const int MainActivity_OperationCancelled = 2131427876;
+			
+			public const int MainActivity_SettingsMaxTemperatureMenu = 2131427877;
+			
+			public const int MainActivity_SettingsMinTemperatureMenu = 2131427878;
+			
+			public const int MissingPassword = 2131427879;
+			
+			public const int MissingUsername = 2131427880;
+			
+			public const int MsgAborted = 2131427881;
+			
+			public const int MsgConfirmAutoMode = 2131427882;
+			
+			public const int MsgConfirmTurnOff = 2131427883;
+			
+			public const int MsgElectricCostMustBeADecimalNumber = 2131427884;
+			
+			public const int MsgElectricCostMustBeAPositiveNumber = 2131427885;
+			
+			public const int MsgElectricCostMustBeFilled = 2131427886;
+			
+			public const int MsgErrInternetUnreachable = 2131427887;
+			
+			public const int MsgErrServerError = 2131427888;
+			
+			public const int MsgGatewayNotInList = 2131427889;
+			
+			public const int MulticastDnsServiceNotFound = 2131427890;
+			
+			public const int NEIGHBOURHOOD = 2131427891;
+			
+			public const int NetworkMaskIsInvalid = 2131427892;
+			
+			public const int NetworkMaskIsMandatory = 2131427893;
+			
+			public const int NicknameIsMandatory = 2131427894;
+			
+			public const int NoAccessToServicePleaseContactYourInstaller = 2131427895;
+			
+			public const int NoInternetConnection = 2131427896;
+			
+			public const int NoInternetConnectivityMessage = 2131427897;
+			
+			public const int NotProtected = 2131427898;
+			
+			public const int NotifyShowerReadyComfort = 2131427899;
+			
+			public const int ON_OFF_TOOGLE_POPUP_TITLE = 2131427900;
+			
+			public const int OPERATIONCANCELLED = 2131427901;
+			
+			public const int OperationCancelled = 2131427902;
+			
+			public const int PLANTRENAMED = 2131427903;
+			
+			public const int PendingChangesNo = 2131427904;
+			
+			public const int PendingChangesTitle = 2131427905;
+			
+			public const int PendingChangesYes = 2131427906;
+			
+			public const int PlantDeleted = 2131427907;
+			
+			public const int PlantModeManualToast = 2131427908;
+			
+			public const int PlantModeNightToast = 2131427909;
+			
+			public const int PlantModeTimeProgramToast = 2131427910;
+			
+			public const int PleaseWait = 2131427911;
+			
+			public const int PrivacyPolicy = 2131427912;
+			
+			public const int ProcessCancelled = 2131427913;
+			
+			public const int QuestionErer = 2131427914;
+			
+			public const int QuestionPowerOff = 2131427915;
+			
+			public const int ReadAndAcceptTermAndCondsOfGdpr = 2131427916;
+			
+			public const int SQLSERVERERROR = 2131427917;
+			
+			public const int STATEPROVINCE = 2131427918;
+			
+			public const int SaveAsMyScenario = 2131427919;
+			
+			public const int SendingErrorReport = 2131427920;
+			
+			public const int SendingErrorReportFailure = 2131427921;
+			
+			public const int ServerError = 2131427922;
+			
+			public const int SettingsActionError = 2131427923;
+			
+			public const int SlpDaily = 2131427924;
+			
+			public const int SlpHomeFragmentTitle = 2131427925;
+			
+			public const int SlpNight = 2131427926;
+			
+			public const int TermAndCondsOfGdpr = 2131427927;
+			
+			public const int TermsAndConds = 2131427928;
+			
+			public const int TermsAndCondsUrl = 2131427929;
+			
+			public const int TitleHome = 2131427930;
+			
+			public const int ToastAttendere2Minuti = 2131427931;
+			
+			public const int TxtAfrica = 2131427932;
+			
+			public const int TxtAsia = 2131427933;
+			
+			public const int TxtDinar = 2131427934;
+			
+			public const int TxtEuro = 2131427935;
+			
+			public const int TxtEuro10 = 2131427936;
+			
+			public const int TxtEuro15 = 2131427937;
+			
+			public const int TxtEuro20 = 2131427938;
+			
+			public const int TxtEuro25 = 2131427939;
+			
+			public const int TxtEuro30 = 2131427940;
+			
+			public const int TxtEuro5 = 2131427941;
+			
+			public const int TxtForint = 2131427942;
+			
+			public const int TxtImp = 2131427943;
+			
+			public const int TxtKorona = 2131427944;
+			
+			public const int TxtKuna = 2131427945;
+			
+			public const int TxtLeu = 2131427946;
+			
+			public const int TxtLev = 2131427947;
+			
+			public const int TxtRouble = 2131427948;
+			
+			public const int TxtSearchAddress = 2131427949;
+			
+			public const int TxtUKPound = 2131427950;
+			
+			public const int TxtUSEuro = 2131427951;
+			
+			public const int TxtZloty = 2131427952;
+			
+			public const int WEP = 2131427953;
+			
+			public const int WeekProgTitle = 2131427954;
+			
+			public const int WeekProg_Cancel = 2131427955;
+			
+			public const int WeekProg_DefaultProg = 2131427956;
+			
+			public const int WeekProg_Disinfect = 2131427957;
+			
+			public const int WeekProg_OK = 2131427958;
+			
+			public const int WeekProg_Title = 2131427959;
+			
+			public const int WeekProg_TooCloseWarning = 2131427960;
+			
+			public const int WeekProg_WarningTitle = 2131427961;
+			
+			public const int WiFiExternalAccessoryNotConfigured = 2131427962;
+			
+			public const int WiFiExternalAccessoryNotFound = 2131427963;
+			
+			public const int WiFiNetworkNameIsMandatory = 2131427964;
+			
+			public const int WiFiNetworkNameIsTooLong = 2131427965;
+			
+			public const int WiFiPasswordIsInvalid = 2131427966;
+			
+			public const int WiFiPasswordIsMandatory = 2131427967;
+			
+			public const int WiFiPasswordMustBeAtLeastEightCharacters = 2131427968;
+			
+			public const int YourHomeTitle = 2131427969;
+			
+			public const int _are_you_sure_you_want_remove_programming_slice = 2131427970;
+			
+			public const int _one_week_prog_max_slice_reached = 2131427971;
+			
+			public const int _prog_timeprog_temperature_comfort = 2131427972;
+			
+			public const int _prog_timeprog_temperature_economy = 2131427973;
+			
+			public const int blockingErrorsPopupTitle = 2131427974;
+			
+			public const int choosePlantActivity_formAuthenticator_loginCanceled = 2131427975;
+			
+			public const int commonstring_error_internet_unreachable = 2131427976;
+			
+			public const int communicationErrorActivity_communicationError = 2131427977;
+			
+			public const int communicationErrorActivity_plantOffline = 2131427978;
+			
+			public const int configHiddenNetwork_formattedStr = 2131427979;
+			
+			public const int error_501 = 2131427980;
+			
+			public const int fgd_message_confirm_deletion_of_custom_scenario = 2131427981;
+			
+			public const int gatewayIsOffline48H = 2131427982;
+			
+			public const int gatewayIsOffline48ModalMessage = 2131427983;
+			
+			public const int generic_error_message = 2131427984;
+			
+			public const int generic_message_error = 2131427985;
+			
+			public const int global_str_communication_error = 2131427986;
+			
+			public const int global_str_swipe_copy = 2131427987;
+			
+			public const int hCerrarNew = 2131427988;
+			
+			public const int hConfigWiFi = 2131427989;
+			
+			public const int home_page_title = 2131427990;
+			
+			public const int hts_shwd_n = 2131427991;
+			
+			public const int hts_shwd_night = 2131427992;
+			
+			public const int hts_shwd_none = 2131427993;
+			
+			public const int hts_shwd_off = 2131427994;
+			
+			public const int hts_shwd_one = 2131427995;
+			
+			public const int hts_shwd_remaining_minimum = 2131427996;
+			
+			public const int message_call_cat_service = 2131427997;
+			
+			public const int message_firstname_empty_error = 2131427998;
+			
+			public const int message_mobile_phone_format_error = 2131427999;
+			
+			public const int message_no_phone_supported = 2131428000;
+			
+			public const int message_no_tkhi = 2131428001;
+			
+			public const int message_phone_number_format_error = 2131428002;
+			
+			public const int message_premail_format_error = 2131428003;
+			
+			public const int message_reset_bus_error = 2131428004;
+			
+			public const int message_reset_error_error = 2131428005;
+			
+			public const int message_surname_empty_error = 2131428006;
+			
+			public const int message_update_profile_error_error = 2131428007;
+			
+			public const int msgWaterTempMissingDevice = 2131428008;
+			
+			public const int nonBlockingFaultIssuedNotificationText = 2131428009;
+			
+			public const int operationCanceled_message = 2131428010;
+			
+			public const int plantSettingsTitle = 2131428011;
+			
+			public const int readySanitaryHotWaterMessage = 2131428012;
+			
+			public const int screenTitle_myHome = 2131428013;
+			
+			public const int seAdvSettings_cleanCapital = 2131428014;
+			
+			public const int seAdvSettings_lblCoolingMinTemperature_Label = 2131428015;
+			
+			public const int seAdvSettings_lblEndNightMode_Label = 2131428016;
+			
+			public const int seAdvSettings_lblMaxTemperature_Label = 2131428017;
+			
+			public const int seAdvSettings_lblStartNightMode_Label = 2131428018;
+			
+			public const int seAdvSettings_removePlantQuestion = 2131428019;
+			
+			public const int seAdvSettings_stopCapital = 2131428020;
+			
+			public const int shs_msg_canceled = 2131428021;
+			
+			public const int shs_msg_internalError = 2131428022;
+			
+			public const int shs_msg_noInternetAccess = 2131428023;
+			
+			public const int skiplink = 2131428024;
+			
+			public const int sn_msg_nicknameRequired = 2131428025;
+			
+			public const int sn_msg_nullAddress = 2131428026;
+			
+			public const int sn_msg_nullAdmin1 = 2131428027;
+			
+			public const int sn_msg_nullAdmin2 = 2131428028;
+			
+			public const int sn_msg_nullCity = 2131428029;
+			
+			public const int sn_msg_nullCountry = 2131428030;
+			
+			public const int sn_prompt_country = 2131428031;
+			
+			public const int sn_prompt_county = 2131428032;
+			
+			public const int sn_prompt_locality = 2131428033;
+			
+			public const int sn_prompt_stateProvince = 2131428034;
+			
+			public const int status_message_request_canceled_msg = 2131428035;
+			
+			public const int status_message_user_driven_error_part1 = 2131428036;
+			
+			public const int status_message_user_driven_error_part2 = 2131428037;
+			
+			public const int time_picker_from_title = 2131428038;
+			
+			public const int time_picker_to_title = 2131428039;
+			
+			public const int title_energyTips = 2131428040;
+			
+			public const int unreachableNet_message = 2131428041;
+			
+			public const int uom = 2131428042;
+			
+			public const int virtualExpert_chart_info_currency = 2131428043;
+			
+			public const int virtualExpert_chart_info_kWh = 2131428044;
+			
+			public const int virtualExpert_costOfPowerNotSet_message = 2131428045;
+			
+			public const int virtualExpert_menu_charts = 2131428046;
+			
+			public const int virtualExpert_menu_energyTips = 2131428047;
+			
+			public const int wizard_generic_action_continue_msg = 2131428048;
+			
 			static String()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -3978,6 +5685,12 @@ namespace QuanoLin.Mobile
 			public const int Widget_Compat_NotificationActionContainer = 2131492885;
 			
 			public const int Widget_Compat_NotificationActionText = 2131492886;
+			
+			public const int ActionSheetStyle = 2131492967;
+			
+			public const int GrayTheme = 2131492968;
+			
+			public const int WaitDialog = 2131492969;
 			
 			static Style()
 			{
