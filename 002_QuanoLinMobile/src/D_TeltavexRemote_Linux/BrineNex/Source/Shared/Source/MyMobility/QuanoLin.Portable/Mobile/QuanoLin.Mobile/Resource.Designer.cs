@@ -195,6 +195,23 @@ namespace QuanoLin.Mobile
 			}
 		}
 		
+		public class Anim
+		{
+			
+			public const int alpha_disapiring = 2130771984;
+			
+			public const int alpha_disapiring_reversed = 2130771985;
+			
+			static Anim()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Anim()
+			{
+			}
+		}
+		
 		public class Animation
 		{
 			public const int fade_in = 2130771968;
@@ -3587,6 +3604,28 @@ namespace QuanoLin.Mobile
 			
 			public const int yearChart = 2131166261;
 			
+			public const int MedAdvSettings_BtnBack = 2131166262;
+			
+			public const int MedAdvSettings_BtnSave = 2131166263;
+			
+			public const int MedAdvSettings_ChkAntilegionella = 2131166264;
+			
+			public const int MedAdvSettings_MainView = 2131166265;
+			
+			public const int MedAdvSettings_TxtMaxTemp = 2131166266;
+			
+			public const int btnHoursAdd = 2131166267;
+			
+			public const int btnHoursSub = 2131166268;
+			
+			public const int btnMinutesAdd = 2131166269;
+			
+			public const int btnMinutesSub = 2131166270;
+			
+			public const int hoursValue = 2131166271;
+			
+			public const int minutesValue = 2131166272;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -3990,6 +4029,10 @@ namespace QuanoLin.Mobile
 			public const int webview_layout = 2131296439;
 			
 			public const int weekprog_list_view = 2131296440;
+			
+			public const int MedAdvSettings = 2131296441;
+			
+			public const int TimePopupLayout = 2131296442;
 			
 			static Layout()
 			{
@@ -5466,6 +5509,8 @@ namespace QuanoLin.Mobile
 			public const int virtualExpert_menu_energyTips = 2131428047;
 			
 			public const int wizard_generic_action_continue_msg = 2131428048;
+			
+			public const int WiFiCfgCounterBalance_WhatAreYouDoing_HtmlText_Fmt = 2131428049;
 			
 			static String()
 			{
