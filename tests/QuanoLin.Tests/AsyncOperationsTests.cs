@@ -198,41 +198,44 @@ namespace QuanoLin.Tests
         [Fact]
         public async Task A_synchronisation_pass_refreshes_stale_plant_data_and_leaves_fresh_data_alone()
         {
-            ms_clock.UtcNow = new DateTime(2026, 12, 10, 12, 0, 0, DateTimeKind.Utc);
+            ms_clock.Fixed = DateTime.UtcNow;
             var snapshot = _SignInOnVelis("GW-S", new PlantData { On = true, Mode = eVelisPlantMode.Manual, WaterTemperature = 30 });
             var executors = ms_resolver.ResolveAll<IDataSynchronizationExecutor>();
             ms_proxy.CloudWaterTemperature = 45;
             int callsBefore = ms_proxy.GetDataCalls;
             _WaitUntil(() => !Queue.AnyPendingOperations());
 
-            // 30 s later the data of the current plant is fresh (it expires after a minute)
-            ms_clock.UtcNow = ms_clock.UtcNow.AddSeconds(30);
-            foreach (var executor in executors)
-                await executor.Execute(snapshot, CancellationToken.None);
-            Assert.Equal(callsBefore, ms_proxy.GetDataCalls);
-            Assert.Equal(30, Database.PlantData.Get("GW-S").WaterTemperature);
+            try
+            {
+                // 30 s later the data of the current plant is fresh (it expires after a minute)
+                ms_clock.Fixed = ms_clock.UtcNow.AddSeconds(30);
+                foreach (var executor in executors)
+                    await executor.Execute(snapshot, CancellationToken.None);
+                Assert.Equal(callsBefore, ms_proxy.GetDataCalls);
+                Assert.Equal(30, Database.PlantData.Get("GW-S").WaterTemperature);
 
-            // 2 minutes later it is stale: the pass reads the plant from the cloud and stores it
-            ms_clock.UtcNow = ms_clock.UtcNow.AddMinutes(2);
-            foreach (var executor in executors)
-                await executor.Execute(snapshot, CancellationToken.None);
-            Assert.Equal(callsBefore + 1, ms_proxy.GetDataCalls);
-            Assert.Equal(45, Database.PlantData.Get("GW-S").WaterTemperature);
+                // 2 minutes later it is stale: the pass reads the plant from the cloud and stores it
+                ms_clock.Fixed = ms_clock.UtcNow.AddMinutes(2);
+                foreach (var executor in executors)
+                    await executor.Execute(snapshot, CancellationToken.None);
+                Assert.Equal(callsBefore + 1, ms_proxy.GetDataCalls);
+                Assert.Equal(45, Database.PlantData.Get("GW-S").WaterTemperature);
+            }
+            finally
+            {
+                // the clock is shared by the whole test run (TestContainer): back to the real time
+                ms_clock.Fixed = null;
+            }
         }
 
         #region Stand-ins
 
-        /// <summary>Stands in for JavaClock (part 002, Android); set by the tests.</summary>
+        /// <summary>Stands in for JavaClock (part 002, Android): the real time, unless a test fixes another.</summary>
         private sealed class TestClock : IClock
         {
-            private DateTime? m_utcNow;
+            public DateTime? Fixed { get; set; }
 
-            public DateTime UtcNow
-            {
-                get { return m_utcNow ?? DateTime.UtcNow; }
-                set { m_utcNow = value; }
-            }
-
+            public DateTime UtcNow => Fixed ?? DateTime.UtcNow;
             public DateTime Now => UtcNow.ToLocalTime();
         }
 

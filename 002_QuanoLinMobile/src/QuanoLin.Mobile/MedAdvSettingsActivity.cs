@@ -70,7 +70,6 @@ namespace QuanoLin.Mobile
             this.MaxTemp.Click += _Handle_OpenPopUp_SetMaxTemperature;
             this.BtnSave.Click += _Handle_Save_Click;
             this.MaxTemp.PaintFlags = PaintFlags.UnderlineText;
-            this.ChkAntilegionella.CheckedChange += (s, e) => m_bindingList.PropagateUIChangesToModel();
 
             m_bindingList = ViewModel.@_.BindingList(this);
 
@@ -100,6 +99,8 @@ namespace QuanoLin.Mobile
                                            })
                          .Add();
             m_bindingList.RefreshUI();
+
+            this.ChkAntilegionella.CheckedChange += (s, e) => m_bindingList.PropagateUIChangesToModel();
         }
 
         protected override void OnStart()
@@ -151,37 +152,8 @@ namespace QuanoLin.Mobile
             this.RunOnUiThreadIfRequired(() =>
                                          {
                                             m_bindingList.PropagateModelChangesToUI(sender, propertyName);
-                                            _EventuallyShowMessage(sender, propertyName);
+                                            MessageBox.EventuallyShowMessage(this, sender, propertyName);
                                          });
-        }
-
-        void _EventuallyShowMessage(VwModel model, string propertyName)
-        {
-            if (model is not MedAdvSettingsViewModel vwModel || propertyName != vwModel.UserMessage.Name)
-            {
-                return;
-            }
-
-            var userMsg = vwModel.UserMessage.Value;
-            if (userMsg is null)
-            {
-                return;
-            }
-
-            if (userMsg.IsToast)
-            {
-                MessageBox.ShowToast(this, userMsg.Message, userMsg.Style == UserMessage.eStyle.Error);
-                return;
-            }
-
-            if (userMsg.Icon == UserMessage.eIcon.Error)
-            {
-                MessageBox.ShowError(this, userMsg.Message);
-            }
-            else
-            {
-                MessageBox.ShowInfo(this, userMsg.Message);
-            }
         }
 
         static string _FormatTemperature(decimal value)

@@ -1,5 +1,8 @@
 #pragma warning disable 1591
 
+// The Android resource class of the bridge library (part 003), as its build generates it: the ids its resources use;
+// the app's Resource.UpdateIdValues copies the app's values into it.
+
 namespace QuanoLin.Mobile.Bridge
 {
 	

@@ -29,9 +29,10 @@ namespace Android.Content.Res
             return ResourceNames.String(id);
         }
 
-        public Java.Lang.ICharSequence GetText(int id)
+        /// <summary>As Xamarin binds it: the text as a string (the CharSequence form is GetTextFormatted on Android).</summary>
+        public string GetText(int id)
         {
-            return new Java.Lang.String(GetString(id));
+            return GetString(id);
         }
 
         /// <summary>The color of that id from values/colors.xml; black when the file does not have it (colors only change the look).</summary>

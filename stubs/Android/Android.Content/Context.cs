@@ -83,7 +83,7 @@ namespace Android.Content
             return Resources.GetString(resId);
         }
 
-        public Java.Lang.ICharSequence GetText(int resId)
+        public string GetText(int resId)
         {
             return Resources.GetText(resId);
         }

@@ -452,7 +452,7 @@ namespace QuanoLin.Mobile
 
             if (checkBox.Checked)
             {
-                _ExecuteCommand(eHomeCmdId.Power_On);
+                _ExecuteCommand(eHomeCmdId.TurnOn);
             }
             else
             {
@@ -462,7 +462,7 @@ namespace QuanoLin.Mobile
                     m_btnOnOff.CheckedChange -= _Handle_ChkOn_CheckedChanged;
                     checkBox.Toggle();
                     m_btnOnOff.CheckedChange += _Handle_ChkOn_CheckedChanged;
-                    _ExecuteCommand(eHomeCmdId.Power_Off);
+                    _ExecuteCommand(eHomeCmdId.TurnOff);
                 });
             }
         }
@@ -479,13 +479,13 @@ namespace QuanoLin.Mobile
                     m_chkEco.CheckedChange -= _Handle_ChkEco_CheckedChanged;
                     checkBox.Toggle();
                     m_chkEco.CheckedChange += _Handle_ChkEco_CheckedChanged;
-                    _ExecuteCommand(eHomeCmdId.EcoOn);
+                    _ExecuteCommand(eHomeCmdId.TurnEcoOn);
                 });
 
             }
             else
             {
-                _ExecuteCommand(eHomeCmdId.EcoOff);
+                _ExecuteCommand(eHomeCmdId.TurnEcoOff);
             }
         }
 
@@ -505,18 +505,18 @@ namespace QuanoLin.Mobile
                 switch (plantMode)
                 {
                     case eVelisPlantMode.ManualShowers:
-                        if (_ExecuteCommand(eHomeCmdId.PlantMode_SetManual))
+                        if (_ExecuteCommand(eHomeCmdId.SetManualMode))
                             MessageBox.ShowToast(Activity, Resources.GetString(Resource.String.PlantModeManualToast), false);
                         break;
 
                     case eVelisPlantMode.TimeProgram:
                     case eVelisPlantMode.ProgramNotActivable:
-                        if (_ExecuteCommand(eHomeCmdId.PlantMode_SetProg))
+                        if (_ExecuteCommand(eHomeCmdId.SetProgMode))
                             MessageBox.ShowToast(Activity, Resources.GetString(Resource.String.PlantModeTimeProgramToast), false);
                         break;
 
                     case eVelisPlantMode.NightMode:
-                        if (_ExecuteCommand(eHomeCmdId.PlantMode_SetNight))
+                        if (_ExecuteCommand(eHomeCmdId.SetNightMode))
                             MessageBox.ShowToast(Activity, Resources.GetString(Resource.String.PlantModeNightToast), false);
                         break;
 

@@ -2,9 +2,10 @@ namespace QuanoLin.Mobile.Presentation.Site
 {
     public enum eSiteCmdId : byte
     {
-        FillCountryList,
-        FillAdmin1List,
-        FillAdmin2List,
-        FillCityList
+        GetCountryList,
+        GetAdmin1List,
+        GetAdmin2List,
+        GetCityList,
+        GetGeoNames = GetCountryList
     }
 }

@@ -2,11 +2,11 @@ namespace QuanoLin.Mobile.Presentation.Site
 {
     public enum eSiteViewModelValidationResult : byte
     {
-        Ok,
-        CountryIsMandatory,
-        Admin1IsMandatory,
-        Admin2IsMandatory,
-        CityIsMandatory,
-        AddressIsMandatory
+        Success,
+        NullCountry,
+        NullAdmin1,
+        NullAdmin2,
+        NullCity,
+        NullAddress
     }
 }

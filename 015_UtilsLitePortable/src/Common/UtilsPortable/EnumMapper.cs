@@ -88,7 +88,7 @@ namespace UtilsLite
 
         #region TYPED BUT UNSAFE MAPPING
 
-        public static Source<TSource> Map<TSource>(TSource source)
+        public static Source<TSource> Map<TSource>(this TSource source)
             where TSource : struct, IComparable, IFormattable
         {
             return new Source<TSource>(source);

@@ -36,7 +36,7 @@ namespace UtilsLite
             /// <summary>The info of an enum read by reflection; its invalid value is 0 unless 0 is a literal, then the largest literal + 1.</summary>
             internal static TypeInfo FromReflection(Type enumType)
             {
-                var literals = Enum.GetValues(enumType).Cast<object>().Select(x => new Pair<object, string>(x, x.ToString())).ToArray();
+                var literals = Enum.GetNames(enumType).Select(x => new Pair<object, string>(Enum.Parse(enumType, x), x)).ToArray();
                 bool isFlags = enumType.IsDefined(typeof(FlagsAttribute), false);
                 bool zeroIsLiteral = literals.Any(x => ToInt64(x.First) == 0);
                 long invalid = isFlags || !zeroIsLiteral ? 0 : literals.Max(x => ToInt64(x.First)) + 1;

@@ -103,8 +103,8 @@ namespace QuanoLin.Mobile
             m_showerContainers.Add(m_mainView.FindViewById<LinearLayout>(Resource.Id.containerShower5));
             if (!Enabled)
             {
-                foreach (var container in m_showerContainers)
-                    container.SetOnTouchListener(this);
+                foreach (var showerView in m_showerContainers)
+                    showerView.SetOnTouchListener(this);
             }
 
             m_showerImageContainers.Clear();
@@ -115,8 +115,8 @@ namespace QuanoLin.Mobile
             m_showerImageContainers.Add(m_mainView.FindViewById<ToggleButton>(Resource.Id.imgShower5));
             if (!Enabled)
             {
-                foreach (var container in m_showerImageContainers)
-                    container.SetOnTouchListener(this);
+                foreach (var showerView in m_showerImageContainers)
+                    showerView.SetOnTouchListener(this);
             }
 
             m_showerPersonContainers.Clear();
@@ -127,8 +127,8 @@ namespace QuanoLin.Mobile
             m_showerPersonContainers.Add(m_mainView.FindViewById<ToggleButton>(Resource.Id.imgMan5));
             if (!Enabled)
             {
-                foreach (var container in m_showerPersonContainers)
-                    container.SetOnTouchListener(this);
+                foreach (var showerView in m_showerPersonContainers)
+                    showerView.SetOnTouchListener(this);
             }
 
             if (this.MaxRequestableShowers == 1)

@@ -12,6 +12,7 @@ using BrineNex.Common.Communications.Contracts;
 using BrineNex.Common.Communications.Models;
 using BrineNex.Mobile.WiFiConfiguration;
 
+using QuanoLin.Mobile.Bridge.Droid;
 using QuanoLin.Mobile.Communications;
 using QuanoLin.Mobile.Communications.Proxies;
 using QuanoLin.Mobile.Core;
@@ -19,7 +20,6 @@ using QuanoLin.Mobile.Core.Services;
 using QuanoLin.Mobile.Entities;
 using QuanoLin.Mobile.Entities.Repos;
 using QuanoLin.Mobile.Infrastructure;
-using QuanoLin.Mobile.NewWiFiConfiguration;
 
 using UtilsLite;
 using UtilsLite.Diagnostics;
@@ -79,26 +79,39 @@ namespace QuanoLin.Mobile
             {
 				var login = Database._.Logins.TryGetMostRecent();
 
-				var authResult = login == null || !login.RememberMe() ? null : await ConnectivityChecker.RetryIfInternetReachable(() =>
-					LoginWorkflow._.Login(login.UserName, login.Password, typeof(AppLauncherActivity).Assembly.GetName().Version, "com.calvidex.velis", cancellationToken));
+				var credentials = new UserCredentials()
+				{
+					Username = login?.Username,
+					Password = login?.Password
+				};
 
-				isAuthSucceeded = authResult?.Result == eLoginWorkflowResult.Success || authResult?.Result == eLoginWorkflowResult.MultiPlant || authResult?.Result == eLoginWorkflowResult.NoPlants;
+				var authResult = await ConnectivityChecker.RetryIfInternetReachable(() => LoginWorkflow._.Authenticate(credentials));
 
-				if (isAuthSucceeded)
+				isAuthSucceeded = authResult.Success;
+
+				if (authResult.Success)
 				{
 					txtUserDisplayName.Text = Resources.GetString(Resource.String.AuthenticatingWelcome).FormatMe(
-						login.FirstName,
-						login.LastName);
+						authResult.Result.UserData.Name,
+						authResult.Result.UserData.Surname);
 
-					if (authResult.Result == eLoginWorkflowResult.Success)
-						MainActivity.StartAsRoot(this, authResult.GatewayId, Database._);
-					else if (authResult.Result == eLoginWorkflowResult.NoPlants && !preventWiFiConfigWizard)
-						WifiConfigWizardActivity.StartMe(this);
-					else
-						ChoosePlantActivity.StartMe(this, true);
+					m_cancellationTokenSource = new CancellationTokenSource();
 
-                    SplashScreen.Hide(this);
-                    return;
+					var launchResult = await authResult.Result.Launch(preventWiFiConfigWizard, cancellationToken, authResult.Result.UserData.Name,
+						  authResult.Result.UserData.Surname);
+
+					if (launchResult.Success)
+					{
+                        SplashScreen.Hide(this);
+                        return;
+					}
+
+					if(launchResult.Result == ELaunchResult.Cancelled)
+                    {
+                        Finish();
+
+                        return;
+                    }
                 }
 			}
 			else

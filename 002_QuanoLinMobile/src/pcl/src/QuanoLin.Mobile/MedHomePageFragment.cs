@@ -155,7 +155,7 @@ namespace QuanoLin.Mobile
 			if (!ViewModel.Value.IsMissingPlant)
 			{
 				FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
-				ShowersFragment showersFragment = QuanoLin.Mobile.ShowersFragment.NewInstance(ViewModel._.MaxShowers, AppState.WheType, isWheNotReachable: false, isSkipButtonEnabled: false);
+				ShowersFragment showersFragment = QuanoLin.Mobile.ShowersFragment.NewInstance(ViewModel._.MaxShowers, AppState.WheType, enabled: false, readOnly: false);
 				_SafeAddFragment(showersFragment, k_showerFragTag, transaction, Resource.Id.temp_View, null);
 				transaction.Commit();
 			}

@@ -190,7 +190,7 @@ namespace QuanoLin.Mobile.Infrastructure
 
             m_firebaseAnalitycs = new FirebaseAnalitycsImpl(this);
 
-            base.RequestWindowFeature(WindowFeatures.NoTitle);
+            base.RequestWindowFeature(Android.Views.WindowFeatures.NoTitle);
             if (_RequiresAuthentication && (!AppState.AuthToken.Authenticated))
             {
                 Logger.WriteWarning("App was killed by Android");

@@ -12,7 +12,7 @@ namespace QuanoLin.Mobile.Infrastructure
         [SuppressMessage("ReSharper", "AssignNullToNotNullAttribute")]
         public SlpAdvSettingsTextProvider()
         {
-            foreach (var property in GetType().Properties(prop => prop.CanWrite))
+            foreach (var property in ReflectionHelper.Properties(GetType(), prop => prop.CanWrite))
             {
                 string input = property.Name.SpaceCamelCases().ToLower();
 

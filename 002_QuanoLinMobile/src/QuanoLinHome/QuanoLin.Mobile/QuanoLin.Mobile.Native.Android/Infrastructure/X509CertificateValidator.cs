@@ -6,7 +6,6 @@ using System.Linq;
 using UtilsLite.Diagnostics;
 using UtilsLite.Droid;
 using UtilsLite.Extensions;
-using UtilsLite.Os;
 using UtilsLite.Patterns;
 
 namespace QuanoLin.Mobile.Infrastructure

@@ -440,7 +440,7 @@ namespace QuanoLin.Mobile
             intent.PutExtra(ErrorPageActivity.IntentKeys.FaultCode, err.FaultCode);
             intent.PutExtra(ErrorPageActivity.IntentKeys.IsBlocking, err.IsBlocking);
             intent.PutExtra(ErrorPageActivity.IntentKeys.IsResettable, err.IsResettable);
-            intent.PutExtra(ErrorPageActivity.IntentKeys.FaultIndx, err.FaultIndex);
+            intent.PutExtra(ErrorPageActivity.IntentKeys.FaultIndex, err.FaultIndex);
             intent.PutExtra(ErrorPageActivity.IntentKeys.Multiplicity, err.Multiplicity);
             StartActivity(intent);
         }
@@ -527,7 +527,7 @@ namespace QuanoLin.Mobile
                 intent.PutExtra(ErrorPageActivity.IntentKeys.Description, err.ErrorDescription);
                 intent.PutExtra(ErrorPageActivity.IntentKeys.IsBlocking, err.IsBlocking);
                 intent.PutExtra(ErrorPageActivity.IntentKeys.IsResettable, err.IsResettable);
-                intent.PutExtra(ErrorPageActivity.IntentKeys.FaultIndx, err.FaultIndex);
+                intent.PutExtra(ErrorPageActivity.IntentKeys.FaultIndex, err.FaultIndex);
                 intent.PutExtra(ErrorPageActivity.IntentKeys.Multiplicity, err.Multiplicity);
                 StartActivity(intent);
             }
@@ -650,8 +650,8 @@ namespace QuanoLin.Mobile
                 if (communicationState == eGwCommunicationState.ERROR)
                 {
                     errType = plant.IsOffline48H
-                        ? CommunicationErrorActivity.eErrorType.Offline48hErrror
-                        : CommunicationErrorActivity.eErrorType.GWCommunicationError;
+                        ? CommunicationErrorActivity.eErrorType.Offline48H
+                        : CommunicationErrorActivity.eErrorType.Offline;
                 }
 
                 // Reload plants
@@ -682,7 +682,7 @@ namespace QuanoLin.Mobile
                 errorIntent.PutExtra(ErrorPageActivity.IntentKeys.FaultCode, busError.FaultCode);
                 errorIntent.PutExtra(ErrorPageActivity.IntentKeys.IsBlocking, busError.IsBlocking);
                 errorIntent.PutExtra(ErrorPageActivity.IntentKeys.IsResettable, busError.IsResettable);
-                errorIntent.PutExtra(ErrorPageActivity.IntentKeys.FaultIndx, busError.FaultIndex);
+                errorIntent.PutExtra(ErrorPageActivity.IntentKeys.FaultIndex, busError.FaultIndex);
                 errorIntent.PutExtra(ErrorPageActivity.IntentKeys.Multiplicity, busError.Multiplicity);
 
                 var handle = TempDataRegistry.Register(errorIntent, false);

@@ -6,7 +6,6 @@ using Android.Widget;
 using UtilsLite;
 using UtilsLite.Droid;
 using UtilsLite.Extensions;
-using UtilsLite.Logging;
 using UtilsLite.Patterns;
 using UtilsLite.Patterns.Mvvm;
 using QuanoLin.Mobile.Core.Operations;

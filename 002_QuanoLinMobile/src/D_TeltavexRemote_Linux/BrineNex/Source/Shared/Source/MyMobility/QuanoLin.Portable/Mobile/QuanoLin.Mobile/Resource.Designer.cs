@@ -195,23 +195,6 @@ namespace QuanoLin.Mobile
 			}
 		}
 		
-		public class Anim
-		{
-			
-			public const int alpha_disapiring = 2130771984;
-			
-			public const int alpha_disapiring_reversed = 2130771985;
-			
-			static Anim()
-			{
-				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
-			}
-			
-			private Anim()
-			{
-			}
-		}
-		
 		public class Animation
 		{
 			public const int fade_in = 2130771968;
@@ -5511,6 +5494,16 @@ namespace QuanoLin.Mobile
 			public const int wizard_generic_action_continue_msg = 2131428048;
 			
 			public const int WiFiCfgCounterBalance_WhatAreYouDoing_HtmlText_Fmt = 2131428049;
+			
+			public const int energyTips_contactUs = 2131428050;
+			
+			public const int energyTips_knowApplication = 2131428051;
+			
+			public const int energyTips_productVideo = 2131428052;
+			
+			public const int energyTips_register = 2131428053;
+			
+			public const int energyTips_tutorialVideo = 2131428054;
 			
 			static String()
 			{

@@ -1,0 +1,229 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using BrineNex.Common.Communications.Models;
+using BrineNex.Common.Communications.Models.Velis;
+using JsonGen;
+using QuanoLin.Mobile.Communications;
+using QuanoLin.Mobile.Communications.Proxies;
+using QuanoLin.Mobile.Core;
+using QuanoLin.Mobile.Core.CloudMessages;
+using QuanoLin.Mobile.Core.Configuration;
+using QuanoLin.Mobile.Core.Infrastructure;
+using QuanoLin.Mobile.Core.Operations;
+using QuanoLin.Mobile.Core.Services;
+using QuanoLin.Mobile.Core.Services.CachePolicies;
+using QuanoLin.Mobile.Demo;
+using QuanoLin.Mobile.Demo.Infrastructure;
+using QuanoLin.Mobile.Entities;
+using QuanoLin.Mobile.Entities.Cryptography;
+using QuanoLin.Mobile.Entities.Repos;
+using QuanoLin.Mobile.Repositories.SQLiteDb;
+using QuanoLin.Mobile.Repositories.SQLiteDb.Infrastructure;
+using SQLite;
+using UtilsLite;
+using UtilsLite.Collections;
+using UtilsLite.Serialization;
+using Xunit;
+
+namespace QuanoLin.Tests
+{
+    /// <summary>
+    /// Part 006: demo mode, through the login workflow and the operations, with the demo proxies wrapping the
+    /// proxies of the cloud as MyApplication wires them (the cloud itself is a stand-in that records its calls).
+    /// </summary>
+    public class DemoModeTests
+    {
+        #region Services, registered as MyApplication does
+
+        private static readonly AppState ms_appState = new AppState();
+        private static readonly StandIn ms_accountCloud = StandIn.Of<IAccountProxy>(("Login", a => _Ok(new LoginResultDTO_V2 { AuthToken = "cloud-token", Account = new AccountDTO() })));
+        private static readonly StandIn ms_mobileAppCloud = StandIn.Of<IMobileAppProxy>(("CheckVersion", a => _Ok(true)));
+        private static readonly StandIn ms_plantCloud = StandIn.Of<IPlantProxy>(
+            ("AllMy", a => _Ok(new List<VelisPlantDTO> { new VelisPlantDTO { GatewayId = "GW-CLOUD", GatewaySerial = "S-CLOUD", WheType = eWheTypeDTO.Velis, ConsumptionsSettings = new ConsumptionsSettingsDTO { Currency = eCurrencyDTO.Euro } } })),
+            ("GatewayInfo", a => _Ok(new GatewayInfoDTO { IsOnline = true })));
+        private static readonly StandIn ms_plantDataCloud = StandIn.Of<IPlantDataProxy>();
+        private static readonly StandIn ms_busErrorCloud = StandIn.Of<IBusErrorProxy>();
+
+        static DemoModeTests()
+        {
+            EnumMapper.MapFactory.TryInitialize(new NotThreadSafeMapFactory(23));
+            EnumHelper.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 79));
+            JsonParserRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
+            JsonSerializerRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
+            ArrayParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
+            DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
+
+            var dbFilePath = Path.Combine(Path.GetTempPath(), "QuanoLinDemoTests_" + Guid.NewGuid().ToString("N") + ".db3");
+            var container = TestContainer.Container;
+            container.Register<ISQLiteConnectionFactory, SQLiteConnectionFactory>(_ => new SQLiteConnectionFactory(dbFilePath), eReuse.PerInstance);
+            container.Register<IDatabase, SqlDatabase>(_ => new SqlDatabase(), eReuse.PerApp);
+            container.Register<ISqlObjMapper, SqlObjMapper>(_ => new SqlObjMapper(), eReuse.PerApp);
+            container.Register<IJsonConverter, JsonConverter>(_ => new JsonConverter(), eReuse.PerApp);
+            container.Register<IClock, TestClock>(_ => new TestClock(), eReuse.PerApp);
+            container.Register<IAppSettings, AppSettings>(_ => new AppSettings("QuanoLinTests"), eReuse.PerApp);
+            container.RegisterSelf(_ => ms_appState, eReuse.PerApp);
+            container.RegisterSelf(_ => new ReadOnlyAppState(ms_appState), eReuse.PerApp);
+
+            container.Register<IAccountProxy, AccountProxyWithAuthTokenRenewal>(_ => new AccountProxyWithAuthTokenRenewal(new AccountProxyDemo(ms_accountCloud.As<IAccountProxy>())), eReuse.PerApp);
+            container.Register<IMobileAppProxy, MobileAppProxyWithAuthTokenRenewal>(_ => new MobileAppProxyWithAuthTokenRenewal(new MobileAppProxyDemo(ms_mobileAppCloud.As<IMobileAppProxy>())), eReuse.PerApp);
+            container.Register<IPlantProxy, PlantProxyWithAuthTokenRenewal>(_ => new PlantProxyWithAuthTokenRenewal(new PlantProxyDemo(ms_plantCloud.As<IPlantProxy>())), eReuse.PerApp);
+            container.Register<IPlantDataProxy, PlantDataProxyWithAuthTokenRenewal>(_ => new PlantDataProxyWithAuthTokenRenewal(new PlantDataProxyDemo(ms_plantDataCloud.As<IPlantDataProxy>())), eReuse.PerApp);
+            container.Register<IBusErrorProxy, BusErrorProxyWithAuthTokenRenewal>(_ => new BusErrorProxyWithAuthTokenRenewal(new BusErrorProxyDemo(ms_busErrorCloud.As<IBusErrorProxy>())), eReuse.PerApp);
+
+            container.Register<IAuthService, AuthService>(_ => new AuthService(), eReuse.PerApp);
+            container.Register<IPlantService, PlantService>(_ => new PlantService(), eReuse.PerApp);
+            container.Register<ILoginWorkflow, LoginWorkflow>(_ => new LoginWorkflow(), eReuse.PerApp);
+            container.Register<IWheCalculatorFactory, WheCalculatorFactory>(_ => new WheCalculatorFactory(), eReuse.PerApp);
+            container.Register<ICoreObjMapper, CoreObjMapper>(_ => new CoreObjMapper(), eReuse.PerApp);
+            container.Register<IDemoObjMapper, DemoObjMapper>(ctx => new DemoObjMapper(ctx.Resolve<ICoreObjMapper>()), eReuse.PerApp);
+            container.Register<IDemoEnvironment, DemoEnvironment>(_ => new DemoEnvironment(), eReuse.PerApp);
+            container.Register<IDemoBootstrapper, DemoBootstrapper>(_ => new DemoBootstrapper(), eReuse.PerApp);
+            container.RegisterSelf(_ => new BoilerManagerDemo(), eReuse.PerApp);
+            container.RegisterSelf(_ => new WaterTemperatureProbeDemo(), eReuse.PerApp);
+
+            container.Register<IAsyncOperationQueue, AsyncOperationQueue>(_ => new AsyncOperationQueue(), eReuse.PerApp);
+            container.Register<IAsyncOperationRunner, AsyncOperationRunner>(_ => new AsyncOperationRunner(), eReuse.PerInstance);
+            container.Register<IPredictor, Predictor>(_ => new Predictor(), eReuse.PerApp);
+            container.Register<ISePredictor, SePredictor>(_ => new SePredictor(), eReuse.PerApp);
+            container.Register<IMedPredictor, MedPredictor>(_ => new MedPredictor(), eReuse.PerApp);
+            container.Register<ISlpPredictor, SlpPredictor>(_ => new SlpPredictor(), eReuse.PerApp);
+
+            // the phone (parts 002, 003)
+            container.Register<ICryptoProvider, ICryptoProvider>(_ => StandIn.Of<ICryptoProvider>(("Encrypt", a => a[0]), ("Decrypt", a => a[0])).As<ICryptoProvider>(), eReuse.PerApp);
+            container.Register<IAppEnvironment, IAppEnvironment>(_ => StandIn.Of<IAppEnvironment>(("get_OperatingSystem", a => eMobileOperatingSystemDTO.ANDROID)).As<IAppEnvironment>(), eReuse.PerApp);
+            container.Register<ICloudNotificationEnrollerFactory, ICloudNotificationEnrollerFactory>(_ => StandIn.Of<ICloudNotificationEnrollerFactory>(
+                ("Create", a => StandIn.Of<ICloudNotificationEnroller>(("Enroll", b => Task.FromResult(ResultInfo.Success()))).As<ICloudNotificationEnroller>())).As<ICloudNotificationEnrollerFactory>(), eReuse.PerApp);
+
+            Resolve<IAsyncOperationQueue>().Start();
+        }
+
+        public DemoModeTests()
+        {
+            foreach (var cloud in new[] { ms_accountCloud, ms_mobileAppCloud, ms_plantCloud, ms_plantDataCloud, ms_busErrorCloud })
+                cloud.Calls.Clear();
+        }
+
+        private static T Resolve<T>() => TestContainer.Container.Resolver().Resolve<T>();
+
+        private static IDemoEnvironment Demo => Resolve<IDemoEnvironment>();
+
+        private static Task<LoginWorkflowResult> _Login(string usr) =>
+            Resolve<ILoginWorkflow>().Login(usr, "pwd", new Version(1, 0), "QuanoLinTests", CancellationToken.None);
+
+        private static bool _CloudCalled() =>
+            new[] { ms_accountCloud, ms_mobileAppCloud, ms_plantCloud, ms_plantDataCloud, ms_busErrorCloud }.Any(x => x.Calls.Any());
+
+        private static Task<ProxyResult<T>> _Ok<T>(T result) => Task.FromResult(new ProxyResult<T>(true, 200, result));
+
+        #endregion
+
+        [Theory]
+        [InlineData("demo", eLoginWorkflowResult.MultiPlant, 7)]
+        [InlineData("Giulia@Demo.com", eLoginWorkflowResult.MultiPlant, 7)]
+        [InlineData("reg@demo.com", eLoginWorkflowResult.NoPlants, 0)]
+        public async Task A_demo_sign_in_gives_the_demo_plants_without_the_cloud(string usr, eLoginWorkflowResult expected, int plants)
+        {
+            var result = await _Login(usr);
+
+            Assert.Equal(expected, result.Result);
+            Assert.True(ms_appState.DemoMode);
+            Assert.Equal(plants, Resolve<IDatabase>().Plants.All().Count);
+            if (plants > 0)
+            {
+                var wheTypes = Resolve<IDatabase>().Plants.All().OrderBy(x => x.GatewayId).Select(x => x.WheType);
+                Assert.Equal(new[] { eWheType.Velis, eWheType.Velis, eWheType.PowerRussis, eWheType.Med, eWheType.Andris, eWheType.SplitLongPipe, eWheType.SuperEfficient }, wheTypes);
+            }
+            Assert.False(_CloudCalled());
+        }
+
+        [Fact]
+        public async Task Turning_a_demo_Velis_on_and_changing_its_mode_changes_what_its_data_reports()
+        {
+            await _Login("demo");
+            var gatewayId = Demo.GatewayId2;
+            Assert.Equal(eLoginWorkflowResult.Success, (await Resolve<ILoginWorkflow>().CompleteLogin(gatewayId, CancellationToken.None)).Result);
+            var proxy = Resolve<IPlantDataProxy>();
+            var before = (await proxy.GetData(ms_appState.AuthToken, gatewayId, CancellationToken.None)).Result;
+
+            var turnOn = new TurnOnAsyncOperation(new object[] { ms_appState.TakeSnapshot() });
+            Resolve<IAsyncOperationQueue>().Enqueue(turnOn);
+            await turnOn.Task;
+            var setManualMode = new SetManualModeAsyncOperation(new object[] { ms_appState.TakeSnapshot() });
+            Resolve<IAsyncOperationQueue>().Enqueue(setManualMode);
+            await setManualMode.Task;
+            var after = (await proxy.GetData(ms_appState.AuthToken, gatewayId, CancellationToken.None)).Result;
+
+            Assert.Equal((false, (int)eVelisPlantMode.Night), (before.On, before.Mode));
+            Assert.True(turnOn.Result.Success && setManualMode.Result.Success);
+            Assert.Equal((true, (int)eVelisPlantMode.Manual), (after.On, after.Mode));
+            Assert.False(_CloudCalled());
+            Resolve<IAsyncOperationQueue>().CancelPendingOperations();
+        }
+
+        [Theory]
+        [InlineData("err@demo.com", 1)]
+        [InlineData("demo", 0)]
+        public async Task The_error_user_gets_the_overheat_error_of_the_demo(string usr, int errors)
+        {
+            await _Login(usr);
+
+            var result = await Resolve<IPlantService>().GetBusErrors(ms_appState.AuthToken, Demo.GatewayId, CultureInfo.InvariantCulture, CacheExpirationPolicy.AlwaysExpired, CancellationToken.None);
+
+            Assert.True(result.Success);
+            Assert.Equal(errors, result.Result.Count);
+            Assert.All(result.Result, x => Assert.Equal("101", x.FaultCode));
+        }
+
+        [Fact]
+        public async Task A_user_who_is_not_a_demo_user_is_passed_through_to_the_cloud()
+        {
+            var result = await _Login("anna@example.com");
+
+            Assert.Equal(eLoginWorkflowResult.Success, result.Result);
+            Assert.False(ms_appState.DemoMode);
+            Assert.Equal("GW-CLOUD", Resolve<IDatabase>().Plants.All().Single().GatewayId);
+            Assert.Equal(new[] { "CheckVersion", "Login", "AllMy", "GatewayInfo" }, new[] { ms_mobileAppCloud, ms_accountCloud, ms_plantCloud }.SelectMany(x => x.Calls));
+        }
+
+        #region Stand-ins
+
+        /// <summary>Stands in for the cloud behind a proxy, or for a service of the phone: answers each call by name and records it.</summary>
+        public class StandIn : DispatchProxy
+        {
+            public readonly Dictionary<string, Func<object[], object>> Answers = new Dictionary<string, Func<object[], object>>();
+            public readonly List<string> Calls = new List<string>();
+
+            public static StandIn Of<T>(params (string Name, Func<object[], object> Answer)[] answers)
+            {
+                var standIn = (StandIn)(object)Create<T, StandIn>();
+                foreach (var (name, answer) in answers)
+                    standIn.Answers[name] = answer;
+                return standIn;
+            }
+
+            public T As<T>() => (T)(object)this;
+
+            protected override object Invoke(MethodInfo targetMethod, object[] args)
+            {
+                lock (Calls)
+                    Calls.Add(targetMethod.Name);
+                return Answers[targetMethod.Name](args);
+            }
+        }
+
+        /// <summary>Stands in for JavaClock (part 002, Android).</summary>
+        private sealed class TestClock : IClock
+        {
+            public DateTime UtcNow { get; } = new DateTime(2026, 12, 10, 12, 0, 0, DateTimeKind.Utc);
+            public DateTime Now => UtcNow.ToLocalTime();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,275 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using JsonGen;
+using QuanoLin.Mobile.Communications;
+using QuanoLin.Mobile.Communications.Proxies;
+using QuanoLin.Mobile.Core;
+using QuanoLin.Mobile.Core.Configuration;
+using QuanoLin.Mobile.Core.Infrastructure;
+using QuanoLin.Mobile.Core.Operations;
+using QuanoLin.Mobile.Core.Services;
+using QuanoLin.Mobile.Entities;
+using QuanoLin.Mobile.Entities.Cryptography;
+using QuanoLin.Mobile.Entities.Repos;
+using QuanoLin.Mobile.Presentation.Home;
+using QuanoLin.Mobile.Presentation.Infrastructure;
+using QuanoLin.Mobile.Presentation.MedHome;
+using QuanoLin.Mobile.Presentation.Reports;
+using QuanoLin.Mobile.Presentation.SeHome;
+using QuanoLin.Mobile.Presentation.Site;
+using QuanoLin.Mobile.Presentation.SlpHome;
+using QuanoLin.Mobile.Repositories.SQLiteDb;
+using QuanoLin.Mobile.Repositories.SQLiteDb.Infrastructure;
+using SQLite;
+using UtilsLite;
+using UtilsLite.Collections;
+using UtilsLite.Patterns;
+using UtilsLite.Serialization;
+using Xunit;
+
+namespace QuanoLin.Tests
+{
+    /// <summary>The presentation tests change the current plant and register the services last: they run alone.</summary>
+    [CollectionDefinition("Presentation", DisableParallelization = true)]
+    public class PresentationCollection
+    {
+    }
+
+    /// <summary>
+    /// Part 008: the view models of the screens, joined as MyApplication joins them (SqlDatabase on a SQLite file,
+    /// the operation queue and the predictors); the queue is not started, so what a command queues stays pending.
+    /// </summary>
+    [Collection("Presentation")]
+    public class PresentationTests
+    {
+        #region Services, registered as MyApplication does
+
+        private static readonly AppState ms_appState = new AppState();
+
+        static PresentationTests()
+        {
+            EnumHelper.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 79));
+            JsonParserRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
+            JsonSerializerRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
+            ArrayParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
+            DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
+
+            var dbFilePath = Path.Combine(Path.GetTempPath(), "QuanoLinPresentation_" + Guid.NewGuid().ToString("N") + ".db3");
+            var container = TestContainer.Container;
+            container.RegisterSelf(_ => ms_appState, eReuse.PerApp);
+            container.RegisterSelf(_ => new ReadOnlyAppState(ms_appState), eReuse.PerApp);
+            container.Register<IClock, TestClock>(_ => new TestClock(), eReuse.PerApp);
+            container.Register<ISQLiteConnectionFactory, SQLiteConnectionFactory>(_ => new SQLiteConnectionFactory(dbFilePath), eReuse.PerInstance);
+            container.Register<ISqlObjMapper, SqlObjMapper>(_ => new SqlObjMapper(), eReuse.PerApp);
+            container.Register<IJsonConverter, JsonConverter>(_ => new JsonConverter(), eReuse.PerApp);
+            container.Register<IDatabase, SqlDatabase>(_ => new SqlDatabase(), eReuse.PerApp);
+            container.Register<ICoreObjMapper, CoreObjMapper>(_ => new CoreObjMapper(), eReuse.PerApp);
+            container.Register<IAsyncOperationQueue, AsyncOperationQueue>(_ => new AsyncOperationQueue(), eReuse.PerApp);
+            container.Register<IPredictor, Predictor>(_ => new Predictor(), eReuse.PerApp);
+            container.Register<ISePredictor, SePredictor>(_ => new SePredictor(), eReuse.PerApp);
+            container.Register<IMedPredictor, MedPredictor>(_ => new MedPredictor(), eReuse.PerApp);
+            container.Register<ISlpPredictor, SlpPredictor>(_ => new SlpPredictor(), eReuse.PerApp);
+
+            // the texts and the phone (part 002): stand-ins
+            container.Register<ISeHomeTextProvider, ISeHomeTextProvider>(_ => StandIn.Of<ISeHomeTextProvider>(), eReuse.PerApp);
+            container.Register<IMedHomeTextProvider, IMedHomeTextProvider>(_ => StandIn.Of<IMedHomeTextProvider>(), eReuse.PerApp);
+            container.Register<ISlpHomeTextProvider, ISlpHomeTextProvider>(_ => StandIn.Of<ISlpHomeTextProvider>(), eReuse.PerApp);
+            container.Register<IRemainingTimeTextProvider, IRemainingTimeTextProvider>(_ => StandIn.Of<IRemainingTimeTextProvider>(), eReuse.PerApp);
+            container.Register<ITextProvider, ITextProvider>(_ => StandIn.Of<ITextProvider>(), eReuse.PerApp);
+            container.Register<IAppSettings, IAppSettings>(_ => StandIn.Of<IAppSettings>(), eReuse.PerApp);
+            container.Register<IAppEnvironment, IAppEnvironment>(_ => StandIn.Of<IAppEnvironment>(), eReuse.PerApp);
+            container.Register<ICryptoProvider, ICryptoProvider>(_ => StandIn.Of<ICryptoProvider>(), eReuse.PerApp);
+
+            // the cloud: the operations stay queued, nothing calls it
+            container.Register<IPlantDataProxy, IPlantDataProxy>(_ => StandIn.Of<IPlantDataProxy>(), eReuse.PerApp);
+            container.Register<ISePlantDataProxy, ISePlantDataProxy>(_ => StandIn.Of<ISePlantDataProxy>(), eReuse.PerApp);
+            container.Register<IMedPlantDataProxy, IMedPlantDataProxy>(_ => StandIn.Of<IMedPlantDataProxy>(), eReuse.PerApp);
+            container.Register<ISlpPlantDataProxy, ISlpPlantDataProxy>(_ => StandIn.Of<ISlpPlantDataProxy>(), eReuse.PerApp);
+        }
+
+        private static T Resolve<T>() => TestContainer.Container.Resolver().Resolve<T>();
+
+        private static IDatabase Database => Resolve<IDatabase>();
+
+        /// <summary>Makes the plant of the given kind the current one (as LoginWorkflow leaves the app state).</summary>
+        private static AppStateSnapshot _SignIn(string gatewayId, eWheType wheType, params (ePlantSettingId, decimal)[] settings)
+        {
+            var plant = new Plant { GatewayId = gatewayId, GatewaySerial = "S-" + gatewayId, WheType = wheType };
+            Database.Plants.AddOrUpdate(plant);
+            foreach (var (id, value) in settings)
+                Database.PlantSettings.AddOrUpdate(new PlantSetting { GatewayId = gatewayId, SettingId = id, Value = value });
+
+            ms_appState.AuthToken = new AuthToken("token", "anna@example.com");
+            ms_appState.PlantEnvironment = new PlantEnvironment(plant);
+            return ms_appState.TakeSnapshot();
+        }
+
+        /// <summary>Runs the command and gives the operation it queued.</summary>
+        private static AsyncOperationBase _Queued(Action command)
+        {
+            var queue = Resolve<IAsyncOperationQueue>();
+            var queued = new TaskCompletionSource<AsyncOperationBase>();
+            EventHandler<EventArgs<AsyncOperationBase>> onQueued = (s, e) => queued.TrySetResult(e.Value);
+            queue.OperationQueued += onQueued;
+            try
+            {
+                command();
+                Assert.True(queued.Task.Wait(TimeSpan.FromSeconds(10)), "nothing queued");
+                return queued.Task.Result;
+            }
+            finally
+            {
+                queue.OperationQueued -= onQueued;
+            }
+        }
+
+        #endregion
+
+        [Fact]
+        public void A_Velis_home_command_queues_its_operation_and_is_disabled_while_it_is_pending()
+        {
+            var snapshot = _SignIn("GW-V", eWheType.Velis);
+            Database.PlantData.AddOrUpdate(new PlantData { GatewayId = "GW-V", On = false, Mode = eVelisPlantMode.Manual });
+            var vm = new HomeViewModel();
+            vm.Refresh();
+            var turnOn = (IHomeCommand)vm.Commands[eHomeCmdId.TurnOn];
+            Assert.True(turnOn.IsEnabled());
+
+            // as HomePageFragment executes a command
+            var op = _Queued(() => Resolve<IAsyncOperationQueue>().Enqueue(turnOn.CreateAsyncOperation(CancellationToken.None, snapshot)));
+
+            Assert.Equal((eOperationId.TurnOn, "GW-V"), (op.Id, op.TargetGateway));
+            vm.Refresh();
+            Assert.True(vm.On);
+            Assert.False(turnOn.IsEnabled());
+            Assert.True(vm.Commands[eHomeCmdId.TurnOff].IsEnabled());
+        }
+
+        [Fact]
+        public void The_Se_home_sets_the_temperature_the_view_model_holds()
+        {
+            _SignIn("GW-SE", eWheType.SuperEfficient);
+            Database.SePlantData.AddOrUpdate(new SePlantData { GatewayId = "GW-SE", On = true, Mode = eSePlantMode.Imemory, RequestedTemperature = 45 });
+            var vm = new SeHomeViewModel();
+            vm.IsOn.Value = true;
+            vm.IsImemoryMode.Value = true;
+            vm.DesiredTemperature.Value = 45;
+
+            var op = _Queued(() => vm.SetTemperature.Execute(52m));
+
+            Assert.Equal((eOperationId.SeSetRequestedTemperature, "GW-SE"), (op.Id, op.TargetGateway));
+            Assert.Equal(52, Database.SePlantData.Get("GW-SE").RequestedTemperature);
+        }
+
+        [Fact]
+        public void The_Med_home_sets_the_temperature_the_view_model_holds_within_its_maximum()
+        {
+            _SignIn("GW-MED", eWheType.Med);
+            Database.MedPlantData.AddOrUpdate(new MedPlantData { GatewayId = "GW-MED", On = true, Mode = eMedPlantMode.Manual, RequestedTemperature = 50 });
+            var vm = new MedHomeViewModel();
+            vm.IsOn.Value = true;
+            vm.IsManualMode.Value = true;
+            vm.MaxDesiredTemperature.Value = 70;
+
+            var op = _Queued(() => vm.SetTemperature.Execute(80m));
+
+            Assert.Equal((eOperationId.MedSetRequestedTemperature, "GW-MED"), (op.Id, op.TargetGateway));
+            Assert.Equal(70, Database.MedPlantData.Get("GW-MED").RequestedTemperature);
+        }
+
+        [Fact]
+        public void The_Slp_home_sets_the_comfort_temperature_and_ignores_a_reload_while_one_is_pending()
+        {
+            _SignIn("GW-SLP", eWheType.SplitLongPipe, (ePlantSettingId.HeatingThreshold, 55m));
+            Database.SlpPlantData.AddOrUpdate(new SlpPlantData { GatewayId = "GW-SLP", On = true, PlantMode = eSlpPlantMode.Manual, OperativeMode = eSlpOperativeMode.Comfort, ComfortTemperature = 50 });
+            var vm = new SlpHomeViewModel();
+            vm.IsOn.Value = true;
+            vm.IsManualMode.Value = true;
+            vm.MinDesiredTemperature.Value = 40;
+            vm.MaxDesiredTemperature.Value = 65;
+
+            var op = _Queued(() => vm.SetTemperature.Execute(58m));
+            Assert.Equal((eOperationId.SlpSetRequestedTemperature, "GW-SLP"), (op.Id, op.TargetGateway));
+            Assert.Equal(58, Database.SlpPlantData.Get("GW-SLP").ComfortTemperature);
+
+            var reload = _Queued(() => vm.Reload.Execute());
+            Assert.Equal(eOperationId.SlpReloadHome, reload.Id);
+            vm.Reload.Execute();
+            Thread.Sleep(200);
+            Assert.Single(Resolve<IAsyncOperationQueue>().PendingOperationsWhere(x => x.Id == eOperationId.SlpReloadHome));
+        }
+
+        [Fact]
+        public void The_site_refuses_a_location_without_its_required_parts_and_accepts_a_full_one()
+        {
+            var vm = new SiteViewModel();
+            Assert.Equal(eSiteViewModelValidationResult.NullCountry, vm.Validate());
+
+            vm.Country = new CountryItem("IT", "Italia", enteringCityEnabled: true, enteringAddressEnabled: true);
+            vm.Admin1 = new GeonameItem(3174618, "Lombardia", hasChildren: false);
+            vm.City = new GeonameItem(3173435, "Milano", hasChildren: false);
+            vm.Address = "  ";
+            Assert.Equal(eSiteViewModelValidationResult.NullAddress, vm.Validate());
+
+            vm.Address = "Via Roma 1";
+            Assert.Equal(eSiteViewModelValidationResult.Success, vm.Validate());
+        }
+
+        [Fact]
+        public async Task The_chart_builds_the_series_of_a_report()
+        {
+            _SignIn("GW-CH", eWheType.Velis);
+            Database.Sequences.AddOrUpdate(new Sequence
+            {
+                GatewayId = "GW-CH", Kind = eSequenceKind.HotConsumption, Period = eSequencePeriod.Set7DaysPeriod,
+                FirstXValue = new DateTime(2026, 12, 7), YValues = new List<decimal> { 1.5m, 2m, 3m },
+            });
+            var vm = new ChartViewModel();
+
+            await vm.Commands[eChartCmdId.Set7DaysPeriod].Execute(CancellationToken.None);
+            vm.Refresh();
+
+            Assert.False(vm.IsEmpty);
+            Assert.Equal(new[] { 0m, 0m, 0m, 0m, 1.5m, 2m, 3m }, vm.YValues[eSequenceKind.HotConsumption]);
+            Assert.Equal(7, vm.XLabels.Count);
+            Assert.True(vm.YMax >= 3m);
+        }
+
+        #region Stand-ins
+
+        /// <summary>Stands in for JavaClock (part 002, Android): the real time.</summary>
+        private sealed class TestClock : IClock
+        {
+            public DateTime UtcNow => DateTime.UtcNow;
+            public DateTime Now => DateTime.Now;
+        }
+
+        /// <summary>
+        /// Stands in for the text providers, settings and crypto of the app (parts 002, 003) and for the cloud:
+        /// a text is the name of its member, bytes go through unchanged.
+        /// </summary>
+        public class StandIn : DispatchProxy
+        {
+            public static T Of<T>() => Create<T, StandIn>();
+
+            protected override object Invoke(MethodInfo targetMethod, object[] args)
+            {
+                if (targetMethod.ReturnType == typeof(string))
+                    return targetMethod.Name.Replace("get_", string.Empty);
+                if (targetMethod.ReturnType == typeof(byte[]))
+                    return args[0];
+                if (targetMethod.ReturnType == typeof(CultureInfo))
+                    return CultureInfo.InvariantCulture;
+                return targetMethod.ReturnType.IsValueType ? Activator.CreateInstance(targetMethod.ReturnType) : null;
+            }
+        }
+
+        #endregion
+    }
+}
