@@ -55,9 +55,16 @@ namespace UtilsLite
 				string destination;
 				if ( m_pairs.TryGetValue( sourceLiteral, out destination ) )
 					return destination;
-				if ( !m_ignored.Contains( sourceLiteral ) && Enum.GetNames( typeof( TDest ) ).Contains( sourceLiteral ) )
+				var destinationNames = Enum.GetNames( typeof( TDest ) );
+				if ( !m_ignored.Contains( sourceLiteral ) && destinationNames.Contains( sourceLiteral ) )
 					return sourceLiteral;
-				return null;
+				// a value with several names (ToString gives any of them) maps by the name the destination has
+				object value;
+				if ( !Enum.TryParse( typeof( TSource ), sourceLiteral, out value ) )
+					return null;
+				return Enum.GetNames( typeof( TSource ) )
+					.Where( x => x != sourceLiteral && Equals( Enum.Parse( typeof( TSource ), x ), value ) )
+					.FirstOrDefault( x => !m_ignored.Contains( x ) && destinationNames.Contains( x ) );
 			}
 		}
 
