@@ -33,11 +33,18 @@ using Xunit;
 
 namespace QuanoLin.Tests
 {
+    /// <summary>The demo tests change the app state and register their services last: they run alone.</summary>
+    [CollectionDefinition("DemoMode", DisableParallelization = true)]
+    public class DemoModeCollection
+    {
+    }
+
     /// <summary>
     /// Part 006: demo mode, through the login workflow and the operations, with the demo proxies wrapping the
     /// proxies of the cloud as MyApplication wires them (the cloud itself is a stand-in that records its calls).
     /// </summary>
-    public class DemoModeTests
+    [Collection("DemoMode")]
+    public class DemoModeTests : IDisposable
     {
         #region Services, registered as MyApplication does
 
@@ -49,6 +56,8 @@ namespace QuanoLin.Tests
             ("GatewayInfo", a => _Ok(new GatewayInfoDTO { IsOnline = true })));
         private static readonly StandIn ms_plantDataCloud = StandIn.Of<IPlantDataProxy>();
         private static readonly StandIn ms_busErrorCloud = StandIn.Of<IBusErrorProxy>();
+        private static AsyncOperationQueue ms_queue;
+        private readonly string m_dbFilePath = Path.Combine(Path.GetTempPath(), "QuanoLinDemoTests_" + Guid.NewGuid().ToString("N") + ".db3");
 
         static DemoModeTests()
         {
@@ -58,10 +67,13 @@ namespace QuanoLin.Tests
             JsonSerializerRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
             ArrayParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
             DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
+        }
 
-            var dbFilePath = Path.Combine(Path.GetTempPath(), "QuanoLinDemoTests_" + Guid.NewGuid().ToString("N") + ".db3");
+        public DemoModeTests()
+        {
+            // registered for each test, so they are the last ones: the other test classes register theirs in the one container
             var container = TestContainer.Container;
-            container.Register<ISQLiteConnectionFactory, SQLiteConnectionFactory>(_ => new SQLiteConnectionFactory(dbFilePath), eReuse.PerInstance);
+            container.Register<ISQLiteConnectionFactory, SQLiteConnectionFactory>(_ => new SQLiteConnectionFactory(m_dbFilePath), eReuse.PerInstance);
             container.Register<IDatabase, SqlDatabase>(_ => new SqlDatabase(), eReuse.PerApp);
             container.Register<ISqlObjMapper, SqlObjMapper>(_ => new SqlObjMapper(), eReuse.PerApp);
             container.Register<IJsonConverter, JsonConverter>(_ => new JsonConverter(), eReuse.PerApp);
@@ -87,7 +99,7 @@ namespace QuanoLin.Tests
             container.RegisterSelf(_ => new BoilerManagerDemo(), eReuse.PerApp);
             container.RegisterSelf(_ => new WaterTemperatureProbeDemo(), eReuse.PerApp);
 
-            container.Register<IAsyncOperationQueue, AsyncOperationQueue>(_ => new AsyncOperationQueue(), eReuse.PerApp);
+            container.Register<IAsyncOperationQueue, AsyncOperationQueue>(_ => ms_queue, eReuse.PerInstance);
             container.Register<IAsyncOperationRunner, AsyncOperationRunner>(_ => new AsyncOperationRunner(), eReuse.PerInstance);
             container.Register<IPredictor, Predictor>(_ => new Predictor(), eReuse.PerApp);
             container.Register<ISePredictor, SePredictor>(_ => new SePredictor(), eReuse.PerApp);
@@ -100,13 +112,16 @@ namespace QuanoLin.Tests
             container.Register<ICloudNotificationEnrollerFactory, ICloudNotificationEnrollerFactory>(_ => StandIn.Of<ICloudNotificationEnrollerFactory>(
                 ("Create", a => StandIn.Of<ICloudNotificationEnroller>(("Enroll", b => Task.FromResult(ResultInfo.Success()))).As<ICloudNotificationEnroller>())).As<ICloudNotificationEnrollerFactory>(), eReuse.PerApp);
 
-            Resolve<IAsyncOperationQueue>().Start();
-        }
-
-        public DemoModeTests()
-        {
+            ms_queue = ms_queue ?? new AsyncOperationQueue();
+            ms_queue.Start();
             foreach (var cloud in new[] { ms_accountCloud, ms_mobileAppCloud, ms_plantCloud, ms_plantDataCloud, ms_busErrorCloud })
                 cloud.Calls.Clear();
+        }
+
+        public void Dispose()
+        {
+            ((SqlDatabase)Resolve<IDatabase>()).Dispose();
+            File.Delete(m_dbFilePath);
         }
 
         private static T Resolve<T>() => TestContainer.Container.Resolver().Resolve<T>();

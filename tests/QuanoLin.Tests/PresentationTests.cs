@@ -87,6 +87,7 @@ namespace QuanoLin.Tests
             container.Register<ICryptoProvider, ICryptoProvider>(_ => StandIn.Of<ICryptoProvider>(), eReuse.PerApp);
 
             // the cloud: the operations stay queued, nothing calls it
+            container.Register<IPlantService, IPlantService>(_ => StandIn.Of<IPlantService>(), eReuse.PerApp);
             container.Register<IPlantDataProxy, IPlantDataProxy>(_ => StandIn.Of<IPlantDataProxy>(), eReuse.PerApp);
             container.Register<ISePlantDataProxy, ISePlantDataProxy>(_ => StandIn.Of<ISePlantDataProxy>(), eReuse.PerApp);
             container.Register<IMedPlantDataProxy, IMedPlantDataProxy>(_ => StandIn.Of<IMedPlantDataProxy>(), eReuse.PerApp);
@@ -110,17 +111,21 @@ namespace QuanoLin.Tests
             return ms_appState.TakeSnapshot();
         }
 
-        /// <summary>Runs the command and gives the operation it queued.</summary>
-        private static AsyncOperationBase _Queued(Action command)
+        /// <summary>Runs the command and gives the operation of that id it queued (the synchronisations it queues after it aside).</summary>
+        private static AsyncOperationBase _Queued(eOperationId id, Action command)
         {
             var queue = Resolve<IAsyncOperationQueue>();
             var queued = new TaskCompletionSource<AsyncOperationBase>();
-            EventHandler<EventArgs<AsyncOperationBase>> onQueued = (s, e) => queued.TrySetResult(e.Value);
+            EventHandler<EventArgs<AsyncOperationBase>> onQueued = (s, e) =>
+            {
+                if (e.Value.Id == id)
+                    queued.TrySetResult(e.Value);
+            };
             queue.OperationQueued += onQueued;
             try
             {
                 command();
-                Assert.True(queued.Task.Wait(TimeSpan.FromSeconds(10)), "nothing queued");
+                Assert.True(queued.Task.Wait(TimeSpan.FromSeconds(10)), "no " + id + " queued");
                 return queued.Task.Result;
             }
             finally
@@ -142,9 +147,9 @@ namespace QuanoLin.Tests
             Assert.True(turnOn.IsEnabled());
 
             // as HomePageFragment executes a command
-            var op = _Queued(() => Resolve<IAsyncOperationQueue>().Enqueue(turnOn.CreateAsyncOperation(CancellationToken.None, snapshot)));
+            var op = _Queued(eOperationId.TurnOn, () => Resolve<IAsyncOperationQueue>().Enqueue(turnOn.CreateAsyncOperation(CancellationToken.None, snapshot)));
 
-            Assert.Equal((eOperationId.TurnOn, "GW-V"), (op.Id, op.TargetGateway));
+            Assert.Equal("GW-V", op.TargetGateway);
             vm.Refresh();
             Assert.True(vm.On);
             Assert.False(turnOn.IsEnabled());
@@ -161,9 +166,9 @@ namespace QuanoLin.Tests
             vm.IsImemoryMode.Value = true;
             vm.DesiredTemperature.Value = 45;
 
-            var op = _Queued(() => vm.SetTemperature.Execute(52m));
+            var op = _Queued(eOperationId.SeSetRequestedTemperature, () => vm.SetTemperature.Execute(52m));
 
-            Assert.Equal((eOperationId.SeSetRequestedTemperature, "GW-SE"), (op.Id, op.TargetGateway));
+            Assert.Equal("GW-SE", op.TargetGateway);
             Assert.Equal(52, Database.SePlantData.Get("GW-SE").RequestedTemperature);
         }
 
@@ -177,9 +182,9 @@ namespace QuanoLin.Tests
             vm.IsManualMode.Value = true;
             vm.MaxDesiredTemperature.Value = 70;
 
-            var op = _Queued(() => vm.SetTemperature.Execute(80m));
+            var op = _Queued(eOperationId.MedSetRequestedTemperature, () => vm.SetTemperature.Execute(80m));
 
-            Assert.Equal((eOperationId.MedSetRequestedTemperature, "GW-MED"), (op.Id, op.TargetGateway));
+            Assert.Equal("GW-MED", op.TargetGateway);
             Assert.Equal(70, Database.MedPlantData.Get("GW-MED").RequestedTemperature);
         }
 
@@ -194,12 +199,11 @@ namespace QuanoLin.Tests
             vm.MinDesiredTemperature.Value = 40;
             vm.MaxDesiredTemperature.Value = 65;
 
-            var op = _Queued(() => vm.SetTemperature.Execute(58m));
-            Assert.Equal((eOperationId.SlpSetRequestedTemperature, "GW-SLP"), (op.Id, op.TargetGateway));
+            var op = _Queued(eOperationId.SlpSetRequestedTemperature, () => vm.SetTemperature.Execute(58m));
+            Assert.Equal("GW-SLP", op.TargetGateway);
             Assert.Equal(58, Database.SlpPlantData.Get("GW-SLP").ComfortTemperature);
 
-            var reload = _Queued(() => vm.Reload.Execute());
-            Assert.Equal(eOperationId.SlpReloadHome, reload.Id);
+            _Queued(eOperationId.SlpReloadHome, () => vm.Reload.Execute());
             vm.Reload.Execute();
             Thread.Sleep(200);
             Assert.Single(Resolve<IAsyncOperationQueue>().PendingOperationsWhere(x => x.Id == eOperationId.SlpReloadHome));
@@ -211,9 +215,9 @@ namespace QuanoLin.Tests
             var vm = new SiteViewModel();
             Assert.Equal(eSiteViewModelValidationResult.NullCountry, vm.Validate());
 
-            vm.Country = new CountryItem("IT", "Italia", enteringCityEnabled: true, enteringAddressEnabled: true);
-            vm.Admin1 = new GeonameItem(3174618, "Lombardia", hasChildren: false);
-            vm.City = new GeonameItem(3173435, "Milano", hasChildren: false);
+            vm.Country = new CountryItem("IT", "Italia", true, true);
+            vm.Admin1 = new GeonameItem(3174618, "Lombardia", false);
+            vm.City = new GeonameItem(3173435, "Milano", false);
             vm.Address = "  ";
             Assert.Equal(eSiteViewModelValidationResult.NullAddress, vm.Validate());
 

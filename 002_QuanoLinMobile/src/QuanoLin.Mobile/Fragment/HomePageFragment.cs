@@ -92,7 +92,7 @@ namespace QuanoLin.Mobile
                 var message = Resources.GetString(Resource.String.PlantDeleted);
                 MessageBox.ShowInfo(Activity, message, () =>
                 {
-                    ActivityHelper.RunOnUiThreadIfRequired(Activity, () => AppLauncherActivity.StartAsRoot(Activity));
+                    UtilsLite.Droid.ActivityHelper.RunOnUiThreadIfRequired(Activity, () => AppLauncherActivity.StartAsRoot(Activity));
                 });
             }
             else

@@ -10,6 +10,15 @@ namespace QuanoLin.Mobile.Presentation.Home
         TurnEcoOn,
         TurnEcoOff,
         SetRequestedShowers,
-        Reload
+        Reload,
+
+        // the names HomePageFragment (part 002) gives the same commands
+        Power_On = TurnOn,
+        Power_Off = TurnOff,
+        PlantMode_SetProg = SetProgMode,
+        PlantMode_SetManual = SetManualMode,
+        PlantMode_SetNight = SetNightMode,
+        EcoOn = TurnEcoOn,
+        EcoOff = TurnEcoOff
     }
 }

@@ -12,7 +12,6 @@ using Android.Util;
 using BrineNex.Common.Communications.Broker;
 using BrineNex.Common.Communications.CloudMessages;
 using BrineNex.Common.Communications.Models;
-using BrineNex.Common.Communications.Proxies;
 using BrineNex.Mobile.Presentation.Reports;
 using BrineNex.Mobile.WiFiConfiguration;
 using QuanoLin.Mobile.Bridge;

@@ -12,7 +12,6 @@ using BrineNex.Common.Communications.Contracts;
 using BrineNex.Common.Communications.Models;
 using BrineNex.Mobile.WiFiConfiguration;
 
-using QuanoLin.Mobile.Bridge.Droid;
 using QuanoLin.Mobile.Communications;
 using QuanoLin.Mobile.Communications.Proxies;
 using QuanoLin.Mobile.Core;
@@ -65,7 +64,7 @@ namespace QuanoLin.Mobile
 		{
             base.OnStart();
 
-            using var codePerformanceLogger = new CodePerformanceLogger(Logger.Instance, nameof(OnStart));
+            using var codePerformanceLogger = new CodePerformanceLogger(UtilsLite.Logger.Instance, nameof(OnStart));
 
             bool preventWiFiConfigWizard = Intent.GetBooleanExtra(IntentKeys.PreventWiFiConfigWizard, false);
 			 
@@ -81,7 +80,7 @@ namespace QuanoLin.Mobile
 
 				var credentials = new UserCredentials()
 				{
-					Username = login?.Username,
+					Username = login?.UserName,
 					Password = login?.Password
 				};
 
@@ -133,7 +132,7 @@ namespace QuanoLin.Mobile
 				}
 				else
 				{
-					nextActivityClassName = typeof(SignUpActivity).Name;
+					nextActivityClassName = typeof(LoginActivity).Name;
 				}
 
 				var intent = new Intent(this, Reflection.FindType(nextActivityClassName, Reflection.AssemblyName.AndroidApp));

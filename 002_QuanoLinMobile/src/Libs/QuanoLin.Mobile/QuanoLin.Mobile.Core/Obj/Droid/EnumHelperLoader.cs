@@ -3,7 +3,6 @@ namespace QuanoLin.Mobile
     using System.Collections.Generic;
     using System.Linq;
     using BrineNex.Common.Communications;
-    using BrineNex.Common.Communications.Api3pModels;
     using BrineNex.Common.Communications.Models;
     using BrineNex.Common.Communications.Models.Remote;
     using BrineNex.Common.TimeProg;
