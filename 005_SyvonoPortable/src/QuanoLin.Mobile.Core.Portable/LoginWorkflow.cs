@@ -41,8 +41,6 @@ namespace QuanoLin.Mobile.Core
 
             // The demo user talks to the demo proxies only, which serve the plants that the demo bootstrapper creates.
             AppState._.DemoMode = DemoEnvironment._.IsDemoUser(AppOptions.StripOptionsFromUser(usr.Trim()));
-            if (AppState._.DemoMode)
-                DemoBootstrapper._.Run();
 
             var versionResult = await MobileAppProxy._.CheckVersion(AppEnvironment._.OperatingSystem, appVersion, appId, cancellationToken);
             if (!versionResult.Success)
@@ -54,6 +52,10 @@ namespace QuanoLin.Mobile.Core
             var signInResult = await AuthService._.SignIn(usr, pwd, cancellationToken);
             if (!signInResult.Success)
                 return LoginWorkflowResult.AuthFailed();
+
+            // after the sign-in, which sets the app options the demo plants depend on
+            if (AppState._.DemoMode)
+                DemoBootstrapper._.Run();
 
             var plantsResult = await PlantService._.MyPlants(signInResult.Result, appId, cancellationToken);
             if (!plantsResult.Success)

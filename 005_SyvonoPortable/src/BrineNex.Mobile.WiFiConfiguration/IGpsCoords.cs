@@ -1,0 +1,9 @@
+namespace BrineNex.Mobile.WiFiConfiguration
+{
+    public interface IGpsCoords
+    {
+        double Latitude { get; }
+
+        double Longitude { get; }
+    }
+}
