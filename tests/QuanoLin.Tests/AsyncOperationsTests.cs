@@ -1,25 +1,20 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using BrineNex.Common.Communications.Models.Velis;
 using BrineNex.Common.Communications.Models.Velis.TimeProg;
-using JsonGen;
 using QuanoLin.Mobile.Communications;
 using QuanoLin.Mobile.Communications.Proxies;
 using QuanoLin.Mobile.Core;
-using QuanoLin.Mobile.Core.Infrastructure;
 using QuanoLin.Mobile.Core.Operations;
 using QuanoLin.Mobile.Core.Services;
 using QuanoLin.Mobile.Entities;
 using QuanoLin.Mobile.Entities.Repos;
-using QuanoLin.Mobile.Repositories.SQLiteDb;
 using QuanoLin.Mobile.Repositories.SQLiteDb.Infrastructure;
 using SQLite;
 using UtilsLite;
-using UtilsLite.Collections;
 using UtilsLite.Patterns;
 using UtilsLite.Serialization;
 using Xunit;
@@ -32,30 +27,18 @@ namespace QuanoLin.Tests
     /// </summary>
     public class AsyncOperationsTests
     {
-        #region Services, registered as MyApplication does
+        #region Services, registered as MyApplication does (TestContainer and below)
 
-        private static readonly AppState ms_appState = new AppState();
-        private static readonly TestClock ms_clock = new TestClock();
+        private static readonly AppState ms_appState = TestContainer.Resolve<AppState>();
+        private static readonly TestClock ms_clock = TestContainer.Clock;
         private static readonly FakePlantDataProxy ms_proxy = new FakePlantDataProxy();
-        private static readonly IDependencyResolver ms_resolver;
+        private static readonly IDependencyResolver ms_resolver = TestContainer.Container.Resolver();
 
         static AsyncOperationsTests()
         {
-            JsonParserRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            JsonSerializerRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            ArrayParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-
-            var dbFilePath = Path.Combine(Path.GetTempPath(), "QuanoLinOps_" + Guid.NewGuid().ToString("N") + ".db3");
+            // registered once: the queue is started once and ResolveAll must give each executor once; the test classes
+            // run one after the other, so no other class registers between these and the tests below
             var container = TestContainer.Container;
-            container.RegisterSelf(_ => ms_appState, eReuse.PerApp);
-            container.RegisterSelf(_ => new ReadOnlyAppState(ms_appState), eReuse.PerApp);
-            container.Register<IClock, TestClock>(_ => ms_clock, eReuse.PerApp);
-            container.Register<ISQLiteConnectionFactory, SQLiteConnectionFactory>(_ => new SQLiteConnectionFactory(dbFilePath), eReuse.PerInstance);
-            container.Register<ISqlObjMapper, SqlObjMapper>(_ => new SqlObjMapper(), eReuse.PerApp);
-            container.Register<IJsonConverter, JsonConverter>(_ => new JsonConverter(), eReuse.PerApp);
-            container.Register<IDatabase, SqlDatabase>(_ => new SqlDatabase(), eReuse.PerApp);
-            container.Register<ICoreObjMapper, CoreObjMapper>(_ => new CoreObjMapper(), eReuse.PerApp);
             container.Register<IPlantDataProxy, FakePlantDataProxy>(_ => ms_proxy, eReuse.PerApp);
             container.Register<ITimeProgProxy, FakeTimeProgProxy>(_ => new FakeTimeProgProxy(), eReuse.PerApp);
             container.Register<IPlantService, PlantService>(_ => new PlantService(), eReuse.PerApp);
@@ -64,10 +47,14 @@ namespace QuanoLin.Tests
             container.Register<IAsyncOperationQueue, AsyncOperationQueue>(_ => new AsyncOperationQueue(), eReuse.PerApp);
             container.Register<IAsyncOperationRunner, AsyncOperationRunner>(_ => new AsyncOperationRunner(), eReuse.PerInstance);
             container.Register<IDataSynchronizationExecutor, VelisDataSynchronizationExecutor>(_ => new VelisDataSynchronizationExecutor(), eReuse.PerApp);
-            InjectableBase.EarlyLoadingDisabled.TryInitialize(true);
 
-            ms_resolver = container.Resolver();
             ms_resolver.Resolve<IAsyncOperationQueue>().Start();
+        }
+
+        public AsyncOperationsTests()
+        {
+            // the tests end with the queue empty: the database and the state are emptied for the next one
+            TestContainer.Reset();
         }
 
         private static IAsyncOperationQueue Queue => ms_resolver.Resolve<IAsyncOperationQueue>();
@@ -109,11 +96,11 @@ namespace QuanoLin.Tests
             int pendingChanges = 0;
             EventHandler<EventArgs<AsyncOperationBase>> onCompleted = (s, e) => { lock (completed) completed.Add(e.Value); };
             EventHandler onPendingChanged = (s, e) => Interlocked.Increment(ref pendingChanges);
+            var gate = new TaskCompletionSource<bool>();
             Queue.OperationCompleted += onCompleted;
             Queue.PendingOperationsChanged += onPendingChanged;
             try
             {
-                var gate = new TaskCompletionSource<bool>();
                 var save = new TrackableDelegateAsyncOperation(eOperationId.SavePlantSettings, snapshot, async () =>
                 {
                     await gate.Task;
@@ -130,7 +117,8 @@ namespace QuanoLin.Tests
                 Queue.Enqueue(reload);
                 _WaitUntil(() => Queue.PendingOperations().Count() == 2);
                 Assert.Empty(ran);
-                Assert.True(pendingChanges > 0);
+                // the queue raises PendingOperationsChanged on another task (_RaisePendingOperationsChangedAsync)
+                _WaitUntil(() => Volatile.Read(ref pendingChanges) > 0);
 
                 gate.SetResult(true);
                 await reload.Task;
@@ -144,6 +132,8 @@ namespace QuanoLin.Tests
             }
             finally
             {
+                // a failed assertion must not leave the shared queue blocked on the gate for the next tests
+                gate.TrySetResult(true);
                 Queue.OperationCompleted -= onCompleted;
                 Queue.PendingOperationsChanged -= onPendingChanged;
             }
@@ -229,15 +219,6 @@ namespace QuanoLin.Tests
         }
 
         #region Stand-ins
-
-        /// <summary>Stands in for JavaClock (part 002, Android): the real time, unless a test fixes another.</summary>
-        private sealed class TestClock : IClock
-        {
-            public DateTime? Fixed { get; set; }
-
-            public DateTime UtcNow => Fixed ?? DateTime.UtcNow;
-            public DateTime Now => UtcNow.ToLocalTime();
-        }
 
         /// <summary>Stands in for the Velis plant in the cloud (PlantDataProxy over HTTP).</summary>
         private sealed class FakePlantDataProxy : IPlantDataProxy

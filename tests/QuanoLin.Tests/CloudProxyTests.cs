@@ -6,13 +6,11 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using JsonGen;
 using QuanoLin.Mobile;
 using QuanoLin.Mobile.Communications;
 using QuanoLin.Mobile.Communications.Infrastructure;
 using QuanoLin.Mobile.Communications.Proxies;
 using UtilsLite;
-using UtilsLite.Collections;
 using UtilsLite.Serialization;
 using Xunit;
 
@@ -21,7 +19,7 @@ namespace QuanoLin.Tests
     /// <summary>Part 004: the cloud proxies over HTTP, against a loopback listener standing in for the cloud.</summary>
     public class CloudProxyTests
     {
-        #region Services, registered as MyApplication does
+        #region Services, registered as MyApplication does (TestContainer and below)
 
         private static string ms_baseUrl;
         private static readonly FakeConnectivityChecker ms_connectivity = new FakeConnectivityChecker();
@@ -29,16 +27,10 @@ namespace QuanoLin.Tests
 
         static CloudProxyTests()
         {
-            JsonParserRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 29));
-            JsonSerializerRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 29));
-            ArrayParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 29));
-            DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 29));
-            JsonConvImpl.RegisterAll();
-
+            // the JSON registries and the converter: TestContainer; the cloud is the loopback one below
             var container = TestContainer.Container;
             container.Register<IProxySettings, ProxySettings>(_ => new ProxySettings(() => ms_baseUrl + "/api", "QuanoLinTests"), eReuse.PerApp);
             container.Register<IRestMethodFactory, RestMethodFactory>(_ => new RestMethodFactory(), eReuse.PerApp);
-            container.Register<IJsonConverter, JsonConverter>(_ => new JsonConverter(), eReuse.PerApp);
             container.Register<IConnectivityChecker, FakeConnectivityChecker>(_ => ms_connectivity, eReuse.PerApp);
             container.Register<IAuthTokenRenewalService, FakeRenewalService>(_ => ms_renewal, eReuse.PerApp);
         }

@@ -1,18 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using BrineNex.Common.Communications.Models;
 using BrineNex.Common.Communications.Models.Velis;
-using JsonGen;
 using QuanoLin.Mobile.Communications;
 using QuanoLin.Mobile.Communications.Proxies;
 using QuanoLin.Mobile.Core;
-using QuanoLin.Mobile.Core.CloudMessages;
 using QuanoLin.Mobile.Core.Configuration;
 using QuanoLin.Mobile.Core.Infrastructure;
 using QuanoLin.Mobile.Core.Operations;
@@ -21,34 +17,24 @@ using QuanoLin.Mobile.Core.Services.CachePolicies;
 using QuanoLin.Mobile.Demo;
 using QuanoLin.Mobile.Demo.Infrastructure;
 using QuanoLin.Mobile.Entities;
-using QuanoLin.Mobile.Entities.Cryptography;
 using QuanoLin.Mobile.Entities.Repos;
-using QuanoLin.Mobile.Repositories.SQLiteDb;
 using QuanoLin.Mobile.Repositories.SQLiteDb.Infrastructure;
 using SQLite;
 using UtilsLite;
-using UtilsLite.Collections;
 using UtilsLite.Serialization;
 using Xunit;
 
 namespace QuanoLin.Tests
 {
-    /// <summary>The demo tests change the app state and register their services last: they run alone.</summary>
-    [CollectionDefinition("DemoMode", DisableParallelization = true)]
-    public class DemoModeCollection
-    {
-    }
-
     /// <summary>
     /// Part 006: demo mode, through the login workflow and the operations, with the demo proxies wrapping the
     /// proxies of the cloud as MyApplication wires them (the cloud itself is a stand-in that records its calls).
     /// </summary>
-    [Collection("DemoMode")]
     public class DemoModeTests : IDisposable
     {
-        #region Services, registered as MyApplication does
+        #region Services, registered as MyApplication does (TestContainer and below)
 
-        private static readonly AppState ms_appState = new AppState();
+        private static readonly AppState ms_appState = TestContainer.Resolve<AppState>();
         private static readonly StandIn ms_accountCloud = StandIn.Of<IAccountProxy>(("Login", a => _Ok(new LoginResultDTO_V2 { AuthToken = "cloud-token", Account = new AccountDTO() })));
         private static readonly StandIn ms_mobileAppCloud = StandIn.Of<IMobileAppProxy>(("CheckVersion", a => _Ok(true)));
         private static readonly StandIn ms_plantCloud = StandIn.Of<IPlantProxy>(
@@ -57,31 +43,16 @@ namespace QuanoLin.Tests
         private static readonly StandIn ms_plantDataCloud = StandIn.Of<IPlantDataProxy>();
         private static readonly StandIn ms_busErrorCloud = StandIn.Of<IBusErrorProxy>();
         private static AsyncOperationQueue ms_queue;
-        private readonly string m_dbFilePath = Path.Combine(Path.GetTempPath(), "QuanoLinDemoTests_" + Guid.NewGuid().ToString("N") + ".db3");
-
-        static DemoModeTests()
-        {
-            EnumMapper.MapFactory.TryInitialize(new NotThreadSafeMapFactory(23));
-            EnumHelper.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 79));
-            JsonParserRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            JsonSerializerRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            ArrayParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-        }
 
         public DemoModeTests()
         {
-            // registered for each test, so they are the last ones: the other test classes register theirs in the one container
-            var container = TestContainer.Container;
-            container.Register<ISQLiteConnectionFactory, SQLiteConnectionFactory>(_ => new SQLiteConnectionFactory(m_dbFilePath), eReuse.PerInstance);
-            container.Register<IDatabase, SqlDatabase>(_ => new SqlDatabase(), eReuse.PerApp);
-            container.Register<ISqlObjMapper, SqlObjMapper>(_ => new SqlObjMapper(), eReuse.PerApp);
-            container.Register<IJsonConverter, JsonConverter>(_ => new JsonConverter(), eReuse.PerApp);
-            container.Register<IClock, TestClock>(_ => new TestClock(), eReuse.PerApp);
-            container.Register<IAppSettings, AppSettings>(_ => new AppSettings("QuanoLinTests"), eReuse.PerApp);
-            container.RegisterSelf(_ => ms_appState, eReuse.PerApp);
-            container.RegisterSelf(_ => new ReadOnlyAppState(ms_appState), eReuse.PerApp);
+            // each test starts on an empty database and a signed-out app state, at noon of a fixed day
+            TestContainer.Reset();
+            TestContainer.Clock.Fixed = new DateTime(2026, 12, 10, 12, 0, 0, DateTimeKind.Utc);
 
+            // registered for each test, so they are the last ones (and the demo boilers new): the cloud behind the demo
+            // proxies, the services and the demo
+            var container = TestContainer.Container;
             container.Register<IAccountProxy, AccountProxyWithAuthTokenRenewal>(_ => new AccountProxyWithAuthTokenRenewal(new AccountProxyDemo(ms_accountCloud.As<IAccountProxy>())), eReuse.PerApp);
             container.Register<IMobileAppProxy, MobileAppProxyWithAuthTokenRenewal>(_ => new MobileAppProxyWithAuthTokenRenewal(new MobileAppProxyDemo(ms_mobileAppCloud.As<IMobileAppProxy>())), eReuse.PerApp);
             container.Register<IPlantProxy, PlantProxyWithAuthTokenRenewal>(_ => new PlantProxyWithAuthTokenRenewal(new PlantProxyDemo(ms_plantCloud.As<IPlantProxy>())), eReuse.PerApp);
@@ -92,7 +63,6 @@ namespace QuanoLin.Tests
             container.Register<IPlantService, PlantService>(_ => new PlantService(), eReuse.PerApp);
             container.Register<ILoginWorkflow, LoginWorkflow>(_ => new LoginWorkflow(), eReuse.PerApp);
             container.Register<IWheCalculatorFactory, WheCalculatorFactory>(_ => new WheCalculatorFactory(), eReuse.PerApp);
-            container.Register<ICoreObjMapper, CoreObjMapper>(_ => new CoreObjMapper(), eReuse.PerApp);
             container.Register<IDemoObjMapper, DemoObjMapper>(ctx => new DemoObjMapper(ctx.Resolve<ICoreObjMapper>()), eReuse.PerApp);
             container.Register<IDemoEnvironment, DemoEnvironment>(_ => new DemoEnvironment(), eReuse.PerApp);
             container.Register<IDemoBootstrapper, DemoBootstrapper>(_ => new DemoBootstrapper(), eReuse.PerApp);
@@ -106,12 +76,6 @@ namespace QuanoLin.Tests
             container.Register<IMedPredictor, MedPredictor>(_ => new MedPredictor(), eReuse.PerApp);
             container.Register<ISlpPredictor, SlpPredictor>(_ => new SlpPredictor(), eReuse.PerApp);
 
-            // the phone (parts 002, 003)
-            container.Register<ICryptoProvider, ICryptoProvider>(_ => StandIn.Of<ICryptoProvider>(("Encrypt", a => a[0]), ("Decrypt", a => a[0])).As<ICryptoProvider>(), eReuse.PerApp);
-            container.Register<IAppEnvironment, IAppEnvironment>(_ => StandIn.Of<IAppEnvironment>(("get_OperatingSystem", a => eMobileOperatingSystemDTO.ANDROID)).As<IAppEnvironment>(), eReuse.PerApp);
-            container.Register<ICloudNotificationEnrollerFactory, ICloudNotificationEnrollerFactory>(_ => StandIn.Of<ICloudNotificationEnrollerFactory>(
-                ("Create", a => StandIn.Of<ICloudNotificationEnroller>(("Enroll", b => Task.FromResult(ResultInfo.Success()))).As<ICloudNotificationEnroller>())).As<ICloudNotificationEnrollerFactory>(), eReuse.PerApp);
-
             ms_queue = ms_queue ?? new AsyncOperationQueue();
             ms_queue.Start();
             foreach (var cloud in new[] { ms_accountCloud, ms_mobileAppCloud, ms_plantCloud, ms_plantDataCloud, ms_busErrorCloud })
@@ -120,11 +84,11 @@ namespace QuanoLin.Tests
 
         public void Dispose()
         {
-            ((SqlDatabase)Resolve<IDatabase>()).Dispose();
-            File.Delete(m_dbFilePath);
+            // the clock is shared by the whole test run: back to the real time
+            TestContainer.Clock.Fixed = null;
         }
 
-        private static T Resolve<T>() => TestContainer.Container.Resolver().Resolve<T>();
+        private static T Resolve<T>() => TestContainer.Resolve<T>();
 
         private static IDemoEnvironment Demo => Resolve<IDemoEnvironment>();
 
@@ -205,40 +169,5 @@ namespace QuanoLin.Tests
             Assert.Equal("GW-CLOUD", Resolve<IDatabase>().Plants.All().Single().GatewayId);
             Assert.Equal(new[] { "CheckVersion", "Login", "AllMy", "GatewayInfo" }, new[] { ms_mobileAppCloud, ms_accountCloud, ms_plantCloud }.SelectMany(x => x.Calls));
         }
-
-        #region Stand-ins
-
-        /// <summary>Stands in for the cloud behind a proxy, or for a service of the phone: answers each call by name and records it.</summary>
-        public class StandIn : DispatchProxy
-        {
-            public readonly Dictionary<string, Func<object[], object>> Answers = new Dictionary<string, Func<object[], object>>();
-            public readonly List<string> Calls = new List<string>();
-
-            public static StandIn Of<T>(params (string Name, Func<object[], object> Answer)[] answers)
-            {
-                var standIn = (StandIn)(object)Create<T, StandIn>();
-                foreach (var (name, answer) in answers)
-                    standIn.Answers[name] = answer;
-                return standIn;
-            }
-
-            public T As<T>() => (T)(object)this;
-
-            protected override object Invoke(MethodInfo targetMethod, object[] args)
-            {
-                lock (Calls)
-                    Calls.Add(targetMethod.Name);
-                return Answers[targetMethod.Name](args);
-            }
-        }
-
-        /// <summary>Stands in for JavaClock (part 002, Android).</summary>
-        private sealed class TestClock : IClock
-        {
-            public DateTime UtcNow { get; } = new DateTime(2026, 12, 10, 12, 0, 0, DateTimeKind.Utc);
-            public DateTime Now => UtcNow.ToLocalTime();
-        }
-
-        #endregion
     }
 }

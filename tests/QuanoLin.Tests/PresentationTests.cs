@@ -1,21 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
-using JsonGen;
 using QuanoLin.Mobile.Communications;
 using QuanoLin.Mobile.Communications.Proxies;
 using QuanoLin.Mobile.Core;
-using QuanoLin.Mobile.Core.Configuration;
 using QuanoLin.Mobile.Core.Infrastructure;
 using QuanoLin.Mobile.Core.Operations;
 using QuanoLin.Mobile.Core.Services;
 using QuanoLin.Mobile.Entities;
-using QuanoLin.Mobile.Entities.Cryptography;
 using QuanoLin.Mobile.Entities.Repos;
 using QuanoLin.Mobile.Presentation.Home;
 using QuanoLin.Mobile.Presentation.Infrastructure;
@@ -24,52 +20,30 @@ using QuanoLin.Mobile.Presentation.Reports;
 using QuanoLin.Mobile.Presentation.SeHome;
 using QuanoLin.Mobile.Presentation.Site;
 using QuanoLin.Mobile.Presentation.SlpHome;
-using QuanoLin.Mobile.Repositories.SQLiteDb;
 using QuanoLin.Mobile.Repositories.SQLiteDb.Infrastructure;
 using SQLite;
 using UtilsLite;
-using UtilsLite.Collections;
 using UtilsLite.Patterns;
 using UtilsLite.Serialization;
 using Xunit;
 
 namespace QuanoLin.Tests
 {
-    /// <summary>The presentation tests change the current plant and register the services last: they run alone.</summary>
-    [CollectionDefinition("Presentation", DisableParallelization = true)]
-    public class PresentationCollection
-    {
-    }
-
     /// <summary>
     /// Part 008: the view models of the screens, joined as MyApplication joins them (SqlDatabase on a SQLite file,
     /// the operation queue and the predictors); the queue is not started, so what a command queues stays pending.
     /// </summary>
-    [Collection("Presentation")]
     public class PresentationTests
     {
-        #region Services, registered as MyApplication does
+        #region Services, registered as MyApplication does (TestContainer and below)
 
-        private static readonly AppState ms_appState = new AppState();
+        private static readonly AppState ms_appState = TestContainer.Resolve<AppState>();
 
         static PresentationTests()
         {
-            EnumHelper.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 79));
-            JsonParserRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            JsonSerializerRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            ArrayParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-
-            var dbFilePath = Path.Combine(Path.GetTempPath(), "QuanoLinPresentation_" + Guid.NewGuid().ToString("N") + ".db3");
+            // registered once, the queue not started: the test classes run one after the other, so no other class
+            // registers between these and the tests below
             var container = TestContainer.Container;
-            container.RegisterSelf(_ => ms_appState, eReuse.PerApp);
-            container.RegisterSelf(_ => new ReadOnlyAppState(ms_appState), eReuse.PerApp);
-            container.Register<IClock, TestClock>(_ => new TestClock(), eReuse.PerApp);
-            container.Register<ISQLiteConnectionFactory, SQLiteConnectionFactory>(_ => new SQLiteConnectionFactory(dbFilePath), eReuse.PerInstance);
-            container.Register<ISqlObjMapper, SqlObjMapper>(_ => new SqlObjMapper(), eReuse.PerApp);
-            container.Register<IJsonConverter, JsonConverter>(_ => new JsonConverter(), eReuse.PerApp);
-            container.Register<IDatabase, SqlDatabase>(_ => new SqlDatabase(), eReuse.PerApp);
-            container.Register<ICoreObjMapper, CoreObjMapper>(_ => new CoreObjMapper(), eReuse.PerApp);
             container.Register<IAsyncOperationQueue, AsyncOperationQueue>(_ => new AsyncOperationQueue(), eReuse.PerApp);
             container.Register<IPredictor, Predictor>(_ => new Predictor(), eReuse.PerApp);
             container.Register<ISePredictor, SePredictor>(_ => new SePredictor(), eReuse.PerApp);
@@ -77,24 +51,27 @@ namespace QuanoLin.Tests
             container.Register<ISlpPredictor, SlpPredictor>(_ => new SlpPredictor(), eReuse.PerApp);
 
             // the texts and the phone (part 002): stand-ins
-            container.Register<ISeHomeTextProvider, ISeHomeTextProvider>(_ => StandIn.Of<ISeHomeTextProvider>(), eReuse.PerApp);
-            container.Register<IMedHomeTextProvider, IMedHomeTextProvider>(_ => StandIn.Of<IMedHomeTextProvider>(), eReuse.PerApp);
-            container.Register<ISlpHomeTextProvider, ISlpHomeTextProvider>(_ => StandIn.Of<ISlpHomeTextProvider>(), eReuse.PerApp);
-            container.Register<IRemainingTimeTextProvider, IRemainingTimeTextProvider>(_ => StandIn.Of<IRemainingTimeTextProvider>(), eReuse.PerApp);
-            container.Register<ITextProvider, ITextProvider>(_ => StandIn.Of<ITextProvider>(), eReuse.PerApp);
-            container.Register<IAppSettings, IAppSettings>(_ => StandIn.Of<IAppSettings>(), eReuse.PerApp);
-            container.Register<IAppEnvironment, IAppEnvironment>(_ => StandIn.Of<IAppEnvironment>(), eReuse.PerApp);
-            container.Register<ICryptoProvider, ICryptoProvider>(_ => StandIn.Of<ICryptoProvider>(), eReuse.PerApp);
+            container.Register<ISeHomeTextProvider, ISeHomeTextProvider>(_ => StandIn.Quiet<ISeHomeTextProvider>(), eReuse.PerApp);
+            container.Register<IMedHomeTextProvider, IMedHomeTextProvider>(_ => StandIn.Quiet<IMedHomeTextProvider>(), eReuse.PerApp);
+            container.Register<ISlpHomeTextProvider, ISlpHomeTextProvider>(_ => StandIn.Quiet<ISlpHomeTextProvider>(), eReuse.PerApp);
+            container.Register<IRemainingTimeTextProvider, IRemainingTimeTextProvider>(_ => StandIn.Quiet<IRemainingTimeTextProvider>(), eReuse.PerApp);
+            container.Register<ITextProvider, ITextProvider>(_ => StandIn.Quiet<ITextProvider>(), eReuse.PerApp);
 
             // the cloud: the operations stay queued, nothing calls it
-            container.Register<IPlantService, IPlantService>(_ => StandIn.Of<IPlantService>(), eReuse.PerApp);
-            container.Register<IPlantDataProxy, IPlantDataProxy>(_ => StandIn.Of<IPlantDataProxy>(), eReuse.PerApp);
-            container.Register<ISePlantDataProxy, ISePlantDataProxy>(_ => StandIn.Of<ISePlantDataProxy>(), eReuse.PerApp);
-            container.Register<IMedPlantDataProxy, IMedPlantDataProxy>(_ => StandIn.Of<IMedPlantDataProxy>(), eReuse.PerApp);
-            container.Register<ISlpPlantDataProxy, ISlpPlantDataProxy>(_ => StandIn.Of<ISlpPlantDataProxy>(), eReuse.PerApp);
+            container.Register<IPlantService, IPlantService>(_ => StandIn.Quiet<IPlantService>(), eReuse.PerApp);
+            container.Register<IPlantDataProxy, IPlantDataProxy>(_ => StandIn.Quiet<IPlantDataProxy>(), eReuse.PerApp);
+            container.Register<ISePlantDataProxy, ISePlantDataProxy>(_ => StandIn.Quiet<ISePlantDataProxy>(), eReuse.PerApp);
+            container.Register<IMedPlantDataProxy, IMedPlantDataProxy>(_ => StandIn.Quiet<IMedPlantDataProxy>(), eReuse.PerApp);
+            container.Register<ISlpPlantDataProxy, ISlpPlantDataProxy>(_ => StandIn.Quiet<ISlpPlantDataProxy>(), eReuse.PerApp);
         }
 
-        private static T Resolve<T>() => TestContainer.Container.Resolver().Resolve<T>();
+        public PresentationTests()
+        {
+            // each test starts on an empty database and a signed-out app state
+            TestContainer.Reset();
+        }
+
+        private static T Resolve<T>() => TestContainer.Resolve<T>();
 
         private static IDatabase Database => Resolve<IDatabase>();
 
@@ -244,36 +221,5 @@ namespace QuanoLin.Tests
             Assert.Equal(7, vm.XLabels.Count);
             Assert.True(vm.YMax >= 3m);
         }
-
-        #region Stand-ins
-
-        /// <summary>Stands in for JavaClock (part 002, Android): the real time.</summary>
-        private sealed class TestClock : IClock
-        {
-            public DateTime UtcNow => DateTime.UtcNow;
-            public DateTime Now => DateTime.Now;
-        }
-
-        /// <summary>
-        /// Stands in for the text providers, settings and crypto of the app (parts 002, 003) and for the cloud:
-        /// a text is the name of its member, bytes go through unchanged.
-        /// </summary>
-        public class StandIn : DispatchProxy
-        {
-            public static T Of<T>() => Create<T, StandIn>();
-
-            protected override object Invoke(MethodInfo targetMethod, object[] args)
-            {
-                if (targetMethod.ReturnType == typeof(string))
-                    return targetMethod.Name.Replace("get_", string.Empty);
-                if (targetMethod.ReturnType == typeof(byte[]))
-                    return args[0];
-                if (targetMethod.ReturnType == typeof(CultureInfo))
-                    return CultureInfo.InvariantCulture;
-                return targetMethod.ReturnType.IsValueType ? Activator.CreateInstance(targetMethod.ReturnType) : null;
-            }
-        }
-
-        #endregion
     }
 }

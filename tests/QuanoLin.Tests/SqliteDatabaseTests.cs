@@ -1,57 +1,25 @@
 using System;
-using System.IO;
 using System.Linq;
-using JsonGen;
 using QuanoLin.Common.TimeProg;
 using QuanoLin.Mobile.Entities;
-using QuanoLin.Mobile.Entities.Cryptography;
+using QuanoLin.Mobile.Entities.Repos;
 using QuanoLin.Mobile.Repositories.SQLiteDb;
-using QuanoLin.Mobile.Repositories.SQLiteDb.Infrastructure;
-using SQLite;
-using UtilsLite;
-using UtilsLite.Collections;
-using UtilsLite.Patterns;
-using UtilsLite.Serialization;
 using Xunit;
 
 namespace QuanoLin.Tests
 {
     /// <summary>Parts 007, 009, 010, 013: the entities stored by SqlDatabase in a real SQLite file.</summary>
-    public class SqliteDatabaseTests : IDisposable
+    public class SqliteDatabaseTests
     {
-        #region Services, registered as MyApplication does
+        #region Services, registered as MyApplication does (TestContainer)
 
-        private static string ms_dbFilePath;
-
-        static SqliteDatabaseTests()
-        {
-            // MyApplication.OnCreate: the maps of the JsonGen registries the JSON converter goes through
-            JsonParserRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            JsonSerializerRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            ArrayParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-
-            var container = TestContainer.Container;
-            // MyApplication: new SQLiteConnectionFactory(m_appPaths.GetDbFilePath(6)); here a new file per test
-            container.Register<ISQLiteConnectionFactory, SQLiteConnectionFactory>(_ => new SQLiteConnectionFactory(ms_dbFilePath), eReuse.PerInstance);
-            container.Register<IClock, TestClock>(_ => new TestClock(), eReuse.PerApp);
-            container.Register<ISqlObjMapper, SqlObjMapper>(_ => new SqlObjMapper(), eReuse.PerApp);
-            container.Register<IJsonConverter, JsonConverter>(_ => new JsonConverter(), eReuse.PerApp);
-            container.Register<ICryptoProvider, XorCryptoProvider>(_ => new XorCryptoProvider(), eReuse.PerApp);
-        }
-
-        private readonly SqlDatabase m_db;
+        private readonly IDatabase m_db;
 
         public SqliteDatabaseTests()
         {
-            ms_dbFilePath = Path.Combine(Path.GetTempPath(), "QuanoLinTests_" + Guid.NewGuid().ToString("N") + ".db3");
-            m_db = new SqlDatabase();
-        }
-
-        public void Dispose()
-        {
-            m_db.Dispose();
-            File.Delete(ms_dbFilePath);
+            // the one database of the test run, emptied through its repositories
+            TestContainer.Reset();
+            m_db = TestContainer.Resolve<IDatabase>();
         }
 
         /// <summary>Runs <paramref name="action"/> on another SqlDatabase on the same file, as after a restart of the app.</summary>
@@ -179,23 +147,5 @@ namespace QuanoLin.Tests
                 Assert.Equal(45.5m, read[DayOfWeek.Monday].Single(x => x.Quantity == 1).Temperature);
             });
         }
-
-        #region Stand-ins
-
-        /// <summary>Stands in for JavaClock (part 002, Android).</summary>
-        private sealed class TestClock : IClock
-        {
-            public DateTime UtcNow => DateTime.UtcNow;
-            public DateTime Now => DateTime.Now;
-        }
-
-        /// <summary>Stands in for AesCryptoProvider (part 003, Android): reversible and deterministic, as the stored keys need.</summary>
-        private sealed class XorCryptoProvider : ICryptoProvider
-        {
-            public byte[] Encrypt(byte[] bytesToEncrypt) => bytesToEncrypt.Select(b => (byte)(b ^ 0x5A)).Reverse().ToArray();
-            public byte[] Decrypt(byte[] encryptedBytes) => encryptedBytes.Reverse().Select(b => (byte)(b ^ 0x5A)).ToArray();
-        }
-
-        #endregion
     }
 }

@@ -5,9 +5,7 @@ using BrineNex.Common.Communications.Models.Remote.TimeProg;
 using BrineNex.Common.Communications.Models.Velis;
 using BrineNex.Common.TimeProg;
 using JsonGen;
-using QuanoLin.Mobile;
 using QuanoLin.Mobile.Repositories.SQLiteDb.Infrastructure;
-using UtilsLite.Collections;
 using UtilsLite.Serialization;
 using Xunit;
 
@@ -18,18 +16,8 @@ namespace QuanoLin.Tests
     /// <summary>Parts 001 and 012: the time programmes and the JSON converter over the JsonGen registries.</summary>
     public class TimeProgAndJsonTests
     {
-        private static readonly IJsonConverter ms_json;
-
-        static TimeProgAndJsonTests()
-        {
-            // As MyApplication.OnCreate does, before JsonConvImpl.RegisterAll().
-            JsonParserRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            JsonSerializerRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            ArrayParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(4, 29));
-            JsonConvImpl.RegisterAll();
-            ms_json = new JsonConverter();
-        }
+        // the converter as MyApplication registers it, over the JsonGen registries it fills (TestContainer)
+        private static readonly IJsonConverter ms_json = TestContainer.Resolve<IJsonConverter>();
 
         private static TimeSpan H(double hours) => TimeSpan.FromHours(hours);
 

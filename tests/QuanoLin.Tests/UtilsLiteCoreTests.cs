@@ -42,9 +42,8 @@ namespace QuanoLin.Tests
         [Fact]
         public void An_Injectable_field_resolves_through_the_resolver_InjectableBase_holds()
         {
+            // TestContainer sets the resolver for the whole process, as MyApplication sets it
             TestContainer.Container.Register<IProbe, Probe>(_ => new Probe(), eReuse.PerApp);
-            // set for the whole process, as MyApplication sets it
-            InjectableBase.EarlyLoadingDisabled.TryInitialize(true);
 
             var holder = new ProbeUser();
 

@@ -10,6 +10,8 @@ namespace QuanoLin.Mobile.Infrastructure
 {
     public static class LoginWorkflowExtensions
     {
+        private const string k_appId = "com.calvidex.velis"; // the app id the login screen signs in with (MyApplication.AppId)
+
         /// <summary>
         /// Signs the user of the credentials in again (as the launcher does with the last stored login): fails when there are
         /// no credentials or they are refused; else gives the outcome of the sign-in, to be launched
@@ -24,7 +26,7 @@ namespace QuanoLin.Mobile.Infrastructure
             }
 
             var loginResult = await loginWorkflow.Login(credentials.Username, credentials.Password,
-                                                        typeof(LoginWorkflowExtensions).Assembly.GetName().Version, MyApplication.AppId,
+                                                        typeof(LoginWorkflowExtensions).Assembly.GetName().Version, k_appId,
                                                         CancellationToken.None);
 
             if (loginResult.Result == eLoginWorkflowResult.AuthFailed)

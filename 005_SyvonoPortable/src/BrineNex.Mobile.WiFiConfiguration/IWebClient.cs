@@ -12,7 +12,5 @@ namespace BrineNex.Mobile.WiFiConfiguration
         Task<IResultInfo<byte[], HttpStatusCode>> DownloadData(string url, int timeout);
 
         void PostDataByQueryString(string url, int timeout);
-
-        Task<bool> IsInternetReachable();
     }
 }

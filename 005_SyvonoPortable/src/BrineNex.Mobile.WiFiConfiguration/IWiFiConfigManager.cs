@@ -1,4 +1,3 @@
-using System;
 using System.Threading.Tasks;
 using UtilsLite;
 
@@ -15,9 +14,5 @@ namespace BrineNex.Mobile.WiFiConfiguration
 
         /// <summary>A copy of the configuration last read (empty when none was).</summary>
         WiFiConfig CurrentConfig { get; }
-
-        DateTime? CurrentConfigSuccessfullyReadOn { get; }
-
-        void Clear();
     }
 }

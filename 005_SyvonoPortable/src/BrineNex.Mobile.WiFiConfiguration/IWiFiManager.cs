@@ -8,5 +8,10 @@ namespace BrineNex.Mobile.WiFiConfiguration
         string CurrentGateway();
 
         void EndScanWiFiNetworks();
+
+        /// <summary>
+        /// The SSID of the WiFi network the phone is connected to; null when it cannot be read.
+        /// </summary>
+        string CurrentSsid();
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 
@@ -6,6 +8,7 @@ namespace BrineNex.Mobile.WiFiConfiguration
     /// <summary>
     /// An IPv4 address as the gateway reads and writes it ("192.168.1.1"); not valid when the text was not one.
     /// </summary>
+    [TypeConverter(typeof(IpAddressConverter))]
     public class IpAddress
     {
         private readonly byte[] m_bytes;
@@ -46,6 +49,23 @@ namespace BrineNex.Mobile.WiFiConfiguration
             return IsValid
                 ? string.Join(".", m_bytes.Select(x => x.ToString(CultureInfo.InvariantCulture)))
                 : m_text ?? string.Empty;
+        }
+    }
+
+    /// <summary>
+    /// Reads an <see cref="IpAddress"/> from its text (the gateway's configuration gives it so).
+    /// </summary>
+    public class IpAddressConverter : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+        }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+        {
+            var text = value as string;
+            return text != null ? IpAddress.Parse(text) : base.ConvertFrom(context, culture, value);
         }
     }
 }

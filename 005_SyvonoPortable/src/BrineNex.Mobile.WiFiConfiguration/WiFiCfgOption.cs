@@ -47,7 +47,7 @@ namespace BrineNex.Mobile.WiFiConfiguration
             }
             if (typeof(T).IsEnum)
             {
-                return (T)Enum.ToObject(typeof(T), int.Parse(text, CultureInfo.InvariantCulture));
+                return (T)Enum.Parse(typeof(T), text.Trim(), true);
             }
             return (T)Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture);
         }

@@ -42,5 +42,6 @@ namespace Android.App
 
         public string[] Actions { get; }
         public string[] Categories { get; set; }
+        public string DataScheme { get; set; }
     }
 }

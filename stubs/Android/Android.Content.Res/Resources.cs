@@ -42,6 +42,12 @@ namespace Android.Content.Res
             return value == null ? new Color(0, 0, 0) : Color.ParseColor(value);
         }
 
+        /// <summary>A dimension in pixels: 0, as the stand-in has no dimensions (they only place views, which it does not draw).</summary>
+        public int GetDimensionPixelSize(int id)
+        {
+            return 0;
+        }
+
         public Drawable GetDrawable(int id)
         {
             return new BitmapDrawable { ResourceId = id };

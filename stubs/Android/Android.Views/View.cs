@@ -45,6 +45,11 @@ namespace Android.Views
         #region State
         public Context Context { get; private set; }
 
+        public Android.Content.Res.Resources Resources
+        {
+            get { return Context != null ? Context.Resources : Android.Content.Res.Resources.Shared; }
+        }
+
         public virtual int Id { get; set; } = -1;
 
         public Java.Lang.Object Tag { get; set; }

@@ -1,11 +1,10 @@
 using Android.App;
 using Android.OS;
-using BrineNex.Mobile.WiFiConfiguration.Wizards.GatewayRegistrationStep;
+using static BrineNex.Mobile.WiFiConfiguration.Wizards.GatewayRegistrationStep;
 using System;
 using UtilsLite.Droid;
 using UtilsLite.Patterns.Mvvm;
 using UtilsLite.Wizards;
-using BrineNex.Mobile.WiFiConfiguration.Objects;
 using UtilsLite.Interfaces;
 using Android.Support.V4.App;
 using UtilsLite.Focus;
@@ -31,17 +30,17 @@ namespace QuanoLin.Mobile.NewWiFiConfiguration
 
 			m_bindingList = VwModelHelper.BindingList(Model, this);
 
-			m_bindingList.Binding(x => x.State).ToUIElement<StepModel.eState>((state) =>
+			m_bindingList.Binding(x => x.State).ToUIElement((state) =>
 			{
 				gwRegistrationLayout.Visibility = state == StepModel.eState.Registration ? ViewStates.Visible : ViewStates.Gone;
 				gwRegistrationSuccessLayout.Visibility = state == StepModel.eState.Success ? ViewStates.Visible : ViewStates.Gone;
 				gwRegistrationFailLayout.Visibility = state == StepModel.eState.Fail ? ViewStates.Visible : ViewStates.Gone;
 			}).Add();
 
-			m_bindingList.Binding(x => x.Retry).ToUIElement<bool>((enabled) =>
+			m_bindingList.Binding(x => x.Retry).ToUIElement((enabled) =>
 			{ ViewHelper.VisibleOrGone(btnRetry, enabled); }).Add();
 
-			m_bindingList.Binding(x => x.Next).ToUIElement<bool>((enabled) =>
+			m_bindingList.Binding(x => x.Next).ToUIElement((enabled) =>
 			{ ViewHelper.VisibleOrGone(btnNext, enabled); }).Add();
 
 			btnNext.Click += _Handle_Next_Click;

@@ -1,10 +1,9 @@
 using Android.App;
 using Android.OS;
-using BrineNex.Mobile.WiFiConfiguration.Wizards.NotInListStep;
+using static BrineNex.Mobile.WiFiConfiguration.Wizards.NotInListStep;
 using UtilsLite.Droid;
 using UtilsLite.Patterns.Mvvm;
 using UtilsLite.Wizards;
-using BrineNex.Mobile.WiFiConfiguration.Objects;
 using UtilsLite.Interfaces;
 using Android.Support.V4.App;
 using UtilsLite.Focus;

@@ -1,13 +1,12 @@
 using Android.App;
 using Android.OS;
-using BrineNex.Mobile.WiFiConfiguration.Wizards.SearchWiFiAccessPointStep;
+using static BrineNex.Mobile.WiFiConfiguration.Wizards.SearchWiFiAccessPointStep;
 using System;
 using System.Text;
 using UtilsLite.Droid;
 using UtilsLite.Extensions;
 using UtilsLite.Patterns.Mvvm;
 using UtilsLite.Wizards;
-using BrineNex.Mobile.WiFiConfiguration.Objects;
 using UtilsLite.Interfaces;
 using Android.Support.V4.App;
 using UtilsLite.Focus;
@@ -51,7 +50,7 @@ namespace QuanoLin.Mobile.NewWiFiConfiguration
 
 			m_bindingList = VwModelHelper.BindingList(Model, this);
 
-			m_bindingList.Binding(x => x.Timeout).ToUIElement<bool>((timeout) =>
+			m_bindingList.Binding(x => x.Timeout).ToUIElement((timeout) =>
 			{
 				ViewHelper.VisibleOrGone(progressBar1, !timeout);
 				ViewHelper.VisibleOrGone(lblWaitingToDetectTheDevice, !timeout);
@@ -59,7 +58,7 @@ namespace QuanoLin.Mobile.NewWiFiConfiguration
 			}).Add();
 
 
-			m_bindingList.Binding(x => x.SkipWiFiConfig).ToUIElement<bool>((enabled) =>
+			m_bindingList.Binding(x => x.SkipWiFiConfig).ToUIElement((enabled) =>
 			{ ViewHelper.Visible(linkSkipWiFiConfig, enabled); }).Add();
 			{
 				string format = Resources.GetString(Resource.String.skiplink);

@@ -1,9 +1,8 @@
-using BrineNex.Mobile.WiFiConfiguration.Wizards.ConfirmAssociationBetweenFinalUserAndGatewayStep;
+using static BrineNex.Mobile.WiFiConfiguration.Wizards.ConfirmAssociationBetweenFinalUserAndGatewayStep;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
 using QuanoLin.Mobile.Entities.Velis.Commands;
-using QuanoLin.Mobile.Infrastructure.Android;
 using UtilsLite.Extensions;
 using UtilsLite.Infrastructure;
 using UtilsLite.Patterns.Mvvm;

@@ -1,4 +1,4 @@
-using BrineNex.Mobile.WiFiConfiguration.Wizards.ConnectAndroidPhoneToWiFiAccessPointStep;
+using static BrineNex.Mobile.WiFiConfiguration.Wizards.ConnectAndroidPhoneToWiFiAccessPointStep;
 using Android.Content;
 using Android.OS;
 using Android.Text;

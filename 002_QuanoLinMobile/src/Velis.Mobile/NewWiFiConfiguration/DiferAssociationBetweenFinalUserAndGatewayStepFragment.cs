@@ -1,4 +1,4 @@
-using BrineNex.Mobile.WiFiConfiguration.Wizards.DiferAssociationBetweenFinalUserAndGatewayStep;
+using static BrineNex.Mobile.WiFiConfiguration.Wizards.DiferAssociationBetweenFinalUserAndGatewayStep;
 using Android.OS;
 using Android.Views;
 using Android.Widget;

@@ -10,7 +10,7 @@ namespace UtilsLite.Droid
         /// <summary>
         /// The colour of a "#RRGGBB" or "#AARRGGBB" string.
         /// </summary>
-        public static Color FromHexString(string hex)
+        public static Color FromHexString(this string hex)
         {
             return Color.ParseColor(hex);
         }

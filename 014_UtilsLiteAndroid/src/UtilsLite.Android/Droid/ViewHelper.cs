@@ -113,6 +113,15 @@ namespace UtilsLite.Droid
         }
 
         /// <summary>
+        /// Every view under the view group, at any depth, parents before their children; the view group first when
+        /// <paramref name="includeSelf"/>.
+        /// </summary>
+        public static IEnumerable<View> Descendants(this ViewGroup viewGroup, bool includeSelf)
+        {
+            return includeSelf ? new View[] { viewGroup }.Concat(Descendants(viewGroup)) : Descendants(viewGroup);
+        }
+
+        /// <summary>
         /// The views under the view group, at any depth, that are <typeparamref name="TView"/>.
         /// </summary>
         public static IEnumerable<TView> Descendants<TView>(this ViewGroup viewGroup) where TView : View

@@ -17,7 +17,7 @@ namespace UtilsLite.Reflection
 
         /// <summary>The name of the property of the expression: "Prop" for <c>x => x.A.Prop</c>.</summary>
         /// <param name="self">Only used to infer <typeparamref name="T"/>; may be null.</param>
-        public static string PropertyName<T, TProp>(T self, Expression<Func<T, TProp>> expression)
+        public static string PropertyName<T, TProp>(this T self, Expression<Func<T, TProp>> expression)
         {
             Check.That<PreCondition>().WithId("261210174601").IsNotNull(expression);
 
@@ -67,6 +67,31 @@ namespace UtilsLite.Reflection
 
             var value = valueByPath(PropertyPath(self, expression));
             property.SetValue(owner, value);
+        }
+
+        /// <summary>
+        /// Runs the action with the path of the property of the expression (see <see cref="PropertyPath{TModel, TResult}"/>),
+        /// its value and whether the value could be read (false when an object on the way is null: the value is then the default).
+        /// </summary>
+        public static void RunActionForProperty<T, TProp>(this T self, Expression<Func<T, TProp>> expression, Action<string, TProp, bool> action)
+        {
+            Check.That<PreCondition>().WithId("261210185101").IsNotNull(self)
+                .WithId("261210185102").IsNotNull(expression)
+                .WithId("261210185103").IsNotNull(action);
+
+            TProp value;
+            bool ok;
+            try
+            {
+                value = expression.Compile()(self);
+                ok = true;
+            }
+            catch (NullReferenceException)
+            {
+                value = default(TProp);
+                ok = false;
+            }
+            action(PropertyPath(self, expression), value, ok);
         }
 
         public static IList<PropertyInfoWrapper> Properties(Type type, Func<PropertyInfo, bool> predicate)

@@ -7,7 +7,7 @@ using Android.OS;
 using Android.Util;
 using Android.Views;
 
-using BrineNex.Mobile.WiFiConfiguration.Wizards.ChooseWiFiNetworkStep;
+using static BrineNex.Mobile.WiFiConfiguration.Wizards.ChooseWiFiNetworkStep;
 
 using QuanoLin.Mobile.Infrastructure;
 

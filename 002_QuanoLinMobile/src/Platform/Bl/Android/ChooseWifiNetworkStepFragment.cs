@@ -6,7 +6,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 
-using BrineNex.Mobile.WiFiConfiguration.Wizards.ChooseWiFiNetworkStep;
+using static BrineNex.Mobile.WiFiConfiguration.Wizards.ChooseWiFiNetworkStep;
 
 using QuanoLin.Mobile.Infrastructure;
 

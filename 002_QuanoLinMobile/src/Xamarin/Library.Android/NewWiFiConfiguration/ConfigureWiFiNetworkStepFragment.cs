@@ -8,7 +8,7 @@ using UtilsLite.Droid;
 using UtilsLite.Patterns.Mvvm;
 using UtilsLite.Extensions;
 using BrineNex.Mobile.WiFiConfiguration;
-using BrineNex.Mobile.WiFiConfiguration.Wizards.ConfigureWiFiNetworkStep;
+using static BrineNex.Mobile.WiFiConfiguration.Wizards.ConfigureWiFiNetworkStep;
 using QuanoLin.Mobile.Infrastructure;
 using System.Threading;
 

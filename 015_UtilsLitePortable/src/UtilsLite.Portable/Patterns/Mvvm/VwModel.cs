@@ -54,6 +54,11 @@ namespace UtilsLite.Patterns.Mvvm
             get { return m_commands; }
         }
 
+        public IEnumerable<IObservableProperty> ObservableProperties
+        {
+            get { return m_observables; }
+        }
+
         #endregion
 
 
@@ -98,7 +103,7 @@ namespace UtilsLite.Patterns.Mvvm
             return errors;
         }
 
-        public void ResetDirty(bool withoutPulse)
+        public void ResetDirty(bool withoutPulse = false)
         {
             foreach (var observable in m_observables.OfType<IObservablePropertyEx>())
             {

@@ -300,7 +300,7 @@ namespace QuanoLin.Mobile.TimeProgramming
 			var tool = sender as ToggleButton;
 			if (tool != null) {
 				// ...the indexs less then my user are set to ON
-				int q = Convert.ToInt32 (tool.Tag as string);
+				int q = Convert.ToInt32 (tool.Tag.ToString ());
 				m_showers[index] = q;
 				for (int i = 0; i < q; i++) {
 					m_usersToogleSetHour [index, i].Checked = true; 

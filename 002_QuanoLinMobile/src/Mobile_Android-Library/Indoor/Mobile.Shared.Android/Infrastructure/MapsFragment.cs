@@ -925,7 +925,7 @@ namespace QuanoLin.Mobile.Infrastructure
                 return;
 
             var task = GeonameProxy
-                      .@_.FromGpsCoords(AppState.AuthToken, position.Latitude, position.Longitude, AppEnvironment.@_.SystemCulture);
+                      .@_.FromGpsCoords(AppState.AuthToken, position.Latitude, position.Longitude, AppEnvironment.@_.SystemCulture, System.Threading.CancellationToken.None);
 
             task.ContinueWith(t => _OnReverseGeocodingResult(t.Result, hint, position, attempt),
                               TaskContinuationOptions.OnlyOnRanToCompletion);

@@ -198,10 +198,10 @@ namespace QuanoLin.Mobile.Infrastructure
                 var cityEnabled = location.IsEnteringCityEnabled();
                 var addressEnabled = location.IsEnteringAddressEnabled();
 
-                SiteViewModel._.Country = new CountryItem(id: location.CountryCode, name: location.CountryCode, cityEntering: cityEnabled, addressEntering: addressEnabled);
-                SiteViewModel._.Admin1 = new GeonameItem(id: location.Admin1Id, name: location.Admin1Name, largeGeonames: location.Admin2Id > 0);
-                SiteViewModel._.Admin2 = new GeonameItem(id: location.Admin2Id, name: location.Admin2Name, largeGeonames: false);
-                SiteViewModel._.City = new GeonameItem(id: location.CityId, name: location.CityName, largeGeonames: false);
+                SiteViewModel._.Country = new CountryItem(location.CountryCode, location.CountryCode, cityEnabled, addressEnabled);
+                SiteViewModel._.Admin1 = new GeonameItem(id: location.Admin1Id, name: location.Admin1Name, hasChildren: location.Admin2Id > 0);
+                SiteViewModel._.Admin2 = new GeonameItem(id: location.Admin2Id, name: location.Admin2Name, hasChildren: false);
+                SiteViewModel._.City = new GeonameItem(id: location.CityId, name: location.CityName, hasChildren: false);
 
                 _FillAddress(location: location);
                 _FillNickname(plant: plant);
@@ -214,7 +214,7 @@ namespace QuanoLin.Mobile.Infrastructure
 
             if (nicknameEditText.Text.Trim().IsNullOrBlank())
             {
-                MessageBox.ShowInfo(owner: this, text: Resources.GetString(Resource.String.sn_msg_nicknameRequired));
+                MessageBox.ShowInfo(this, Resources.GetString(Resource.String.sn_msg_nicknameRequired));
                 return false;
             }
 
@@ -226,19 +226,19 @@ namespace QuanoLin.Mobile.Infrastructure
                     succeded = true;
                     break;
                 case eSiteViewModelValidationResult.NullCountry:
-                    MessageBox.ShowInfo(owner: this, text: Resources.GetString(Resource.String.sn_msg_nullCountry));
+                    MessageBox.ShowInfo(this, Resources.GetString(Resource.String.sn_msg_nullCountry));
                     break;
                 case eSiteViewModelValidationResult.NullAdmin1:
-                    MessageBox.ShowInfo(owner: this, text: Resources.GetString(Resource.String.sn_msg_nullAdmin1));
+                    MessageBox.ShowInfo(this, Resources.GetString(Resource.String.sn_msg_nullAdmin1));
                     break;
                 case eSiteViewModelValidationResult.NullAdmin2:
-                    MessageBox.ShowInfo(owner: this, text: Resources.GetString(Resource.String.sn_msg_nullAdmin2));
+                    MessageBox.ShowInfo(this, Resources.GetString(Resource.String.sn_msg_nullAdmin2));
                     break;
                 case eSiteViewModelValidationResult.NullCity:
-                    MessageBox.ShowInfo(owner: this, text: Resources.GetString(Resource.String.sn_msg_nullCity));
+                    MessageBox.ShowInfo(this, Resources.GetString(Resource.String.sn_msg_nullCity));
                     break;
                 case eSiteViewModelValidationResult.NullAddress:
-                    MessageBox.ShowInfo(owner: this, text: Resources.GetString(Resource.String.sn_msg_nullAddress));
+                    MessageBox.ShowInfo(this, Resources.GetString(Resource.String.sn_msg_nullAddress));
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -258,22 +258,22 @@ namespace QuanoLin.Mobile.Infrastructure
                     IResultInfo<Null> result = await command.Execute(cancellationToken: tokenSource.Token);
 
                     if (!result.Success)
-                        MessageBox.ShowInfo(owner: this, text: Resources.GetString(Resource.String.shs_msg_internalError));
+                        MessageBox.ShowInfo(this, Resources.GetString(Resource.String.shs_msg_internalError));
 
                     return result.Success;
                 }
                 catch (InternetUnreachableException)
                 {
-                    MessageBox.ShowInfo(owner: this, text: Resources.GetString(Resource.String.shs_msg_noInternetAccess));
+                    MessageBox.ShowInfo(this, Resources.GetString(Resource.String.shs_msg_noInternetAccess));
                 }
                 catch (TaskCanceledException)
                 {
-                    MessageBox.ShowInfo(owner: this, text: Resources.GetString(Resource.String.shs_msg_canceled));
+                    MessageBox.ShowInfo(this, Resources.GetString(Resource.String.shs_msg_canceled));
                 }
                 catch (Exception exception)
                 {
                     exception.Manage();
-                    MessageBox.ShowInfo(owner: this, text: Resources.GetString(Resource.String.shs_msg_internalError));
+                    MessageBox.ShowInfo(this, Resources.GetString(Resource.String.shs_msg_internalError));
                 }
             }
 

@@ -262,13 +262,13 @@ namespace QuanoLin.Mobile
             var currentModel = _CurrentModel;
             _CurrentModel.Commands[
                m_currentPeriod == eSequencePeriod.res10m
-                  ? eChartCmdId.Day
+                  ? eChartCmdId.Set24HoursPeriod
                   : m_currentPeriod == eSequencePeriod.res1h
-                     ? eChartCmdId.Week
+                     ? eChartCmdId.Set7DaysPeriod
                      : m_currentPeriod == eSequencePeriod.res3h
-                        ? eChartCmdId.Month
+                        ? eChartCmdId.Set30DaysPeriod
                         : m_currentPeriod == eSequencePeriod.res10y
-                           ? eChartCmdId.Year
+                           ? eChartCmdId.Set365DayPeriod
                            : throw new ArgumentOutOfRangeException(nameof(m_currentPeriod))
             ].Execute(new CancellationTokenSource().Token).GetAwaiter().GetResult();
             currentModel.Refresh();

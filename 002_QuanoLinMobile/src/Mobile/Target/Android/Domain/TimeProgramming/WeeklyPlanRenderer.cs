@@ -18,13 +18,13 @@ namespace QuanoLin.Mobile.TimeProgramming
     {
         private const int k_distanceMinutesDoubleShowersIndicator = 90;
 
-        private readonly Resources m_resources;
+        private readonly Android.Content.Res.Resources m_resources;
         
         private readonly IDictionary<DayOfWeek, RelativeLayout> m_layoutMap = new Dictionary<DayOfWeek, RelativeLayout>(7);
 
         public bool RenderedSuccessfully{ get; private set;}
 
-        public WeeklyPlanRenderer(Resources resources, IDictionary<DayOfWeek, RelativeLayout> layoutMap)
+        public WeeklyPlanRenderer(Android.Content.Res.Resources resources, IDictionary<DayOfWeek, RelativeLayout> layoutMap)
         {
             Check.That<PreCondition>().WithId("150306123033").IsNotNull(resources)
                  .WithId("150306124344").IsNotNull(layoutMap)

@@ -20,6 +20,7 @@ using UtilsLite.Extensions;
 using UtilsLite.Patterns;
 using Android.Content;
 using Android.Content.Res;
+using UtilsLite.Droid;
 
 namespace QuanoLin.Mobile.TimeProgramming
 {
@@ -298,7 +299,7 @@ namespace QuanoLin.Mobile.TimeProgramming
             }.ToArray();
             var handle = TempDataRegistry.Register(timeOfDayEditArr);
             var intent = _GetProgrammingPopUpIntent(dayOfWeek, handle, true);
-            Activity._().StartActivityForResult(
+            Activity.MyStartActivityForResult(
                 intent,
                 (result, data, activity) =>
                 {
@@ -366,7 +367,7 @@ namespace QuanoLin.Mobile.TimeProgramming
             var handle = TempDataRegistry.Register(timeOfDayEditArr);
 
             var intent = _GetProgrammingPopUpIntent(dayOfWeek, handle, isAdd: false);
-            Activity._().StartActivityForResult(
+            Activity.MyStartActivityForResult(
                 intent,
                 (result, data, activity) =>
                 {
@@ -405,7 +406,7 @@ namespace QuanoLin.Mobile.TimeProgramming
             ScheduledShowers[] timeOfDayEditArr = m_timeProg.WeeklyPlan[dayOfWeek].OrderBy(x => x.TimeOfDay).Select(x => x.Clone()).ToArray();
             var handle = TempDataRegistry.Register(timeOfDayEditArr);
             var intent = _GetProgrammingPopUpIntent(dayOfWeek, handle, isAdd: false);
-            Activity._().StartActivityForResult(
+            Activity.MyStartActivityForResult(
                 intent,
                 (result, data, activity) =>
                 {
@@ -447,12 +448,11 @@ namespace QuanoLin.Mobile.TimeProgramming
                 string msg = Resources.GetString(Resource.String.WeekProg_TooCloseWarning);
                 MessageBox.ShowConfirm(
                     Context,
-                    message: msg,
-                    okAction: saveTimeProg,
+                    msg: msg,
+                    onConfirm: saveTimeProg,
                     title: Resources.GetString(Resource.String.WeekProg_WarningTitle),
-                    yesButtonLabel: Resources.GetString(Resource.String.WeekProg_OK),
-                    noButtonLabel: Resources.GetString(Resource.String.WeekProg_Cancel),
-                    cancelable: true);
+                    okText: Resources.GetString(Resource.String.WeekProg_OK),
+                    cancelText: Resources.GetString(Resource.String.WeekProg_Cancel));
             }
             else
             {
@@ -482,7 +482,7 @@ namespace QuanoLin.Mobile.TimeProgramming
             Intent intent = new Intent(Activity, typeof(SaveScenarioActivity));
             var handle = TempDataRegistry.Register(m_timeProg.WeeklyPlan);
             intent.PutExtra("WeeklyPlan", handle);
-            Activity._().StartActivityForResult(
+            Activity.MyStartActivityForResult(
                 intent,
                 (result, data, activity) =>
                 {
@@ -503,7 +503,7 @@ namespace QuanoLin.Mobile.TimeProgramming
             Intent intent = new Intent(Activity, typeof(ScenariosActivity));
             var handle = TempDataRegistry.Register(m_timeProg.WeeklyPlan);
             intent.PutExtra("WeeklyPlan", handle);
-            Activity._().StartActivityForResult(
+            Activity.MyStartActivityForResult(
                 intent,
                 (result, data, activity) =>
                 {

@@ -4017,6 +4017,12 @@ namespace QuanoLin.Mobile
 			
 			public const int TimePopupLayout = 2131296442;
 			
+			public const int NewWiFiCfg_FragmentAskWiFiScanRuntimePermissions = 2131296443;
+			
+			public const int NewWiFiCfg_FragmentConfirmPlantGpsCoords = 2131296444;
+			
+			public const int NewWiFiCfg_FragmentEnterPlantGpsCoords = 2131296445;
+			
 			static Layout()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
