@@ -1,3 +1,4 @@
+using Android.Views;
 using Android.Widget;
 
 namespace QuanoLin.Mobile.Infrastructure
@@ -10,6 +11,14 @@ namespace QuanoLin.Mobile.Infrastructure
         public static void SetTypeface(this TextView textView)
         {
             FontManager.Current.SetTypeface(textView);
+        }
+
+        /// <summary>
+        /// Sets the app's font on the view and on every text view, button or edit box under it
+        /// </summary>
+        public static void SetTypefaceRecursive(this View view)
+        {
+            FontManager.Current.SetTypefaceRecursive(view);
         }
     }
 }
