@@ -47,7 +47,7 @@ namespace QuanoLin.Tests
 
         static TestContainer()
         {
-            // MyApplication.OnCreate
+            // MyApplication.OnCreate (the loaders are 002's, in QuanoLin.Droid)
             InjectableBase.ReflectionDisabled.TryInitialize(true);
             EnumMapper.MapFactory.TryInitialize(new NotThreadSafeMapFactory(capacity: 23));
             EnumHelper.MapFactory.TryInitialize(new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 79));
@@ -56,6 +56,8 @@ namespace QuanoLin.Tests
             ArrayParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 29));
             DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 29));
             JsonConvImpl.RegisterAll();
+            EnumMapperLoader.Load();
+            EnumHelperLoader.Load();
             InjectableBase.EarlyLoadingDisabled.TryInitialize(true);
 
             // MyApplication._CreateDependencies; here the database file is a temporary one

@@ -98,6 +98,12 @@ namespace QuanoLin.Mobile.WidgetsLib
         }
         #endregion
 
+        /// <summary>What the knob shows (the stand-in phone prints it, as it draws nothing).</summary>
+        public override string ToString()
+        {
+            return m_isDesiredTempHidden ? m_measuredTemp + "°" : m_measuredTemp + "° (set " + m_desiredTemp + "°)";
+        }
+
         #region Heating animation
         public void StartAnimation()
         {

@@ -23,6 +23,14 @@ namespace Android.Support.V4.App
             SupportFragmentManager.MoveToState(LifecycleState.Created);
         }
 
+        /// <summary>As on Android, the fragments committed so far are added and started before the activity's own OnStart goes on.</summary>
+        protected override void OnStart()
+        {
+            base.OnStart();
+            SupportFragmentManager.ExecutePendingTransactions();
+            SupportFragmentManager.MoveToState(LifecycleState.Started);
+        }
+
         protected override void OnSaveInstanceState(Bundle outState)
         {
             base.OnSaveInstanceState(outState);

@@ -14,6 +14,7 @@ namespace Android.Support.V4.App
         private readonly FragmentActivity m_activity;
         private readonly Fragment m_parent;
         private readonly List<Fragment> m_fragments = new List<Fragment>();
+        private readonly List<Action> m_pending = new List<Action>();
         private LifecycleState m_state;
 
         internal FragmentManager(FragmentActivity activity)
@@ -72,6 +73,24 @@ namespace Android.Support.V4.App
             foreach (var fragment in m_fragments.ToArray())
             {
                 _Move(fragment, state);
+            }
+        }
+
+        /// <summary>A committed transaction: run on the UI thread after the current work, or before by ExecutePendingTransactions.</summary>
+        internal void Enqueue(Action transaction)
+        {
+            m_pending.Add(transaction);
+            Host.UiThread.Post(() => ExecutePendingTransactions());
+        }
+
+        /// <summary>Runs the committed transactions not run yet (FragmentActivity.OnStart does, as on Android).</summary>
+        internal void ExecutePendingTransactions()
+        {
+            while (m_pending.Count > 0)
+            {
+                var transaction = m_pending[0];
+                m_pending.RemoveAt(0);
+                transaction();
             }
         }
 
@@ -253,7 +272,7 @@ namespace Android.Support.V4.App
         public int Commit()
         {
             var ops = m_ops.ToArray();
-            Host.UiThread.Post(() =>
+            m_manager.Enqueue(() =>
             {
                 foreach (var op in ops)
                 {

@@ -1,9 +1,11 @@
 // Stand-in for Android's layout inflation: reads <resources>/layout/<name>.xml (the name found by the id in the app's
-// Resource.Layout), makes a view per element by its name, gives each the id of its android:id="@+id/name", and adds
+// Resource.Layout), makes a view per element by its name, gives each the id of its android:id="@+id/name" and layout
+// parameters of its parent's kind (layout_width, layout_height), and adds
 // <fragment> elements to the activity's fragment manager.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
 using Android.Content;
@@ -40,6 +42,10 @@ namespace QuanoLin.AndroidStandIn
             }
 
             var view = _Create(context, element);
+            if (root != null)
+            {
+                view.LayoutParameters = _LayoutParams(root, element);
+            }
             if (root != null && attachToRoot)
             {
                 root.AddView(view);
@@ -117,9 +123,43 @@ namespace QuanoLin.AndroidStandIn
                 }
                 else
                 {
-                    parent.AddView(_Create(context, child));
+                    var view = _Create(context, child);
+                    view.LayoutParameters = _LayoutParams(parent, child);
+                    parent.AddView(view);
                 }
             }
+        }
+
+        /// <summary>As Android's generateLayoutParams: the parent's kind of layout parameters, sized by layout_width and layout_height.</summary>
+        private static ViewGroup.LayoutParams _LayoutParams(ViewGroup parent, XElement element)
+        {
+            int width = _Size((string)element.Attribute(ms_android + "layout_width"));
+            int height = _Size((string)element.Attribute(ms_android + "layout_height"));
+            if (parent is LinearLayout)
+            {
+                return new LinearLayout.LayoutParams(width, height);
+            }
+            if (parent is RelativeLayout)
+            {
+                return new RelativeLayout.LayoutParams(width, height);
+            }
+            if (parent is FrameLayout)
+            {
+                return new FrameLayout.LayoutParams(width, height);
+            }
+            return new ViewGroup.MarginLayoutParams(width, height);
+        }
+
+        /// <summary>match_parent, wrap_content or a number of dp/px.</summary>
+        private static int _Size(string value)
+        {
+            if (value == "match_parent" || value == "fill_parent")
+            {
+                return ViewGroup.LayoutParams.MatchParent;
+            }
+            int number;
+            var digits = value == null ? string.Empty : new string(value.TakeWhile(char.IsDigit).ToArray());
+            return int.TryParse(digits, out number) ? number : ViewGroup.LayoutParams.WrapContent;
         }
 
         /// <summary>A &lt;fragment&gt;: a frame with the element's id, in which the fragment (added to the activity) puts its view.</summary>

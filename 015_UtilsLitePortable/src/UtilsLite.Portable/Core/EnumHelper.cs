@@ -143,7 +143,8 @@ namespace UtilsLite
             if (long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
                 candidate = Enum.ToObject(typeof(TEnum), number);
             else
-                candidate = _TypeInfo.Literals.Where(x => x.Second == text).Select(x => x.First).FirstOrDefault();
+                candidate = _TypeInfo.Literals.Where(x => x.Second == text).Select(x => x.First).FirstOrDefault()
+                    ?? (Enum.TryParse(typeof(TEnum), text, false, out var named) ? named : null); // another name of a literal's value (eCurrency.EUR = Euro)
 
             if (candidate == null || !Contains((TEnum)candidate))
                 return false;

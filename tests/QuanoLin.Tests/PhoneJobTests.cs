@@ -1,0 +1,92 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace QuanoLin.Tests
+{
+    /// <summary>
+    /// The first jobs as a person does them on the phone: the program started as a phone starts it (stubs/Phone, a process of
+    /// its own, as MyApplication sets the app's container once per process), typed commands in, the printed screens out.
+    /// </summary>
+    public class PhoneJobTests : IDisposable
+    {
+        private readonly string m_dataFolder = Path.Combine(Path.GetTempPath(), "quanolin-phone-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            if (Directory.Exists(m_dataFolder))
+            {
+                Directory.Delete(m_dataFolder, true);
+            }
+        }
+
+        [Fact]
+        public void FirstStart_ReachesTheSignInScreen()
+        {
+            var screens = _Phone();
+
+            Assert.StartsWith("== LoginActivity ==", screens.Last());
+        }
+
+        [Fact]
+        public void SignIn_WithAnEmptyPassword_GivesTheAppsMessage()
+        {
+            var screens = _Phone("type textUsrLogin demo", "tap btn_Login");
+
+            Assert.Contains("tvMessage TextView \"Enter your password.\"", screens.Last());
+        }
+
+        [Fact]
+        public void DemoSignIn_ReachesTheMainScreenWithTheChosenPlantsHomePage()
+        {
+            var screens = _Phone("type textUsrLogin demo", "type textPwdLogin demo", "tap btn_Login", "tap Super Efficient");
+
+            Assert.StartsWith("== ChoosePlantActivity ==", screens[screens.Length - 2]);
+            Assert.StartsWith("== MainActivity ==", screens.Last());
+            Assert.Contains("SeekBarPi SeekArc [50°]", screens.Last());
+            Assert.Contains("MBB_Context TextView \"Home\"", screens.Last());
+        }
+
+        [Fact]
+        public void Restart_AfterTheDemoSignIn_ShowsTheSignInScreenWithTheStoredUser()
+        {
+            _Phone("type textUsrLogin demo", "type textPwdLogin demo", "tap btn_Login", "tap Velis");
+
+            var screens = _Phone();
+
+            // the app keeps no password of a demo user (AuthService), so the launcher cannot sign it in by itself
+            Assert.StartsWith("== LoginActivity ==", screens.Last());
+            Assert.Contains("textUsrLogin EditText \"demo\"", screens.Last());
+            Assert.Contains("textPwdLogin EditText \"\"", screens.Last());
+        }
+
+        /// <summary>Starts the phone on the test's data folder, types the commands and gives the screens it printed (the first at start).</summary>
+        private string[] _Phone(params string[] commands)
+        {
+            var start = new ProcessStartInfo("dotnet")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            };
+            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Phone.dll"));
+            start.ArgumentList.Add(m_dataFolder);
+
+            using (var phone = Process.Start(start))
+            {
+                var output = phone.StandardOutput.ReadToEndAsync();
+                foreach (var command in commands.Append("quit"))
+                {
+                    phone.StandardInput.WriteLine(command);
+                }
+                Assert.True(phone.WaitForExit(120000), "the phone did not quit");
+                Assert.DoesNotContain("crash:", output.Result);
+                Assert.DoesNotContain("\n! ", output.Result);
+                return output.Result.Split("\n> ").Where(x => x.Contains("== "))
+                             .Select(x => x.Substring(x.IndexOf("== ", StringComparison.Ordinal))).ToArray();
+            }
+        }
+    }
+}
