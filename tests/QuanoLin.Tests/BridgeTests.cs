@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
 using System.Text;
 
 using JsonGen;
 using QuanoLin.Mobile;
 using QuanoLin.Mobile.Bridge.Cryptography;
+using QuanoLin.Mobile.Bridge.WiFiConfiguration;
 using QuanoLin.Mobile.Entities.Cryptography;
 using UtilsLite;
 using UtilsLite.Collections;
@@ -22,13 +24,6 @@ namespace QuanoLin.Tests
     {
         static BridgeTests()
         {
-            // As MyApplication.OnCreate does: the JSON registries the secure store writes its accounts with.
-            JsonParserRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 29));
-            JsonSerializerRegistry.MapFactory.TryInitialize(new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 29));
-            ArrayParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 29));
-            DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 29));
-            JsonConvImpl.RegisterAll();
-
             // As MyApplication registers it; each test uses its own app id, so no test sees another's accounts.
             TestContainer.Container.Register<ISecureStore, SecureStore>(_ => new SecureStore(_NewAppId(), isAndroid: true), eReuse.PerApp);
         }
@@ -80,6 +75,41 @@ namespace QuanoLin.Tests
             again.MigrateIfNeeded();
 
             Assert.Equal("legacy-password", again.CryptoPassword());
+        }
+    
+
+        private static MemoryStream _Answer(string xml)
+        {
+            return new MemoryStream(Encoding.UTF8.GetBytes(xml));
+        }
+
+        [Fact]
+        public void The_WiFi_config_parser_reads_the_gateway_answer()
+        {
+            var answer = _Answer(
+                "<apconfig>" +
+                "<param id=\"PWD\"><value>secret</value></param>" +
+                "<param id=\"GTW_Serial\"><value>GW0001</value></param>" +
+                "<param id=\"GTW_MAC\"><value>a4:5e:60:c1:22:7b</value></param>" +
+                "<param id=\"Rssi\"><value>-40</value><value>-71</value></param>" +
+                "<param id=\"Unknown\"><value>ignored</value></param>" +
+                "</apconfig>");
+
+            var config = new WiFiConfigParser().TryParse(answer);
+
+            Assert.Equal("secret", config.Password);
+            Assert.Equal("GW0001", config.GatewaySerial);
+            Assert.Equal("a4:5e:60:c1:22:7b", config.GatewayMacAddress);
+            Assert.Equal(new[] { -40.0, -71.0 }, config.RssiList);
+        }
+
+        [Fact]
+        public void The_WiFi_config_parser_refuses_an_answer_that_is_not_a_configuration()
+        {
+            var parser = new WiFiConfigParser();
+
+            Assert.Null(parser.TryParse(_Answer("<html><body>Not found</body></html>")));
+            Assert.Null(parser.TryParse(_Answer("<apconfig><param><value>no id</value></param></apconfig>")));
         }
     }
 }
