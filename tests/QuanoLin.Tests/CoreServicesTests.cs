@@ -28,7 +28,7 @@ namespace QuanoLin.Tests
 
         private readonly IDatabase m_db = TestContainer.Resolve<IDatabase>();
         private readonly AppState  m_appState = TestContainer.Resolve<AppState>();
-        private readonly StandIn   m_accountProxy, m_mobileAppProxy, m_plantProxy;
+        private readonly StandIn   m_accountProxy, m_mobileAppProxy, m_plantProxy, m_plantDataProxy;
 
         public CoreServicesTests()
         {
@@ -37,6 +37,7 @@ namespace QuanoLin.Tests
             m_accountProxy = StandIn.Of<IAccountProxy>(("Login", a => _Ok(new LoginResultDTO_V2 { AuthToken = "new-token", Account = new AccountDTO { FirstName = "Anna" } })));
             m_mobileAppProxy = StandIn.Of<IMobileAppProxy>(("CheckVersion", a => _Ok(true)));
             m_plantProxy = StandIn.Of<IPlantProxy>(("AllMy", a => _Ok(new List<VelisPlantDTO>())), ("GatewayInfo", a => _Ok(new GatewayInfoDTO { IsOnline = true })));
+            m_plantDataProxy = StandIn.Of<IPlantDataProxy>(("GetData", a => _Ok(new PlantDataDTO { GatewayId = (string)a[1], Mode = 1, MaxRequestableShowers = 4 })));
 
             // registered for each test, after whatever other test classes registered: the services of these tests, the cloud
             // (stand-ins in place of the proxies, without the demo proxies around them) and the demo environment (006)
@@ -47,6 +48,7 @@ namespace QuanoLin.Tests
             container.Register<IAccountProxy, IAccountProxy>(_ => m_accountProxy.As<IAccountProxy>(), eReuse.PerApp);
             container.Register<IMobileAppProxy, IMobileAppProxy>(_ => m_mobileAppProxy.As<IMobileAppProxy>(), eReuse.PerApp);
             container.Register<IPlantProxy, IPlantProxy>(_ => m_plantProxy.As<IPlantProxy>(), eReuse.PerApp);
+            container.Register<IPlantDataProxy, IPlantDataProxy>(_ => m_plantDataProxy.As<IPlantDataProxy>(), eReuse.PerApp);
             container.Register<IDemoEnvironment, IDemoEnvironment>(_ => StandIn.Of<IDemoEnvironment>(("IsDemoUser", a => false)).As<IDemoEnvironment>(), eReuse.PerApp);
         }
 
@@ -103,6 +105,21 @@ namespace QuanoLin.Tests
             Assert.Equal(plants, m_db.Plants.All().Count());
             Assert.Equal(plants == 1 ? "GW1" : string.Empty, m_appState.CurrentGatewayId);
             Assert.Equal(plants == 1 ? "GW1" : null, result.GatewayId);
+            // the home page of the one plant reads its data from the database
+            Assert.Equal(plants == 1, m_db.PlantData.TryGet("GW1") != null);
+        }
+
+        [Fact]
+        public async Task CompleteLogin_GivesAServerError_WhenThePlantsDataCannotBeLoaded()
+        {
+            m_plantProxy.Answers["AllMy"] = a => _Ok(new List<VelisPlantDTO> { new VelisPlantDTO { GatewayId = "GW1", GatewaySerial = "S1", WheType = eWheTypeDTO.Velis, ConsumptionsSettings = new ConsumptionsSettingsDTO { Currency = eCurrencyDTO.Euro } } });
+            m_plantDataProxy.Answers["GetData"] = a => Task.FromResult(new ProxyResult<PlantDataDTO>(false, 500, null));
+
+            var result = await new LoginWorkflow().Login("anna@example.com", "secret", new Version(1, 0), "QuanoLinTests", CancellationToken.None);
+
+            Assert.Equal(eLoginWorkflowResult.ServerError, result.Result);
+            Assert.Equal("GW1", result.GatewayId);
+            Assert.Null(m_db.PlantData.TryGet("GW1"));
         }
 
         [Fact]

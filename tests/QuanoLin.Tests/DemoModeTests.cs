@@ -40,7 +40,7 @@ namespace QuanoLin.Tests
         private static readonly StandIn ms_plantCloud = StandIn.Of<IPlantProxy>(
             ("AllMy", a => _Ok(new List<VelisPlantDTO> { new VelisPlantDTO { GatewayId = "GW-CLOUD", GatewaySerial = "S-CLOUD", WheType = eWheTypeDTO.Velis, ConsumptionsSettings = new ConsumptionsSettingsDTO { Currency = eCurrencyDTO.Euro } } })),
             ("GatewayInfo", a => _Ok(new GatewayInfoDTO { IsOnline = true })));
-        private static readonly StandIn ms_plantDataCloud = StandIn.Of<IPlantDataProxy>();
+        private static readonly StandIn ms_plantDataCloud = StandIn.Of<IPlantDataProxy>(("GetData", a => _Ok(new PlantDataDTO { GatewayId = "GW-CLOUD", Mode = 1 })));
         private static readonly StandIn ms_busErrorCloud = StandIn.Of<IBusErrorProxy>();
         private static AsyncOperationQueue ms_queue;
 
@@ -167,7 +167,7 @@ namespace QuanoLin.Tests
             Assert.Equal(eLoginWorkflowResult.Success, result.Result);
             Assert.False(ms_appState.DemoMode);
             Assert.Equal("GW-CLOUD", Resolve<IDatabase>().Plants.All().Single().GatewayId);
-            Assert.Equal(new[] { "CheckVersion", "Login", "AllMy", "GatewayInfo" }, new[] { ms_mobileAppCloud, ms_accountCloud, ms_plantCloud }.SelectMany(x => x.Calls));
+            Assert.Equal(new[] { "CheckVersion", "Login", "AllMy", "GatewayInfo", "GetData" }, new[] { ms_mobileAppCloud, ms_accountCloud, ms_plantCloud, ms_plantDataCloud }.SelectMany(x => x.Calls));
         }
     }
 }

@@ -62,6 +62,33 @@ namespace QuanoLin.Tests
             Assert.Contains("textPwdLogin EditText \"\"", screens.Last());
         }
 
+        [Fact]
+        public void Restart_WithAStoredLogin_SignsInAgainAndLandsOnTheMainScreen()
+        {
+            // the cloud (stubs/Cloud) holds one account with one Velis plant; the phone's network settings point at it
+            var cloudFolder = Directory.CreateDirectory(Path.Combine(m_dataFolder, "cloud")).FullName;
+            File.WriteAllText(Path.Combine(cloudFolder, "cloud.json"), @"{ ""Accounts"": { ""anna@mail.example"": { ""Password"": ""secret"",
+                ""Account"": { ""FirstName"": ""Anna"", ""AcceptTermsAndCondsOfGdpr"": true },
+                ""Plants"": [ { ""Plant"": { ""gw"": ""F0AD4E012345"", ""sn"": ""SN-1"", ""name"": ""Home"", ""wheType"": ""Velis"", ""consumptionsSettings"": { ""currency"": ""Euro"" } },
+                                ""PlantData"": { ""gw"": ""F0AD4E012345"", ""on"": true, ""mode"": 1, ""temp"": 55, ""avShw"": 3, ""maxReqShw"": 4 } } ] } } }");
+            using (var cloud = new QuanoLin.Cloud.CloudServer(new QuanoLin.Cloud.Cloud(cloudFolder).Answer))
+            {
+                File.WriteAllText(Path.Combine(cloudFolder, "authority.pem"), cloud.AuthorityPem);
+                m_network = (cloud.ProxyAddress, Path.Combine(cloudFolder, "authority.pem"));
+
+                var first = _Phone("type textUsrLogin anna@mail.example", "type textPwdLogin secret", "tap btn_Login");
+                var screens = _Phone("wait 2000");
+
+                Assert.StartsWith("== MainActivity ==", first.Last());
+                Assert.DoesNotContain(screens, x => x.StartsWith("== LoginActivity ==", StringComparison.Ordinal));
+                Assert.StartsWith("== MainActivity ==", screens.Last());
+                Assert.Contains("lbTemperature TextView \"55", screens.Last());
+            }
+        }
+
+        /// <summary>The proxy and trusted authority of the phone's network (none: the demo needs no network)</summary>
+        private (string Proxy, string Authority) m_network;
+
         /// <summary>Starts the phone on the test's data folder, types the commands and gives the screens it printed (the first at start).</summary>
         private string[] _Phone(params string[] commands)
         {
@@ -73,6 +100,11 @@ namespace QuanoLin.Tests
             };
             start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Phone.dll"));
             start.ArgumentList.Add(m_dataFolder);
+            if (m_network.Proxy != null)
+            {
+                start.Environment["https_proxy"] = m_network.Proxy;
+                start.Environment["SSL_CERT_FILE"] = m_network.Authority;
+            }
 
             using (var phone = Process.Start(start))
             {

@@ -4,8 +4,10 @@ using System.Threading.Tasks;
 using QuanoLin.Mobile.Communications.Proxies;
 using QuanoLin.Mobile.Core.Infrastructure;
 using QuanoLin.Mobile.Core.Services;
+using QuanoLin.Mobile.Core.Services.CachePolicies;
 using QuanoLin.Mobile.Entities;
 using QuanoLin.Mobile.Entities.Repos;
+using UtilsLite;
 using UtilsLite.Diagnostics;
 using UtilsLite.Patterns;
 
@@ -96,7 +98,39 @@ namespace QuanoLin.Mobile.Core
 
             AppState._.PlantEnvironment = new PlantEnvironment(plant);
 
+            // The first round trip to the plant: its home page reads the plant's data from the database.
+            var policy = AppState._.AppOptions.FreshDataOnLogin ? CacheExpirationPolicy.AlwaysExpired : CacheExpirationPolicy.Default;
+            var dataResult = await _GetHomeData(plant, policy, token);
+            if (!dataResult.Success)
+                return LoginWorkflowResult.ServerError(plant, dataResult.FailureReason);
+
             return LoginWorkflowResult.Success(plant);
+        }
+
+        #endregion
+
+        #region Private
+
+        private async Task<IResultInfo<object>> _GetHomeData(Plant plant, ICacheExpirationPolicy policy, CancellationToken token)
+        {
+            var authToken = AppState._.AuthToken;
+
+            switch (plant.WheType)
+            {
+                case eWheType.SuperEfficient:
+                    return await PlantService._.GetSeData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
+
+                case eWheType.Med:
+                case eWheType.Andris:
+                case eWheType.PowerRussis:
+                    return await PlantService._.GetMedData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
+
+                case eWheType.SplitLongPipe:
+                    return await PlantService._.GetSlpData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
+
+                default:
+                    return await PlantService._.GetData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
+            }
         }
 
         #endregion
