@@ -1,6 +1,6 @@
 // A stand-in for the maker's cloud: its accounts, their plants and the calls of the app on them (see CloudServer for how
-// the phone reaches it). The state lives in cloud.json in the cloud's folder, written by whoever runs it (the README's
-// example, a test) and kept up to date as the app changes it.
+// the phone reaches it). The state lives in cloud.json in the cloud's folder, written by whoever starts it (the README's
+// example, a test), read at its start and kept up to date as the app changes it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,7 +56,7 @@ namespace QuanoLin.Cloud
         private readonly string m_file;
         private readonly IJsonConverter m_json = new JsonGen.JsonConverter();
         private readonly List<(string Method, Regex Path, Func<CloudRequest, Match, (int, string)> Answer)> m_routes;
-        private CloudState m_state;
+        private readonly CloudState m_state;
 
         public Cloud(string folder)
         {
@@ -67,6 +67,7 @@ namespace QuanoLin.Cloud
             DictionaryParserFactory.MapFactory.TryInitialize(new ConcurrentMapFactory(concurrencyLevel: 4, initialCapacity: 29));
             QuanoLin.Mobile.JsonConvImpl.RegisterAll();
             m_file = Path.Combine(folder, "cloud.json");
+            m_state = File.Exists(m_file) ? JsonConvert.DeserializeObject<CloudState>(File.ReadAllText(m_file), ms_fileSettings) : new CloudState();
             m_routes = new List<(string, Regex, Func<CloudRequest, Match, (int, string)>)>
             {
                 ("GET", new Regex("^/api/mobileApp/checkVersion/(\\w+)/([\\d.]+)$"), _CheckVersion),
@@ -85,7 +86,6 @@ namespace QuanoLin.Cloud
         /// <summary>Answers one request of the app: 404 where the cloud has no such call, 401 without a valid token</summary>
         public (int Status, string Body) Answer(CloudRequest request)
         {
-            m_state = File.Exists(m_file) ? JsonConvert.DeserializeObject<CloudState>(File.ReadAllText(m_file), ms_fileSettings) : new CloudState();
             var path = request.Path.Split('?')[0];
             foreach (var route in m_routes.Where(x => x.Method == request.Method))
             {

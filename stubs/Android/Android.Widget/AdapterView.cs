@@ -155,23 +155,11 @@ namespace Android.Widget
             public long Id { get; }
         }
 
-        public class ItemSelectedEventArgs : EventArgs
+        public class ItemSelectedEventArgs : ItemClickEventArgs
         {
-            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id)
+            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) : base(parent, view, position, id)
             {
-                Parent = parent;
-                View = view;
-                Position = position;
-                Id = id;
             }
-
-            public AdapterView Parent { get; }
-
-            public View View { get; }
-
-            public int Position { get; }
-
-            public long Id { get; }
         }
     }
 

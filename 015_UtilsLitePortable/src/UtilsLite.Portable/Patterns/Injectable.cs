@@ -5,33 +5,9 @@ namespace UtilsLite.Patterns
 	/// It resolves through <see cref="InjectableBase.DependencyResolver"/> at its first read (or in the constructor
 	/// of an <see cref="InjectableBase"/>, see there) and keeps the object.
 	/// </summary>
-	public class Injectable<T> : IEarlyLoadable
+	public class Injectable<T> : LazyInjectable<T>, IEarlyLoadable
 	{
-		private readonly object m_locker = new object();
-		private volatile bool m_resolved;
-		private T m_value;
-
-		public T _
-		{
-			get
-			{
-				if ( !m_resolved )
-				{
-					lock ( m_locker )
-					{
-						if ( !m_resolved )
-						{
-							m_value = InjectableBase._Resolve<T>();
-							m_resolved = true;
-						}
-					}
-				}
-				return m_value;
-			}
-		}
-
 		#region OTHER NAMES OF _ (used by the callers)
-		public T Value => _;
 		public T Instance => _;
 		public T Ref => _;
 		public T V => _;

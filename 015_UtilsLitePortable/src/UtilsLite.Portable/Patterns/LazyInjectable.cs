@@ -2,7 +2,7 @@ namespace UtilsLite.Patterns
 {
 	/// <summary>
 	/// A dependency resolved through <see cref="InjectableBase.DependencyResolver"/> at its first read only
-	/// (never early, unlike <see cref="Injectable{T}"/>), then kept.
+	/// (never early, unlike <see cref="Injectable{T}"/>, which adds the early loading), then kept.
 	/// </summary>
 	public class LazyInjectable<T>
 	{
