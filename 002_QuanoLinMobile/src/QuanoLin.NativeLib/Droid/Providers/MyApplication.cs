@@ -196,6 +196,7 @@ namespace QuanoLin.Mobile
             IDependencyResolver resolver = container.Resolver();
             
             InjectableBase.DependencyResolver.Value = resolver; //cached - il risolutore può essere impostato una sola volta
+            m_appSettings.AppState = resolver.Resolve<ReadOnlyAppState>();
 
             using (PerfEvents.AddScope("IAppBootstrapper.Run"))
             {
@@ -220,6 +221,7 @@ namespace QuanoLin.Mobile
                 var operationQueue = resolver.Resolve<IAsyncOperationQueue>();
                 operationQueue.PendingOperationsChanged += _Handle_AsyncOperationQueue_PendingOperationsChanged;
                 operationQueue.OperationCompleted += _Handle_AsyncOperationQueue_OperationCompleted;
+                operationQueue.Start();
             }
 
             m_appForegroundStateManager = resolver.Resolve<IAppForegroundStateManager>();
