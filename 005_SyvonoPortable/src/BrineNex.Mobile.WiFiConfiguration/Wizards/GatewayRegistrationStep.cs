@@ -55,11 +55,28 @@ namespace BrineNex.Mobile.WiFiConfiguration.Wizards
             _Register();
         }
 
-        // The request of the cloud's registration (GwRegistrationRequestDTO, part 004) has no members yet: the plant's data
-        // (m_plantData: serial, nickname, site) and coordinates (m_gpsCoords, null when the map was skipped) go in it once it has.
         private GwRegistrationRequestDTO _Request()
         {
-            return new GwRegistrationRequestDTO();
+            var location = new LocationDTO
+            {
+                CountryCode = m_plantData.Country.Value?.Code,
+                Admin1Id = m_plantData.Admin1.Value?.Id ?? 0,
+                Admin1Name = m_plantData.Admin1.Value?.Name,
+                Admin2Id = m_plantData.Admin2.Value?.Id ?? 0,
+                Admin2Name = m_plantData.Admin2.Value?.Name,
+                CityId = m_plantData.City.Value?.Id ?? 0,
+                CityName = m_plantData.City.Value?.Name,
+                Address = m_plantData.Address.Value,
+                PostalCode = m_gpsCoords?.PostalCode.Value,
+                Latitude = m_gpsCoords?.Latitude.Value ?? 0,
+                Longitude = m_gpsCoords?.Longitude.Value ?? 0
+            };
+            return new GwRegistrationRequestDTO
+            {
+                GatewaySerial = m_plantData.GatewaySerial.Value,
+                PlantName = m_plantData.Nickname.Value,
+                Location = location
+            };
         }
 
         private async void _Register()
