@@ -18,6 +18,7 @@ namespace QuanoLin.Phone
         private int m_toasts;
         private int m_notifications;
         private int m_crashes;
+        private int m_downloads;
 
         /// <summary>Prints the screen once it has stayed the same for a while (the app's work runs on the UI thread and in tasks).</summary>
         public void Print()
@@ -31,7 +32,7 @@ namespace QuanoLin.Phone
                 bool working = false;
                 Host.UiThread.Invoke(() =>
                 {
-                    now = _Render() + Host.Toasts.Count + Host.Notifications.Count + Host.Crashes.Count;
+                    now = _Render() + Host.Toasts.Count + Host.Notifications.Count + Host.Downloads.Count + Host.Crashes.Count;
                     // A dialog with nothing to tap (a wait dialog) is the app at work: the screen settles when it goes.
                     working = Host.OpenDialogs.Any(d => !_Shown(new[] { d.Window.DecorView }).Any(_IsButton));
                 });
@@ -212,6 +213,10 @@ namespace QuanoLin.Phone
             {
                 var n = Host.Notifications[m_notifications];
                 text.AppendLine("notification: " + n.Title + " | " + n.Text);
+            }
+            for (; m_downloads < Host.Downloads.Count; m_downloads++)
+            {
+                text.AppendLine("download: " + Host.Downloads[m_downloads]);
             }
             var crashes = Host.Crashes;
             for (; m_crashes < crashes.Count; m_crashes++)

@@ -86,6 +86,17 @@ namespace QuanoLin.Tests
             }
         }
 
+        [Fact]
+        public void ErrorAccount_ShowsTheBusErrorOfItsPlant()
+        {
+            var screens = _Phone("type textUsrLogin err@demo.com", "type textPwdLogin demo", "tap btn_Login", "tap Velis",
+                                 "tap MBB_RefreshIcon", "tap MBB_ErrorIcon");
+
+            Assert.StartsWith("== ErrorPageActivity ==", screens.Last());
+            Assert.Contains("\"Error: Overheat\"", screens.Last());
+            Assert.Contains("\"Code: 101\"", screens.Last());
+        }
+
         /// <summary>The proxy and trusted authority of the phone's network (none: the demo needs no network)</summary>
         private (string Proxy, string Authority) m_network;
 

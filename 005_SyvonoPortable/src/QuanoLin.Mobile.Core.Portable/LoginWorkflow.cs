@@ -55,6 +55,8 @@ namespace QuanoLin.Mobile.Core
             if (!signInResult.Success)
                 return LoginWorkflowResult.AuthFailed();
 
+            AppState._.UserName = AppOptions.StripOptionsFromUser(usr.Trim());
+
             // after the sign-in, which sets the app options the demo plants depend on
             if (AppState._.DemoMode)
                 DemoBootstrapper._.Run();

@@ -1,5 +1,5 @@
 // Stand-in for Android.App's notifications and downloads (Android platform): notifications are recorded in
-// QuanoLin.AndroidStandIn.Host.Notifications, downloads are accepted and not made.
+// QuanoLin.AndroidStandIn.Host.Notifications, downloads in Host.Downloads (recorded, not made).
 using Android.Content;
 using Android.Graphics;
 using QuanoLin.AndroidStandIn;
@@ -178,8 +178,10 @@ namespace Android.App
         {
         }
 
+        /// <summary>Records the download (QuanoLin.AndroidStandIn.Host.Downloads): the file it would save and the address it would read.</summary>
         public long Enqueue(Request request)
         {
+            Host.Downloads.Add((request.Destination ?? request.Title) + " <- " + request.Uri);
             return ++m_lastId;
         }
 
@@ -191,6 +193,22 @@ namespace Android.App
             }
 
             public Android.Net.Uri Uri { get; }
+
+            internal string Title { get; private set; }
+
+            internal string Destination { get; private set; }
+
+            public Request SetTitle(string title)
+            {
+                Title = title;
+                return this;
+            }
+
+            public Request SetDestinationInExternalPublicDir(string dirType, string subPath)
+            {
+                Destination = dirType + "/" + subPath;
+                return this;
+            }
 
             public Request AllowScanningByMediaScanner()
             {

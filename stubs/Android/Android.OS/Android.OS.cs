@@ -1,4 +1,4 @@
-// Stand-in for Android.OS (Android platform): Build, Handler/Looper/Message on the stand-in's UI thread, Vibrator, IBinder.
+// Stand-in for Android.OS (Android platform): Build, Environment's folder names, Handler/Looper/Message on the stand-in's UI thread, Vibrator, IBinder.
 using System;
 using QuanoLin.AndroidStandIn;
 
@@ -24,6 +24,11 @@ namespace Android.OS
 
     public interface IBinder
     {
+    }
+
+    public static class Environment
+    {
+        public const string DirectoryDownloads = "Download";
     }
 
     public sealed class Looper : Java.Lang.Object

@@ -119,6 +119,9 @@ namespace QuanoLin.AndroidStandIn
         /// <summary>Every notification posted, in order.</summary>
         public static readonly List<PostedNotification> Notifications = new List<PostedNotification>();
 
+        /// <summary>Every download the app asked the phone for, in order (the file and its address).</summary>
+        public static readonly List<string> Downloads = new List<string>();
+
         /// <summary>Intents with an action and no class (open a web page, the WiFi settings...) that other apps of the phone would handle.</summary>
         public static readonly List<Intent> ExternalIntents = new List<Intent>();
 

@@ -41,7 +41,8 @@ namespace UtilsLite.Droid
 
         /// <summary>
         /// Starts the activity of the intent; its result goes to the action
-        /// (through <see cref="ActivityResultHandlerRegistry.TryHandle"/>, called by the caller's OnActivityResult).
+        /// (through <see cref="ActivityResultHandlerRegistry.TryHandle"/>, called by the caller's OnActivityResult),
+        /// with an intent that carries the request's extras and the result's.
         /// </summary>
         public static void MyStartActivityForResult(this Activity activity, Intent intent, Action<Result, Intent, Activity> action)
         {
@@ -61,9 +62,15 @@ namespace UtilsLite.Droid
                 m_action = action;
             }
 
+            /// <summary>The action gets the result's intent (a new one when the activity set none) with the request's extras under the result's.</summary>
             public void Handle(Result resultCode, Intent data, Activity activity)
             {
-                m_action(resultCode, data, activity);
+                var extras = m_inputIntent.Extras ?? new Bundle();
+                if (data?.Extras != null)
+                {
+                    extras.PutAll(data.Extras);
+                }
+                m_action(resultCode, (data ?? new Intent()).PutExtras(extras), activity);
             }
 
             public Intent InputIntent

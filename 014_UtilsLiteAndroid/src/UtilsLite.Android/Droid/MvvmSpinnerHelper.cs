@@ -11,7 +11,7 @@ namespace UtilsLite.Droid
     /// <summary>
     /// Shows in spinners the items of a view model's list property with its selected-item property: each spinner is
     /// registered once (<see cref="EnsureInitialized{TItems}"/>) and shown again by <see cref="UpdateSpinner"/>
-    /// when the model changes. The items are carried in the adapter so that
+    /// when the model changes; a list that the model has emptied (null) is loaded again. The items are carried in the adapter so that
     /// <c>spinner.SelectedItem.UnwrapAs&lt;T&gt;()</c> gives the selected one back (null for the prompt).
     /// </summary>
     public class MvvmSpinnerHelper<T> where T : class
@@ -45,10 +45,10 @@ namespace UtilsLite.Droid
         {
             if (!m_sources.ContainsKey(spinner))
             {
-                m_sources.Add(spinner, new Source(prompt, () => selected.Value, () => items.Value));
+                m_sources.Add(spinner, new Source(prompt, load, () => selected.Value, () => items.Value));
             }
 
-            if (items.Value == null || !items.Value.Any())
+            if (items.Value != null && !items.Value.Any())
             {
                 load.Execute();
             }
@@ -57,7 +57,8 @@ namespace UtilsLite.Droid
         }
 
         /// <summary>
-        /// Shows the items and the selected one of the spinner's model properties (nothing before the spinner is registered).
+        /// Shows the items and the selected one of the spinner's model properties (nothing before the spinner is registered);
+        /// runs the load command (when enabled) if the list is null.
         /// </summary>
         public void UpdateSpinner(Spinner spinner, Context context)
         {
@@ -65,6 +66,11 @@ namespace UtilsLite.Droid
             if (!m_sources.TryGetValue(spinner, out source))
             {
                 return;
+            }
+
+            if (source.Items() == null)
+            {
+                source.Load.Execute();
             }
 
             var items = (source.Items() ?? Enumerable.Empty<T>()).ToList();
@@ -86,14 +92,17 @@ namespace UtilsLite.Droid
 
         private class Source
         {
-            public Source(string prompt, Func<T> selected, Func<IEnumerable<T>> items)
+            public Source(string prompt, IMvvmCommand load, Func<T> selected, Func<IEnumerable<T>> items)
             {
                 Prompt = prompt;
+                Load = load;
                 Selected = selected;
                 Items = items;
             }
 
             public string Prompt { get; }
+
+            public IMvvmCommand Load { get; }
 
             public Func<T> Selected { get; }
 

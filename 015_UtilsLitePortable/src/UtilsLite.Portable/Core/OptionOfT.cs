@@ -5,7 +5,7 @@ using UtilsLite.Diagnostics;
 namespace UtilsLite
 {
 	/// <summary>
-	/// A value that may be missing: <see cref="None"/> or <see cref="Some"/>(value).
+	/// A value that may be missing: <see cref="None"/> or <see cref="Some"/>(value), where a null value is missing too.
 	/// </summary>
 	public sealed class Option<T>
 	{
@@ -28,9 +28,10 @@ namespace UtilsLite
 			}
 		}
 
+		/// <summary>The value as an option: <see cref="None"/> when it is null.</summary>
 		public static Option<T> Some( T value )
 		{
-			return new Option<T>( true, value );
+			return value == null ? ms_none : new Option<T>( true, value );
 		}
 
 		public bool IsDefined

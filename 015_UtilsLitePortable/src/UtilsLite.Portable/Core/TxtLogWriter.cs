@@ -21,7 +21,10 @@ namespace UtilsLite
 		public void Write( LogContext context )
 		{
 			lock ( m_appender )
+			{
 				m_appender.WriteLine( context.ToString() );
+				m_appender.Flush();
+			}
 		}
 
 		/// <summary>Writes an info entry here only (not to the other sinks of the <see cref="Logger"/>).</summary>

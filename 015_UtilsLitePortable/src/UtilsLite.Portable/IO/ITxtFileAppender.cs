@@ -9,5 +9,8 @@ namespace UtilsLite.IO
 
         /// <summary>Starts a new file at the next line.</summary>
         void ForceNewFileCreation();
+
+        /// <summary>Writes the appended lines to the file (starting a new one first when needed).</summary>
+        void Flush();
     }
 }
