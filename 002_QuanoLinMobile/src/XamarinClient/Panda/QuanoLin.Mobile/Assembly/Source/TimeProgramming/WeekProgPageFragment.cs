@@ -112,12 +112,12 @@ namespace QuanoLin.Mobile.TimeProgramming
                 dayLayout.FindViewById<Button>(Resource.Id.button_day).Text = dayOfWeek.OneLetterDayOfWeek(SystemCulture.Current);
 
                 // Attach callbacks
-                var e1_btn = dayLayout.FindViewById<Button>(Resource.Id.day_first);
+                var e1_btn = dayLayout.FindViewById<Button>(Resource.Id.Shower1Button);
                 e1_btn.Click += (s, e) =>
                 {
                     _EditShowersSingle(dayOfWeek, e1_btn);
                 };
-                var e2_btn = dayLayout.FindViewById<Button>(Resource.Id.day_second);
+                var e2_btn = dayLayout.FindViewById<Button>(Resource.Id.Shower2Button);
                 e2_btn.Click += (s, e) =>
                 {
                     _EditShowersSingle(dayOfWeek, e2_btn);
@@ -126,7 +126,7 @@ namespace QuanoLin.Mobile.TimeProgramming
                 {
                     _EditDoubleShowers(dayOfWeek);
                 };
-                dayLayout.FindViewById<Button>(Resource.Id.day_add).Click += (s, e) =>
+                dayLayout.FindViewById<Button>(Resource.Id.AddButton).Click += (s, e) =>
                 {
                     _AddShowers(dayOfWeek);
                 };

@@ -3097,12 +3097,6 @@ namespace QuanoLin.Mobile
 			
 			public const int dayProg_titleText = 2131166016;
 			
-			public const int day_add = 2131166017;
-			
-			public const int day_first = 2131166018;
-			
-			public const int day_second = 2131166019;
-			
 			public const int decrementButton = 2131166020;
 			
 			public const int deleteImageButton = 2131166021;
