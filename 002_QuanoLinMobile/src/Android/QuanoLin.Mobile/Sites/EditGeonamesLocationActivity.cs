@@ -79,8 +79,8 @@ namespace QuanoLin.Mobile {
                 return;
             
             
-            var address     = FindViewById<EditText>(Resource.Id.txtAddress).Text;
-            var nickname    = FindViewById<EditText>(Resource.Id.txtEditPlantNameValue).Text;
+            var address     = FindViewById<EditText>(Resource.Id.site_address_editText).Text;
+            var nickname    = FindViewById<EditText>(Resource.Id.site_nickname_editText).Text;
             var loc = new Entities.Location
             {
                 Address    = address,
