@@ -310,7 +310,7 @@ namespace QuanoLin.Mobile
 
         public void EventuallyShowMessage(VwModel model, string propertyName)
         {
-            var _model = model as Presentation.SeSettings.SeAdvSettingsViewModel;
+            var _model = model as SlpAdvSettingsViewModel;
             if (_model == null)
                 return;
 
