@@ -17,10 +17,11 @@ namespace UtilsLite.Patterns.Mvvm
         }
 
 
+        /// <summary>Notify and Info are one style, in a dialog (the screens name it either way).</summary>
         public enum eStyle
         {
             Notify,
-            Info,
+            Info = Notify,
             Ok,
             Error
         }
