@@ -9,7 +9,7 @@ namespace QuanoLin.Mobile.Infrastructure
     /// Opens the app's own links (<see cref="MyLink"/>) and closes: it acts on the WiFi configuration wizard running.
     /// </summary>
     [Activity]
-    [IntentFilter(new[] { Intent.ActionView }, DataScheme = MyLink.Scheme)]
+    [IntentFilter(new[] { Intent.ActionView }, Categories = new[] { Intent.CategoryDefault }, DataScheme = MyLink.Scheme)]
     public class MyLinkActivity : Activity
     {
         protected override void OnCreate(Bundle savedInstanceState)

@@ -156,7 +156,9 @@ namespace Android.App
                     throw new ArgumentException("OnCreateDialog gave no dialog for id " + id);
                 }
                 m_managedDialogs[id] = dialog;
+                dialog.EnsureCreated();
             }
+            // As Android: the dialog is created (OnCreateDialog, then its OnCreate) before OnPrepareDialog.
             OnPrepareDialog(id, dialog);
             dialog.Show();
         }

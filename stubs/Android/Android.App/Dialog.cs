@@ -78,11 +78,7 @@ namespace Android.App
 
         public void Show()
         {
-            if (!m_created)
-            {
-                m_created = true;
-                OnCreate(null);
-            }
+            EnsureCreated();
             if (IsShowing)
             {
                 if (!Host.OpenDialogs.Contains(this))
@@ -94,6 +90,16 @@ namespace Android.App
             IsShowing = true;
             Host.OpenDialogs.Add(this);
             OnStart();
+        }
+
+        /// <summary>Calls OnCreate the first time (Show does; an activity's managed dialog is created before it is prepared).</summary>
+        internal void EnsureCreated()
+        {
+            if (!m_created)
+            {
+                m_created = true;
+                OnCreate(null);
+            }
         }
 
         public void Hide()

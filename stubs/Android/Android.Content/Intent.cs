@@ -26,6 +26,7 @@ namespace Android.Content
     {
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionLocaleChanged = "android.intent.action.LOCALE_CHANGED";
+        public const string CategoryDefault = "android.intent.category.DEFAULT";
 
         private readonly List<string> m_categories = new List<string>();
         private Bundle m_extras;

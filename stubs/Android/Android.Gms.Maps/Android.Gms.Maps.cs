@@ -163,6 +163,12 @@ namespace Android.Gms.Maps
             MapClickListener?.OnMapClick(point);
         }
 
+        /// <summary>A finger held on the map at that place.</summary>
+        public void PerformMapLongClick(LatLng point)
+        {
+            MapLongClickListener?.OnMapLongClick(point);
+        }
+
         public interface IOnCameraMoveStartedListener
         {
             void OnCameraMoveStarted(int reason);

@@ -1,6 +1,6 @@
-// Stand-in for Android.Net.Wifi (Android platform): the phone's WiFi, on and connected to a home network; a scan
-// finds the networks listed in QuanoLin.AndroidStandIn.Host.VisibleWifiNetworks, and enabling a configured network
-// connects the phone to it.
+// Stand-in for Android.Net.Wifi (Android platform): the phone's WiFi, on and connected to the network of
+// QuanoLin.AndroidStandIn.Host.ConnectedWifi; a scan finds the networks listed in Host.VisibleWifiNetworks, and enabling a
+// configured network connects the phone to it.
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
@@ -54,11 +54,9 @@ namespace Android.Net.Wifi
         public const string ScanResultsAvailableAction = "android.net.wifi.SCAN_RESULTS";
 
         private readonly List<WifiConfiguration> m_configured = new List<WifiConfiguration>();
-        private string m_connectedSsid;
 
         internal WifiManager()
         {
-            m_connectedSsid = Host.VisibleWifiNetworks.FirstOrDefault();
         }
 
         public bool IsWifiEnabled { get; private set; } = true;
@@ -71,7 +69,7 @@ namespace Android.Net.Wifi
 
         public WifiInfo ConnectionInfo
         {
-            get { return new WifiInfo(m_connectedSsid == null ? "<unknown ssid>" : "\"" + m_connectedSsid + "\""); }
+            get { return new WifiInfo(Host.ConnectedWifi == null ? "<unknown ssid>" : "\"" + Host.ConnectedWifi + "\""); }
         }
 
         public DhcpInfo DhcpInfo { get; } = new DhcpInfo();
@@ -102,7 +100,7 @@ namespace Android.Net.Wifi
             }
             if (attemptConnect)
             {
-                m_connectedSsid = config.Ssid.Trim('"');
+                Host.JoinWifi(config.Ssid.Trim('"'));
             }
             return true;
         }

@@ -1,6 +1,7 @@
 // Stand-in for Android.Net (Android platform): Uri, and a ConnectivityManager that answers as a phone on WiFi with
-// internet: connected, and one WiFi network available to callbacks.
+// internet: connected, and the WiFi network it is on available to callbacks (a new one each time it joins another).
 using System;
+using System.Collections.Generic;
 using QuanoLin.AndroidStandIn;
 
 namespace Android.Net
@@ -22,6 +23,16 @@ namespace Android.Net
         public static Uri Parse(string uriString)
         {
             return new Uri(uriString);
+        }
+
+        /// <summary>What comes before the first ':' ("https", "quanolin.link"...), or null when there is none.</summary>
+        public string Scheme
+        {
+            get
+            {
+                int colon = m_text.IndexOf(':');
+                return colon > 0 ? m_text.Substring(0, colon) : null;
+            }
         }
 
         public override string ToString()
@@ -89,7 +100,9 @@ namespace Android.Net
 
     public class ConnectivityManager : Java.Lang.Object
     {
-        private static readonly Network ms_wifi = new Network(100);
+        private static readonly object ms_lock = new object();
+        private static readonly List<NetworkCallback> ms_callbacks = new List<NetworkCallback>();
+        private static Network ms_wifi = new Network(100);
 
         internal ConnectivityManager()
         {
@@ -97,10 +110,33 @@ namespace Android.Net
 
         public NetworkInfo ActiveNetworkInfo { get; } = new NetworkInfo();
 
-        /// <summary>The phone is on a WiFi network: the callback is told it is available, on the UI thread.</summary>
+        /// <summary>The phone is on a WiFi network: the callback is told it is available, on the UI thread, and told again when it changes.</summary>
         public void RegisterNetworkCallback(NetworkRequest request, NetworkCallback networkCallback)
         {
-            Host.UiThread.Post(() => networkCallback.OnAvailable(ms_wifi));
+            lock (ms_lock)
+            {
+                ms_callbacks.Add(networkCallback);
+                var wifi = ms_wifi;
+                Host.UiThread.Post(() => networkCallback.OnAvailable(wifi));
+            }
+        }
+
+        /// <summary>The phone joined another WiFi network (Host.JoinWifi): the callbacks lose the one before and get the new one.</summary>
+        internal static void OnWifiChanged()
+        {
+            lock (ms_lock)
+            {
+                var lost = ms_wifi;
+                var wifi = ms_wifi = new Network(lost.NetworkHandle + 1);
+                foreach (var callback in ms_callbacks)
+                {
+                    Host.UiThread.Post(() =>
+                    {
+                        callback.OnLost(lost);
+                        callback.OnAvailable(wifi);
+                    });
+                }
+            }
         }
 
         public class NetworkCallback : Java.Lang.Object

@@ -1,4 +1,5 @@
-// Stand-in for Android.Runtime (Xamarin.Android's interop): the JNI handle constructor's enum, the binding attributes, ResourceIdManager.
+// Stand-in for Android.Runtime (Xamarin.Android's interop): the JNI handle constructor's enum, the binding attributes, the
+// wrapper of .NET objects handed to Java, ResourceIdManager.
 using System;
 
 namespace Android.Runtime
@@ -24,6 +25,17 @@ namespace Android.Runtime
         }
 
         public string Name { get; }
+    }
+
+    /// <summary>Xamarin's wrapper of a .NET object handed to Java (an item of an ArrayAdapter): internal, as in Xamarin.Android.</summary>
+    internal sealed class JavaObject : Java.Lang.Object
+    {
+        public JavaObject(object instance) : base(instance)
+        {
+            Instance = instance;
+        }
+
+        public object Instance { get; }
     }
 
     public static class ResourceIdManager

@@ -22,9 +22,11 @@ namespace Android.Support.V4.App
             m_activity = activity;
         }
 
+        /// <summary>A fragment's child manager: from the start at the state of its fragment, which it follows.</summary>
         internal FragmentManager(Fragment parent)
         {
             m_parent = parent;
+            m_state = parent.State;
         }
 
         private FragmentActivity _Activity

@@ -1,5 +1,6 @@
 // Stand-in for Android.Views.View (Android platform): a plain object with the state the app sets and reads (id, tag,
-// visibility, enabled, layout parameters...) and the events it listens to (Click, LongClick, Touch); it draws nothing.
+// visibility, enabled, layout parameters...), the size a layout pass gives it, and the events it listens to (Click,
+// LongClick, Touch) with the touches that raise them; it draws nothing.
 using System;
 using Android.Content;
 using Android.Graphics;
@@ -7,6 +8,7 @@ using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Util;
 using Android.Views.Animations;
+using QuanoLin.AndroidStandIn;
 
 namespace Android.Views
 {
@@ -26,8 +28,12 @@ namespace Android.Views
     {
         private static readonly IBinder ms_windowToken = new Binder();
         private IOnClickListener m_onClickListener;
+        private EventHandler m_click;
         private IOnTouchListener m_onTouchListener;
         private ViewTreeObserver m_viewTreeObserver;
+        private int m_press;
+        private bool m_pressed;
+        private bool m_longClicked;
 
         public View(Context context)
         {
@@ -68,14 +74,16 @@ namespace Android.Views
 
         public Drawable Background { get; set; }
 
+        /// <summary>The width a layout pass gives it (see _Size).</summary>
         public int Width
         {
-            get { return LayoutParameters != null && LayoutParameters.Width > 0 ? LayoutParameters.Width : 0; }
+            get { return _Size(true); }
         }
 
+        /// <summary>The height a layout pass gives it (see _Size).</summary>
         public int Height
         {
-            get { return LayoutParameters != null && LayoutParameters.Height > 0 ? LayoutParameters.Height : 0; }
+            get { return _Size(false); }
         }
 
         public float X { get; set; }
@@ -103,8 +111,67 @@ namespace Android.Views
         }
         #endregion
 
+        #region Size (what a layout pass gives; nothing is drawn, so there is no padding)
+        /// <summary>The size of a view's content when it wraps it: a line of text or an icon, 48dp (a group sums or spans its children).</summary>
+        internal virtual int ContentSize(bool horizontal)
+        {
+            return (int)(48 * _Density() + 0.5f);
+        }
+
+        /// <summary>
+        /// The size in one direction: that of the layout parameters; for match_parent the room the parent gives, for wrap_content
+        /// (or no parameters) the content's within that room. A view out of any parent is the window's root: the whole screen.
+        /// </summary>
+        private int _Size(bool horizontal)
+        {
+            int size = _ParamSize(horizontal);
+            if (size >= 0)
+            {
+                return size;
+            }
+            int room = _Room(horizontal);
+            return Parent == null || size == ViewGroup.LayoutParams.MatchParent ? room : Math.Min(ContentSize(horizontal), room);
+        }
+
+        /// <summary>The room the parent gives: its size when it is set, else (it matches or wraps) the room it is given; the screen at the root.</summary>
+        private int _Room(bool horizontal)
+        {
+            var parent = Parent as View;
+            if (parent == null)
+            {
+                var metrics = new DisplayMetrics();
+                metrics.SetToDefaults();
+                return horizontal ? metrics.WidthPixels : metrics.HeightPixels;
+            }
+            int size = parent._ParamSize(horizontal);
+            return size >= 0 ? size : parent._Room(horizontal);
+        }
+
+        private int _ParamSize(bool horizontal)
+        {
+            var p = LayoutParameters;
+            return p == null ? ViewGroup.LayoutParams.WrapContent : horizontal ? p.Width : p.Height;
+        }
+
+        private static float _Density()
+        {
+            var metrics = new DisplayMetrics();
+            metrics.SetToDefaults();
+            return metrics.Density;
+        }
+        #endregion
+
         #region Events
-        public event EventHandler Click;
+        /// <summary>A click listener makes the view clickable, as Android's setOnClickListener does.</summary>
+        public event EventHandler Click
+        {
+            add
+            {
+                m_click += value;
+                Clickable = true;
+            }
+            remove { m_click -= value; }
+        }
 
         public event EventHandler<LongClickEventArgs> LongClick;
 
@@ -113,6 +180,7 @@ namespace Android.Views
         public void SetOnClickListener(IOnClickListener listener)
         {
             m_onClickListener = listener;
+            Clickable |= listener != null;
         }
 
         public void SetOnTouchListener(IOnTouchListener listener)
@@ -129,9 +197,9 @@ namespace Android.Views
                 m_onClickListener.OnClick(this);
                 handled = true;
             }
-            if (Click != null)
+            if (m_click != null)
             {
-                Click(this, EventArgs.Empty);
+                m_click(this, EventArgs.Empty);
                 handled = true;
             }
             return handled;
@@ -163,9 +231,54 @@ namespace Android.Views
             return OnTouchEvent(e);
         }
 
+        /// <summary>
+        /// As Android's: a view that can be clicked or long-clicked takes the touch (a disabled one takes it and does nothing);
+        /// the finger held down for the long press timeout long-clicks it, lifted before (and within the view) clicks it.
+        /// </summary>
         public virtual bool OnTouchEvent(MotionEvent e)
         {
-            return false;
+            if (!Clickable && LongClick == null)
+            {
+                return false;
+            }
+            if (!Enabled)
+            {
+                return true;
+            }
+            switch (e.Action)
+            {
+                case MotionEventActions.Down:
+                    int press = ++m_press;
+                    m_pressed = true;
+                    m_longClicked = false;
+                    if (LongClick != null)
+                    {
+                        Host.UiThread.PostDelayed(() =>
+                        {
+                            if (press == m_press && m_pressed)
+                            {
+                                m_longClicked = PerformLongClick();
+                            }
+                        }, GestureDetector.k_longPressTimeout);
+                    }
+                    break;
+                case MotionEventActions.Move:
+                    if (e.GetX() < 0 || e.GetY() < 0 || e.GetX() >= Width || e.GetY() >= Height)
+                    {
+                        m_pressed = false;
+                    }
+                    break;
+                case MotionEventActions.Up:
+                    bool click = m_pressed && !m_longClicked;
+                    m_pressed = false;
+                    m_press++;
+                    if (click)
+                    {
+                        PerformClick();
+                    }
+                    break;
+            }
+            return true;
         }
         #endregion
 

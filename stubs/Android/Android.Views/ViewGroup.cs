@@ -83,6 +83,25 @@ namespace Android.Views
             m_children.Clear();
         }
 
+        /// <summary>Wrapping its children: as large as the largest one shown (a linear layout sums them along its orientation).</summary>
+        internal override int ContentSize(bool horizontal)
+        {
+            int size = 0;
+            foreach (var child in m_children)
+            {
+                if (child.Visibility != ViewStates.Gone)
+                {
+                    size = CombineChildSize(size, horizontal ? child.Width : child.Height, horizontal);
+                }
+            }
+            return size;
+        }
+
+        internal virtual int CombineChildSize(int size, int childSize, bool horizontal)
+        {
+            return Math.Max(size, childSize);
+        }
+
         public virtual bool OnInterceptTouchEvent(MotionEvent ev)
         {
             return false;

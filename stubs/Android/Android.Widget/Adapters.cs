@@ -133,7 +133,12 @@ namespace Android.Widget
                 return javaObject;
             }
             var text = item as string;
-            return text != null ? new Java.Lang.String(text) : new Java.Lang.Object(item);
+            if (text != null)
+            {
+                return new Java.Lang.String(text);
+            }
+            // A number or flag goes as Java's boxed value; any other .NET object in Xamarin's wrapper, which carries it as its Instance.
+            return item.GetType().IsPrimitive ? new Java.Lang.Object(item) : new Android.Runtime.JavaObject(item);
         }
     }
 

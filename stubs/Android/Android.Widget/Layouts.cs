@@ -44,6 +44,12 @@ namespace Android.Widget
 
         public Orientation Orientation { get; set; }
 
+        /// <summary>Children follow one another along the orientation: their sizes add up that way.</summary>
+        internal override int CombineChildSize(int size, int childSize, bool horizontal)
+        {
+            return horizontal == (Orientation == Orientation.Horizontal) ? size + childSize : Math.Max(size, childSize);
+        }
+
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height)

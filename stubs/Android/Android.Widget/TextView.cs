@@ -14,6 +14,7 @@ namespace Android.Widget
     public class TextView : View
     {
         private string m_text = "";
+        private Java.Lang.ICharSequence m_formatted;
 
         public TextView(Context context) : base(context)
         {
@@ -34,6 +35,7 @@ namespace Android.Widget
             set
             {
                 var text = value ?? "";
+                m_formatted = null;
                 if (text == m_text)
                 {
                     return;
@@ -45,10 +47,15 @@ namespace Android.Widget
             }
         }
 
+        /// <summary>The text as set, with its marks (the links of HTML text).</summary>
         public Java.Lang.ICharSequence TextFormatted
         {
-            get { return new Java.Lang.String(Text); }
-            set { Text = value == null ? "" : value.ToString(); }
+            get { return m_formatted ?? new Java.Lang.String(Text); }
+            set
+            {
+                Text = value == null ? "" : value.ToString();
+                m_formatted = value;
+            }
         }
 
         public string Hint { get; set; }
@@ -138,20 +145,24 @@ namespace Android.Widget
         }
     }
 
+    /// <summary>A button: clickable from the start, as its style makes it on Android.</summary>
     public class Button : TextView
     {
         public Button(Context context) : base(context)
         {
+            Clickable = true;
         }
 
         public Button(Context context, IAttributeSet attrs) : base(context, attrs)
         {
+            Clickable = true;
         }
     }
 
     public abstract class CompoundButton : Button
     {
         private bool m_checked;
+        private bool m_broadcasting;
 
         protected CompoundButton(Context context) : base(context)
         {
@@ -161,7 +172,7 @@ namespace Android.Widget
         {
         }
 
-        /// <summary>Checked; a change tells the CheckedChange listeners.</summary>
+        /// <summary>Checked; a change tells the CheckedChange listeners, but not again while they run (as Android avoids the recursion).</summary>
         public virtual bool Checked
         {
             get { return m_checked; }
@@ -173,7 +184,19 @@ namespace Android.Widget
                 }
                 m_checked = value;
                 OnCheckedChanged();
-                CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
+                if (m_broadcasting)
+                {
+                    return;
+                }
+                m_broadcasting = true;
+                try
+                {
+                    CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
+                }
+                finally
+                {
+                    m_broadcasting = false;
+                }
             }
         }
 

@@ -18,12 +18,13 @@ namespace Android.Widget
         private Toast(Context context, string text)
         {
             m_text = text;
-            var layout = new LinearLayout(context);
+            // Android's toast view: a frame drawn behind the message.
+            var layout = new LinearLayout(context) { Background = new Android.Graphics.Drawables.Drawable() };
             layout.AddView(new TextView(context) { Id = Android.Resource.Id.Message, Text = text });
             View = layout;
         }
 
-        /// <summary>The toast's view: a layout with a TextView of id Android.Resource.Id.Message.</summary>
+        /// <summary>The toast's view: a layout with a background and a TextView of id Android.Resource.Id.Message.</summary>
         public View View { get; set; }
 
         public static Toast MakeText(Context context, string text, ToastLength duration)

@@ -1,7 +1,10 @@
-// Stand-in for the Android activity manager: the task's back stack, starting and finishing activities, results, and
-// the lifecycle calls (OnCreate, OnStart, OnResume, OnPause, OnStop, OnDestroy) in the order a phone makes them.
+// Stand-in for the Android activity manager: the task's back stack, starting and finishing activities (an intent without a
+// class by the app's intent filters), results, and the lifecycle calls (OnCreate, OnStart, OnResume, OnPause, OnStop,
+// OnDestroy) in the order a phone makes them, a translucent activity leaving the one below visible.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -31,13 +34,43 @@ namespace QuanoLin.AndroidStandIn
             get { return ms_stack.Count == 0 ? null : ms_stack[ms_stack.Count - 1]; }
         }
 
+        /// <summary>The intent of the other app of the phone that is on screen over the app, or null.</summary>
+        public static Intent OtherApp { get; private set; }
+
+        /// <summary>The back key in the other app on screen: it closes and the app's activity on top comes back.</summary>
+        public static void LeaveOtherApp()
+        {
+            OtherApp = null;
+            if (Top != null && !Top.IsFinishing)
+            {
+                _StartVisible();
+                Top.PerformResume();
+            }
+        }
+
         /// <summary>Starts the activity of the intent, on the UI thread after the caller's work (as startActivity does).</summary>
         public static void Start(Context from, Intent intent, int requestCode)
         {
             if (intent.ComponentType == null && intent.Action != null)
             {
-                // Another app of the phone (browser, WiFi settings...) handles it: recorded for the phone to show.
+                intent.ComponentType = _Resolve(intent);
+            }
+            if (intent.ComponentType == null && intent.Action != null)
+            {
+                // Another app of the phone (browser, WiFi settings...) handles it: it comes on screen over the app, which stops.
                 Host.ExternalIntents.Add(intent);
+                Host.UiThread.Post(() =>
+                {
+                    OtherApp = intent;
+                    if (Top != null)
+                    {
+                        _Pause(Top);
+                    }
+                    foreach (var activity in ms_stack.ToArray())
+                    {
+                        _Stop(activity);
+                    }
+                });
                 return;
             }
             if (intent.ComponentType == null || !typeof(Activity).IsAssignableFrom(intent.ComponentType))
@@ -46,6 +79,33 @@ namespace QuanoLin.AndroidStandIn
             }
             var caller = requestCode >= 0 ? from as Activity : null;
             Host.UiThread.Post(() => _Launch(intent, caller, requestCode));
+        }
+
+        /// <summary>
+        /// The app's activity that takes an intent without a class, as Android resolves it against the manifest's filters (here
+        /// the [IntentFilter] attributes): one with the intent's action, the default category and every category of the intent,
+        /// and the scheme of the intent's data (or no scheme when it has no data). Null when the app has none.
+        /// </summary>
+        private static Type _Resolve(Intent intent)
+        {
+            var scheme = intent.Data?.Scheme;
+            foreach (var type in Host.Application.GetType().Assembly.GetTypes())
+            {
+                if (!typeof(Activity).IsAssignableFrom(type) || type.GetCustomAttribute<ActivityAttribute>() == null)
+                {
+                    continue;
+                }
+                foreach (var filter in type.GetCustomAttributes<IntentFilterAttribute>())
+                {
+                    var categories = filter.Categories ?? new string[0];
+                    if (filter.Actions.Contains(intent.Action) && categories.Contains(Intent.CategoryDefault)
+                        && intent.Categories.All(categories.Contains) && filter.DataScheme == scheme)
+                    {
+                        return type;
+                    }
+                }
+            }
+            return null;
         }
 
         public static void Finish(Activity activity)
@@ -113,9 +173,39 @@ namespace QuanoLin.AndroidStandIn
                 // Finish() during creation: the removal it posted brings the previous activity back.
                 return;
             }
-            if (previous != null && ms_stack.Contains(previous))
+            if (!_IsTranslucent(activity))
             {
-                _Stop(previous);
+                // The activities below are hidden now: stopped. Under a translucent one they stay visible, only paused.
+                foreach (var below in ms_stack.ToArray())
+                {
+                    if (below != activity)
+                    {
+                        _Stop(below);
+                    }
+                }
+            }
+        }
+
+        /// <summary>Whether the activity's theme lets the one below show through (Android's windowIsTranslucent; here a theme named Transparent or Translucent).</summary>
+        private static bool _IsTranslucent(Activity activity)
+        {
+            var theme = activity.GetType().GetCustomAttribute<ActivityAttribute>()?.Theme ?? string.Empty;
+            return theme.Contains("Transparent") || theme.Contains("Translucent");
+        }
+
+        /// <summary>The activity on top is visible again (started), and so is each one under a translucent activity.</summary>
+        private static void _StartVisible()
+        {
+            for (int i = ms_stack.Count - 1; i >= 0; i--)
+            {
+                if (ms_stack[i].State < LifecycleState.Started)
+                {
+                    ms_stack[i].PerformStart();
+                }
+                if (!_IsTranslucent(ms_stack[i]))
+                {
+                    break;
+                }
             }
         }
 
@@ -163,18 +253,19 @@ namespace QuanoLin.AndroidStandIn
                 activity.PerformPause();
             }
 
+            // The result comes to the caller after its OnStart and before its OnResume, as on Android.
+            var next = wasTop && Top != null && !Top.IsFinishing ? Top : null;
+            if (next != null)
+            {
+                _StartVisible();
+            }
             if (activity.Caller != null && activity.Caller.State != LifecycleState.Initial)
             {
                 activity.Caller.PerformActivityResult(activity.RequestCode, activity.ResultCode, activity.ResultData);
             }
-
-            if (wasTop && Top != null && !Top.IsFinishing)
+            if (next != null)
             {
-                if (Top.State < LifecycleState.Started)
-                {
-                    Top.PerformStart();
-                }
-                Top.PerformResume();
+                next.PerformResume();
             }
 
             if (activity.State == LifecycleState.Started)

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Android.App;
 using Android.Content;
@@ -41,8 +42,34 @@ namespace QuanoLin.AndroidStandIn
             set { ms_packageName = value; }
         }
 
-        /// <summary>The WiFi networks a scan of the phone finds; the phone is connected to the first.</summary>
+        /// <summary>The WiFi networks a scan of the phone finds; the phone is connected to the first until it joins another.</summary>
         public static readonly List<string> VisibleWifiNetworks = new List<string> { "HomeWiFi" };
+
+        private static string ms_connectedWifi;
+
+        /// <summary>The WiFi network the phone is on (WifiManager.ConnectionInfo), or null.</summary>
+        public static string ConnectedWifi
+        {
+            get { return ms_connectedWifi ?? VisibleWifiNetworks.FirstOrDefault(); }
+        }
+
+        /// <summary>
+        /// The phone joins that WiFi network (the person in the phone's settings, or the app through WifiManager): it is the current
+        /// one from now on, in range if it was not, and the network callbacks lose the one before and get the new one.
+        /// </summary>
+        public static void JoinWifi(string ssid)
+        {
+            if (ssid == ConnectedWifi)
+            {
+                return;
+            }
+            if (!VisibleWifiNetworks.Contains(ssid))
+            {
+                VisibleWifiNetworks.Add(ssid);
+            }
+            ms_connectedWifi = ssid;
+            Android.Net.ConnectivityManager.OnWifiChanged();
+        }
 
         /// <summary>Where the phone is (Milan, by default); null means the phone does not know its position.</summary>
         public static Tuple<double, double> Position { get; set; } = Tuple.Create(45.4642, 9.19);
@@ -119,6 +146,12 @@ namespace QuanoLin.AndroidStandIn
         /// <summary>Every notification posted, in order.</summary>
         public static readonly List<PostedNotification> Notifications = new List<PostedNotification>();
 
+        /// <summary>The intent of the other app of the phone on screen over the app (opened by an intent of ExternalIntents), or null.</summary>
+        public static Intent OtherApp
+        {
+            get { return ActivityStack.OtherApp; }
+        }
+
         /// <summary>Intents with an action and no class (open a web page, the WiFi settings...) that other apps of the phone would handle.</summary>
         public static readonly List<Intent> ExternalIntents = new List<Intent>();
 
@@ -162,11 +195,19 @@ namespace QuanoLin.AndroidStandIn
             });
         }
 
-        /// <summary>The back key: cancels the dialog on top if there is one, otherwise calls the current activity's OnBackPressed.</summary>
+        /// <summary>
+        /// The back key: leaves the other app on screen back to the app, else cancels the dialog on top if there is one, otherwise
+        /// calls the current activity's OnBackPressed.
+        /// </summary>
         public static void Back()
         {
             UiThread.Invoke(() =>
             {
+                if (OtherApp != null)
+                {
+                    ActivityStack.LeaveOtherApp();
+                    return;
+                }
                 if (OpenDialogs.Count > 0)
                 {
                     OpenDialogs[OpenDialogs.Count - 1].OnBackPressed();

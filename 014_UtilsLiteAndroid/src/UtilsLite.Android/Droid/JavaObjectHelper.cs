@@ -16,6 +16,12 @@ namespace UtilsLite.Droid
                 return wrapper.Instance as T;
             }
 
+            // Xamarin carries any other .NET object given to Java (an ArrayAdapter's item) in its internal Android.Runtime.JavaObject.
+            if (javaObject != null && javaObject.GetType().FullName == "Android.Runtime.JavaObject")
+            {
+                return javaObject.GetType().GetProperty("Instance").GetValue(javaObject) as T;
+            }
+
             return javaObject as T;
         }
 
