@@ -1,5 +1,6 @@
 // A stand-in for the phone's screen: waits until the app has settled, then prints the activity on top with its views (id name,
-// kind, text, state), the open dialog, and the toasts, notifications and crashes that came since the last print.
+// kind, text, state), the open dialog, and the toasts, notifications and crashes that came since the last print; or the other
+// app of the phone that an intent of the app opened over it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,6 +8,8 @@ using System.Text;
 using System.Threading;
 using Android.Support.V4.App;
 using Android.Support.V4.View;
+using Android.Text;
+using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
 using QuanoLin.AndroidStandIn;
@@ -44,13 +47,35 @@ namespace QuanoLin.Phone
             Console.Write(_News());
         }
 
-        /// <summary>The shown view with that id name: in the dialog on top, else in the activity.</summary>
+        /// <summary>
+        /// The shown view with that id name (id#n: the n-th of that id, 1 the first), in the dialog on top, else in the activity;
+        /// or the button with that text; or the clickable view around a text that shows it (a row of a list without id).
+        /// </summary>
         public View Find(string idName)
         {
             var shown = _Shown(_Roots()).ToList();
+            int hash = idName.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(idName.Substring(hash + 1), out var n))
+            {
+                return shown.Where(v => _IdName(v) == idName.Substring(0, hash)).ElementAtOrDefault(n - 1)
+                    ?? throw new ArgumentException("No view " + idName + " on the screen");
+            }
             return shown.FirstOrDefault(v => _IdName(v) == idName)
                 ?? shown.FirstOrDefault(v => _IsButton(v) && string.Equals(((TextView)v).Text, idName, StringComparison.OrdinalIgnoreCase))
+                ?? shown.Where(v => v is TextView t && string.Equals(t.Text, idName, StringComparison.OrdinalIgnoreCase)).Select(_ClickableAround).FirstOrDefault(v => v != null)
                 ?? throw new ArgumentException("No view " + idName + " on the screen");
+        }
+
+        private static View _ClickableAround(View view)
+        {
+            for (var parent = view.Parent as View; parent != null; parent = parent.Parent as View)
+            {
+                if (parent.Clickable)
+                {
+                    return parent;
+                }
+            }
+            return null;
         }
 
         /// <summary>A button of the dialog on top, by id name or by its text.</summary>
@@ -69,6 +94,10 @@ namespace QuanoLin.Phone
 
         private static IEnumerable<View> _Roots()
         {
+            if (Host.OtherApp != null)
+            {
+                yield break;
+            }
             var dialog = Host.OpenDialogs.LastOrDefault();
             if (dialog != null)
             {
@@ -114,6 +143,10 @@ namespace QuanoLin.Phone
         private static string _Render()
         {
             var text = new StringBuilder();
+            if (Host.OtherApp != null)
+            {
+                return text.AppendLine("== other app: " + Host.OtherApp.Action + (Host.OtherApp.Data == null ? string.Empty : " " + Host.OtherApp.Data) + " (back returns) ==").ToString();
+            }
             var activity = Host.CurrentActivity;
             text.AppendLine("== " + (activity == null ? "(no activity)" : activity.GetType().Name) + " ==");
             if (activity != null)
@@ -156,6 +189,12 @@ namespace QuanoLin.Phone
             if (view.ToString() != view.GetType().FullName)
             {
                 state.Add(view.ToString());
+            }
+            int links = view is TextView linked && linked.TextFormatted is ISpanned spanned
+                ? spanned.GetSpans(0, linked.Text.Length, Java.Lang.Class.FromType(typeof(ClickableSpan))).Length : 0;
+            if (links > 0)
+            {
+                state.Add("links " + links);
             }
             if (view is ViewPager p)
             {

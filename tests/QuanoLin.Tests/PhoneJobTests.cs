@@ -86,6 +86,45 @@ namespace QuanoLin.Tests
             }
         }
 
+        [Fact]
+        public void VelisCharts_OfTheWeekMonthAndYear_ShowTheDemoConsumptions()
+        {
+            var screens = _Phone("type textUsrLogin demo", "type textPwdLogin demo", "tap btn_Login", "tap Velis", "page 2",
+                "tap toggleButtonLastWeek", "tap toggleButtonLastMonth", "tap toggleButtonLastYear");
+
+            Assert.Contains("textView_maxValueWeek TextView \"7kWh\"", screens[screens.Length - 3]);
+            Assert.Contains("textView_maxValueMonth TextView \"15kWh\"", screens[screens.Length - 2]);
+            Assert.Contains("textView_maxValueYear TextView \"12kWh\"", screens.Last());
+        }
+
+        [Fact]
+        public void SeAdvancedSettings_ChosenInTheirPopups_AreKeptOnceSaved()
+        {
+            var screens = _Phone("type textUsrLogin demo", "type textPwdLogin demo", "tap btn_Login", "tap Super Efficient",
+                "tap MBB_SettingsIcon", "tap btn_set_params",
+                "tap SeAdvSettings_TxtMaxTemp", "tap btn_sub", "tap btn_sub", "tap buttonOk",
+                "check SeAdvSettings_ChkNightMode",
+                "tap SeAdvSettings_TxtStartNightMode", "tap btnHoursAdd", "tap buttonOk",
+                "tap SeAdvSettings_TxtEndNightMode", "tap btnHoursSub", "tap buttonOk",
+                "tap SeAdvSettings_BtnSave", "wait 2000", "back", "tap btn_set_params");
+
+            Assert.StartsWith("== SeAdvSettingsActivity ==", screens.Last());
+            Assert.Contains("SeAdvSettings_TxtMaxTemp TextView \"73°C\"", screens.Last());
+            Assert.Contains("SeAdvSettings_TxtStartNightMode TextView \"23:00\"", screens.Last());
+            Assert.Contains("SeAdvSettings_TxtEndNightMode TextView \"05:00\"", screens.Last());
+        }
+
+        [Fact]
+        public void VelisShowerRow_Touched_SetsTheRequestedShowers()
+        {
+            var screens = _Phone("type textUsrLogin demo", "type textPwdLogin demo", "tap btn_Login", "tap Velis", "tap rbManu",
+                "touch btnShower_3", "wait 2000");
+
+            Assert.Contains("btnMan_3 ToggleButton \"ON\" [checked]", screens[screens.Length - 3]);
+            Assert.Contains("btnMan_2 ToggleButton \"ON\" [checked]", screens.Last());
+            Assert.Contains("btnMan_3 ToggleButton \"OFF\" [unchecked]", screens.Last());
+        }
+
         /// <summary>The proxy and trusted authority of the phone's network (none: the demo needs no network)</summary>
         private (string Proxy, string Authority) m_network;
 
