@@ -15,7 +15,7 @@ namespace QuanoLin.Mobile.Infrastructure
     /// downloads the document of its https address under that name, then closes
     /// </summary>
     [Activity(Theme = "@style/Theme.Default", ScreenOrientation = ScreenOrientation.Portrait)]
-    [IntentFilter(new[] { Intent.ActionView }, DataScheme = k_scheme)]
+    [IntentFilter(new[] { Intent.ActionView }, Categories = new[] { Intent.CategoryDefault }, DataScheme = k_scheme)]
     public class MyDownloadHandlerActivity : Activity
     {
         private const string k_scheme = "my.download.https";
