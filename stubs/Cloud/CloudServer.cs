@@ -1,6 +1,7 @@
 // A stand-in for the maker's cloud: a proxy endpoint on this machine. The phone's network settings point at it
 // (https_proxy), it answers each CONNECT with a TLS tunnel under a certificate of its own authority (which the phone
-// trusts through SSL_CERT_FILE) and serves the HTTP requests that come through the tunnel.
+// trusts through SSL_CERT_FILE) and serves the HTTP requests that come through the tunnel. Beside it, CloudFtp: the
+// FTP server the app's diagnostics upload to (FubarDev.FtpServer on a folder).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -13,6 +14,9 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using FubarDev.FtpServer;
+using FubarDev.FtpServer.FileSystem.DotNet;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace QuanoLin.Cloud
 {
@@ -173,6 +177,38 @@ namespace QuanoLin.Cloud
                 }
             }
             return b < 0 && bytes.Count == 0 ? null : Encoding.ASCII.GetString(bytes.ToArray());
+        }
+    }
+
+    /// <summary>The FTP server of the diagnostics' uploads, on this machine: anonymous users, files under a folder</summary>
+    public class CloudFtp : IDisposable
+    {
+        private readonly ServiceProvider m_services;
+        private readonly IFtpServerHost m_host;
+
+        public CloudFtp(string folder, int port)
+        {
+            Directory.CreateDirectory(folder);
+            var services = new ServiceCollection();
+            services.Configure<DotNetFileSystemOptions>(x => x.RootPath = folder);
+            services.Configure<FtpServerOptions>(x =>
+            {
+                x.ServerAddress = "127.0.0.1";
+                x.Port = port;
+            });
+            services.AddFtpServer(x => x.UseDotNetFileSystem().EnableAnonymousAuthentication());
+            m_services = services.BuildServiceProvider();
+            m_host = m_services.GetRequiredService<IFtpServerHost>();
+            m_host.StartAsync(CancellationToken.None).Wait();
+            Port = m_services.GetRequiredService<IFtpServer>().Port;
+        }
+
+        public int Port { get; }
+
+        public void Dispose()
+        {
+            m_host.StopAsync(CancellationToken.None).Wait();
+            m_services.Dispose();
         }
     }
 }

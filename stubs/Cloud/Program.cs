@@ -1,5 +1,6 @@
 // A stand-in for the maker's cloud (see CloudServer and Cloud): serves the accounts and plants of <folder>/cloud.json to a
-// phone whose network settings it prints, until it is stopped.
+// phone whose network settings it prints, until it is stopped; the FTP server of the diagnostics takes the next port
+// (or any free one) and writes the uploads under <folder>/uploads.
 // Usage: dotnet run --project stubs/Cloud -- <folder> [port]
 using System;
 using System.IO;
@@ -17,8 +18,12 @@ namespace QuanoLin.Cloud
                 return 2;
             }
             var folder = Directory.CreateDirectory(args[0]).FullName;
-            using (var server = new CloudServer(new Cloud(folder).Answer, args.Length > 1 ? int.Parse(args[1]) : 0))
+            var port = args.Length > 1 ? int.Parse(args[1]) : 0;
+            var cloud = new Cloud(folder);
+            using (var ftp = new CloudFtp(cloud.UploadsFolder, port == 0 ? 0 : port + 1))
+            using (var server = new CloudServer(cloud.Answer, port))
             {
+                cloud.FtpPort = ftp.Port;
                 var authority = Path.Combine(folder, "cloud-authority.pem");
                 File.WriteAllText(authority, server.AuthorityPem);
                 // the phone's network settings: the proxy that leads to the cloud, and the authority it trusts
