@@ -16,9 +16,9 @@ namespace QuanoLin.Tests
 
         public void Dispose()
         {
-            if (Directory.Exists(m_dataFolder))
+            foreach (var folder in new[] { m_dataFolder, m_dataFolder + "-other" }.Where(Directory.Exists))
             {
-                Directory.Delete(m_dataFolder, true);
+                Directory.Delete(folder, true);
             }
         }
 
@@ -86,11 +86,193 @@ namespace QuanoLin.Tests
             }
         }
 
+        #region Jobs against the cloud (stubs/Cloud): each family of calls a job makes
+
+        /// <summary>Anna's account on the cloud: one Velis plant with its state, a week programme and a day's consumption</summary>
+        private const string k_anna = @"{ ""Accounts"": { ""anna@mail.example"": { ""Password"": ""secret"",
+            ""Account"": { ""FirstName"": ""Anna"", ""LastName"": ""Rossi"", ""CountryCode"": ""IT"", ""AcceptTermsAndCondsOfGdpr"": true },
+            ""Plants"": [ { ""Plant"": { ""gw"": ""F0AD4E012345"", ""sn"": ""SN-1"", ""name"": ""Home"", ""wheType"": ""Velis"", ""consumptionsSettings"": { ""currency"": ""Euro"" },
+                                        ""loc"": { ""country"": ""IT"", ""cityName"": ""Milan"", ""addr"": ""Via Torino 20"", ""lat"": 45.4622, ""lng"": 9.1843 } },
+                            ""PlantData"": { ""gw"": ""F0AD4E012345"", ""on"": true, ""mode"": 1, ""temp"": 55, ""avShw"": 3, ""maxReqShw"": 4 },
+                            ""TimeProg"": { ""plans"": [ { ""days"": [ ""Sunday"" ], ""shws"": [ { ""time"": ""09:30:00"", ""qty"": 3, ""temp"": 40 } ] } ] },
+                            ""Reports"": [ { ""Kind"": ""Dhw"", ""Period"": ""Last24Hours"", ""Values"": [ 0, 0.8, 2.4, 0.3, 0, 0, 0, 0, 0, 0, 0, 0 ] } ]
+                            BUSERRORS } ] } } }";
+
+        private const string k_signIn = "type textUsrLogin anna@mail.example\ntype textPwdLogin secret\ntap btn_Login\nwait 1000";
+
+        /// <summary>Starts the cloud on the given state (and place list) and points the phone's network at it</summary>
+        private IDisposable _Cloud(string state, string places = null)
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(m_dataFolder, "cloud")).FullName;
+            File.WriteAllText(Path.Combine(folder, "cloud.json"), state.Replace("BUSERRORS", string.Empty));
+            if (places != null)
+            {
+                File.WriteAllText(Path.Combine(folder, "places.json"), places);
+            }
+            var cloud = new QuanoLin.Cloud.Cloud(folder);
+            var ftp = new QuanoLin.Cloud.CloudFtp(cloud.UploadsFolder, 0);
+            cloud.FtpPort = ftp.Port;
+            var server = new QuanoLin.Cloud.CloudServer(cloud.Answer);
+            File.WriteAllText(Path.Combine(folder, "authority.pem"), server.AuthorityPem);
+            m_network = (server.ProxyAddress, Path.Combine(folder, "authority.pem"));
+            return new Disposables(server, ftp);
+        }
+
+        private string _CloudState() => File.ReadAllText(Path.Combine(m_dataFolder, "cloud", "cloud.json"));
+
+        private static string[] _Commands(params string[] lines) => lines.SelectMany(x => x.Split('\n')).ToArray();
+
+        private class Disposables : IDisposable
+        {
+            private readonly IDisposable[] m_items;
+
+            public Disposables(params IDisposable[] items) => m_items = items;
+
+            public void Dispose() => Array.ForEach(m_items, x => x.Dispose());
+        }
+
+        [Fact]
+        public void Cloud_SignOut_LandsOnTheSignInScreen_AndTheNextStartDoesNotSignIn()
+        {
+            using (_Cloud(k_anna))
+            {
+                var screens = _Phone(_Commands(k_signIn, "tap MBB_SettingsIcon", "tap btnDisconnect", "wait 1000"));
+                var next = _Phone("wait 1500");
+
+                Assert.StartsWith("== LoginActivity ==", screens.Last());
+                Assert.StartsWith("== LoginActivity ==", next.Last());
+                Assert.Contains("\"MobileApps\": []", _CloudState());
+            }
+        }
+
+        [Fact]
+        public void Cloud_Profile_LoadsTheNames_AndKeepsAChangedFirstName()
+        {
+            using (_Cloud(k_anna))
+            {
+                var screens = _Phone(_Commands(k_signIn, "tap MBB_SettingsIcon", "tap btn_set_Info", "wait 1000",
+                                               "type txt_edit_user_profile_name Annamaria", "tap btn_edit_user_profile_save", "wait 1000",
+                                               "back", "tap btn_set_Info", "wait 1000"));
+
+                Assert.Contains("txt_edit_user_profile_surname EditText \"Rossi\"", screens.First(x => x.StartsWith("== EditUserProfileActivity")));
+                Assert.Contains("txt_edit_user_profile_name EditText \"Anna\"", screens.First(x => x.StartsWith("== EditUserProfileActivity")));
+                Assert.Contains("txt_edit_user_profile_name EditText \"Annamaria\"", screens.Last());
+                Assert.Contains("\"CountryCode\": \"IT\"", _CloudState());
+            }
+        }
+
+        [Fact]
+        public void Cloud_OnOffAndModeChanges_AreKeptByTheCloud_AndShownOnAnotherPhone()
+        {
+            using (_Cloud(k_anna))
+            {
+                var screens = _Phone(_Commands(k_signIn, "tap rbNight", "wait 1000", "check btnOnOff", "dialog btYes", "wait 1000",
+                                               "tap MBB_RefreshIcon", "wait 1500"));
+                var other = _PhoneOn(m_dataFolder + "-other", _Commands(k_signIn, "wait 500"));
+
+                Assert.Contains("btnOnOff ToggleButton \"OFF\" [unchecked]", screens.Last());
+                Assert.Contains("btnOnOff ToggleButton \"OFF\" [unchecked]", other.Last());
+                Assert.Contains("\"on\": false", _CloudState());
+                Assert.Contains("\"mode\": 8", _CloudState());
+            }
+        }
+
+        [Fact]
+        public void Cloud_WeekProgrammeChange_IsSaved_AndReadBackOnAnotherPhone()
+        {
+            using (_Cloud(k_anna))
+            {
+                _Phone(_Commands(k_signIn, "page 1", "tap day_add", "tap hcl10_btn_arrow_up_hour", "tap p110_btn_ok", "tap wprog_save_edit", "wait 1500"));
+                var other = _PhoneOn(m_dataFolder + "-other", _Commands(k_signIn, "wait 1000", "page 1", "tap button_day"));
+
+                Assert.StartsWith("== ProgrammingPopupActivity ==", other.Last());
+                Assert.Contains("hcl10_tv_hour TextView \"09\"", other.Last());
+                Assert.Contains("hcl10_tv_hour TextView \"13\"", other.Last());
+            }
+        }
+
+        [Fact]
+        public void Cloud_DayReport_ShowsThePlantsConsumption()
+        {
+            using (_Cloud(k_anna))
+            {
+                var screens = _Phone(_Commands(k_signIn, "wait 1500", "page 2"));
+
+                Assert.Contains("textView_maxValueDay TextView \"2.4kWh\"", screens.Last());
+            }
+        }
+
+        [Fact]
+        public void Cloud_NotificationSettingAndRename_AreKept()
+        {
+            using (_Cloud(k_anna))
+            {
+                _Phone(_Commands(k_signIn, "tap MBB_SettingsIcon", "check chk_OnError", "wait 500", "tap btn_edit_velis_name",
+                                 "type txtEditPlantNameValue Casa", "tap btn_save", "wait 1000"));
+                var other = _PhoneOn(m_dataFolder + "-other", _Commands(k_signIn, "tap MBB_SettingsIcon"));
+
+                Assert.Contains("chk_OnError CheckBox \"\" [checked]", other.Last());
+                Assert.Contains("btn_edit_velis_name Button \"Casa\"", other.Last());
+            }
+        }
+
+        [Fact]
+        public void Cloud_PlaceSearch_FindsTheTypedStreet_AndTheLocationIsSaved()
+        {
+            const string places = @"{ ""Countries"": [ { ""Code"": ""IT"", ""DisplayName"": ""Italy"" } ], ""Places"": [
+                { ""Country"": ""IT"", ""Adm1"": 1, ""Adm1Name"": ""Lombardy"", ""City"": 11, ""CityName"": ""Milan"", ""Street"": ""Via Dante"", ""StreetNo"": ""7"", ""Lat"": 45.466, ""Lng"": 9.186 },
+                { ""Country"": ""IT"", ""Adm1"": 1, ""Adm1Name"": ""Lombardy"", ""City"": 11, ""CityName"": ""Milan"", ""Street"": ""Via Torino"", ""StreetNo"": ""20"", ""Lat"": 45.4622, ""Lng"": 9.1843 } ] }";
+            using (_Cloud(k_anna, places))
+            {
+                var screens = _Phone(_Commands(k_signIn, "tap MBB_SettingsIcon", "tap btn_edit_velis_name", "tap btn_set_location", "wait 500",
+                                               "tap MapsFragment_SearchWrapper", "type searchInput Via Dante", "wait 1000", "back",
+                                               "type MapsFragment_AddressLine3 Via Dante 7", "tap SaveButton", "wait 1000"));
+
+                var search = screens.Last(x => x.StartsWith("== PlacesSearchActivity"));
+                Assert.Contains("TextView \"Via Dante 7\"", search);
+                Assert.DoesNotContain("Via Torino", search);
+                Assert.Contains("\"addr\": \"Via Dante 7\"", _CloudState());
+                Assert.Contains("\"city\": 11", _CloudState());
+            }
+        }
+
+        [Fact]
+        public void Cloud_BusError_IsShown_AndItsResetClearsIt()
+        {
+            var state = k_anna.Replace("BUSERRORS", @", ""BusErrors"": [ { ""gw"": ""F0AD4E012345"", ""timestamp"": ""2026-12-01T06:30:00Z"", ""fault"": 3, ""mult"": 1,
+                                                       ""code"": ""A03"", ""pri"": 1, ""errDex"": ""Water temperature probe"", ""res"": true, ""blk"": true } ]");
+            using (_Cloud(state))
+            {
+                var screens = _Phone(_Commands(k_signIn, "tap MBB_RefreshIcon", "wait 1500", "tap MBB_ErrorIcon", "tap btn_none_state_1",
+                                               "dialog btYes", "wait 1000"));
+
+                Assert.Contains("Error: Water temperature probe", screens.First(x => x.StartsWith("== ErrorPageActivity")));
+                Assert.DoesNotContain("\"fault\"", _CloudState());
+            }
+        }
+
+        [Fact]
+        public void Cloud_DiagnosticsButton_UploadsTheDatabase()
+        {
+            using (_Cloud(k_anna))
+            {
+                var screens = _Phone(_Commands(k_signIn.Replace("anna@mail", "anna@8@mail"), "tap MBB_SettingsIcon", "tap btnReportError", "wait 2000"));
+
+                Assert.Contains("btnReportError Button", screens.Last());
+                Assert.Contains(Directory.GetFiles(Path.Combine(m_dataFolder, "cloud", "uploads"), "*.db3", SearchOption.AllDirectories), x => x.Contains("anna@mail.example"));
+            }
+        }
+
+        #endregion
+
         /// <summary>The proxy and trusted authority of the phone's network (none: the demo needs no network)</summary>
         private (string Proxy, string Authority) m_network;
 
         /// <summary>Starts the phone on the test's data folder, types the commands and gives the screens it printed (the first at start).</summary>
-        private string[] _Phone(params string[] commands)
+        private string[] _Phone(params string[] commands) => _PhoneOn(m_dataFolder, commands);
+
+        /// <summary>The same, on a phone of its own data folder (another phone of the same user)</summary>
+        private string[] _PhoneOn(string dataFolder, params string[] commands)
         {
             var start = new ProcessStartInfo("dotnet")
             {
@@ -99,7 +281,7 @@ namespace QuanoLin.Tests
                 UseShellExecute = false,
             };
             start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Phone.dll"));
-            start.ArgumentList.Add(m_dataFolder);
+            start.ArgumentList.Add(dataFolder);
             if (m_network.Proxy != null)
             {
                 start.Environment["https_proxy"] = m_network.Proxy;
