@@ -103,7 +103,7 @@ namespace QuanoLin.Cloud
         private readonly CloudState m_state;
         private readonly CloudPlaces m_places;
 
-        /// <summary>The address of the FTP server of the diagnostics' uploads (CloudFtp), when it runs</summary>
+        /// <summary>The port of the FTP server of the diagnostics' uploads (CloudFtp), when it runs</summary>
         public int FtpPort { get; set; }
 
         public Cloud(string folder)
@@ -364,18 +364,16 @@ namespace QuanoLin.Cloud
             return Uri.UnescapeDataString(_Query(request, name).Groups[1].Value.Replace('+', ' '));
         }
 
+        /// <summary>A reset of the heater's memory (what it has counted); the hard one also drops the alarms and the schedules</summary>
         private static void _Reset(CloudPlant plant, eGwResetTypeDTO type)
         {
-            if (type == eGwResetTypeDTO.GswUiResetAndTunings)
-            {
-                plant.Settings.Clear();
-                return;
-            }
-            // the hard reset, with the alarms, the schedules and the statistics
-            plant.BusErrors.Clear();
-            plant.TimeProg = null;
-            plant.RemoteTimeProgs.Clear();
             plant.Reports.ForEach(x => x.Values = x.Values.Select(v => 0m).ToList());
+            if (type == eGwResetTypeDTO.PlanctHardResetWithAlarmsAndSchedulesAndStatistics)
+            {
+                plant.BusErrors.Clear();
+                plant.TimeProg = null;
+                plant.RemoteTimeProgs.Clear();
+            }
         }
 
         /// <summary>Adds a gateway that has reached the cloud to the caller's account, as the plant the request names</summary>
