@@ -232,7 +232,7 @@ namespace QuanoLin.Tests
         {
             using (_Cloud(k_anna))
             {
-                _Phone(_Commands(k_signIn, "page 1", "tap day_add", "tap hcl10_btn_arrow_up_hour", "tap p110_btn_ok", "tap wprog_save_edit", "wait 1500"));
+                _Phone(_Commands(k_signIn, "page 1", "tap AddButton", "tap hcl10_btn_arrow_up_hour", "tap p110_btn_ok", "tap wprog_save_edit", "wait 1500"));
                 var other = _PhoneOn(m_dataFolder + "-other", _Commands(k_signIn, "wait 1000", "page 1", "tap button_day"));
 
                 Assert.StartsWith("== ProgrammingPopupActivity ==", other.Last());
