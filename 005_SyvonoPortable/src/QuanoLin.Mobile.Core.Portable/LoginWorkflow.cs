@@ -120,7 +120,13 @@ namespace QuanoLin.Mobile.Core
             switch (plant.WheType)
             {
                 case eWheType.SuperEfficient:
-                    return await PlantService._.GetSeData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
+                    // its home page reads the plant's settings and showers curve as well
+                    IResultInfo<object> seResult = await PlantService._.GetSettings(authToken, plant.GatewayId, policy, token);
+                    if (seResult.Success)
+                        seResult = await PlantService._.GetFuncStepItems(authToken, plant.GatewayId, policy, token);
+                    if (seResult.Success)
+                        seResult = await PlantService._.GetSeData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
+                    return seResult;
 
                 case eWheType.Med:
                 case eWheType.Andris:
