@@ -120,7 +120,7 @@ namespace SQLite
             if (value == null)
                 return DBNull.Value;
             if (m_type.IsEnum)
-                return StoreAsText ? (object)value.ToString() : Convert.ToInt64(value, CultureInfo.InvariantCulture);
+                return StoreAsText ? (object)UtilsLite.EnumUtils.DeclaredName((Enum)value) : Convert.ToInt64(value, CultureInfo.InvariantCulture);
             if (value is DateTime dateTime)
                 return dateTime.Ticks;
             if (value is decimal number)

@@ -4,6 +4,7 @@ using QuanoLin.Common.TimeProg;
 using QuanoLin.Mobile.Entities;
 using QuanoLin.Mobile.Entities.Repos;
 using QuanoLin.Mobile.Repositories.SQLiteDb;
+using SQLite;
 using Xunit;
 
 namespace QuanoLin.Tests
@@ -146,6 +147,39 @@ namespace QuanoLin.Tests
                     Assert.Equal(plan[day], read[day]);
                 Assert.Equal(45.5m, read[DayOfWeek.Monday].Single(x => x.Quantity == 1).Temperature);
             });
+        }
+
+        [Fact]
+        public void An_enum_value_with_several_names_is_stored_and_keyed_under_the_name_it_was_declared_with()
+        {
+            // eWheType.Velis is also WiFi, eCurrency.Euro also EUR, ePlantSettingId.MedHeatingRate also SlpHeatRate
+            m_db.Plants.AddOrUpdate(new Plant { GatewayId = "GW1", GatewaySerial = "S1", WheType = eWheType.Velis, Currency = eCurrency.Euro });
+            m_db.PlantSettings.AddOrUpdate(new PlantSetting { GatewayId = "GW1", SettingId = ePlantSettingId.MedHeatingRate, Value = 20m });
+
+            using (var connection = TestContainer.Resolve<ISQLiteConnectionFactory>().Create())
+            {
+                StoredPlant plant = connection.Find<StoredPlant>("GW1");
+                Assert.Equal(("Velis", "Euro"), (plant.WheType, plant.Currency));
+                Assert.Equal("MedHeatingRate", connection.Find<StoredPlantSetting>("GW1|MedHeatingRate").SettingId);
+            }
+        }
+
+        /// <summary>The columns of a stored plant and setting as the file holds them.</summary>
+        [Table("Plants")]
+        public class StoredPlant
+        {
+            [PrimaryKey]
+            public string GatewayId { get; set; }
+            public string WheType { get; set; }
+            public string Currency { get; set; }
+        }
+
+        [Table("PlantSettings")]
+        public class StoredPlantSetting
+        {
+            [PrimaryKey]
+            public string Key { get; set; }
+            public string SettingId { get; set; }
         }
     }
 }

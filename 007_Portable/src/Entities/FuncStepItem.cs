@@ -84,7 +84,7 @@ namespace QuanoLin.Mobile.Entities
 
     public static string MakeKey(string gatewayId, eFuncStepType type, decimal temperature)
     {
-      return (gatewayId ?? String.Empty).Trim() + "|" + type + "|" + temperature;
+      return (gatewayId ?? String.Empty).Trim() + "|" + EnumUtils.DeclaredName(type) + "|" + temperature;
     }
 
     public DateTime LastUpdate { get; set; }

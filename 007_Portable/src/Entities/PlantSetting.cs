@@ -39,7 +39,7 @@ namespace QuanoLin.Mobile.Entities
 
     public static string MakeKey(string gatewayId, ePlantSettingId settingId)
     {
-      return (gatewayId ?? string.Empty).Trim() + "|" + settingId;
+      return (gatewayId ?? string.Empty).Trim() + "|" + EnumUtils.DeclaredName(settingId);
     }
 
     public string GatewayId

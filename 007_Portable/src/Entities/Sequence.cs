@@ -22,7 +22,7 @@ namespace QuanoLin.Mobile.Entities
 
     public static string MakeKey(string gatewayId, eSequencePeriod period, eSequenceKind kind)
     {
-      return (gatewayId ?? string.Empty).Trim() + "|" + period + "|" + kind;
+      return (gatewayId ?? string.Empty).Trim() + "|" + EnumUtils.DeclaredName(period) + "|" + EnumUtils.DeclaredName(kind);
     }
 
     public void Validate()
