@@ -42,6 +42,10 @@ namespace QuanoLin.Tests
             ("GatewayInfo", a => _Ok(new GatewayInfoDTO { IsOnline = true })));
         private static readonly StandIn ms_plantDataCloud = StandIn.Of<IPlantDataProxy>(("GetData", a => _Ok(new PlantDataDTO { GatewayId = "GW-CLOUD", Mode = 1 })));
         private static readonly StandIn ms_busErrorCloud = StandIn.Of<IBusErrorProxy>();
+        private static readonly StandIn ms_seDataCloud = StandIn.Of<ISePlantDataProxy>();
+        private static readonly StandIn ms_medDataCloud = StandIn.Of<IMedPlantDataProxy>();
+        private static readonly StandIn ms_timeProgCloud = StandIn.Of<ITimeProgProxy>();
+        private static readonly StandIn[] ms_clouds = { ms_accountCloud, ms_mobileAppCloud, ms_plantCloud, ms_plantDataCloud, ms_busErrorCloud, ms_seDataCloud, ms_medDataCloud, ms_timeProgCloud };
         private static AsyncOperationQueue ms_queue;
 
         public DemoModeTests()
@@ -58,15 +62,21 @@ namespace QuanoLin.Tests
             container.Register<IPlantProxy, PlantProxyWithAuthTokenRenewal>(_ => new PlantProxyWithAuthTokenRenewal(new PlantProxyDemo(ms_plantCloud.As<IPlantProxy>())), eReuse.PerApp);
             container.Register<IPlantDataProxy, PlantDataProxyWithAuthTokenRenewal>(_ => new PlantDataProxyWithAuthTokenRenewal(new PlantDataProxyDemo(ms_plantDataCloud.As<IPlantDataProxy>())), eReuse.PerApp);
             container.Register<IBusErrorProxy, BusErrorProxyWithAuthTokenRenewal>(_ => new BusErrorProxyWithAuthTokenRenewal(new BusErrorProxyDemo(ms_busErrorCloud.As<IBusErrorProxy>())), eReuse.PerApp);
+            container.Register<ISePlantDataProxy, SePlantDataProxyWithAuthTokenRenewal>(_ => new SePlantDataProxyWithAuthTokenRenewal(new SePlantDataProxyDemo(ms_seDataCloud.As<ISePlantDataProxy>())), eReuse.PerApp);
+            container.Register<IMedPlantDataProxy, MedPlantDataProxyWithAuthTokenRenewal>(_ => new MedPlantDataProxyWithAuthTokenRenewal(new MedPlantDataProxyDemo(ms_medDataCloud.As<IMedPlantDataProxy>())), eReuse.PerApp);
+            container.Register<ITimeProgProxy, TimeProgProxyWithAuthTokenRenewal>(_ => new TimeProgProxyWithAuthTokenRenewal(new TimeProgProxyDemo(ms_timeProgCloud.As<ITimeProgProxy>())), eReuse.PerApp);
 
             container.Register<IAuthService, AuthService>(_ => new AuthService(), eReuse.PerApp);
             container.Register<IPlantService, PlantService>(_ => new PlantService(), eReuse.PerApp);
             container.Register<ILoginWorkflow, LoginWorkflow>(_ => new LoginWorkflow(), eReuse.PerApp);
             container.Register<IWheCalculatorFactory, WheCalculatorFactory>(_ => new WheCalculatorFactory(), eReuse.PerApp);
+            container.Register<ITimeProgService, TimeProgService>(_ => new TimeProgService(), eReuse.PerApp);
             container.Register<IDemoObjMapper, DemoObjMapper>(ctx => new DemoObjMapper(ctx.Resolve<ICoreObjMapper>()), eReuse.PerApp);
             container.Register<IDemoEnvironment, DemoEnvironment>(_ => new DemoEnvironment(), eReuse.PerApp);
             container.Register<IDemoBootstrapper, DemoBootstrapper>(_ => new DemoBootstrapper(), eReuse.PerApp);
             container.RegisterSelf(_ => new BoilerManagerDemo(), eReuse.PerApp);
+            container.RegisterSelf(_ => new SeBoilerManagerDemo(), eReuse.PerApp);
+            container.RegisterSelf(_ => new MedBoilerManagerDemo(), eReuse.PerApp);
             container.RegisterSelf(_ => new WaterTemperatureProbeDemo(), eReuse.PerApp);
 
             container.Register<IAsyncOperationQueue, AsyncOperationQueue>(_ => ms_queue, eReuse.PerInstance);
@@ -78,7 +88,7 @@ namespace QuanoLin.Tests
 
             ms_queue = ms_queue ?? new AsyncOperationQueue();
             ms_queue.Start();
-            foreach (var cloud in new[] { ms_accountCloud, ms_mobileAppCloud, ms_plantCloud, ms_plantDataCloud, ms_busErrorCloud })
+            foreach (var cloud in ms_clouds)
                 cloud.Calls.Clear();
         }
 
@@ -95,8 +105,7 @@ namespace QuanoLin.Tests
         private static Task<LoginWorkflowResult> _Login(string usr) =>
             Resolve<ILoginWorkflow>().Login(usr, "pwd", new Version(1, 0), "QuanoLinTests", CancellationToken.None);
 
-        private static bool _CloudCalled() =>
-            new[] { ms_accountCloud, ms_mobileAppCloud, ms_plantCloud, ms_plantDataCloud, ms_busErrorCloud }.Any(x => x.Calls.Any());
+        private static bool _CloudCalled() => ms_clouds.Any(x => x.Calls.Any());
 
         private static Task<ProxyResult<T>> _Ok<T>(T result) => Task.FromResult(new ProxyResult<T>(true, 200, result));
 
@@ -143,6 +152,27 @@ namespace QuanoLin.Tests
             Assert.Equal((true, (int)eVelisPlantMode.Manual), (after.On, after.Mode));
             Assert.False(_CloudCalled());
             Resolve<IAsyncOperationQueue>().CancelPendingOperations();
+        }
+
+        [Theory]
+        [InlineData("Velis")]
+        [InlineData("Power Russis")]
+        [InlineData("Med")]
+        [InlineData("Andris2 Top Wi-Fi")]
+        [InlineData("Super Efficient")]
+        public async Task A_demo_plants_week_programme_reloads_with_the_home_data_of_its_own_kind(string name)
+        {
+            await _Login("demo");
+            var gatewayId = Resolve<IDatabase>().Plants.All().Single(x => x.Name == name).GatewayId;
+            Assert.Equal(eLoginWorkflowResult.Success, (await Resolve<ILoginWorkflow>().CompleteLogin(gatewayId, CancellationToken.None)).Result);
+
+            // ReloadTimeProgAsyncOperation: GetData for a Velis, GetSeData for a Se, GetMedData for a Med, Andris or Power Russis
+            var reload = new ReloadTimeProgAsyncOperation(ms_appState.TakeSnapshot(), CacheExpirationPolicy.AlwaysExpired);
+            Resolve<IAsyncOperationQueue>().Enqueue(reload);
+            await reload.Task;
+
+            Assert.True(reload.Result.Success);
+            Assert.False(_CloudCalled());
         }
 
         [Theory]

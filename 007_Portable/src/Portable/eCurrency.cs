@@ -55,17 +55,18 @@ namespace QuanoLin.Mobile.Entities
         Rouble = RussianRuble,
         UKPound = BritishPound,
         Leu = RomanianLeu,
-        Lev = ArgentinePeso,
-        Dinar = BelarusianRuble,
-        Africa = ChineseYuan,
-        Asia = DanishKrone,
-        Imp = HongKongDollar,
-        USEuro = IranianRial,
-        Euro5 = KazakhstaniTenge,
-        Euro10 = SwissFranc,
-        Euro15 = MacanesePataca,
-        Euro20 = TurkishLira,
-        Euro25 = UkrainianHryvnia,
-        Euro30 = UnitedStatesDollar
+        // labels of CurrencyTextProvider that name none of the currencies above
+        Lev = 21,
+        Dinar = 22,
+        Africa = 23,
+        Asia = 24,
+        Imp = 25,
+        USEuro = 26,
+        Euro5 = 27,
+        Euro10 = 28,
+        Euro15 = 29,
+        Euro20 = 30,
+        Euro25 = 31,
+        Euro30 = 32
     }
 }

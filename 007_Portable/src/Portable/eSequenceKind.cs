@@ -18,7 +18,7 @@ namespace QuanoLin.Mobile.Entities
         ChVmcElec = 11,
         CoolVmcElec = 12,
         KwhConsumption = Dhw,
-        ElConsumption = DhwHeatingPumpElec,
+        ElConsumption = DhwResistorElec,
         GasConsumption = DhwBoilerGas,
         HotConsumption = Dhw,
         Consumption = Dhw

@@ -11,6 +11,6 @@ namespace QuanoLin.Mobile.Entities
         AntifreezeOn,
         Off = Idle,
         On = Heating,
-        Pending = 5
+        Pending = Heating
     }
 }

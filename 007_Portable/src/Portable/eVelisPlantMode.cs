@@ -14,7 +14,7 @@ namespace QuanoLin.Mobile.Entities
         TimeProgram = WeeklyProg,
         ProgramNotActivable = DailyProg,
         Automatic = WeeklyProg,
-        ManualECO = DailyProg,
+        ManualECO = Manual,
         OneShot = Manual,
         Timed = DailyProg,
         Smart = WeeklyProg,

@@ -77,7 +77,7 @@ namespace QuanoLin.Mobile.Entities
         BW100 = Andris,
         WheKwh = Andris,
         WheElMeKwh = PowerRussis,
-        WaterHeater = PowerRussis,
+        WaterHeater = Velis,
         WheHp = Andris,
         WIFI_GAS_BOILER = Med,
         WIFI_THERMODYNAMICS = PowerRussis,

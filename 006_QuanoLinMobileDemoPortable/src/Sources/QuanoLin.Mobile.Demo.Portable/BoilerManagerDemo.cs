@@ -50,7 +50,7 @@ namespace QuanoLin.Mobile.Demo
                 return false;
             switch (plantData.Mode)
             {
-                case eVelisPlantMode.Manual:
+                case eVelisPlantMode.DailyProg:
                 case eVelisPlantMode.Automatic:
                     var tp = Database.@_.TimeProgs.TryGet(gatewayId);
                     if (tp == null)
@@ -78,7 +78,7 @@ namespace QuanoLin.Mobile.Demo
                 return TimeSpan.Zero;
             switch (plantData.Mode)
             {
-                case eVelisPlantMode.Manual:
+                case eVelisPlantMode.DailyProg:
                 case eVelisPlantMode.Automatic:
                     var tp = Database.@_.TimeProgs.TryGet(gatewayId);
                     if (tp == null)
@@ -107,7 +107,7 @@ namespace QuanoLin.Mobile.Demo
                 return 0;
             switch (plantData.Mode)
             {
-                case eVelisPlantMode.Manual:
+                case eVelisPlantMode.DailyProg:
                 case eVelisPlantMode.Automatic:
                     var tp = Database.@_.TimeProgs.TryGet(gatewayId);
                     if (tp == null)

@@ -86,11 +86,11 @@ namespace QuanoLin.Mobile
       m_bindingList.Binding(x => x.Currency)
         .ToUIElement(val =>
         {
-          spChooseCurrency.SetSelection((int)val - 1);
+          spChooseCurrency.SetSelection(CurrencyTextProvider._.GetMap().Keys.ToList().IndexOf(val));
         })
         .ToModelProperty(x =>
         {
-          x.Value = (eCurrency)spChooseCurrency.SelectedItemPosition + 1;
+          x.Value = CurrencyTextProvider._.GetMap().Keys.ElementAtOrDefault(spChooseCurrency.SelectedItemPosition);
         })
         .Add();
 

@@ -79,7 +79,7 @@ namespace QuanoLin.Mobile
 
 			ToggleButton powerOptionButton = null;
 
-			if (AppState.WheType == Entities.eWheType.WaterHeater && MarketService._.IsRussiaMarket(AppState.CurrentGatewayId))
+			if (AppState.WheType == Entities.eWheType.PowerRussis && MarketService._.IsRussiaMarket(AppState.CurrentGatewayId))
 			{
 				m_mainView = inflater.Inflate(Resource.Layout.activity_medHome_temp, container, false);
 				powerOptionButton = m_mainView.FindViewById<ToggleButton>(Resource.Id.PowerOption);

@@ -47,7 +47,7 @@ namespace QuanoLin.Mobile.Core.Operations
                if (!(await PlantService._.GetSeData(m_appState.AuthToken, m_appState.CurrentGatewayId, m_policy, cancelToken, this, false)).Success)
                   return ResultInfo.Failure();
                break;
-            case eWheType.Slp:
+            case eWheType.PowerRussis:
             case eWheType.MiniPremium:
             case eWheType.MiniWH:
                if (!(await PlantService._.GetMedData(m_appState.AuthToken, m_appState.CurrentGatewayId, m_policy, cancelToken, this, false)).Success)
