@@ -53,7 +53,7 @@ namespace QuanoLin.Mobile.Demo {
             Check.That<PreCondition>().WithId("150113153415").IsTrue(fillPercentage >= 0 && fillPercentage <= 1);
 
             yield return new Sequence {
-                Period = Last12Months,
+                Period = Months,
                 YValues = Enumerable.Range(1, (int) (12 * fillPercentage)).Select(x => (decimal) x).ToArray(),
                 FirstXValue = Clock._.Now.Date.AddMonths(-(int) (12 * fillPercentage)),
                 Kind = eSequenceKind.Consumption,
@@ -61,7 +61,7 @@ namespace QuanoLin.Mobile.Demo {
             };
 
             yield return new Sequence {
-                Period = Last30Days,
+                Period = Weeks,
                 YValues = Enumerable.Range(1, (int) (15 * fillPercentage)).Select(x => (decimal) x).ToArray(),
                 FirstXValue = Clock._.Now.Date.AddDays(-(int) (30 * fillPercentage)),
                 Kind = eSequenceKind.Consumption,
@@ -69,7 +69,7 @@ namespace QuanoLin.Mobile.Demo {
             };
 
             yield return new Sequence {
-                Period = Last7Days,
+                Period = Days,
                 YValues = Enumerable.Range(1, (int) (7 * fillPercentage)).Select(x => (decimal) x).ToArray(),
                 FirstXValue = Clock._.Now.Date.AddDays(-(int) (7 * fillPercentage)),
                 Kind = eSequenceKind.Consumption,
@@ -77,7 +77,7 @@ namespace QuanoLin.Mobile.Demo {
             };
 
             yield return new Sequence {
-                Period = Last24Hours,
+                Period = Hours,
                 YValues = Enumerable.Range(1, (int) (12 * fillPercentage)).Select(x => (decimal) x).ToArray(),
                 FirstXValue = _RoundHours(Clock._.Now).AddDays(-(int) (12 * fillPercentage)),
                 Kind = eSequenceKind.Consumption,

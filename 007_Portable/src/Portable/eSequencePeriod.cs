@@ -24,6 +24,10 @@ namespace QuanoLin.Mobile.Entities
         Hourly = Last24Hours,
         Daily = Last7Days,
         ThirtyDayPeriod = Last30Days,
-        Monthly = Last12Months
+        Monthly = Last12Months,
+        Hours = Last24Hours,
+        Days = Last7Days,
+        Weeks = Last30Days,
+        Months = Last12Months
     }
 }

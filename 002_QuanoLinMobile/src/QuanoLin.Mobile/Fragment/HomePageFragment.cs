@@ -452,7 +452,7 @@ namespace QuanoLin.Mobile
 
             if (checkBox.Checked)
             {
-                _ExecuteCommand(eHomeCmdId.TurnOn);
+                _ExecuteCommand(eHomeCmdId.Power_On);
             }
             else
             {
@@ -462,7 +462,7 @@ namespace QuanoLin.Mobile
                     m_btnOnOff.CheckedChange -= _Handle_ChkOn_CheckedChanged;
                     checkBox.Toggle();
                     m_btnOnOff.CheckedChange += _Handle_ChkOn_CheckedChanged;
-                    _ExecuteCommand(eHomeCmdId.TurnOff);
+                    _ExecuteCommand(eHomeCmdId.Power_Off);
                 });
             }
         }
@@ -479,13 +479,13 @@ namespace QuanoLin.Mobile
                     m_chkEco.CheckedChange -= _Handle_ChkEco_CheckedChanged;
                     checkBox.Toggle();
                     m_chkEco.CheckedChange += _Handle_ChkEco_CheckedChanged;
-                    _ExecuteCommand(eHomeCmdId.TurnEcoOn);
+                    _ExecuteCommand(eHomeCmdId.EcoOn);
                 });
 
             }
             else
             {
-                _ExecuteCommand(eHomeCmdId.TurnEcoOff);
+                _ExecuteCommand(eHomeCmdId.EcoOff);
             }
         }
 
@@ -505,18 +505,18 @@ namespace QuanoLin.Mobile
                 switch (plantMode)
                 {
                     case eVelisPlantMode.ManualShowers:
-                        if (_ExecuteCommand(eHomeCmdId.SetManualMode))
+                        if (_ExecuteCommand(eHomeCmdId.PlantMode_SetManual))
                             MessageBox.ShowToast(Activity, Resources.GetString(Resource.String.PlantModeManualToast), false);
                         break;
 
                     case eVelisPlantMode.TimeProgram:
                     case eVelisPlantMode.ProgramNotActivable:
-                        if (_ExecuteCommand(eHomeCmdId.SetProgMode))
+                        if (_ExecuteCommand(eHomeCmdId.PlantMode_SetProg))
                             MessageBox.ShowToast(Activity, Resources.GetString(Resource.String.PlantModeTimeProgramToast), false);
                         break;
 
                     case eVelisPlantMode.NightMode:
-                        if (_ExecuteCommand(eHomeCmdId.SetNightMode))
+                        if (_ExecuteCommand(eHomeCmdId.PlantMode_SetNight))
                             MessageBox.ShowToast(Activity, Resources.GetString(Resource.String.PlantModeNightToast), false);
                         break;
 
