@@ -38,6 +38,7 @@ namespace QuanoLin.Phone
             // .NET on Linux answers it with the XDG documents folder.
             Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Directory.CreateDirectory(Path.Combine(dataFolder, "files")).FullName);
 
+            Host.PackageName = MyApplication.AppId;
             Host.RegisterResources(typeof(Resource), Path.Combine(AppContext.BaseDirectory, "Resources"));
             var application = new MyApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
             var launcher = typeof(MyApplication).Assembly.GetTypes()
@@ -132,10 +133,27 @@ namespace QuanoLin.Phone
                     var place = _Numbers(hold ? arg.Substring(0, arg.Length - 5) : arg);
                     Host.UiThread.Invoke(() => _TapMap(place.Length == 2 ? new LatLng(place[0], place[1]) : throw new ArgumentException("map <latitude> <longitude> [hold]"), hold));
                     return;
+                case "push":
+                    // the cloud sends a message as it does: the message's JSON in Base64, in the data field Base64Message
+                    PushService.Deliver(new Dictionary<string, string> { { "Base64Message", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(arg)) } });
+                    return;
+                case "notification":
+                    Host.TapNotification(int.Parse(arg));
+                    return;
+                case "locale":
+                    Host.ChangeLocale(arg);
+                    return;
+                case "home":
+                    Host.Home();
+                    return;
+                case "resume":
+                    Host.Resume();
+                    return;
                 default:
                     throw new ArgumentException("Unknown command " + words[0] +
                         " (screen, tap <id|text>, type <id> <text>, check <id>, select <id> <pos>, item <id> <pos>, page <n>, dialog <button>," +
-                        " touch <id> [x y], longtap <id>, drag <id> <x1> <y1> <x2> <y2>, link <id> <n>, wifi <ssid>, map <lat> <lon> [hold], back, wait <ms>, quit)");
+                        " touch <id> [x y], longtap <id>, drag <id> <x1> <y1> <x2> <y2>, link <id> <n>, wifi <ssid>, map <lat> <lon> [hold], back, wait <ms>, quit," +
+                        " push <json>, notification <n>, locale <tag>, home, resume)");
             }
         }
 

@@ -1,6 +1,6 @@
 // A stand-in for the phone's screen: waits until the app has settled, then prints the activity on top with its views (id name,
-// kind, text, state), the open dialog, and the toasts, notifications and crashes that came since the last print; or the other
-// app of the phone that an intent of the app opened over it.
+// kind, text, state), the open dialog, and the toasts, notifications (numbered) and crashes that came since the last print; or
+// the other app of the phone that an intent of the app opened over it, or the home screen.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -95,7 +95,7 @@ namespace QuanoLin.Phone
 
         private static IEnumerable<View> _Roots()
         {
-            if (Host.OtherApp != null)
+            if (Host.OtherApp != null || Host.AtHome)
             {
                 yield break;
             }
@@ -147,6 +147,10 @@ namespace QuanoLin.Phone
             if (Host.OtherApp != null)
             {
                 return text.AppendLine("== other app: " + Host.OtherApp.Action + (Host.OtherApp.Data == null ? string.Empty : " " + Host.OtherApp.Data) + " (back returns) ==").ToString();
+            }
+            if (Host.AtHome)
+            {
+                return text.AppendLine("== home screen (resume returns to the app) ==").ToString();
             }
             var activity = Host.CurrentActivity;
             text.AppendLine("== " + (activity == null ? "(no activity)" : activity.GetType().Name) + " ==");
@@ -251,7 +255,7 @@ namespace QuanoLin.Phone
             for (; m_notifications < Host.Notifications.Count; m_notifications++)
             {
                 var n = Host.Notifications[m_notifications];
-                text.AppendLine("notification: " + n.Title + " | " + n.Text);
+                text.AppendLine("notification " + (m_notifications + 1) + ": " + n.Title + " | " + n.Text);
             }
             for (; m_downloads < Host.Downloads.Count; m_downloads++)
             {

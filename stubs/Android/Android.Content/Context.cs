@@ -2,6 +2,8 @@
 // activities and services, broadcasts, shared preferences. All contexts of the app share the phone's state (Host).
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Android.App;
 using Android.Content.Res;
 using Android.Locations;
@@ -212,12 +214,15 @@ namespace Android.Content
             Deliver(this, intent);
         }
 
-        /// <summary>Delivers a broadcast (of the app or of the phone's system) to the registered receivers, after the current UI work.</summary>
+        /// <summary>
+        /// Delivers a broadcast (of the app or of the phone's system) to the registered receivers and to those of the app's manifest,
+        /// after the current UI work.
+        /// </summary>
         internal static void Deliver(Context context, Intent intent)
         {
             Host.UiThread.Post(() =>
             {
-                List<BroadcastReceiver> receivers = new List<BroadcastReceiver>();
+                List<BroadcastReceiver> receivers = _DeclaredReceivers(intent);
                 lock (ms_lock)
                 {
                     foreach (var item in ms_receivers)
@@ -233,6 +238,25 @@ namespace Android.Content
                     receiver.OnReceive(context, intent);
                 }
             });
+        }
+
+        /// <summary>
+        /// The receivers the app declares in its manifest (here the [BroadcastReceiver] classes) with a filter that takes the intent:
+        /// its action and every category of the intent. Android makes a new one for each broadcast, given the application context.
+        /// </summary>
+        private static List<BroadcastReceiver> _DeclaredReceivers(Intent intent)
+        {
+            var receivers = new List<BroadcastReceiver>();
+            foreach (var type in Host.Application == null ? new Type[0] : Host.Application.GetType().Assembly.GetTypes())
+            {
+                if (typeof(BroadcastReceiver).IsAssignableFrom(type) && type.GetCustomAttribute<BroadcastReceiverAttribute>() != null
+                    && type.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action)
+                        && intent.Categories.All((f.Categories ?? new string[0]).Contains)))
+                {
+                    receivers.Add((BroadcastReceiver)Activator.CreateInstance(type, true));
+                }
+            }
+            return receivers;
         }
         #endregion
 

@@ -13,12 +13,12 @@ namespace Java.Util
             m_name = name;
         }
 
-        /// <summary>The phone's locale, in Java's form (e.g. "en_US"), from the culture of the process.</summary>
+        /// <summary>The phone's locale, in Java's form (e.g. "en_US"): the language set on the phone, else the culture of the process.</summary>
         public static Locale Default
         {
             get
             {
-                var name = CultureInfo.CurrentCulture.Name;
+                var name = QuanoLin.AndroidStandIn.Host.Locale ?? CultureInfo.CurrentCulture.Name;
                 return new Locale(string.IsNullOrEmpty(name) ? "en_US" : name.Replace('-', '_'));
             }
         }

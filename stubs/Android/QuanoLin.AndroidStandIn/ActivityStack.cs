@@ -37,10 +37,42 @@ namespace QuanoLin.AndroidStandIn
         /// <summary>The intent of the other app of the phone that is on screen over the app, or null.</summary>
         public static Intent OtherApp { get; private set; }
 
+        /// <summary>Whether the phone's home screen is on screen (the home key) and the app in the background.</summary>
+        public static bool AtHome { get; private set; }
+
         /// <summary>The back key in the other app on screen: it closes and the app's activity on top comes back.</summary>
         public static void LeaveOtherApp()
         {
             OtherApp = null;
+            _ComeBack();
+        }
+
+        /// <summary>The home key: the home screen comes over the app, whose activity on top pauses and whose activities stop.</summary>
+        public static void Home()
+        {
+            AtHome = true;
+            if (Top != null)
+            {
+                _Pause(Top);
+            }
+            foreach (var activity in ms_stack.ToArray())
+            {
+                _Stop(activity);
+            }
+        }
+
+        /// <summary>The app picked again from the home screen (or the recent apps): its activity on top comes back.</summary>
+        public static void Resume()
+        {
+            if (AtHome)
+            {
+                AtHome = false;
+                _ComeBack();
+            }
+        }
+
+        private static void _ComeBack()
+        {
             if (Top != null && !Top.IsFinishing)
             {
                 _StartVisible();
@@ -120,6 +152,8 @@ namespace QuanoLin.AndroidStandIn
 
         private static void _Launch(Intent intent, Activity caller, int requestCode)
         {
+            // An activity started while the app is in the background (from a notification...) brings its task to the front.
+            AtHome = false;
             var flags = intent.Flags;
             if ((flags & ActivityFlags.NewTask) != 0 && (flags & ActivityFlags.ClearTask) != 0)
             {

@@ -71,6 +71,9 @@ namespace QuanoLin.AndroidStandIn
             Android.Net.ConnectivityManager.OnWifiChanged();
         }
 
+        /// <summary>The phone's language (a tag such as it-IT, Java's Locale.Default), or null for the culture of the process.</summary>
+        public static string Locale { get; private set; }
+
         /// <summary>Where the phone is (Milan, by default); null means the phone does not know its position.</summary>
         public static Tuple<double, double> Position { get; set; } = Tuple.Create(45.4642, 9.19);
 
@@ -149,6 +152,12 @@ namespace QuanoLin.AndroidStandIn
         /// <summary>Every download the app asked the phone for, in order (the file and its address).</summary>
         public static readonly List<string> Downloads = new List<string>();
 
+        /// <summary>Whether the phone's home screen is on screen, the app in the background (Home, until Resume or a start of an activity).</summary>
+        public static bool AtHome
+        {
+            get { return ActivityStack.AtHome; }
+        }
+
         /// <summary>The intent of the other app of the phone on screen over the app (opened by an intent of ExternalIntents), or null.</summary>
         public static Intent OtherApp
         {
@@ -206,6 +215,10 @@ namespace QuanoLin.AndroidStandIn
         {
             UiThread.Invoke(() =>
             {
+                if (AtHome)
+                {
+                    return;
+                }
                 if (OtherApp != null)
                 {
                     ActivityStack.LeaveOtherApp();
@@ -218,6 +231,36 @@ namespace QuanoLin.AndroidStandIn
                 }
                 CurrentActivity?.OnBackPressed();
             });
+        }
+
+        /// <summary>The home key: the app goes to the background (its activities stop).</summary>
+        public static void Home()
+        {
+            UiThread.Invoke(ActivityStack.Home);
+        }
+
+        /// <summary>The app picked again from the home screen: its activity on top comes back to the foreground.</summary>
+        public static void Resume()
+        {
+            UiThread.Invoke(ActivityStack.Resume);
+        }
+
+        /// <summary>A tap on the n-th notification posted (1 the first): the phone starts the activity its intent names, in the app's task.</summary>
+        public static void TapNotification(int n)
+        {
+            var intent = n >= 1 && n <= Notifications.Count ? Notifications[n - 1].ContentIntent : null;
+            if (intent == null)
+            {
+                throw new ArgumentException("No notification " + n + " to tap (" + Notifications.Count + " posted)");
+            }
+            UiThread.Invoke(() => Application.StartActivity(intent.AddFlags(ActivityFlags.NewTask)));
+        }
+
+        /// <summary>The person sets the phone's language (as in its settings): Locale changes and the system broadcasts LOCALE_CHANGED.</summary>
+        public static void ChangeLocale(string tag)
+        {
+            Locale = System.Globalization.CultureInfo.GetCultureInfo(tag).Name;
+            Context.Deliver(Application, new Intent(Intent.ActionLocaleChanged));
         }
         #endregion
     }
