@@ -302,14 +302,36 @@ namespace QuanoLin.Tests
         }
 
         [Fact]
-        public void Cloud_DiagnosticsButton_UploadsTheDatabase()
+        public void Cloud_DiagnosticsButton_UploadsTheDatabaseAndTheLog()
         {
             using (_Cloud(k_anna))
             {
                 var screens = _Phone(_Commands(k_signIn.Replace("anna@mail", "anna@8@mail"), "tap MBB_SettingsIcon", "tap btnReportError", "wait 2000"));
 
+                var uploads = Path.Combine(m_dataFolder, "cloud", "uploads", "anna@mail.example");
                 Assert.Contains("btnReportError Button", screens.Last());
-                Assert.Contains(Directory.GetFiles(Path.Combine(m_dataFolder, "cloud", "uploads"), "*.db3", SearchOption.AllDirectories), x => x.Contains("anna@mail.example"));
+                Assert.Single(Directory.GetFiles(uploads, "*.db3"));
+                Assert.Contains("[DiagnosticService] Log file rotated", File.ReadAllText(Assert.Single(Directory.GetFiles(uploads, "*.log"))));
+            }
+        }
+
+        [Fact]
+        public void Cloud_Messages_BecomeNotificationsInTheBackground_AndABlockingErrorInFrontOpensItsPage()
+        {
+            const string message = @"push {""MessageType"":""BrineNex.Common.Communications.CloudMessages.KIND"",""GatewayId"":""GW"",""UtcTimestamp"":""2026-12-01T07:00:00Z""";
+            var hotWater = message.Replace("KIND", "ShowersReadyNotification") + @",""Message"":""Hot water ready""}";
+            var blocking = message.Replace("KIND", "BlockingErrorNotification") + @",""FaultIndex"":3,""Multiplicity"":1,""FaultCode"":""A03"",""ErrorDescription"":""Water temperature probe""}";
+            using (_Cloud(k_anna))
+            {
+                var screens = _Phone(_Commands(k_signIn, "home", hotWater.Replace("GW", "F0AD4E0FFFFF"), hotWater.Replace("GW", "F0AD4E012345"), "wait 500",
+                                               "notification 1", blocking.Replace("GW", "F0AD4E012345"), "wait 1500"));
+
+                // the message about a gateway of no plant of hers gives none
+                Assert.Equal(new[] { "notification 1: Hot water ready (Home) |" },
+                             string.Join("\n", screens).Split('\n').Where(x => x.StartsWith("notification ")).Select(x => x.Trim()));
+                Assert.StartsWith("== MainActivity ==", screens[screens.Length - 3]);
+                Assert.StartsWith("== ErrorPageActivity ==", screens.Last());
+                Assert.Contains("Error: Water temperature probe", screens.Last());
             }
         }
 
