@@ -44,6 +44,10 @@ namespace QuanoLin.Tests
             var screens = _Phone("type textUsrLogin demo", "type textPwdLogin demo", "tap btn_Login", "tap Super Efficient");
 
             Assert.StartsWith("== ChoosePlantActivity ==", screens[screens.Length - 2]);
+            foreach (var plant in new[] { "Velis", "Velis Wi-Fi", "Power Russis", "Med", "Andris2 Top Wi-Fi", "Split Long Pipe", "Super Efficient" })
+            {
+                Assert.Contains("TpResetCounterButton Button \"" + plant + "\"", screens[screens.Length - 2]);
+            }
             Assert.StartsWith("== MainActivity ==", screens.Last());
             Assert.Contains("SeekBarPi SeekArc [50°]", screens.Last());
             Assert.Contains("MBB_Context TextView \"Home\"", screens.Last());
@@ -136,6 +140,65 @@ namespace QuanoLin.Tests
             Assert.Contains("btnMan_3 ToggleButton \"OFF\" [unchecked]", screens.Last());
         }
 
+        [Fact]
+        public void HomeCommands_OfSeMedAndSlp_AreTheStateReadBackAfterARefresh()
+        {
+            var screens = _Phone("type textUsrLogin demo", "type textPwdLogin demo", "tap btn_Login",
+                                 "tap Super Efficient", "tap GreenModeButton", "tap MBB_RefreshIcon",
+                                 "tap MBB_SettingsIcon", "tap btn_multiplant_management", "tap Med", "tap ManualModeButton", "tap MBB_RefreshIcon",
+                                 "tap MBB_SettingsIcon", "tap btn_multiplant_management", "tap Split Long Pipe", "tap operation_modifier_modemanual",
+                                 "tap MBB_RefreshIcon");
+
+            Assert.Contains("GreenModeButton RadioButton \"\" [checked]", screens[screens.Length - 11]);
+            Assert.Contains("ManualModeButton RadioButton \"\" [checked]", screens[screens.Length - 6]);
+            Assert.Contains("operation_modifier_modemanual ToggleButton \"ON\" [checked]", screens.Last());
+            Assert.Contains("operation_modifier_modeprog ToggleButton \"OFF\" [unchecked]", screens.Last());
+        }
+
+        [Fact]
+        public void SlpHoliday_OfSomeDays_IsSetAndThenCancelled()
+        {
+            var screens = _Phone("type textUsrLogin demo", "type textPwdLogin demo", "tap btn_Login", "tap Split Long Pipe",
+                                 "tap operation_modifier_holidaycountdown", "item holidayListView 3", "tap MBB_RefreshIcon",
+                                 "tap operation_modifier_holidaycountdown");
+
+            var until = DateTime.Today.AddDays(3).ToString("d", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
+            Assert.Contains("holiday_until TextView \"Holiday until " + until + "\"", screens[screens.Length - 2]);
+            Assert.Contains("operation_modifier_holidaycountdown ToggleButton \"ON\" [checked]", screens[screens.Length - 2]);
+            Assert.Contains("operation_modifier_holidaycountdown ToggleButton \"OFF\" [unchecked]", screens.Last());
+            Assert.Contains("operation_modifier_modeprog ToggleButton \"ON\" [checked]", screens.Last());
+        }
+
+        [Fact]
+        public void WeekProgramme_SavedAsAScenario_IsAppliedAgainAfterAChange()
+        {
+            var screens = _Phone("type textUsrLogin demo", "type textPwdLogin demo", "tap btn_Login", "tap Velis", "page 1",
+                                 "tap Shower1Button", "tap hcl10_btn_arrow_up_hour", "tap p110_btn_ok", "tap wprog_save_edit",
+                                 "tap topSaveNewScenarioButton", "type TextLine Mine", "tap doneBtn",
+                                 "tap Shower1Button", "tap hcl10_btn_arrow_up_hour", "tap p110_btn_ok", "tap wprog_save_edit",
+                                 "tap btnview_scenarios", "tap Mine", "tap Shower1Button");
+
+            Assert.Contains("weekprog_list_title TextView \"Mine\"", screens[screens.Length - 8]);
+            Assert.Contains("hcl10_tv_hour TextView \"21\"", screens[screens.Length - 6]);
+            Assert.Contains("weekprog_list_title TextView \"Mine\"", screens[screens.Length - 2]);
+            Assert.Contains("hcl10_tv_hour TextView \"20\"", screens.Last());
+        }
+
+        [Fact]
+        public void SlpProgramme_DayBandsAndEconomyTemperature_AreSavedAndReadBack()
+        {
+            var screens = _Phone("type textUsrLogin demo", "type textPwdLogin demo", "tap btn_Login", "tap Split Long Pipe", "page 1",
+                                 "tap TVWeekProg_WinterTemp", "item dhwtemp_list 25",
+                                 "touch oneWeekProgMainView_day1_container", "tap item_startTimeText", "item time_selector_list 28",
+                                 "tap dayProg_saveButton", "tap BtnWorkbarButtonSaveEdit", "tap MBB_RefreshIcon",
+                                 "touch oneWeekProgMainView_day1_container");
+
+            Assert.Contains("TVWeekProg_WinterTemp TextView \"41°\"", screens[screens.Length - 2]);
+            Assert.Contains("TVWeekProg_SummerTemp TextView \"55°\"", screens[screens.Length - 2]);
+            Assert.StartsWith("== DayProgActivity ==", screens.Last());
+            Assert.Contains("item_startTimeText TextView \"07:00\"", screens.Last());
+        }
+
         #region Jobs against the cloud (stubs/Cloud): each family of calls a job makes
 
         /// <summary>Anna's account on the cloud: one Velis plant with its state, a week programme and a day's consumption</summary>
@@ -196,17 +259,20 @@ namespace QuanoLin.Tests
         }
 
         [Fact]
-        public void Cloud_Profile_LoadsTheNames_AndKeepsAChangedFirstName()
+        public void Cloud_Profile_LoadsTheNames_KeepsAChangedFirstName_AndRefusesAnEmptyLastName()
         {
             using (_Cloud(k_anna))
             {
                 var screens = _Phone(_Commands(k_signIn, "tap MBB_SettingsIcon", "tap btn_set_Info", "wait 1000",
                                                "type txt_edit_user_profile_name Annamaria", "tap btn_edit_user_profile_save", "wait 1000",
-                                               "back", "tap btn_set_Info", "wait 1000"));
+                                               "back", "tap btn_set_Info", "wait 1000",
+                                               "type txt_edit_user_profile_surname", "tap btn_edit_user_profile_save"));
 
                 Assert.Contains("txt_edit_user_profile_surname EditText \"Rossi\"", screens.First(x => x.StartsWith("== EditUserProfileActivity")));
                 Assert.Contains("txt_edit_user_profile_name EditText \"Anna\"", screens.First(x => x.StartsWith("== EditUserProfileActivity")));
-                Assert.Contains("txt_edit_user_profile_name EditText \"Annamaria\"", screens.Last());
+                Assert.Contains("txt_edit_user_profile_mail TextView \"anna@mail.example\"", screens.Last());
+                Assert.Contains("txt_edit_user_profile_name EditText \"Annamaria\"", screens[screens.Length - 3]);
+                Assert.Contains("tvMessage TextView \"Enter your last name.\"", screens.Last());
                 Assert.Contains("\"CountryCode\": \"IT\"", _CloudState());
             }
         }
@@ -332,6 +398,49 @@ namespace QuanoLin.Tests
                 Assert.StartsWith("== MainActivity ==", screens[screens.Length - 3]);
                 Assert.StartsWith("== ErrorPageActivity ==", screens.Last());
                 Assert.Contains("Error: Water temperature probe", screens.Last());
+            }
+        }
+
+        [Fact]
+        public void Cloud_GdprTerms_AcceptedAreRecorded_ThenTheMainScreen()
+        {
+            using (_Cloud(k_anna.Replace("\"AcceptTermsAndCondsOfGdpr\": true", "\"AcceptTermsAndCondsOfGdpr\": false")))
+            {
+                var screens = _Phone(_Commands(k_signIn, "wait 2000", "tap btnAccept"));
+
+                Assert.StartsWith("== AcceptTermsAndCondsOfGdprActivity ==", screens[screens.Length - 2]);
+                Assert.StartsWith("== MainActivity ==", screens.Last());
+                Assert.Contains("\"AcceptTermsAndCondsOfGdpr\": true", _CloudState());
+            }
+        }
+
+        [Fact]
+        public void Cloud_OfflinePlant_OpensTheCommunicationErrorScreen()
+        {
+            using (_Cloud(k_anna.Replace("\"PlantData\": {", "\"IsOnline\": false, \"PlantData\": {")))
+            {
+                var screens = _Phone(_Commands(k_signIn));
+
+                Assert.StartsWith("== CommunicationErrorActivity ==", screens.Last());
+                Assert.Contains("communicationErrorActivity_tvSubtitle TextView \"Your water heater is offline.\"", screens.Last());
+            }
+        }
+
+        [Fact]
+        public void Cloud_EnergyTips_OfAPlantOfTheIndiaMarket_ShowItsLinks()
+        {
+            // an Se plant (its settings are loaded with it) whose market setting is India (7)
+            using (_Cloud(@"{ ""Accounts"": { ""anna@mail.example"": { ""Password"": ""secret"", ""Account"": { ""AcceptTermsAndCondsOfGdpr"": true },
+                ""Plants"": [ { ""Plant"": { ""gw"": ""F0AD4E067890"", ""sn"": ""SN-2"", ""name"": ""Cottage"", ""wheType"": ""SuperEfficient"", ""consumptionsSettings"": { ""currency"": ""Euro"" } },
+                                ""SePlantData"": { ""gw"": ""F0AD4E067890"", ""on"": true, ""mode"": 1, ""temp"": 48, ""reqTemp"": 55, ""procReqTemp"": 55, ""avShw"": 2 },
+                                ""Settings"": { ""SeMaxSetpointTemperature"": 65, ""SeMaxGreenSetpointTemperature"": 53, ""SeHeatingRate"": 15, ""WheMarket"": 7 },
+                                ""FuncStepItems"": [ { ""type"": ""WheTemperatureVsShowers"", ""x"": 40, ""y"": 1 }, { ""type"": ""WheTemperatureVsShowers"", ""x"": 65, ""y"": 3 } ] } ] } } }"))
+            {
+                var screens = _Phone(_Commands(k_signIn, "page 3"));
+
+                Assert.Contains("MBB_Context TextView \"Energy tips\"", screens.Last());
+                Assert.Contains("textEnergyTipLink TextView \"Contact us\" [links 1]", screens.Last());
+                Assert.Contains("textEnergyTipLink2 TextView \"Product video\" [links 1]", screens.Last());
             }
         }
 
