@@ -70,16 +70,8 @@ namespace QuanoLin.Tests
         public void Restart_WithAStoredLogin_SignsInAgainAndLandsOnTheMainScreen()
         {
             // the cloud (stubs/Cloud) holds one account with one Velis plant; the phone's network settings point at it
-            var cloudFolder = Directory.CreateDirectory(Path.Combine(m_dataFolder, "cloud")).FullName;
-            File.WriteAllText(Path.Combine(cloudFolder, "cloud.json"), @"{ ""Accounts"": { ""anna@mail.example"": { ""Password"": ""secret"",
-                ""Account"": { ""FirstName"": ""Anna"", ""AcceptTermsAndCondsOfGdpr"": true },
-                ""Plants"": [ { ""Plant"": { ""gw"": ""F0AD4E012345"", ""sn"": ""SN-1"", ""name"": ""Home"", ""wheType"": ""Velis"", ""consumptionsSettings"": { ""currency"": ""Euro"" } },
-                                ""PlantData"": { ""gw"": ""F0AD4E012345"", ""on"": true, ""mode"": 1, ""temp"": 55, ""avShw"": 3, ""maxReqShw"": 4 } } ] } } }");
-            using (var cloud = new QuanoLin.Cloud.CloudServer(new QuanoLin.Cloud.Cloud(cloudFolder).Answer))
+            using (_Cloud(k_anna))
             {
-                File.WriteAllText(Path.Combine(cloudFolder, "authority.pem"), cloud.AuthorityPem);
-                m_network = (cloud.ProxyAddress, Path.Combine(cloudFolder, "authority.pem"));
-
                 var first = _Phone("type textUsrLogin anna@mail.example", "type textPwdLogin secret", "tap btn_Login");
                 var screens = _Phone("wait 2000");
 
