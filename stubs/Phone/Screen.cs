@@ -146,7 +146,13 @@ namespace QuanoLin.Phone
             var text = new StringBuilder();
             if (Host.OtherApp != null)
             {
-                return text.AppendLine("== other app: " + Host.OtherApp.Action + (Host.OtherApp.Data == null ? string.Empty : " " + Host.OtherApp.Data) + " (back returns) ==").ToString();
+                text.AppendLine("== other app: " + Host.OtherApp.Action + (Host.OtherApp.Data == null ? string.Empty : " " + Host.OtherApp.Data) + " (back returns) ==");
+                // the WiFi settings list the networks a scan finds (wifi <ssid> joins one)
+                foreach (var ssid in Host.OtherApp.Action == Android.Provider.Settings.ActionWifiSettings ? Host.ScanWifi() : new string[0])
+                {
+                    text.AppendLine("  " + ssid + (ssid == Host.ConnectedWifi ? " [connected]" : string.Empty));
+                }
+                return text.ToString();
             }
             var activity = Host.CurrentActivity;
             text.AppendLine("== " + (activity == null ? "(no activity)" : activity.GetType().Name) + " ==");

@@ -1,6 +1,6 @@
 // Stand-in for Android.Net.Wifi (Android platform): the phone's WiFi, on and connected to the network of
-// QuanoLin.AndroidStandIn.Host.ConnectedWifi; a scan finds the networks listed in Host.VisibleWifiNetworks, and enabling a
-// configured network connects the phone to it.
+// QuanoLin.AndroidStandIn.Host.ConnectedWifi; a scan finds the networks of Host.ScanWifi, and enabling a configured network
+// connects the phone to it.
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
@@ -81,7 +81,7 @@ namespace Android.Net.Wifi
 
         public IList<ScanResult> ScanResults
         {
-            get { return Host.VisibleWifiNetworks.Select(x => new ScanResult(x)).ToArray(); }
+            get { return Host.ScanWifi().Select(x => new ScanResult(x)).ToArray(); }
         }
 
         public int AddNetwork(WifiConfiguration config)

@@ -1,8 +1,10 @@
-// Stand-in for Java.Net (Xamarin.Android's Java binding): URL and HttpURLConnection, doing a real HTTP GET with .NET's HttpClient.
+// Stand-in for Java.Net (Xamarin.Android's Java binding): URL and HttpURLConnection, doing a real HTTP GET with .NET's HttpClient
+// (through the phone's http_proxy setting, when it has one), naming the WiFi network the phone sends it over (X-Wifi-Network).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using QuanoLin.AndroidStandIn;
 
 namespace Java.Net
 {
@@ -76,6 +78,7 @@ namespace Java.Net
             using (var client = new HttpClient { Timeout = timeout > 0 ? TimeSpan.FromMilliseconds(timeout) : TimeSpan.FromSeconds(100) })
             {
                 var request = new HttpRequestMessage(HttpMethod.Get, Url.ToString());
+                request.Headers.Add("X-Wifi-Network", Host.ConnectedWifi);
                 foreach (var header in m_headers)
                 {
                     request.Headers.TryAddWithoutValidation(header.Key, header.Value);

@@ -45,6 +45,30 @@ namespace QuanoLin.AndroidStandIn
         /// <summary>The WiFi networks a scan of the phone finds; the phone is connected to the first until it joins another.</summary>
         public static readonly List<string> VisibleWifiNetworks = new List<string> { "HomeWiFi" };
 
+        /// <summary>
+        /// The WiFi networks a scan finds: those of VisibleWifiNetworks, to which it adds the access points in range that the address of the
+        /// phone's http_proxy setting tells of (the gateway stand-in, standing in for the gateway's radio too).
+        /// </summary>
+        public static IList<string> ScanWifi()
+        {
+            var proxy = Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY");
+            if (proxy != null)
+            {
+                try
+                {
+                    using (var client = new System.Net.Http.HttpClient(new System.Net.Http.SocketsHttpHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(2) })
+                    {
+                        var inRange = client.GetStringAsync(proxy.TrimEnd('/') + "/accesspoints").GetAwaiter().GetResult();
+                        VisibleWifiNetworks.AddRange(inRange.Split('\n', StringSplitOptions.RemoveEmptyEntries).Except(VisibleWifiNetworks).ToArray());
+                    }
+                }
+                catch (Exception e) when (e is System.Net.Http.HttpRequestException || e is System.Threading.Tasks.TaskCanceledException)
+                {
+                }
+            }
+            return VisibleWifiNetworks.ToArray();
+        }
+
         private static string ms_connectedWifi;
 
         /// <summary>The WiFi network the phone is on (WifiManager.ConnectionInfo), or null.</summary>
