@@ -313,10 +313,53 @@ namespace QuanoLin.Tests
             }
         }
 
+        /// <summary>Nina's account, with no plant yet, and her gateway, which has reached the cloud and is no one's yet</summary>
+        private const string k_nina = @"{ ""Accounts"": { ""nina@mail.example"": { ""Password"": ""secret"",
+            ""Account"": { ""FirstName"": ""Nina"", ""LastName"": ""Bianchi"", ""CountryCode"": ""IT"", ""AcceptTermsAndCondsOfGdpr"": true } } },
+            ""Gateways"": [ { ""Plant"": { ""gw"": ""F0AD4E0ABCDE"", ""sn"": ""SN-9"", ""wheType"": ""Velis"", ""consumptionsSettings"": { ""currency"": ""Euro"" } },
+                              ""PlantData"": { ""gw"": ""F0AD4E0ABCDE"", ""on"": true, ""mode"": 1, ""temp"": 47, ""maxReqShw"": 4 },
+                              ""TimeProg"": { ""plans"": [ { ""days"": [ ""Sunday"" ], ""shws"": [ { ""time"": ""07:00:00"", ""qty"": 2, ""temp"": 40 } ] } ] } } ] }";
+
+        [Fact]
+        public void Cloud_WiFiWizard_PutsTheNewGatewayOnTheHomeNetwork_AndOpensItsPlant()
+        {
+            const string places = @"{ ""Countries"": [ { ""Code"": ""IT"", ""DisplayName"": ""Italy"", ""EnteringCityEnabled"": true } ], ""Places"": [
+                { ""Country"": ""IT"", ""Adm1"": 1, ""Adm1Name"": ""Lombardy"", ""City"": 11, ""CityName"": ""Milan"", ""Lat"": 45.46, ""Lng"": 9.19 } ] }";
+            using (_Cloud(k_nina, places))
+            using (_Gateway(@"{ ""Serial"": ""SN-9"", ""Key"": ""K7"", ""Networks"": [ { ""Ssid"": ""HomeNet"", ""Auth"": 100, ""Rssi"": -50 } ] }"))
+            {
+                var screens = _Phone(_Commands(k_signIn.Replace("anna", "nina"), "tap btnOpenWiFiSettings", "wifi Remote GW Thermo SN-9", "back", "wait 1000",
+                                               "tap HomeNet", "type txtWifiPassword short", "type txtWifiPassword correct horse", "tap btnNext", "tap btnNext",
+                                               "type txtNickname Casa", "select cbAdmin1 1", "wait 500", "select cbCity 1", "wait 500", "tap btnNext",
+                                               "tap btnCancel", "wait 1000", "tap btnNext", "wait 1500"));
+
+                Assert.Single(screens.First(x => x.Contains("btnOpenWiFiSettings")).Split("btnOpenWiFiSettings").Skip(1));
+                Assert.Contains("btnNext Button \"\" [disabled]", screens.First(x => x.Contains("txtWifiPassword EditText \"short\"")));
+                Assert.Contains("lblSerialNumber TextView \"SN-9\"", screens.First(x => x.Contains("lblSerialNumber")));
+                Assert.Contains("\"PWD\": \"correct horse\"", File.ReadAllText(Path.Combine(m_dataFolder, "gateway", "gateway.json")));
+                Assert.Contains("\"name\": \"Casa\"", _CloudState());
+                Assert.StartsWith("== MainActivity ==", screens.Last());
+                Assert.Contains("lbTemperature TextView \"47.0°\"", screens.Last());
+            }
+        }
+
+        /// <summary>Starts the gateway on the given state and points the phone's plain HTTP at it</summary>
+        private IDisposable _Gateway(string state)
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(m_dataFolder, "gateway")).FullName;
+            File.WriteAllText(Path.Combine(folder, "gateway.json"), state);
+            var server = new QuanoLin.Gateway.GatewayServer(new QuanoLin.Gateway.Gateway(folder));
+            m_gatewayProxy = server.ProxyAddress;
+            return server;
+        }
+
         #endregion
 
         /// <summary>The proxy and trusted authority of the phone's network (none: the demo needs no network)</summary>
         private (string Proxy, string Authority) m_network;
+
+        /// <summary>The proxy of the phone's plain HTTP (the gateway's), when a gateway runs</summary>
+        private string m_gatewayProxy;
 
         /// <summary>Starts the phone on the test's data folder, types the commands and gives the screens it printed (the first at start).</summary>
         private string[] _Phone(params string[] commands) => _PhoneOn(m_dataFolder, commands);
@@ -336,6 +379,10 @@ namespace QuanoLin.Tests
             {
                 start.Environment["https_proxy"] = m_network.Proxy;
                 start.Environment["SSL_CERT_FILE"] = m_network.Authority;
+            }
+            if (m_gatewayProxy != null)
+            {
+                start.Environment["http_proxy"] = m_gatewayProxy;
             }
 
             using (var phone = Process.Start(start))

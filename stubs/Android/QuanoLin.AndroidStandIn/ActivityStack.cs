@@ -121,9 +121,12 @@ namespace QuanoLin.AndroidStandIn
         private static void _Launch(Intent intent, Activity caller, int requestCode)
         {
             var flags = intent.Flags;
+            var cleared = new List<Activity>();
             if ((flags & ActivityFlags.NewTask) != 0 && (flags & ActivityFlags.ClearTask) != 0)
             {
-                _RemoveAbove(-1);
+                // The task's activities finish: the top one pauses now, and they stop once the new one is on screen (as on Android).
+                cleared.AddRange(ms_stack);
+                cleared.ForEach(x => x.IsFinishing = true);
             }
             else if ((flags & ActivityFlags.ClearTop) != 0)
             {
@@ -166,6 +169,10 @@ namespace QuanoLin.AndroidStandIn
             if (!activity.IsFinishing)
             {
                 activity.PerformResume();
+            }
+            for (int i = cleared.Count - 1; i >= 0; i--)
+            {
+                _Remove(cleared[i]);
             }
 
             if (activity.IsFinishing)

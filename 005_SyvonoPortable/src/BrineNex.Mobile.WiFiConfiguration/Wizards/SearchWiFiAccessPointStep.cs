@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using UtilsLite;
 using UtilsLite.Diagnostics;
 using UtilsLite.Patterns;
@@ -10,7 +11,8 @@ namespace BrineNex.Mobile.WiFiConfiguration.Wizards
     /// <summary>
     /// Looks for the gateway behind the access point the phone is connected to, by reading its WiFi configuration,
     /// each time the step is shown. Found: the user chooses the network; not connected to the gateway's access point:
-    /// the user is asked to connect; not found after some attempts: <see cref="StepModel.Timeout"/>.
+    /// the user is asked to connect; not found after some attempts: <see cref="StepModel.Timeout"/>. The step it leads to
+    /// takes its place, so that back does not return to a search that would move on again at once.
     /// </summary>
     public class SearchWiFiAccessPointStep : WiFiConfigStep<SearchWiFiAccessPointStep.StepModel>
     {
@@ -48,9 +50,15 @@ namespace BrineNex.Mobile.WiFiConfiguration.Wizards
             Model.Timeout.Value = false;
             try
             {
+                // the step is shown (its change handled) before the search moves on
+                await Task.Yield();
+                if (!_IsShown())
+                {
+                    return;
+                }
                 if (AccessPoint.IsRemoteGwThermo(Context) == false)
                 {
-                    Wizard.MoveTo(new ConnectAndroidPhoneToWiFiAccessPointStep(Wizard));
+                    Wizard.MoveInstead(new ConnectAndroidPhoneToWiFiAccessPointStep(Wizard));
                     return;
                 }
 
@@ -64,7 +72,7 @@ namespace BrineNex.Mobile.WiFiConfiguration.Wizards
                     }
                     if (result.Success)
                     {
-                        Wizard.MoveTo(new ChooseWiFiNetworkStep(Wizard));
+                        Wizard.MoveInstead(new ChooseWiFiNetworkStep(Wizard));
                         return;
                     }
                 }

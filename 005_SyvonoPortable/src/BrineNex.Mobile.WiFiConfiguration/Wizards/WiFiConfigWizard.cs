@@ -68,6 +68,11 @@ namespace BrineNex.Mobile.WiFiConfiguration.Wizards
             _MoveTo(step);
         }
 
+        internal void MoveInstead(IWizStep step)
+        {
+            _MoveInstead(step);
+        }
+
         internal void Finish()
         {
             _Finish();

@@ -11,7 +11,8 @@ namespace UtilsLite.Droid
     /// <summary>
     /// Shows in spinners the items of a view model's list property with its selected-item property: each spinner is
     /// registered once (<see cref="EnsureInitialized{TItems}"/>) and shown again by <see cref="UpdateSpinner"/>
-    /// when the model changes; a list that the model has emptied (null) is loaded again. The items are carried in the adapter so that
+    /// when the model changes; a list that the model has emptied (null) is loaded again, and so is one still null when its load
+    /// becomes possible (the item it depends on chosen). The items are carried in the adapter so that
     /// <c>spinner.SelectedItem.UnwrapAs&lt;T&gt;()</c> gives the selected one back (null for the prompt).
     /// </summary>
     public class MvvmSpinnerHelper<T> where T : class
@@ -46,6 +47,13 @@ namespace UtilsLite.Droid
             if (!m_sources.ContainsKey(spinner))
             {
                 m_sources.Add(spinner, new Source(prompt, load, () => selected.Value, () => items.Value));
+                load.Enabled.Changed += (s, e) =>
+                {
+                    if (load.Enabled.Value && items.Value == null)
+                    {
+                        UpdateSpinner(spinner, context);
+                    }
+                };
             }
 
             if (items.Value != null && !items.Value.Any())

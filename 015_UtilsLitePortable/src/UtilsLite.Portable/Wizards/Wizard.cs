@@ -9,7 +9,7 @@ namespace UtilsLite.Wizards
 {
     /// <summary>
     /// A sequence of steps shown one at a time. The subclass gives the first step and moves forward
-    /// (<see cref="_MoveTo"/>, <see cref="_Finish"/>); <see cref="Back"/> returns to the previous step.
+    /// (<see cref="_MoveTo"/>, <see cref="_MoveInstead"/>, <see cref="_Finish"/>); <see cref="Back"/> returns to the previous step.
     /// </summary>
     public abstract class Wizard : VwModel
     {
@@ -89,13 +89,14 @@ namespace UtilsLite.Wizards
         /// <summary>Goes back to the first step.</summary>
         public void Rewind()
         {
-            if (m_path.Count <= 1)
+            if (m_path.Count == 0 || (m_path.Count == 1 && m_path[0] == m_startStep))
             {
                 return;
             }
 
             _RaiseBeforeLeavingStep();
-            m_path.RemoveRange(1, m_path.Count - 1);
+            m_path.Clear();
+            m_path.Add(_StartStep());
             _OnStepChanged(eWizDirection.Backward);
         }
 
@@ -122,6 +123,17 @@ namespace UtilsLite.Wizards
             Check.That<PreCondition>().WithId("261210175402").IsNotNull(step);
 
             _RaiseBeforeLeavingStep();
+            m_path.Add(step);
+            _OnStepChanged(eWizDirection.Forward);
+        }
+
+        /// <summary>Shows the next step in place of the current one (a step that only leads on), which back then does not return to.</summary>
+        protected void _MoveInstead(IWizStep step)
+        {
+            Check.That<PreCondition>().WithId("261212101501").IsNotNull(step);
+
+            _RaiseBeforeLeavingStep();
+            m_path.RemoveAt(m_path.Count - 1);
             m_path.Add(step);
             _OnStepChanged(eWizDirection.Forward);
         }

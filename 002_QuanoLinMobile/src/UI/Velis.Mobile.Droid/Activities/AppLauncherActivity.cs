@@ -115,6 +115,10 @@ namespace QuanoLin.Mobile
 			}
 			else
             {
+				// the signed-in user's plant of that gateway: opened as the plant list opens one (or the screen its state leads to)
+				var login = Database._.Logins.TryGetMostRecent();
+				var loginResult = await LoginWorkflow._.CompleteLogin(gatewayId, cancellationToken);
+				await new Authentication(loginResult, login?.UserName).Launch(preventWiFiConfigWizard, cancellationToken, login?.FirstName, login?.LastName);
 				isAuthSucceeded = true;
 			}
 
