@@ -10,18 +10,8 @@ namespace QuanoLin.Tests
     /// The first jobs as a person does them on the phone: the program started as a phone starts it (stubs/Phone, a process of
     /// its own, as MyApplication sets the app's container once per process), typed commands in, the printed screens out.
     /// </summary>
-    public class PhoneJobTests : IDisposable
+    public class PhoneJobTests : PhoneJobTestsBase
     {
-        private readonly string m_dataFolder = Path.Combine(Path.GetTempPath(), "quanolin-phone-" + Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
-        {
-            foreach (var folder in new[] { m_dataFolder, m_dataFolder + "-other" }.Where(Directory.Exists))
-            {
-                Directory.Delete(folder, true);
-            }
-        }
-
         [Fact]
         public void FirstStart_ReachesTheSignInScreen()
         {
@@ -190,52 +180,13 @@ namespace QuanoLin.Tests
             Assert.StartsWith("== DayProgActivity ==", screens.Last());
             Assert.Contains("item_startTimeText TextView \"07:00\"", screens.Last());
         }
+    }
 
-        #region Jobs against the cloud (stubs/Cloud): each family of calls a job makes
-
-        /// <summary>Anna's account on the cloud: one Velis plant with its state, a week programme and a day's consumption</summary>
-        private const string k_anna = @"{ ""Accounts"": { ""anna@mail.example"": { ""Password"": ""secret"",
-            ""Account"": { ""FirstName"": ""Anna"", ""LastName"": ""Rossi"", ""CountryCode"": ""IT"", ""AcceptTermsAndCondsOfGdpr"": true },
-            ""Plants"": [ { ""Plant"": { ""gw"": ""F0AD4E012345"", ""sn"": ""SN-1"", ""name"": ""Home"", ""wheType"": ""Velis"", ""consumptionsSettings"": { ""currency"": ""Euro"" },
-                                        ""loc"": { ""country"": ""IT"", ""cityName"": ""Milan"", ""addr"": ""Via Torino 20"", ""lat"": 45.4622, ""lng"": 9.1843 } },
-                            ""PlantData"": { ""gw"": ""F0AD4E012345"", ""on"": true, ""mode"": 1, ""temp"": 55, ""avShw"": 3, ""maxReqShw"": 4 },
-                            ""TimeProg"": { ""plans"": [ { ""days"": [ ""Sunday"" ], ""shws"": [ { ""time"": ""09:30:00"", ""qty"": 3, ""temp"": 40 } ] } ] },
-                            ""Reports"": [ { ""Kind"": ""Dhw"", ""Period"": ""Last24Hours"", ""Values"": [ 0, 0.8, 2.4, 0.3, 0, 0, 0, 0, 0, 0, 0, 0 ] } ]
-                            BUSERRORS } ] } } }";
-
-        private const string k_signIn = "type textUsrLogin anna@mail.example\ntype textPwdLogin secret\ntap btn_Login\nwait 1000";
-
-        /// <summary>Starts the cloud on the given state (and place list) and points the phone's network at it</summary>
-        private IDisposable _Cloud(string state, string places = null)
-        {
-            var folder = Directory.CreateDirectory(Path.Combine(m_dataFolder, "cloud")).FullName;
-            File.WriteAllText(Path.Combine(folder, "cloud.json"), state.Replace("BUSERRORS", string.Empty));
-            if (places != null)
-            {
-                File.WriteAllText(Path.Combine(folder, "places.json"), places);
-            }
-            var cloud = new QuanoLin.Cloud.Cloud(folder);
-            var ftp = new QuanoLin.Cloud.CloudFtp(cloud.UploadsFolder, 0);
-            cloud.FtpPort = ftp.Port;
-            var server = new QuanoLin.Cloud.CloudServer(cloud.Answer);
-            File.WriteAllText(Path.Combine(folder, "authority.pem"), server.AuthorityPem);
-            m_network = (server.ProxyAddress, Path.Combine(folder, "authority.pem"));
-            return new Disposables(server, ftp);
-        }
-
-        private string _CloudState() => File.ReadAllText(Path.Combine(m_dataFolder, "cloud", "cloud.json"));
-
-        private static string[] _Commands(params string[] lines) => lines.SelectMany(x => x.Split('\n')).ToArray();
-
-        private class Disposables : IDisposable
-        {
-            private readonly IDisposable[] m_items;
-
-            public Disposables(params IDisposable[] items) => m_items = items;
-
-            public void Dispose() => Array.ForEach(m_items, x => x.Dispose());
-        }
-
+    /// <summary>
+    /// The jobs against the cloud (stubs/Cloud, and stubs/Gateway for the WiFi wizard): each family of calls a job makes.
+    /// </summary>
+    public class CloudPhoneJobTests : PhoneJobTestsBase
+    {
         [Fact]
         public void Cloud_SignOut_LandsOnTheSignInScreen_AndTheNextStartDoesNotSignIn()
         {
@@ -325,7 +276,7 @@ namespace QuanoLin.Tests
         }
 
         [Fact]
-        public void Cloud_PlaceSearch_FindsTheTypedStreet_AndTheLocationIsSaved()
+        public void Cloud_PlaceSearch_FindsTheTypedStreet_AndThePlaceChosenIsSaved()
         {
             const string places = @"{ ""Countries"": [ { ""Code"": ""IT"", ""DisplayName"": ""Italy"" } ], ""Places"": [
                 { ""Country"": ""IT"", ""Adm1"": 1, ""Adm1Name"": ""Lombardy"", ""City"": 11, ""CityName"": ""Milan"", ""Street"": ""Via Dante"", ""StreetNo"": ""7"", ""Lat"": 45.466, ""Lng"": 9.186 },
@@ -333,8 +284,8 @@ namespace QuanoLin.Tests
             using (_Cloud(k_anna, places))
             {
                 var screens = _Phone(_Commands(k_signIn, "tap MBB_SettingsIcon", "tap btn_edit_velis_name", "tap btn_set_location", "wait 500",
-                                               "tap MapsFragment_SearchWrapper", "type searchInput Via Dante", "wait 1000", "back",
-                                               "type MapsFragment_AddressLine3 Via Dante 7", "tap SaveButton", "wait 1000"));
+                                               "tap MapsFragment_SearchWrapper", "type searchInput Via Dante", "wait 1000", "tap Via Dante 7",
+                                               "tap SaveButton", "wait 1000"));
 
                 var search = screens.Last(x => x.StartsWith("== PlacesSearchActivity"));
                 Assert.Contains("TextView \"Via Dante 7\"", search);
@@ -465,9 +416,66 @@ namespace QuanoLin.Tests
                 Assert.Contains("lbTemperature TextView \"47.0°\"", screens.Last());
             }
         }
+    }
+
+    /// <summary>How the phone job tests start the phone, and the cloud and gateway that its network reaches</summary>
+    public abstract class PhoneJobTestsBase : IDisposable
+    {
+        protected readonly string m_dataFolder = Path.Combine(Path.GetTempPath(), "quanolin-phone-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            foreach (var folder in new[] { m_dataFolder, m_dataFolder + "-other" }.Where(Directory.Exists))
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>Anna's account on the cloud: one Velis plant with its state, a week programme and a day's consumption</summary>
+        protected const string k_anna = @"{ ""Accounts"": { ""anna@mail.example"": { ""Password"": ""secret"",
+            ""Account"": { ""FirstName"": ""Anna"", ""LastName"": ""Rossi"", ""CountryCode"": ""IT"", ""AcceptTermsAndCondsOfGdpr"": true },
+            ""Plants"": [ { ""Plant"": { ""gw"": ""F0AD4E012345"", ""sn"": ""SN-1"", ""name"": ""Home"", ""wheType"": ""Velis"", ""consumptionsSettings"": { ""currency"": ""Euro"" },
+                                        ""loc"": { ""country"": ""IT"", ""cityName"": ""Milan"", ""addr"": ""Via Torino 20"", ""lat"": 45.4622, ""lng"": 9.1843 } },
+                            ""PlantData"": { ""gw"": ""F0AD4E012345"", ""on"": true, ""mode"": 1, ""temp"": 55, ""avShw"": 3, ""maxReqShw"": 4 },
+                            ""TimeProg"": { ""plans"": [ { ""days"": [ ""Sunday"" ], ""shws"": [ { ""time"": ""09:30:00"", ""qty"": 3, ""temp"": 40 } ] } ] },
+                            ""Reports"": [ { ""Kind"": ""Dhw"", ""Period"": ""Last24Hours"", ""Values"": [ 0, 0.8, 2.4, 0.3, 0, 0, 0, 0, 0, 0, 0, 0 ] } ]
+                            BUSERRORS } ] } } }";
+
+        protected const string k_signIn = "type textUsrLogin anna@mail.example\ntype textPwdLogin secret\ntap btn_Login\nwait 1000";
+
+        /// <summary>Starts the cloud on the given state (and place list) and points the phone's network at it</summary>
+        protected IDisposable _Cloud(string state, string places = null)
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(m_dataFolder, "cloud")).FullName;
+            File.WriteAllText(Path.Combine(folder, "cloud.json"), state.Replace("BUSERRORS", string.Empty));
+            if (places != null)
+            {
+                File.WriteAllText(Path.Combine(folder, "places.json"), places);
+            }
+            var cloud = new QuanoLin.Cloud.Cloud(folder);
+            var ftp = new QuanoLin.Cloud.CloudFtp(cloud.UploadsFolder, 0);
+            cloud.FtpPort = ftp.Port;
+            var server = new QuanoLin.Cloud.CloudServer(cloud.Answer);
+            File.WriteAllText(Path.Combine(folder, "authority.pem"), server.AuthorityPem);
+            m_network = (server.ProxyAddress, Path.Combine(folder, "authority.pem"));
+            return new Disposables(server, ftp);
+        }
+
+        protected string _CloudState() => File.ReadAllText(Path.Combine(m_dataFolder, "cloud", "cloud.json"));
+
+        protected static string[] _Commands(params string[] lines) => lines.SelectMany(x => x.Split('\n')).ToArray();
+
+        protected class Disposables : IDisposable
+        {
+            private readonly IDisposable[] m_items;
+
+            public Disposables(params IDisposable[] items) => m_items = items;
+
+            public void Dispose() => Array.ForEach(m_items, x => x.Dispose());
+        }
 
         /// <summary>Starts the gateway on the given state and points the phone's plain HTTP at it</summary>
-        private IDisposable _Gateway(string state)
+        protected IDisposable _Gateway(string state)
         {
             var folder = Directory.CreateDirectory(Path.Combine(m_dataFolder, "gateway")).FullName;
             File.WriteAllText(Path.Combine(folder, "gateway.json"), state);
@@ -476,8 +484,6 @@ namespace QuanoLin.Tests
             return server;
         }
 
-        #endregion
-
         /// <summary>The proxy and trusted authority of the phone's network (none: the demo needs no network)</summary>
         private (string Proxy, string Authority) m_network;
 
@@ -485,10 +491,10 @@ namespace QuanoLin.Tests
         private string m_gatewayProxy;
 
         /// <summary>Starts the phone on the test's data folder, types the commands and gives the screens it printed (the first at start).</summary>
-        private string[] _Phone(params string[] commands) => _PhoneOn(m_dataFolder, commands);
+        protected string[] _Phone(params string[] commands) => _PhoneOn(m_dataFolder, commands);
 
         /// <summary>The same, on a phone of its own data folder (another phone of the same user)</summary>
-        private string[] _PhoneOn(string dataFolder, params string[] commands)
+        protected string[] _PhoneOn(string dataFolder, params string[] commands)
         {
             var start = new ProcessStartInfo("dotnet")
             {
