@@ -87,11 +87,11 @@ namespace QuanoLin.Cloud
                 try
                 {
                     Stream stream = client.GetStream();
-                    var first = _ReadLine(stream);
+                    var first = HttpHead.ReadLine(stream);
                     if (first != null && first.StartsWith("CONNECT "))
                     {
                         var host = first.Split(' ')[1].Split(':')[0];
-                        while (!string.IsNullOrEmpty(_ReadLine(stream)))
+                        while (!string.IsNullOrEmpty(HttpHead.ReadLine(stream)))
                         {
                         }
                         var established = Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n");
@@ -99,12 +99,12 @@ namespace QuanoLin.Cloud
                         var tls = new SslStream(stream);
                         await tls.AuthenticateAsServerAsync(m_certificates.GetOrAdd(host, _CertificateFor));
                         stream = tls;
-                        first = _ReadLine(stream);
+                        first = HttpHead.ReadLine(stream);
                     }
                     while (!string.IsNullOrEmpty(first))
                     {
                         await _AnswerAsync(stream, first);
-                        first = _ReadLine(stream);
+                        first = HttpHead.ReadLine(stream);
                     }
                 }
                 catch (IOException)
@@ -120,12 +120,7 @@ namespace QuanoLin.Cloud
         {
             var words = requestLine.Split(' ');
             var request = new CloudRequest { Method = words[0], Path = words[1] };
-            string line;
-            while (!string.IsNullOrEmpty(line = _ReadLine(stream)))
-            {
-                var colon = line.IndexOf(':');
-                request.Headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
-            }
+            HttpHead.ReadHeaders(stream, request.Headers);
             var body = new byte[request.Headers.TryGetValue("Content-Length", out var length) ? int.Parse(length) : 0];
             for (int read = 0; read < body.Length;)
             {
@@ -164,20 +159,6 @@ namespace QuanoLin.Cloud
             }
         }
 
-        /// <summary>A line of the request head, read a byte at a time so that the body stays in the stream</summary>
-        private static string _ReadLine(Stream stream)
-        {
-            var bytes = new List<byte>();
-            int b;
-            while ((b = stream.ReadByte()) >= 0 && b != '\n')
-            {
-                if (b != '\r')
-                {
-                    bytes.Add((byte)b);
-                }
-            }
-            return b < 0 && bytes.Count == 0 ? null : Encoding.ASCII.GetString(bytes.ToArray());
-        }
     }
 
     /// <summary>The FTP server of the diagnostics' uploads, on this machine: anonymous users, files under a folder</summary>

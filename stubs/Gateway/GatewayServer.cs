@@ -10,6 +10,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
+using QuanoLin.Cloud;
 
 namespace QuanoLin.Gateway
 {
@@ -56,16 +57,11 @@ namespace QuanoLin.Gateway
                 {
                     var stream = client.GetStream();
                     string first;
-                    while (!string.IsNullOrEmpty(first = _ReadLine(stream)))
+                    while (!string.IsNullOrEmpty(first = HttpHead.ReadLine(stream)))
                     {
                         var target = first.Split(' ')[1];
                         var headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                        string line;
-                        while (!string.IsNullOrEmpty(line = _ReadLine(stream)))
-                        {
-                            var colon = line.IndexOf(':');
-                            headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
-                        }
+                        HttpHead.ReadHeaders(stream, headers);
                         var answer = target == "/accesspoints"
                             ? (200, m_gateway.AccessPoint + "\n")
                             : m_gateway.Answer(headers.GetValueOrDefault("X-Wifi-Network"), new Uri(target));
@@ -90,21 +86,6 @@ namespace QuanoLin.Gateway
                 {
                 }
             }
-        }
-
-        /// <summary>A line of the request head (the phone's requests are GETs, with no body)</summary>
-        private static string _ReadLine(Stream stream)
-        {
-            var bytes = new List<byte>();
-            int b;
-            while ((b = stream.ReadByte()) >= 0 && b != '\n')
-            {
-                if (b != '\r')
-                {
-                    bytes.Add((byte)b);
-                }
-            }
-            return b < 0 && bytes.Count == 0 ? null : Encoding.ASCII.GetString(bytes.ToArray());
         }
     }
 }
