@@ -166,11 +166,11 @@ namespace QuanoLin.Cloud
             _Post<ChangeValueDTO<int>>("velis/plantData/{gw}/showers", (p, x) => p.PlantData.RequestedShowers = x.NewValue);
             _Post<bool>("velis/sePlantData/{gw}/switch", (p, x) => p.SePlantData.On = x);
             _Post<ChangeValueDTO<int>>("velis/sePlantData/{gw}/mode", (p, x) => p.SePlantData.Mode = x.NewValue);
-            _Post<ChangeValueDTO<decimal>>("velis/sePlantData/{gw}/temperature", (p, x) => p.SePlantData.RequestedTemperature = p.SePlantData.ProcessedRequestedTemperature = x.NewValue);
+            _Post<ChangeValueDTO<decimal>>("velis/sePlantData/{gw}/temperature", (p, x) => p.SePlantData.RequestedTemperature = x.NewValue);
             _Post<ChangeValueDTO<decimal>>("velis/sePlantData/{gw}/boostTemperature", (p, x) => p.SePlantData.BoostRequestedTemperature = x.NewValue);
             _Post<bool>("velis/medPlantData/{gw}/switch", (p, x) => p.MedPlantData.On = x);
             _Post<ChangeValueDTO<int>>("velis/medPlantData/{gw}/mode", (p, x) => p.MedPlantData.Mode = x.NewValue);
-            _Post<ChangeMedTemperatureDTO>("velis/medPlantData/{gw}/temperature", (p, x) => p.MedPlantData.RequestedTemperature = p.MedPlantData.ProcessedRequestedTemperature = x.NewValue);
+            _Post<ChangeMedTemperatureDTO>("velis/medPlantData/{gw}/temperature", (p, x) => p.MedPlantData.RequestedTemperature = x.NewValue);
             _Post<bool>("velis/medPlantData/{gw}/switchEco", (p, x) => p.MedPlantData.EcoActive = x);
             _Post<bool>("velis/medPlantData/{gw}/switchPowerOption", (p, x) => p.MedPlantData.PowerOptionOn = x);
             _Post<bool>("velis/slpPlantData/{gw}/switch", (p, x) => p.SlpPlantData.On = x);
@@ -325,7 +325,7 @@ namespace QuanoLin.Cloud
             return _Caller(request) == null ? (401, string.Empty) : value == null ? (404, string.Empty) : (200, m_json.ToJsonString(value));
         }
 
-        /// <summary>Changes one plant of the caller's with the request's body and keeps the change: 404 where the plant has no such part</summary>
+        /// <summary>Changes one plant of the caller's with the request's body (and what its heater runs with) and keeps the change: 404 where the plant has no such part</summary>
         private (int, string) _Write<T>(CloudRequest request, Match match, Action<CloudPlant, T> change)
         {
             var plant = _PlantOf(request, match);
@@ -336,6 +336,8 @@ namespace QuanoLin.Cloud
             try
             {
                 change(plant, typeof(T) == typeof(Null) ? default(T) : m_json.FromJsonString<T>(request.Body));
+                // what the heater then runs with
+                CloudHeater.Process(plant);
             }
             catch (NullReferenceException)
             {

@@ -49,6 +49,7 @@ namespace QuanoLin.Tests
             container.Register<IMobileAppProxy, IMobileAppProxy>(_ => m_mobileAppProxy.As<IMobileAppProxy>(), eReuse.PerApp);
             container.Register<IPlantProxy, IPlantProxy>(_ => m_plantProxy.As<IPlantProxy>(), eReuse.PerApp);
             container.Register<IPlantDataProxy, IPlantDataProxy>(_ => m_plantDataProxy.As<IPlantDataProxy>(), eReuse.PerApp);
+            container.Register<IBusErrorProxy, IBusErrorProxy>(_ => StandIn.Of<IBusErrorProxy>(("All", a => _Ok(new List<BusErrorDTO>()))).As<IBusErrorProxy>(), eReuse.PerApp);
             container.Register<IDemoEnvironment, IDemoEnvironment>(_ => StandIn.Of<IDemoEnvironment>(("IsDemoUser", a => false)).As<IDemoEnvironment>(), eReuse.PerApp);
         }
 

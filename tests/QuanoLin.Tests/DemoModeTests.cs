@@ -41,7 +41,7 @@ namespace QuanoLin.Tests
             ("AllMy", a => _Ok(new List<VelisPlantDTO> { new VelisPlantDTO { GatewayId = "GW-CLOUD", GatewaySerial = "S-CLOUD", WheType = eWheTypeDTO.Velis, ConsumptionsSettings = new ConsumptionsSettingsDTO { Currency = eCurrencyDTO.Euro } } })),
             ("GatewayInfo", a => _Ok(new GatewayInfoDTO { IsOnline = true })));
         private static readonly StandIn ms_plantDataCloud = StandIn.Of<IPlantDataProxy>(("GetData", a => _Ok(new PlantDataDTO { GatewayId = "GW-CLOUD", Mode = 1 })));
-        private static readonly StandIn ms_busErrorCloud = StandIn.Of<IBusErrorProxy>();
+        private static readonly StandIn ms_busErrorCloud = StandIn.Of<IBusErrorProxy>(("All", a => _Ok(new List<BusErrorDTO>())));
         private static readonly StandIn ms_seDataCloud = StandIn.Of<ISePlantDataProxy>();
         private static readonly StandIn ms_medDataCloud = StandIn.Of<IMedPlantDataProxy>();
         private static readonly StandIn ms_timeProgCloud = StandIn.Of<ITimeProgProxy>();
@@ -197,7 +197,7 @@ namespace QuanoLin.Tests
             Assert.Equal(eLoginWorkflowResult.Success, result.Result);
             Assert.False(ms_appState.DemoMode);
             Assert.Equal("GW-CLOUD", Resolve<IDatabase>().Plants.All().Single().GatewayId);
-            Assert.Equal(new[] { "CheckVersion", "Login", "AllMy", "GatewayInfo", "GetData" }, new[] { ms_mobileAppCloud, ms_accountCloud, ms_plantCloud, ms_plantDataCloud }.SelectMany(x => x.Calls));
+            Assert.Equal(new[] { "CheckVersion", "Login", "AllMy", "GatewayInfo", "GetData", "All" }, new[] { ms_mobileAppCloud, ms_accountCloud, ms_plantCloud, ms_plantDataCloud, ms_busErrorCloud }.SelectMany(x => x.Calls));
         }
     }
 }

@@ -75,12 +75,13 @@ namespace QuanoLin.Tests
         [Fact]
         public void ErrorAccount_ShowsTheBusErrorOfItsPlant()
         {
-            var screens = _Phone("type textUsrLogin err@demo.com", "type textPwdLogin demo", "tap btn_Login", "tap Velis",
-                                 "tap MBB_RefreshIcon", "tap MBB_ErrorIcon");
+            // loaded with the plant's first round trip: its page opens over the home page
+            var screens = _Phone("type textUsrLogin err@demo.com", "type textPwdLogin demo", "tap btn_Login", "tap Velis", "back");
 
-            Assert.StartsWith("== ErrorPageActivity ==", screens.Last());
-            Assert.Contains("\"Error: Overheat\"", screens.Last());
-            Assert.Contains("\"Code: 101\"", screens.Last());
+            Assert.StartsWith("== ErrorPageActivity ==", screens[screens.Length - 2]);
+            Assert.Contains("\"Error: Overheat\"", screens[screens.Length - 2]);
+            Assert.Contains("\"Code: 101\"", screens[screens.Length - 2]);
+            Assert.Contains("MBB_ErrorIcon ImageView", screens.Last());
         }
 
         [Fact]
@@ -142,11 +143,12 @@ namespace QuanoLin.Tests
         {
             var screens = _Phone("type textUsrLogin demo", "type textPwdLogin demo", "tap btn_Login", "tap Split Long Pipe",
                                  "tap operation_modifier_holidaycountdown", "item holidayListView 3", "tap MBB_RefreshIcon",
-                                 "tap operation_modifier_holidaycountdown");
+                                 "wait 1000", "tap operation_modifier_opmode_off", "tap operation_modifier_holidaycountdown");
 
             var until = DateTime.Today.AddDays(3).ToString("d", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
             Assert.Contains("holiday_until TextView \"Holiday until " + until + "\"", screens[screens.Length - 2]);
             Assert.Contains("operation_modifier_holidaycountdown ToggleButton \"ON\" [checked]", screens[screens.Length - 2]);
+            Assert.Contains("toast: The operating mode cannot be changed during a holiday.", screens[screens.Length - 2]);
             Assert.Contains("operation_modifier_holidaycountdown ToggleButton \"OFF\" [unchecked]", screens.Last());
             Assert.Contains("operation_modifier_modeprog ToggleButton \"ON\" [checked]", screens.Last());
         }
@@ -164,6 +166,18 @@ namespace QuanoLin.Tests
             Assert.Contains("hcl10_tv_hour TextView \"21\"", screens[screens.Length - 6]);
             Assert.Contains("weekprog_list_title TextView \"Mine\"", screens[screens.Length - 2]);
             Assert.Contains("hcl10_tv_hour TextView \"20\"", screens.Last());
+        }
+
+        [Fact]
+        public void WeekProgrammeCopy_IsCancelledByBack_WhichLeavesOnlyThen()
+        {
+            var screens = _Phone("type textUsrLogin demo", "type textPwdLogin demo", "tap btn_Login", "tap Velis", "page 1",
+                                 "longtap p10_btn_day_week", "back", "back");
+
+            Assert.Contains("button_copy_apply_copy Button", screens[screens.Length - 3]);
+            Assert.StartsWith("== MainActivity ==", screens[screens.Length - 2]);
+            Assert.DoesNotContain("button_copy_apply_copy", screens[screens.Length - 2]);
+            Assert.StartsWith("== (no activity) ==", screens.Last());
         }
 
         [Fact]
@@ -237,6 +251,18 @@ namespace QuanoLin.Tests
         }
 
         [Fact]
+        public void Cloud_RequestedShowers_AreWhatTheHeaterRunsWith_AfterARefresh()
+        {
+            using (_Cloud(k_anna))
+            {
+                var screens = _Phone(_Commands(k_signIn, "tap rbManu", "touch btnShower_3", "wait 2000", "tap MBB_RefreshIcon", "wait 1500"));
+
+                Assert.Contains("btnMan_3 ToggleButton \"ON\" [checked]", screens.Last());
+                Assert.Contains("\"procReqShw\": 3", _CloudState());
+            }
+        }
+
+        [Fact]
         public void Cloud_WeekProgrammeChange_IsSaved_AndReadBackOnAnotherPhone()
         {
             using (_Cloud(k_anna))
@@ -302,8 +328,7 @@ namespace QuanoLin.Tests
                                                        ""code"": ""A03"", ""pri"": 1, ""errDex"": ""Water temperature probe"", ""res"": true, ""blk"": true } ]");
             using (_Cloud(state))
             {
-                var screens = _Phone(_Commands(k_signIn, "tap MBB_RefreshIcon", "wait 1500", "tap MBB_ErrorIcon", "tap btn_none_state_1",
-                                               "dialog btYes", "wait 1000"));
+                var screens = _Phone(_Commands(k_signIn, "tap btn_none_state_1", "dialog btYes", "wait 1000"));
 
                 Assert.Contains("Error: Water temperature probe", screens.First(x => x.StartsWith("== ErrorPageActivity")));
                 Assert.DoesNotContain("\"fault\"", _CloudState());
@@ -384,6 +409,41 @@ namespace QuanoLin.Tests
                 Assert.Contains("MBB_Context TextView \"Energy tips\"", screens.Last());
                 Assert.Contains("textEnergyTipLink TextView \"Contact us\" [links 1]", screens.Last());
                 Assert.Contains("textEnergyTipLink2 TextView \"Product video\" [links 1]", screens.Last());
+            }
+        }
+
+        [Fact]
+        public void Cloud_MedAndSlpPlants_OpenWithTheirSetTemperatures_AndTheSlpModesInManual()
+        {
+            using (_Cloud(@"{ ""Accounts"": { ""anna@mail.example"": { ""Password"": ""secret"", ""Account"": { ""AcceptTermsAndCondsOfGdpr"": true }, ""Plants"": [
+                { ""Plant"": { ""gw"": ""F0AD4E011111"", ""sn"": ""SN-3"", ""name"": ""Flat"", ""wheType"": ""Med"", ""consumptionsSettings"": { ""currency"": ""Euro"" }, ""loc"": { ""country"": ""IT"" } },
+                  ""MedPlantData"": { ""gw"": ""F0AD4E011111"", ""on"": true, ""mode"": 1, ""temp"": 45, ""reqTemp"": 60, ""procReqTemp"": 60 },
+                  ""Settings"": { ""MedHeatingRate"": 12, ""MedMaxSetpointTemperature"": 75 }, ""TimeProg"": { ""plans"": [] },
+                  ""FuncStepItems"": [ { ""type"": ""WheTemperatureVsShowers"", ""x"": 40, ""y"": 1 }, { ""type"": ""WheTemperatureVsShowers"", ""x"": 75, ""y"": 4 } ] },
+                { ""Plant"": { ""gw"": ""F0AD4E022222"", ""sn"": ""SN-4"", ""name"": ""Villa"", ""wheType"": ""SplitLongPipe"", ""consumptionsSettings"": { ""currency"": ""Euro"" }, ""loc"": { ""country"": ""IT"" } },
+                  ""SlpPlantData"": { ""gw"": ""F0AD4E022222"", ""on"": true, ""mode"": 2, ""waterTemp"": 50, ""procReqTemp"": 55, ""opMode"": 1, ""hpState"": 1 },
+                  ""Settings"": { ""SlpMaxSetpointTemperature"": 65, ""SlpMinSetpointTemperature"": 40, ""SlpMaxGreenTemperature"": 55 } } ] } } }"))
+            {
+                var screens = _Phone(_Commands(k_signIn, "tap Flat", "tap MBB_SettingsIcon", "tap btn_multiplant_management", "tap Villa",
+                                               "tap operation_modifier_opmode", "back", "tap plusAmico", "wait 2000", "tap MBB_RefreshIcon", "wait 1500"));
+
+                Assert.Contains("SeekBarKnob SeekArc [45° (set 60°)]", screens.First(x => x.Contains("SeekBarKnob")));
+                Assert.Contains("knobSeekArc SeekArc [50° (set 55°)]", screens[screens.Length - 6]);
+                Assert.Contains("fragmentSelectOperativeMode_relComfort", screens[screens.Length - 6]);
+                // the comfort temperature written is what the heater runs with in manual mode
+                Assert.Contains("knobSeekArc SeekArc [50° (set 56°)]", screens.Last());
+            }
+        }
+
+        [Fact]
+        public void Cloud_LanguageChangesInTheBackground_OpenThePlantAgain()
+        {
+            using (_Cloud(k_anna))
+            {
+                var change = new[] { "home", "locale it-IT", "resume", "wait 1000", "home", "locale en-US", "resume", "wait 1000" };
+                var screens = _Phone(_Commands(k_signIn).Concat(change).Concat(change).ToArray());
+
+                Assert.StartsWith("== MainActivity ==", screens.Last());
             }
         }
 

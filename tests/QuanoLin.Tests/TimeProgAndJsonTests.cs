@@ -65,6 +65,14 @@ namespace QuanoLin.Tests
         }
 
         [Fact]
+        public void AnEmptyJsonArray_IsAnEmptyList_AndNullStaysNull()
+        {
+            // a plant with no week programme, as the cloud sends it
+            Assert.Empty(ms_json.FromJsonString<PackedWeeklyPlanDTO>("{\"plans\":[]}").DailyPlans);
+            Assert.Null(ms_json.FromJsonString<PackedWeeklyPlanDTO>("{\"plans\":null}").DailyPlans);
+        }
+
+        [Fact]
         public void SlpWeeklyPlan_StoredAsJson_ComesBackEqual()
         {
             var plan = SlpStandardScenarioFactory.CreateNight();

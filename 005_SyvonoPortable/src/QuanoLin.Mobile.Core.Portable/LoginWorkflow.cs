@@ -116,29 +116,53 @@ namespace QuanoLin.Mobile.Core
         private async Task<IResultInfo<object>> _GetHomeData(Plant plant, ICacheExpirationPolicy policy, CancellationToken token)
         {
             var authToken = AppState._.AuthToken;
+            IResultInfo<object> result = ResultInfo.Success<object>(null);
 
             switch (plant.WheType)
             {
                 case eWheType.SuperEfficient:
-                    // its home page reads the plant's settings and showers curve as well
-                    IResultInfo<object> seResult = await PlantService._.GetSettings(authToken, plant.GatewayId, policy, token);
-                    if (seResult.Success)
-                        seResult = await PlantService._.GetFuncStepItems(authToken, plant.GatewayId, policy, token);
-                    if (seResult.Success)
-                        seResult = await PlantService._.GetSeData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
-                    return seResult;
+                case eWheType.Med:
+                case eWheType.Andris:
+                case eWheType.PowerRussis:
+                    // their home pages (and the calculators and programmes beside them) read the plant's settings and showers curve as well
+                    result = await PlantService._.GetSettings(authToken, plant.GatewayId, policy, token);
+                    if (result.Success)
+                        result = await PlantService._.GetFuncStepItems(authToken, plant.GatewayId, policy, token);
+                    break;
+
+                case eWheType.SplitLongPipe:
+                    // its home page reads the plant's settings as well
+                    result = await PlantService._.GetSettings(authToken, plant.GatewayId, policy, token);
+                    break;
+            }
+            if (!result.Success)
+                return result;
+
+            switch (plant.WheType)
+            {
+                case eWheType.SuperEfficient:
+                    result = await PlantService._.GetSeData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
+                    break;
 
                 case eWheType.Med:
                 case eWheType.Andris:
                 case eWheType.PowerRussis:
-                    return await PlantService._.GetMedData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
+                    result = await PlantService._.GetMedData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
+                    break;
 
                 case eWheType.SplitLongPipe:
-                    return await PlantService._.GetSlpData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
+                    result = await PlantService._.GetSlpData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
+                    break;
 
                 default:
-                    return await PlantService._.GetData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
+                    result = await PlantService._.GetData(authToken, plant.GatewayId, policy, token, null, isFirstRoundTrip: true);
+                    break;
             }
+            if (!result.Success)
+                return result;
+
+            // with the plant's data, its bus errors, as each kind's reload-home operation loads them
+            return await PlantService._.GetBusErrors(authToken, plant.GatewayId, AppEnvironment._.SystemCulture, policy, token);
         }
 
         #endregion

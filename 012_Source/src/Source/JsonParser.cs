@@ -329,7 +329,7 @@ namespace JsonGen
 				}
 				else if (t == JsonToken.EndArray)
 				{
-					break;
+					return list ?? new List<T>();
 				}
 				if (TypeHelper.IsPrimitiveType(typeof(T)))
 				{

@@ -30,7 +30,9 @@ namespace QuanoLin.Mobile.Core.Infrastructure
 
                 foreach (var filePath in filePaths)
                 {
-                    cancellationToken.ThrowIfCancellationRequested();
+                    // cancelled as the synchronisation's calls are, which its loop ignores
+                    if (cancellationToken.IsCancellationRequested)
+                        throw new TaskCanceledException();
 
                     var uploaded = await client.UploadFileAsync(new FileInfo(filePath), ftpSetup.Folder);
                     if (!uploaded)

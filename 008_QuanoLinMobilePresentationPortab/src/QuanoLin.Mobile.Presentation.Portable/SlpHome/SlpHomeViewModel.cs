@@ -146,7 +146,8 @@ namespace QuanoLin.Mobile.Presentation.SlpHome
 
             this.Compute(x => x.OperativeModeOptions)
                 .DependsOn(x => x.IsProgramMode)
-                    .Apply(mod => ms_operativeModes.Where(m => !mod.IsProgramMode || !m.IsNotSupportedByProgramMode()).ToList());
+                    .Apply(mod => ms_operativeModes.Where(m => !mod.IsProgramMode || !m.IsNotSupportedByProgramMode()).ToList())
+                    .Evaluate();
 
             this.Compute(x => x.HolidayFormatted)
                 .DependsOn(x => x.Holiday)
@@ -445,7 +446,7 @@ namespace QuanoLin.Mobile.Presentation.SlpHome
             var plantData = e.Value as SlpPlantData;
 
             if (plantData != null && (plantData.GatewayId == AppState._.CurrentGatewayId))
-                _Refresh(plantData, null);
+                _Refresh(plantData, Database._.PlantSettings.Where(plantData.GatewayId));
         }
 
         private void _Handle_MaxDesiredTemperature_Changed(object sender, EventArgs e)

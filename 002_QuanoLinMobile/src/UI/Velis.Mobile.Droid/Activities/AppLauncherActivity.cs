@@ -117,7 +117,17 @@ namespace QuanoLin.Mobile
             {
 				// the signed-in user's plant of that gateway: opened as the plant list opens one (or the screen its state leads to)
 				var login = Database._.Logins.TryGetMostRecent();
-				var loginResult = await LoginWorkflow._.CompleteLogin(gatewayId, cancellationToken);
+				LoginWorkflowResult loginResult;
+				try
+				{
+					loginResult = await LoginWorkflow._.CompleteLogin(gatewayId, cancellationToken);
+				}
+				catch (OperationCanceledException)
+				{
+					// stopped meanwhile: as the stored login's launch, cancelled
+					Finish();
+					return;
+				}
 				await new Authentication(loginResult, login?.UserName).Launch(preventWiFiConfigWizard, cancellationToken, login?.FirstName, login?.LastName);
 				isAuthSucceeded = true;
 			}

@@ -265,6 +265,12 @@ namespace QuanoLin.Mobile
 
         public override void OnBackPressed()
         {
+            // the current page may take the press for itself (a week programme's copy is cancelled)
+            var args = new CancelEventArgs<Null>(null);
+            (m_pager.CurrentFragment() as IBackPressedHandler)?.HandleBackPressed(args);
+            if (args.Cancelled)
+                return;
+
             WritableAppState._.Reset();
 
             base.OnBackPressed();

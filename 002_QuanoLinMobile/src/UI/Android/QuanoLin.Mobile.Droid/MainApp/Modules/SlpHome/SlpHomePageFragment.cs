@@ -331,8 +331,8 @@ namespace QuanoLin.Mobile
 			OperativeModeButton.Click -= _Handle_OperativeMode_Click;
 			OperativeModeButton.Click += _Handle_OperativeMode_Click;
 
-			OperativeModeButtonOff.Click -= _Handle_OperativeMode_Click;
-			OperativeModeButtonOff.Click += _Handle_OperativeMode_Click;
+			OperativeModeButtonOff.Click -= _Handle_OperativeModeOff_Click;
+			OperativeModeButtonOff.Click += _Handle_OperativeModeOff_Click;
 
 			ProgramModeButton.Click -= _Handle_ProgramMode_Click;
 			ProgramModeButton.Click += _Handle_ProgramMode_Click;
