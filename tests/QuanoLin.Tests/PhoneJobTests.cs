@@ -174,7 +174,10 @@ namespace QuanoLin.Tests
             var screens = _Phone("type textUsrLogin demo", "type textPwdLogin demo", "tap btn_Login", "tap Velis", "page 1",
                                  "longtap p10_btn_day_week", "back", "back");
 
-            Assert.Contains("button_copy_apply_copy Button", screens[screens.Length - 3]);
+            // save and cancel only once there is an edit; the copy panel clears or applies the copy
+            Assert.DoesNotContain("wprog_save_edit", screens[screens.Length - 4]);
+            Assert.Contains("button_clear Button \"\"\n          button_copy_apply_copy Button", screens[screens.Length - 3]);
+            Assert.DoesNotContain("wprog_save_edit", screens[screens.Length - 3]);
             Assert.StartsWith("== MainActivity ==", screens[screens.Length - 2]);
             Assert.DoesNotContain("button_copy_apply_copy", screens[screens.Length - 2]);
             Assert.StartsWith("== (no activity) ==", screens.Last());
@@ -298,6 +301,8 @@ namespace QuanoLin.Tests
 
                 Assert.Contains("chk_OnError CheckBox \"\" [checked]", other.Last());
                 Assert.Contains("btn_edit_velis_name Button \"Casa\"", other.Last());
+                // the app's setting keeps consumptions in kWh, not in a currency
+                Assert.DoesNotContain("btn_edit_currency", other.Last());
             }
         }
 
@@ -424,10 +429,12 @@ namespace QuanoLin.Tests
                   ""SlpPlantData"": { ""gw"": ""F0AD4E022222"", ""on"": true, ""mode"": 2, ""waterTemp"": 50, ""procReqTemp"": 55, ""opMode"": 1, ""hpState"": 1 },
                   ""Settings"": { ""SlpMaxSetpointTemperature"": 65, ""SlpMinSetpointTemperature"": 40, ""SlpMaxGreenTemperature"": 55 } } ] } } }"))
             {
-                var screens = _Phone(_Commands(k_signIn, "tap Flat", "tap MBB_SettingsIcon", "tap btn_multiplant_management", "tap Villa",
+                var screens = _Phone(_Commands(k_signIn, "tap Flat", "page 3", "tap MBB_SettingsIcon", "tap btn_multiplant_management", "tap Villa",
                                                "tap operation_modifier_opmode", "back", "tap plusAmico", "wait 2000", "tap MBB_RefreshIcon", "wait 1500"));
 
                 Assert.Contains("SeekBarKnob SeekArc [45° (set 60°)]", screens.First(x => x.Contains("SeekBarKnob")));
+                // the storefront block is for the Russian market's Wi-Fi thermodynamics plant only
+                Assert.DoesNotContain("storefrontLink", screens.First(x => x.Contains("\"Energy tips\"")));
                 Assert.Contains("knobSeekArc SeekArc [50° (set 55°)]", screens[screens.Length - 6]);
                 Assert.Contains("fragmentSelectOperativeMode_relComfort", screens[screens.Length - 6]);
                 // the comfort temperature written is what the heater runs with in manual mode
@@ -457,23 +464,37 @@ namespace QuanoLin.Tests
         [Fact]
         public void Cloud_WiFiWizard_PutsTheNewGatewayOnTheHomeNetwork_AndOpensItsPlant()
         {
+            var screens = _WizardUpToTheRegistration(k_nina, "tap btnNext", "wait 1500");
+
+            Assert.Single(screens.First(x => x.Contains("btnOpenWiFiSettings")).Split("btnOpenWiFiSettings").Skip(1));
+            Assert.Contains("btnNext Button \"\" [disabled]", screens.First(x => x.Contains("txtWifiPassword EditText \"short\"")));
+            Assert.Contains("lblSerialNumber TextView \"SN-9\"", screens.First(x => x.Contains("lblSerialNumber")));
+            Assert.Contains("\"PWD\": \"correct horse\"", File.ReadAllText(Path.Combine(m_dataFolder, "gateway", "gateway.json")));
+            Assert.Contains("\"name\": \"Casa\"", _CloudState());
+            Assert.StartsWith("== MainActivity ==", screens.Last());
+            Assert.Contains("lbTemperature TextView \"47.0°\"", screens.Last());
+        }
+
+        [Fact]
+        public void Cloud_WiFiWizard_WithAGatewayTheCloudDoesNotKnow_SaysTheRegistrationFailed()
+        {
+            var screens = _WizardUpToTheRegistration(k_nina.Replace("\"SN-9\"", "\"SN-8\""));
+
+            Assert.Contains("gwRegistrationFailLayout LinearLayout\n      - TextView \"The gateway could not be registered.\"\n      btnRetry Button", screens.Last());
+        }
+
+        /// <summary>Nina's wizard with her gateway (SN-9), up to its registration in the cloud of that state (the map skipped), then the commands given</summary>
+        private string[] _WizardUpToTheRegistration(string state, params string[] then)
+        {
             const string places = @"{ ""Countries"": [ { ""Code"": ""IT"", ""DisplayName"": ""Italy"", ""EnteringCityEnabled"": true } ], ""Places"": [
                 { ""Country"": ""IT"", ""Adm1"": 1, ""Adm1Name"": ""Lombardy"", ""City"": 11, ""CityName"": ""Milan"", ""Lat"": 45.46, ""Lng"": 9.19 } ] }";
-            using (_Cloud(k_nina, places))
+            using (_Cloud(state, places))
             using (_Gateway(@"{ ""Serial"": ""SN-9"", ""Key"": ""K7"", ""Networks"": [ { ""Ssid"": ""HomeNet"", ""Auth"": 100, ""Rssi"": -50 } ] }"))
             {
-                var screens = _Phone(_Commands(k_signIn.Replace("anna", "nina"), "tap btnOpenWiFiSettings", "wifi Remote GW Thermo SN-9", "back", "wait 1000",
-                                               "tap HomeNet", "type txtWifiPassword short", "type txtWifiPassword correct horse", "tap btnNext", "tap btnNext",
-                                               "type txtNickname Casa", "select cbAdmin1 1", "wait 500", "select cbCity 1", "wait 500", "tap btnNext",
-                                               "tap btnCancel", "wait 1000", "tap btnNext", "wait 1500"));
-
-                Assert.Single(screens.First(x => x.Contains("btnOpenWiFiSettings")).Split("btnOpenWiFiSettings").Skip(1));
-                Assert.Contains("btnNext Button \"\" [disabled]", screens.First(x => x.Contains("txtWifiPassword EditText \"short\"")));
-                Assert.Contains("lblSerialNumber TextView \"SN-9\"", screens.First(x => x.Contains("lblSerialNumber")));
-                Assert.Contains("\"PWD\": \"correct horse\"", File.ReadAllText(Path.Combine(m_dataFolder, "gateway", "gateway.json")));
-                Assert.Contains("\"name\": \"Casa\"", _CloudState());
-                Assert.StartsWith("== MainActivity ==", screens.Last());
-                Assert.Contains("lbTemperature TextView \"47.0°\"", screens.Last());
+                return _Phone(_Commands(k_signIn.Replace("anna", "nina"), "tap btnOpenWiFiSettings", "wifi Remote GW Thermo SN-9", "back", "wait 1000",
+                                        "tap HomeNet", "type txtWifiPassword short", "type txtWifiPassword correct horse", "tap btnNext", "tap btnNext",
+                                        "type txtNickname Casa", "select cbAdmin1 1", "wait 500", "select cbCity 1", "wait 500", "tap btnNext",
+                                        "tap btnCancel", "wait 1000").Concat(then).ToArray());
             }
         }
     }
