@@ -9,7 +9,6 @@ using BrineNex.Common.Communications.Models;
 using BrineNex.Common.Utils;
 using QuanoLin.Common.TimeProg;
 using QuanoLin.Mobile.Core.Infrastructure;
-using QuanoLin.Mobile.Core.Services;
 using QuanoLin.Mobile.Entities;
 using SlpPackedWeeklyPlan = BrineNex.Common.TimeProg.PackedWeeklyPlan;
 using SlpWeeklyPlan = BrineNex.Common.TimeProg.WeeklyPlan;
@@ -55,6 +54,12 @@ namespace QuanoLin.Cloud
             return plant.Settings.TryGetValue(id, out var value) ? value : 0m;
         }
 
+        /// <summary>The time to heat the water from one temperature to another at the heat rate (degrees an hour, at least one), as WheCalculator reckons it</summary>
+        private static TimeSpan _TimeToHeat(decimal fromTemperature, decimal toTemperature, decimal heatRate)
+        {
+            return fromTemperature >= toTemperature ? TimeSpan.Zero : TimeSpan.FromMinutes((double)((toTemperature - fromTemperature) * 60m / Math.Max(heatRate, 1m)));
+        }
+
         /// <summary>The programme's next setpoint where the heater must heat for it by now, or the idle temperature</summary>
         private static decimal _ProgrammeTemperature(CloudPlant plant, DateTime now, decimal waterTemperature, decimal requestedTemperature, ePlantSettingIdDTO heatRate)
         {
@@ -63,7 +68,7 @@ namespace QuanoLin.Cloud
             {
                 return k_idleTemperature;
             }
-            var required = new WheCalculator(new IFuncStepItem[0], _Setting(plant, heatRate)).TimeRequiredToHeatWater(waterTemperature, setpoint.Item2);
+            var required = _TimeToHeat(waterTemperature, setpoint.Item2, _Setting(plant, heatRate));
             return setpoint.Item1.Subtract(now) <= required && requestedTemperature > k_idleTemperature ? setpoint.Item2 : k_idleTemperature;
         }
 
@@ -142,35 +147,28 @@ namespace QuanoLin.Cloud
             {
                 return k_idleTemperature;
             }
+            var programme = data.PlantMode == eSlpPlantModeDTO.Program && !data.BoostOn;
+            var weeklyPlan = !programme ? null
+                : plant.RemoteTimeProgs.TryGetValue(eProgIdDTO.eProgIdCirculationPump_Slp, out var packed) ? ms_mapper.Map(packed, new SlpPackedWeeklyPlan()).ToWeeklyPlan()
+                : new SlpWeeklyPlan((IEnumerable<int>)null, 0, 0m, 0m);
+            Func<int, decimal> bandTemperature = id => id == (int)eProgrammedTemperature.Reduced ? data.ReducedTemperature : data.ComfortTemperature;
+            var temperature = programme ? bandTemperature(weeklyPlan[now.DayOfWeek].SliceContaining(now.TimeOfDay).TemperatureId) : data.ComfortTemperature;
             var threshold = _Setting(plant, ePlantSettingIdDTO.SlpMaxGreenTemperature);
-            var capped = data.OperativeMode == eSlpOperativeModeDTO.Green && !data.BoostOn;
-            var temperature = data.ComfortTemperature;
-            if (data.PlantMode == eSlpPlantModeDTO.Program && !data.BoostOn)
+            if (data.OperativeMode == eSlpOperativeModeDTO.Green && !data.BoostOn && temperature > threshold)
             {
-                var weeklyPlan = plant.RemoteTimeProgs.TryGetValue(eProgIdDTO.eProgIdCirculationPump_Slp, out var programme)
-                    ? ms_mapper.Map(programme, new SlpPackedWeeklyPlan()).ToWeeklyPlan()
-                    : new SlpWeeklyPlan((IEnumerable<int>)null, 0, 0m, 0m);
-                Func<int, decimal> bandTemperature = id => id == (int)eProgrammedTemperature.Reduced ? data.ReducedTemperature : data.ComfortTemperature;
-                temperature = bandTemperature(weeklyPlan[now.DayOfWeek].SliceContaining(now.TimeOfDay).TemperatureId);
-                if (capped && temperature > threshold)
-                {
-                    temperature = threshold;
-                }
-                if (_Setting(plant, ePlantSettingIdDTO.SlpPreHeatingOnOff) != 0)
-                {
-                    var next = weeklyPlan.NextSlicesFromNowOn(now).First();
-                    var nextTemperature = bandTemperature(next.Item3);
-                    var heatRate = _Setting(plant, ePlantSettingIdDTO.SlpHeatingRate);
-                    var required = data.WaterTemperature >= nextTemperature || heatRate == 0 ? TimeSpan.Zero
-                        : TimeSpan.FromMinutes((double)((nextTemperature - data.WaterTemperature) * 60 / heatRate));
-                    if (next.Item1.Subtract(now) < required && nextTemperature > data.WaterTemperature)
-                    {
-                        temperature = nextTemperature;
-                    }
-                }
-                return temperature;
+                temperature = threshold;
             }
-            return capped && temperature > threshold ? threshold : temperature;
+            if (programme && _Setting(plant, ePlantSettingIdDTO.SlpPreHeatingOnOff) != 0)
+            {
+                var next = weeklyPlan.NextSlicesFromNowOn(now).First();
+                var nextTemperature = bandTemperature(next.Item3);
+                if (next.Item1.Subtract(now) < _TimeToHeat(data.WaterTemperature, nextTemperature, _Setting(plant, ePlantSettingIdDTO.SlpHeatingRate))
+                    && nextTemperature > data.WaterTemperature)
+                {
+                    temperature = nextTemperature;
+                }
+            }
+            return temperature;
         }
     }
 }
