@@ -442,15 +442,37 @@ namespace QuanoLin.Tests
             }
         }
 
+        /// <summary>Two more plants of Anna's, "Cottage" and "Flat", beside "Home": she chooses one after signing in</summary>
+        private const string k_morePlants = @"}, { ""Plant"": { ""gw"": ""F0AD4E067890"", ""sn"": ""SN-2"", ""name"": ""Cottage"", ""wheType"": ""Velis"", ""consumptionsSettings"": { ""currency"": ""Euro"" } } },
+            { ""Plant"": { ""gw"": ""F0AD4E011111"", ""sn"": ""SN-3"", ""name"": ""Flat"", ""wheType"": ""Velis"", ""consumptionsSettings"": { ""currency"": ""Euro"" } } BUSERRORS";
+
         [Fact]
         public void Cloud_LanguageChangesInTheBackground_OpenThePlantAgain()
         {
-            using (_Cloud(k_anna))
+            using (_Cloud(k_anna.Replace("BUSERRORS", k_morePlants)))
             {
                 var change = new[] { "home", "locale it-IT", "resume", "wait 1000", "home", "locale en-US", "resume", "wait 1000" };
-                var screens = _Phone(_Commands(k_signIn).Concat(change).Concat(change).ToArray());
+                var screens = _Phone(_Commands(k_signIn, "tap Home").Concat(change).Concat(change).ToArray());
 
+                // the plant that was open, not the plant list
                 Assert.StartsWith("== MainActivity ==", screens.Last());
+                Assert.Contains("lbTemperature TextView \"55.0°\"", screens.Last());
+            }
+        }
+
+        [Fact]
+        public void Cloud_DeletedVelisPlant_LeavesThePlantList_AndIsAskedForNoMore()
+        {
+            using (_Cloud(k_anna.Replace("BUSERRORS", k_morePlants)))
+            {
+                var screens = _Phone(_Commands(k_signIn, "tap Home", "tap MBB_SettingsIcon", "tap btn_set_params", "tap DeleteButton", "dialog btYes", "wait 4000"));
+
+                Assert.StartsWith("== ChoosePlantActivity ==", screens.Last());
+                Assert.Contains("TpResetCounterButton Button \"Cottage\"", screens.Last());
+                Assert.Contains("TpResetCounterButton Button \"Flat\"", screens.Last());
+                Assert.DoesNotContain("\"Home\"", screens.Last());
+                // the synchronisation no longer looks for the deleted plant
+                Assert.DoesNotContain("ERROR", File.ReadAllText(Path.Combine(m_dataFolder, "files", "Logs", "brineNex-exceptions.log")));
             }
         }
 

@@ -76,6 +76,8 @@ namespace QuanoLin.Tests
             container.Register<ICryptoProvider, TestCryptoProvider>(_ => new TestCryptoProvider(), eReuse.PerApp);
             container.Register<IAppEnvironment, TestAppEnvironment>(_ => new TestAppEnvironment(), eReuse.PerApp);
             container.Register<ICloudNotificationEnrollerFactory, TestCloudNotificationEnrollerFactory>(_ => new TestCloudNotificationEnrollerFactory(), eReuse.PerApp);
+            // the data synchronisation loop, which runs with the app in front (MyActivityManager): none here, so nothing to pause
+            container.Register<IDataSynchronizationEngine, IDataSynchronizationEngine>(_ => StandIn.Of<IDataSynchronizationEngine>(("Pause", a => DisposableAction.Create(() => { }, () => { }))).As<IDataSynchronizationEngine>(), eReuse.PerApp);
 
             InjectableBase.DependencyResolver.TryInitialize(Container.Resolver());
 

@@ -29,6 +29,7 @@ namespace QuanoLin.Mobile.Core
         public readonly Injectable<IAppEnvironment> AppEnvironment = new Injectable<IAppEnvironment>();
         public readonly Injectable<IDemoEnvironment> DemoEnvironment = new Injectable<IDemoEnvironment>();
         public readonly Injectable<IDemoBootstrapper> DemoBootstrapper = new Injectable<IDemoBootstrapper>();
+        public readonly Injectable<IDataSynchronizationEngine> DataSynchronizationEngine = new Injectable<IDataSynchronizationEngine>();
 
         #endregion
 
@@ -98,13 +99,17 @@ namespace QuanoLin.Mobile.Core
             if (!gatewayInfo.Result.IsOnline)
                 return LoginWorkflowResult.GatewayOffline(plant);
 
-            AppState._.PlantEnvironment = new PlantEnvironment(plant);
+            // the synchronisation reaches the plant once its first round trip has loaded what the executors read
+            using (DataSynchronizationEngine._.Pause())
+            {
+                AppState._.PlantEnvironment = new PlantEnvironment(plant);
 
-            // The first round trip to the plant: its home page reads the plant's data from the database.
-            var policy = AppState._.AppOptions.FreshDataOnLogin ? CacheExpirationPolicy.AlwaysExpired : CacheExpirationPolicy.Default;
-            var dataResult = await _GetHomeData(plant, policy, token);
-            if (!dataResult.Success)
-                return LoginWorkflowResult.ServerError(plant, dataResult.FailureReason);
+                // The first round trip to the plant: its home page reads the plant's data from the database.
+                var policy = AppState._.AppOptions.FreshDataOnLogin ? CacheExpirationPolicy.AlwaysExpired : CacheExpirationPolicy.Default;
+                var dataResult = await _GetHomeData(plant, policy, token);
+                if (!dataResult.Success)
+                    return LoginWorkflowResult.ServerError(plant, dataResult.FailureReason);
+            }
 
             return LoginWorkflowResult.Success(plant);
         }

@@ -31,6 +31,7 @@ namespace QuanoLin.Mobile
         public readonly Injectable<IReportService> ReportService = new Injectable<IReportService>();
         public readonly Injectable<IPlantService> PlantService = new Injectable<IPlantService>();
         public readonly Injectable<IDatabase> Database = new Injectable<IDatabase>();
+        public readonly Injectable<AppState> WritableAppState = new Injectable<AppState>();
 
 		protected override void OnCreate(Bundle bundle)
 		{
@@ -92,6 +93,8 @@ namespace QuanoLin.Mobile
 
                         return;
                     }
+
+                    WritableAppState._.Reset();
 
                     AppLauncherActivity.StartAsRoot(this);
                 }

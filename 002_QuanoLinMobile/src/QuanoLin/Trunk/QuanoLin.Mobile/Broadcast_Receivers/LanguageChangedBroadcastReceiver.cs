@@ -40,8 +40,10 @@ namespace QuanoLin.Mobile.Infrastructure
                 {
                     AppLauncherActivity.StartAsRoot(activity, gatewayId);
                 }
-
-                AppLauncherActivity.StartAsRoot(activity, false);
+                else
+                {
+                    AppLauncherActivity.StartAsRoot(activity, false);
+                }
             }
         }
     }
