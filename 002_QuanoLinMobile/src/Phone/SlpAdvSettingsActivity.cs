@@ -381,6 +381,7 @@ namespace QuanoLin.Mobile
             {
                 try
                 {
+                    using var _synchronizationPause = DataSynchronizationEngine._.Pause();
                     var _response = await PlantService._.RemovePlant(AppState.AuthToken, AppState.CurrentGatewayId, _tokenSource.Token);
                     if (!_response.Success)
                     {

@@ -545,6 +545,7 @@ namespace QuanoLin.Mobile
             {
                 try
                 {
+                    using var synchronizationPause = DataSynchronizationEngine.@_.Pause();
                     var dr = await PlantService.@_.RemovePlant(AppState.AuthToken, AppState.CurrentGatewayId, cancel.Token);
 
                     if (dr.Success == false)

@@ -86,6 +86,7 @@ namespace QuanoLin.Mobile
             {
                 try
                 {
+                    using var synchronizationPause = DataSynchronizationEngine._.Pause();
                     var result = await PlantService._.RemovePlant(AppState.AuthToken, AppState.CurrentGatewayId, cancellationTokenSource.Token);
                     if (!result.Success)
                     {

@@ -45,7 +45,7 @@ namespace QuanoLin.Mobile.Core
                                 {
                                     await executor.Execute(appStateSnapshot, m_cancellationToken);
                                 }
-                                catch (TaskCanceledException)
+                                catch (OperationCanceledException)
                                 {
                                     // ignored
                                 }
