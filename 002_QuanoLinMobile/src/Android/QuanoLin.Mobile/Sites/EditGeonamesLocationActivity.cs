@@ -70,7 +70,9 @@ namespace QuanoLin.Mobile {
             if (!(await _TryExecute(eSiteCmdId.GetGeoNames)))
                 return;
 
-            SiteViewModel.Value.Country = SiteViewModel.Value.CountryList.First(x => x.Code == plant.Location.CountryCode);
+            var country = SiteViewModel.Value.CountryList.FirstOrDefault(x => x.Code == plant?.Location?.CountryCode);
+            if (country != null)
+                SiteViewModel.Value.Country = country;
         }
 
         async void _Handle_Save_Click(object sender, EventArgs e)
