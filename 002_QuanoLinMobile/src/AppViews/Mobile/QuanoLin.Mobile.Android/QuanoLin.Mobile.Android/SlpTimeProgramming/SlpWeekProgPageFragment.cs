@@ -584,7 +584,8 @@ namespace QuanoLin.Mobile.SlpTimeProgramming
 	    [UsedImplicitly]
 	    public override void OnSaveInstanceState(Bundle outState)
 	    {
-	        _State.SaveTimeProg(m_timeProg);
+	        if (m_timeProg != null)
+	            _State.SaveTimeProg(m_timeProg);
             base.OnSaveInstanceState(outState);
 	    }
 
