@@ -249,6 +249,9 @@ namespace QuanoLin.Mobile.SlpTimeProgramming
             m_gestureDetector = new GestureDetector(Activity, this);
             m_viewMain.SetOnTouchListener(this);
 
+            m_segments.Clear();
+            m_dataSource = Enumerable.Range(0, 8).Select(_ => new List<SegmentItem> {new(weight: 12, isComfort: false)}).ToList();
+
             m_segments.Add(new Tuple<TimeSpan, LinearLayout>(TimeSpan.FromHours(0), m_viewMain.FindViewById<LinearLayout>(Resource.Id.segment_0)));
             m_segments.Add(new Tuple<TimeSpan, LinearLayout>(TimeSpan.FromHours(3), m_viewMain.FindViewById<LinearLayout>(Resource.Id.segment_1)));
             m_segments.Add(new Tuple<TimeSpan, LinearLayout>(TimeSpan.FromHours(6), m_viewMain.FindViewById<LinearLayout>(Resource.Id.segment_2)));
