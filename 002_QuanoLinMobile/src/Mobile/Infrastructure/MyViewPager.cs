@@ -44,7 +44,7 @@ namespace QuanoLin.Mobile.Infrastructure
         /// </summary>
         private string _FragmentTag(int index)
         {
-            return "android:switcher:" + m_viewPagerId + ":" + index;
+            return "android:switcher:" + Id + ":" + index;
         }
 
         /// <summary>
