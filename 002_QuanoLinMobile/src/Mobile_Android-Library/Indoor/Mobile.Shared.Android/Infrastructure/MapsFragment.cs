@@ -1089,6 +1089,9 @@ namespace QuanoLin.Mobile.Infrastructure
 
         private void _Handle_SatelliteButton_Click(object sender, EventArgs e)
         {
+            if (m_map == null)
+                return;
+
             if (m_map.MapType != GoogleMap.MapTypeSatellite)
             {
                 m_map.MapType                  = GoogleMap.MapTypeSatellite;
