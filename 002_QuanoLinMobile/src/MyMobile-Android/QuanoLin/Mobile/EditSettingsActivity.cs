@@ -137,6 +137,13 @@ namespace QuanoLin.Mobile
 
         #region Helpers
 
+        private static void _RevertChecked(CheckBox checkBox, bool value, EventHandler<CompoundButton.CheckedChangeEventArgs> handler)
+        {
+            checkBox.CheckedChange -= handler;
+            checkBox.Checked = value;
+            checkBox.CheckedChange += handler;
+        }
+
         private void _ShowOrHideSendErrorReportButton(bool visible)
         {
             var reportButton = FindViewById<Button>(Resource.Id.btnReportError);
@@ -219,7 +226,7 @@ namespace QuanoLin.Mobile
                 return;
             }
             var checkBox = (CheckBox)sender;
-            var prevChecked = checkBox.Checked;
+            var prevChecked = !e.IsChecked;
             var cts = new CancellationTokenSource();
             using (MessageBox.ShowWait(this, cts))
                 try
@@ -227,20 +234,23 @@ namespace QuanoLin.Mobile
                     var result = await PlantService._.SetNotifyOnCondensateTankFullPreference(AppState.AuthToken, AppState.CurrentGatewayId, checkBox.Checked, cts.Token);
                     if (!result.Success)
                     {
-                        checkBox.Checked = prevChecked;
+                        _RevertChecked(checkBox, prevChecked, _Handle_ChkTankWithCondense_CheckedChange);
                         MessageBox.ShowError(this, Resources.GetString(Resource.String.SettingsActionError));
                     }
                 }
                 catch (TaskCanceledException)
                 {
+                    _RevertChecked(checkBox, prevChecked, _Handle_ChkTankWithCondense_CheckedChange);
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.OperationCancelled));
                 }
                 catch (InternetUnreachableException)
                 {
+                    _RevertChecked(checkBox, prevChecked, _Handle_ChkTankWithCondense_CheckedChange);
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.NoInternetConnection));
                 }
                 catch (Exception ex)
                 {
+                    _RevertChecked(checkBox, prevChecked, _Handle_ChkTankWithCondense_CheckedChange);
                     ExceptionManager.Manage(ex);
                     MessageBox.ShowError(this, Resources.GetString(Resource.String.SettingsActionError));
                 }
@@ -254,7 +264,7 @@ namespace QuanoLin.Mobile
                 return;
             }
             var checkBox = (CheckBox)sender;
-            var prevChecked = checkBox.Checked;
+            var prevChecked = !e.IsChecked;
             var cts = new CancellationTokenSource();
             using (MessageBox.ShowWait(this, cts))
                 try
@@ -262,20 +272,23 @@ namespace QuanoLin.Mobile
                     var result = await PlantService._.SetNotifyOnReadyShowersPreference(AppState.AuthToken, AppState.CurrentGatewayId, checkBox.Checked, cts.Token);
                     if (!result.Success)
                     {
-                        checkBox.Checked = prevChecked;
+                        _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyShowerReady_CheckedChange);
                         MessageBox.ShowError(this, Resources.GetString(Resource.String.SettingsActionError));
                     }
                 }
                 catch (TaskCanceledException)
                 {
+                    _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyShowerReady_CheckedChange);
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.OperationCancelled));
                 }
                 catch (InternetUnreachableException)
                 {
+                    _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyShowerReady_CheckedChange);
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.NoInternetConnection));
                 }
                 catch (Exception ex)
                 {
+                    _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyShowerReady_CheckedChange);
                     ExceptionManager.Manage(ex);
                     MessageBox.ShowError(this, Resources.GetString(Resource.String.SettingsActionError));
                 }
@@ -290,7 +303,7 @@ namespace QuanoLin.Mobile
             }
 
             var checkBox = (CheckBox)sender;
-            var prevChecked = checkBox.Checked;
+            var prevChecked = !e.IsChecked;
             var cts = new CancellationTokenSource();
             using (MessageBox.ShowWait(this, cts))
                 try
@@ -298,20 +311,23 @@ namespace QuanoLin.Mobile
                     var result = await PlantService._.SetNotifyOnErrorsPreference(AppState.AuthToken, AppState.CurrentGatewayId, checkBox.Checked, cts.Token);
                     if (!result.Success)
                     {
-                        checkBox.Checked = prevChecked;
+                        _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyOnError_CheckedChange);
                         MessageBox.ShowError(this, Resources.GetString(Resource.String.SettingsActionError));
                     }
                 }
                 catch (TaskCanceledException)
                 {
+                    _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyOnError_CheckedChange);
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.OperationCancelled));
                 }
                 catch (InternetUnreachableException)
                 {
+                    _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyOnError_CheckedChange);
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.NoInternetConnection));
                 }
                 catch (Exception ex)
                 {
+                    _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyOnError_CheckedChange);
                     ExceptionManager.Manage(ex);
                     MessageBox.ShowError(this, Resources.GetString(Resource.String.SettingsActionError));
                 }
