@@ -137,9 +137,8 @@ namespace QuanoLin.Mobile.NewWiFiConfiguration
             FragmentTransaction ft1 = Activity.SupportFragmentManager.BeginTransaction();
 
             bool fragmentsDetached = false;
-            foreach ( var kv in kvList.AsEnumerable().Reverse())
+            foreach ( var frag in ( Activity.SupportFragmentManager.Fragments ?? Enumerable.Empty<Fragment>()).OfType<ButtonSsidFragment>().ToList())
             {
-                var frag = Activity.SupportFragmentManager.FindFragmentByTag( kv.Key);
 
                 if ( frag != null)
                 {
