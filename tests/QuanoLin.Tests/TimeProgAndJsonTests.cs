@@ -65,6 +65,14 @@ namespace QuanoLin.Tests
         }
 
         [Fact]
+        public void AnUnknownPropertyOfTheCloud_IsSkippedWhole_WhatFollowsItIsRead()
+        {
+            var plantData = ms_json.FromJsonString<PlantDataDTO>("{\"gw\":\"GW1\",\"later\":{\"on\":false,\"list\":[{\"gw\":\"X\"}]},\"on\":true}");
+
+            Assert.Equal(("GW1", true), (plantData.GatewayId, plantData.On));
+        }
+
+        [Fact]
         public void AnEmptyJsonArray_IsAnEmptyList_AndNullStaysNull()
         {
             // a plant with no week programme, as the cloud sends it

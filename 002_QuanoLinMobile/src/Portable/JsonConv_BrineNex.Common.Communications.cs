@@ -159,6 +159,9 @@ namespace QuanoLin.Mobile {
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.CountryBounds = parser.Parse<BrineNex.Common.Communications.Models.GmapsCountryBoundsDTO>(reader);
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -269,6 +272,9 @@ namespace QuanoLin.Mobile {
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.IsBlocking = parser.ParsePrimitive<bool>(reader);
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -341,6 +347,9 @@ namespace QuanoLin.Mobile {
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.GasCost = temp3;
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -392,6 +401,9 @@ namespace QuanoLin.Mobile {
                             var temp4 = reader.ReadAsDouble();
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.Radius = temp4.Value;
+                            break;
+                        default:
+                            reader.Skip();
                             break;
                     }
                 }
@@ -456,6 +468,9 @@ namespace QuanoLin.Mobile {
                             var temp7 = reader.ReadAsDouble();
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.MarkerLongitude = temp7.Value;
+                            break;
+                        default:
+                            reader.Skip();
                             break;
                     }
                 }
@@ -556,6 +571,9 @@ namespace QuanoLin.Mobile {
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.Radius = temp4.Value;
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -635,6 +653,9 @@ namespace QuanoLin.Mobile {
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.NotTrack = parser.ParsePrimitive<bool>(reader);
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -681,6 +702,9 @@ namespace QuanoLin.Mobile {
                             reader.Read();
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.Account = parser.Parse<BrineNex.Common.Communications.Models.AccountDTO>(reader);
+                            break;
+                        default:
+                            reader.Skip();
                             break;
                     }
                 }
@@ -755,6 +779,9 @@ namespace QuanoLin.Mobile {
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.MobileDeviceInfo = parser.Parse<BrineNex.Common.Communications.Models.MobileDeviceInfoDTO>(reader);
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -820,6 +847,9 @@ namespace QuanoLin.Mobile {
                             reader.Read();
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.OperatingSystemVersion = parser.ParsePrimitive<string>(reader);
+                            break;
+                        default:
+                            reader.Skip();
                             break;
                     }
                 }
@@ -896,6 +926,9 @@ namespace QuanoLin.Mobile {
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.DeviceUuid = parser.ParsePrimitive<string>(reader);
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -965,6 +998,9 @@ namespace QuanoLin.Mobile {
                                 item.Slices = temp2;
                             }
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -1013,6 +1049,9 @@ namespace QuanoLin.Mobile {
                             reader.Read();
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.TemperatureId = parser.ParsePrimitive<int>(reader);
+                            break;
+                        default:
+                            reader.Skip();
                             break;
                     }
                 }
@@ -1088,6 +1127,9 @@ namespace QuanoLin.Mobile {
                             reader.Read();
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.PilotExtras = parser.Parse<BrineNex.Common.Communications.Models.Remote.TimeProg.PilotExtrasDTO>(reader);
+                            break;
+                        default:
+                            reader.Skip();
                             break;
                     }
                 }
@@ -1172,6 +1214,9 @@ namespace QuanoLin.Mobile {
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.Hidden = parser.ParsePrimitive<bool>(reader);
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -1227,6 +1272,9 @@ namespace QuanoLin.Mobile {
                             var temp3 = reader.ReadAsDecimal();
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.Y = temp3.Value;
+                            break;
+                        default:
+                            reader.Skip();
                             break;
                     }
                 }
@@ -1316,6 +1364,9 @@ namespace QuanoLin.Mobile {
                             reader.Read();
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.PowerOptionOn = parser.ParsePrimitive<bool>(reader);
+                            break;
+                        default:
+                            reader.Skip();
                             break;
                     }
                 }
@@ -1436,6 +1487,9 @@ namespace QuanoLin.Mobile {
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.ProcessedRequestedShowers = parser.ParsePrimitive<int>(reader);
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -1539,6 +1593,9 @@ namespace QuanoLin.Mobile {
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.AvailableShowers = parser.ParsePrimitive<int>(reader);
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -1639,6 +1696,9 @@ namespace QuanoLin.Mobile {
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.HpState = parser.ParsePrimitive<BrineNex.Common.Communications.Models.eSlpHpStateDTO>(reader);
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -1704,6 +1764,9 @@ namespace QuanoLin.Mobile {
                                 item.ScheduledShowers = temp2;
                             }
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -1751,6 +1814,9 @@ namespace QuanoLin.Mobile {
                                 item.DailyPlans = temp2;
                             }
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -1796,6 +1862,9 @@ namespace QuanoLin.Mobile {
                             var temp2 = reader.ReadAsDecimal();
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.Temperature = temp2.Value;
+                            break;
+                        default:
+                            reader.Skip();
                             break;
                     }
                 }
@@ -1927,6 +1996,9 @@ namespace QuanoLin.Mobile {
                             reader.Read();
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.GeofenceConfig = parser.Parse<BrineNex.Common.Communications.Models.GeofenceConfigDTO>(reader);
+                            break;
+                        default:
+                            reader.Skip();
                             break;
                     }
                 }

@@ -27,6 +27,9 @@ namespace QuanoLin.Mobile {
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.Properties = parser.Parse<QuanoLin.Mobile.Entities.Cryptography.SecureStoreAccount.Props>(reader);
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
@@ -67,6 +70,9 @@ namespace QuanoLin.Mobile {
                             reader.Read();
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.DeviceUuid = parser.ParsePrimitive<string>(reader);
+                            break;
+                        default:
+                            reader.Skip();
                             break;
                     }
                 }

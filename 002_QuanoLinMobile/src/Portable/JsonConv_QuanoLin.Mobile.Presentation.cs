@@ -30,6 +30,9 @@ namespace QuanoLin.Mobile {
                             tt = reader.TokenType;
                             if (tt != JsonToken.Null) item.CurrentPageName = parser.ParsePrimitive<string>(reader);
                             break;
+                        default:
+                            reader.Skip();
+                            break;
                     }
                 }
             }
