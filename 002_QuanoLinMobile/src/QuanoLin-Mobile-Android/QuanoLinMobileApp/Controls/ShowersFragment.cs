@@ -113,11 +113,8 @@ namespace QuanoLin.Mobile
             m_showerImageContainers.Add(m_mainView.FindViewById<ToggleButton>(Resource.Id.imgShower3));
             m_showerImageContainers.Add(m_mainView.FindViewById<ToggleButton>(Resource.Id.imgShower4));
             m_showerImageContainers.Add(m_mainView.FindViewById<ToggleButton>(Resource.Id.imgShower5));
-            if (!Enabled)
-            {
-                foreach (var showerView in m_showerImageContainers)
-                    showerView.SetOnTouchListener(this);
-            }
+            foreach (var showerView in m_showerImageContainers)
+                showerView.SetOnTouchListener(this);
 
             m_showerPersonContainers.Clear();
             m_showerPersonContainers.Add(m_mainView.FindViewById<ToggleButton>(Resource.Id.imgMan1));
@@ -125,11 +122,8 @@ namespace QuanoLin.Mobile
             m_showerPersonContainers.Add(m_mainView.FindViewById<ToggleButton>(Resource.Id.imgMan3));
             m_showerPersonContainers.Add(m_mainView.FindViewById<ToggleButton>(Resource.Id.imgMan4));
             m_showerPersonContainers.Add(m_mainView.FindViewById<ToggleButton>(Resource.Id.imgMan5));
-            if (!Enabled)
-            {
-                foreach (var showerView in m_showerPersonContainers)
-                    showerView.SetOnTouchListener(this);
-            }
+            foreach (var showerView in m_showerPersonContainers)
+                showerView.SetOnTouchListener(this);
 
             if (this.MaxRequestableShowers == 1)
             {
