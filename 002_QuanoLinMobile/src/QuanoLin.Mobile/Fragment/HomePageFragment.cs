@@ -215,6 +215,7 @@ namespace QuanoLin.Mobile
                 t.BarOff.Tag = i + 1;
                 t.Shower.Tag = i + 1;
                 t.Man.Tag = i + 1;
+                m_showerContainers[i].Tag = i + 1;
             }
 
             var progressBar = m_mainView.FindViewById<SeekBar>(Resource.Id.progressBar);
