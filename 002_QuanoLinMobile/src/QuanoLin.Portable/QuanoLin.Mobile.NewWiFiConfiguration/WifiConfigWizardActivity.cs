@@ -433,7 +433,7 @@ namespace QuanoLin.Mobile.NewWiFiConfiguration
 
                 var intent = new Intent(context, typeof(WifiConfigWizardActivity));
                 intent.SetFlags(ActivityFlags.SingleTop);
-                if (DroidVersion.IsAndroidLollipopOrBelow() && !(context is Activity))
+                if (!(context is Activity))
                 {
                     intent.SetFlags(ActivityFlags.NewTask);
                 }
