@@ -29,6 +29,11 @@ namespace QuanoLin.Mobile.Infrastructure
                 return true;
             }
 
+            if (sslpolicyerrors != SslPolicyErrors.None)
+            {
+                return false;
+            }
+
             var uriBuilder = new UriBuilder(AppSettings.Ref.UserRegistrationUrl(AppState.Ref.AppOptions));
             if (uriBuilder.Port == 80)
             {
