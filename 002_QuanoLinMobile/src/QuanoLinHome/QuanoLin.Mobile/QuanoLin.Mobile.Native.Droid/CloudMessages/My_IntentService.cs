@@ -50,7 +50,7 @@ namespace QuanoLin.Mobile.CloudMessages
         #endregion
 
         #region Private and protected methods
-        private async void _HandleMessage(Intent intent)
+        private void _HandleMessage(Intent intent)
         {
             try
             {
@@ -132,7 +132,7 @@ namespace QuanoLin.Mobile.CloudMessages
                     //workaround for multithread communications while logging
                     if (AppState.@_.AuthToken.Authenticated)
                     {
-                        await PlantService.@_.GetBusErrors(AppState.@_.AuthToken, notification.GatewayId, SystemCulture.Current, CacheExpirationPolicy.AlwaysExpired, CancellationToken.None);
+                        PlantService.@_.GetBusErrors(AppState.@_.AuthToken, notification.GatewayId, SystemCulture.Current, CacheExpirationPolicy.AlwaysExpired, CancellationToken.None).GetAwaiter().GetResult();
                     }
 
                     var notificationId = (int)(notification.UtcTimestamp.Subtract(new DateTime(notification.UtcTimestamp.Year, 1, 1)).TotalMilliseconds/100d);
