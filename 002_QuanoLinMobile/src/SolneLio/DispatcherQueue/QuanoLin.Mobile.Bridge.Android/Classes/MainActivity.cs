@@ -67,6 +67,7 @@ namespace QuanoLin.Mobile
             if (AppState.CurrentGatewayId.IsNullOrBlank())
             {
                 Logger.WriteWarning("App was killed by Android");
+                Finish();
                 return;
             }
 
