@@ -587,15 +587,15 @@ namespace QuanoLin.Mobile
 		public override void OnPause()
 		{
 			base.OnPause();
-			m_pauseHandlerDelegate.Pause();
-			m_seekBar.PauseAnimation();
+			m_pauseHandlerDelegate?.Pause();
+			m_seekBar?.PauseAnimation();
 		}
 
 		public override void OnResume()
 		{
 			base.OnResume();
-			m_pauseHandlerDelegate.Resume();
-			m_seekBar.ResumeAnimation();
+			m_pauseHandlerDelegate?.Resume();
+			m_seekBar?.ResumeAnimation();
 		}
 
 		private void _OnMessageReceived(Message obj)
