@@ -251,7 +251,7 @@ namespace QuanoLin.Mobile
                 AbsoluteMinimum = 0,
                 MaximumPadding = 0.06,
                 MinimumPadding = 0,
-                Position = AxisPosition.Bottom,
+                Position = AxisPosition.Left,
                 IsZoomEnabled = false,
                 IsPanEnabled = true,
                 TextColor = OxyColor.FromRgb(0, 255, 0),
