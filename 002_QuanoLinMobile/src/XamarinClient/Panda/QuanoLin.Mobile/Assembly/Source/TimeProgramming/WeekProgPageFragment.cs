@@ -46,9 +46,12 @@ namespace QuanoLin.Mobile.TimeProgramming
                 }
 
                 m_timeProg = Database._.TimeProgs.GetOrDefault(curGatewayId, null);
-                m_copyManager.WeeklyPlan(m_timeProg.WeeklyPlan);
-                m_copyManager.Reset();
-                _ShowMatchingScenarioNameOrSaveAsButton();
+                if (m_timeProg != null)
+                {
+                    m_copyManager.WeeklyPlan(m_timeProg.WeeklyPlan);
+                    m_copyManager.Reset();
+                    _ShowMatchingScenarioNameOrSaveAsButton();
+                }
 
                 // Operation: reload time prog
                 if (!OperationQueue._.AnyPendingOperations(op => op.Id == eOperationId.ReloadTimeProg))
@@ -61,7 +64,7 @@ namespace QuanoLin.Mobile.TimeProgramming
 
                 const int c_maxTries = 10;
                 const int c_tryDelayMs = 50;
-                for (int i = 0; i < c_maxTries; i++)
+                for (int i = 0; m_timeProg != null && i < c_maxTries; i++)
                 {
                     m_renderer.RenderWeek(m_timeProg.WeeklyPlan);
                     if (m_renderer.RenderedSuccessfully)
