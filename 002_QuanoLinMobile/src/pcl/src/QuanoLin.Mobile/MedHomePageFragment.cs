@@ -355,13 +355,13 @@ namespace QuanoLin.Mobile
 		public override void OnPause()
 		{
 			base.OnPause();
-			m_pauseHandlerDelegate.Pause();
+			m_pauseHandlerDelegate?.Pause();
 		}
 
 		public override void OnResume()
 		{
 			base.OnResume();
-			m_pauseHandlerDelegate.Resume();
+			m_pauseHandlerDelegate?.Resume();
 		}
 
 		private void _OnMessageReceived(Message msg)
