@@ -77,7 +77,10 @@ namespace QuanoLin.Mobile.Bridge.Cryptography {
                 Logger.WriteDebug("Nothing to migrate");
             else {
                 Logger.WriteDebug ($"Migration perform on {accounts.Count()} accounts");
-                var value = _JsonSerialize(accounts);
+                var value = _JsonSerialize(accounts.Select(x => new SecureStoreAccount {
+                    UserName = x.Username,
+                    Properties = SecureStoreAccount.Props.FromDictionary(x.Properties),
+                }).ToArray());
                 await SecureStorage.SetAsync(serviceId, value);
             }
 
