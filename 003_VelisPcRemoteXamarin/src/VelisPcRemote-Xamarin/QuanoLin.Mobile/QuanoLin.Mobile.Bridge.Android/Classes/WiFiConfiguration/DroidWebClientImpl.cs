@@ -58,7 +58,7 @@ namespace QuanoLin.Mobile.Bridge.WiFiConfiguration
 			
 				if (connection.ResponseCode != HttpStatus.Ok)
 				{
-					return new byte[0];
+					throw new HttpStatusException((System.Net.HttpStatusCode) (int) connection.ResponseCode);
 				}
 			
 				var responseBuilder = new StringBuilder();
@@ -80,6 +80,16 @@ namespace QuanoLin.Mobile.Bridge.WiFiConfiguration
 			}
 		}
 
+		private class HttpStatusException : Exception
+		{
+			public HttpStatusException(System.Net.HttpStatusCode status) : base("HTTP " + (int) status)
+			{
+				Status = status;
+			}
+
+			public System.Net.HttpStatusCode Status { get; }
+		}
+
 		#region Implementation of IWebClient
 
 		public async Task<IResultInfo<byte[], System.Net.HttpStatusCode>> DownloadData(string url, int timeout)
@@ -92,6 +102,11 @@ namespace QuanoLin.Mobile.Bridge.WiFiConfiguration
 			{
 				var blob = await Task.Factory.StartNew(() => _DownloadDataImpl(url, timeout), TaskCreationOptions.LongRunning);
 				return new ResultInfo<byte[], System.Net.HttpStatusCode>(true, blob, System.Net.HttpStatusCode.OK);
+			}
+			catch (HttpStatusException exc)
+			{
+				Logger.WriteError(exc.Message);
+				return new ResultInfo<byte[], System.Net.HttpStatusCode>(false, null, exc.Status);
 			}
 			catch (Exception exc)
 			{
