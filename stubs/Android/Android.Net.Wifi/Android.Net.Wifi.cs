@@ -33,9 +33,11 @@ namespace Android.Net.Wifi
         /// <summary>The network's name in double quotes, as Android gives it.</summary>
         public string SSID { get; }
 
-        public string MacAddress
+        /// <summary>The access point's MAC: the stand-in's networks have none to give, so it answers as Android does to an app
+        /// that may not see it (null while not connected).</summary>
+        public string BSSID
         {
-            get { return "a4:5e:60:c1:22:7b"; }
+            get { return SSID.StartsWith("\"") ? "02:00:00:00:00:00" : null; }
         }
     }
 

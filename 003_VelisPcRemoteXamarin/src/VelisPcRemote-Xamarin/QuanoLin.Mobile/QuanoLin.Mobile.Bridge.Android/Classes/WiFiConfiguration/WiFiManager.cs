@@ -236,14 +236,14 @@ namespace QuanoLin.Mobile.Bridge.WiFiConfiguration
 				return null;
 			}
 
-			var macAddress = wifiManager.ConnectionInfo.MacAddress;
+			var macAddress = wifiManager.ConnectionInfo.BSSID;
 			Logger.WriteInfo("Gateway MAC: " + macAddress);
 			var wait = 0;
 			while (!_IsValidMacAddress(macAddress))
 			{
 				wait += 50;
 				Thread.Sleep(50);
-				macAddress = wifiManager.ConnectionInfo.MacAddress;
+				macAddress = wifiManager.ConnectionInfo.BSSID;
 				Logger.WriteInfo("Gateway MAC: " + macAddress);
 				if (wait > 1000)
 				{
