@@ -92,10 +92,18 @@ namespace QuanoLin.Mobile.Core.Operations
                if (eh != null) eh(this, new EventArgs<AsyncOperationBase>(operation));
             }
          }
-         while (!m_quit);
-         m_running = false;
+         while (!_ExitIfQuit());
 
          Logger.WriteDebug("AsyncOperationQueue processing stopped");
+      }
+
+      private bool _ExitIfQuit()
+      {
+         lock (m_operations)
+         {
+            if (m_quit) m_running = false;
+            return m_quit;
+         }
       }
 
       private void _RaisePendingOperationsChangedAsync()
@@ -255,8 +263,8 @@ namespace QuanoLin.Mobile.Core.Operations
       {
          lock ( m_operations )
          {
-            if (m_running) return;
             m_quit = false;
+            if (m_running) return;
             m_running = true;
             Task.Factory.StartNew(_Process, TaskCreationOptions.LongRunning);
          }
