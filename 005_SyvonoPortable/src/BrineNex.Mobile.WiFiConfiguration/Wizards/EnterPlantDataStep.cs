@@ -66,6 +66,8 @@ namespace BrineNex.Mobile.WiFiConfiguration.Wizards
             {
                 Model.Admin2List.Value = null;
                 Model.Admin2.Value = null;
+                Model.CityList.Value = null;
+                Model.City.Value = null;
                 _UpdateVisibility();
             };
             Model.Admin2.Changed += (s, e) =>
