@@ -80,6 +80,7 @@ namespace QuanoLin.Mobile.Core.Operations
             if (last != null)
             {
                 m_ecoWasActive = last.m_ecoWasActive;
+                m_prevPlantData.RequestedTemperature = last.m_prevPlantData.RequestedTemperature;
                 if (m_ecoWasActive)
                 {
                     m_prevPlantData.EcoActive = last.m_prevPlantData.EcoActive;
