@@ -105,7 +105,7 @@ namespace QuanoLin.Mobile.Core.Infrastructure
         {
             Check.That<PreCondition>().WithId("180130161731").IsNotNullOrEmpty(countryCode);
 
-            return ms_currencyByCountryMap[countryCode].First();
+            return ms_currencyByCountryMap[countryCode.ToUpper()].First();
         }
 
         public static string GetCurrencySymbol(eCurrency currency)
