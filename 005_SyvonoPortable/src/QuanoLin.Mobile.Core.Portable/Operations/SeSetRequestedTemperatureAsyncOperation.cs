@@ -73,6 +73,7 @@ namespace QuanoLin.Mobile.Core.Operations
             var last = identicalRequests.LastOrDefault();
             if (last != null)
             {
+                m_prevPlantData = ((SeSetRequestedTemperatureAsyncOperation) last).m_prevPlantData;
                 OperationQueue.RemoveWhere(op => ReferenceEquals(op, last));
             }
 
