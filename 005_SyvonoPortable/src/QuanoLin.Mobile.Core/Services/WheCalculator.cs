@@ -55,7 +55,7 @@ namespace QuanoLin.Mobile.Core.Services
 
         public decimal TemperatureFromShowers(int showers)
         {
-            if (showers == 0) return decimal.Zero;
+            if (showers == 0 || m_steps.IsEmpty()) return decimal.Zero;
             foreach (var s in m_steps)
             {
                 if (s.Showers == showers) return s.Temperature;
