@@ -75,12 +75,15 @@ namespace QuanoLin.Mobile.Core.Operations
 			var timeProg = Database.SlpTimeProgs.GetOrDefault(m_appState.CurrentGatewayId);
 			var plantData = Database.SlpPlantData.Get(m_appState.CurrentGatewayId);
 
-			m_prevTimeProg = timeProg.Clone();
+			m_prevTimeProg = timeProg?.Clone();
 			m_prevPlantData = plantData.Clone();
 
 
-			timeProg.WeeklyPlan = m_newWeeklyPlan.Clone();
-			Database.SlpTimeProgs.AddOrUpdate(timeProg);
+			if (timeProg != null)
+			{
+				timeProg.WeeklyPlan = m_newWeeklyPlan.Clone();
+				Database.SlpTimeProgs.AddOrUpdate(timeProg);
+			}
 
 			plantData.ComfortTemperature = m_newComfortTemp;
 			plantData.ReducedTemperature = m_newEconomyTemp;
@@ -102,7 +105,8 @@ namespace QuanoLin.Mobile.Core.Operations
 		internal override void Undo()
 		{
 			Database.SlpPlantData.AddOrUpdate(m_prevPlantData);
-			Database.SlpTimeProgs.AddOrUpdate(m_prevTimeProg);
+			if (m_prevTimeProg != null)
+				Database.SlpTimeProgs.AddOrUpdate(m_prevTimeProg);
 		}
 	}
 
@@ -144,7 +148,7 @@ namespace QuanoLin.Mobile.Core.Operations
 		internal override void OnBeforeEnqueue()
 		{
 			var timeProg = Database.SlpTimeProgs.GetOrDefault(m_appState.CurrentGatewayId);
-			m_weeklyPlan = timeProg.WeeklyPlan.Clone();
+			m_weeklyPlan = timeProg?.WeeklyPlan.Clone();
 		}
 	}
 }
