@@ -15,7 +15,7 @@ namespace QuanoLin.Mobile.Entities
     public double MarkerLongitude { get; set; }
     public object Clone()
     {
-      return new GmapsCountryBoundsDTO
+      return new GmapsCountryBounds
                 {
                   CountryCode = CountryCode,
                   MarkerLatitude = MarkerLatitude,
