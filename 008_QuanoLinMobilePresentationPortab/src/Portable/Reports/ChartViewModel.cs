@@ -196,7 +196,7 @@ namespace QuanoLin.Mobile.Presentation.Reports
 					}
 					else
 					{
-						label = AppEnvironment.@_.SystemCulture.DateTimeFormat.MonthNames[startDate.Month - 1].Substring(0, 3).Capitalize();
+						label = AppEnvironment.@_.SystemCulture.DateTimeFormat.MonthNames[startDate.Month - 1].Left(3).Capitalize();
 					}
 					mutableXLabels.Add(label);
 
@@ -207,7 +207,7 @@ namespace QuanoLin.Mobile.Presentation.Reports
 					}
 					else
 					{
-						label = AppEnvironment.@_.SystemCulture.DateTimeFormat.MonthNames[startDate.Month - 1].Substring(0, 3).Capitalize();
+						label = AppEnvironment.@_.SystemCulture.DateTimeFormat.MonthNames[startDate.Month - 1].Left(3).Capitalize();
 					}
 					mutableXLabels.Add(label);
 					break;
