@@ -242,7 +242,7 @@ namespace QuanoLin.Mobile.Presentation.MedHome
             var coerceValue = false;
             var minVal = MedPlantData.MinSetpointTemperature;
 
-            if (newVal > MaxDesiredTemperature.Value)
+            if (MaxDesiredTemperature.Value > 0 && newVal > MaxDesiredTemperature.Value)
             {
                 coerceValue = true;
                 newVal = MaxDesiredTemperature.Value;
