@@ -200,6 +200,11 @@ namespace QuanoLin.Tests
 
             vm.Address = "Via Roma 1";
             Assert.Equal(eSiteViewModelValidationResult.Success, vm.Validate());
+
+            // another region: the city of the former one goes
+            vm.Admin1 = new GeonameItem(3170831, "Piemonte", false);
+            Assert.Null(vm.City);
+            Assert.Equal(eSiteViewModelValidationResult.NullCity, vm.Validate());
         }
 
         [Fact]

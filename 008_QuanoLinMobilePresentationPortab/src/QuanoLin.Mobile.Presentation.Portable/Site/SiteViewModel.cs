@@ -199,6 +199,8 @@ namespace QuanoLin.Mobile.Presentation.Site
 
                 Admin2List = null;
                 Admin2 = null;
+                CityList = null;
+                City = null;
                 _NotifyVisibility();
             }
         }
