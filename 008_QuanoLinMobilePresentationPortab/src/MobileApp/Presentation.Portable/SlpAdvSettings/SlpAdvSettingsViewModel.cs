@@ -124,6 +124,9 @@ namespace QuanoLin.Mobile.Presentation.SlpSettings
         static void _AddToDict<T>(IDictionary<ePlantSettingId, decimal> dict, ePlantSettingId id, ObservableProperty<T> observable) where T : struct, IComparable
         {
             Decimal value;
+            var ex = observable as ObservablePropertyEx<T>;
+            if (ex != null && !ex.IsDirty)
+                return;
             if (typeof(T) == typeof(TimeSpan))
             {
                 value = (Decimal)((TimeSpan)(Object)observable.Value).TotalMinutes;

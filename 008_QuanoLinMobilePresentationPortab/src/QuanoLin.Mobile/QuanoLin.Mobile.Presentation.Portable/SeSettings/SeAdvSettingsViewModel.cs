@@ -145,6 +145,10 @@ namespace QuanoLin.Mobile.Presentation.SeSettings
 		{
 			decimal value;
 
+			var ex = observable as ObservablePropertyEx<T>;
+			if (ex != null && !ex.IsDirty)
+				return;
+
 			if (typeof(T) == typeof(TimeSpan))
 			{
 				value = (decimal)((TimeSpan)(object)observable.Value).TotalMinutes;

@@ -125,6 +125,9 @@ namespace QuanoLin.Mobile.Presentation.MedSettings
         private static void _AddToDict<T>(IDictionary<ePlantSettingId, decimal> dict, ePlantSettingId id, ObservableProperty<T> observable) where T : struct, IComparable
         {
             decimal val;
+            var ex = observable as ObservablePropertyEx<T>;
+            if (ex != null && !ex.IsDirty)
+                return;
             if (typeof(T) == typeof(TimeSpan))
             {
                 var ts = (TimeSpan)(object)observable.Value;
