@@ -13,6 +13,7 @@ using QuanoLin.Mobile.Core.Operations;
 using QuanoLin.Mobile.Core.Services;
 using QuanoLin.Mobile.Entities;
 using QuanoLin.Mobile.Entities.Repos;
+using QuanoLin.Mobile.Presentation;
 using QuanoLin.Mobile.Presentation.Home;
 using QuanoLin.Mobile.Presentation.Infrastructure;
 using QuanoLin.Mobile.Presentation.MedHome;
@@ -205,6 +206,21 @@ namespace QuanoLin.Tests
             vm.Admin1 = new GeonameItem(3170831, "Piemonte", false);
             Assert.Null(vm.City);
             Assert.Equal(eSiteViewModelValidationResult.NullCity, vm.Validate());
+        }
+
+        [Fact]
+        public void The_time_picker_keeps_a_time_after_midnight_of_an_overnight_range_and_moves_one_outside_to_the_nearer_bound()
+        {
+            var vm = new TimePickerViewModel { MinValue = TimeSpan.FromHours(22), MaxValue = TimeSpan.FromHours(1) };
+
+            vm.Hours.Value = 0;
+            vm.Minutes.Value = 30;
+            vm.CoerceValues();
+            Assert.Equal((0, 30), (vm.Hours.Value, vm.Minutes.Value));
+
+            vm.Hours.Value = 3;
+            vm.CoerceValues();
+            Assert.Equal((1, 0), (vm.Hours.Value, vm.Minutes.Value));
         }
 
         [Fact]

@@ -207,7 +207,8 @@ namespace QuanoLin.Mobile.Presentation {
 				TimeSpan.FromHours(Hours).Add(TimeSpan.FromMinutes(Minutes));
 
 			// we are inside the range
-			if (m_timeRange.Contains(currentTime)) {
+			if (m_timeRange.Contains(currentTime) ||
+			    m_timeRange.Contains(currentTime.Add(TimeSpan.FromDays(1)))) {
 				return;
 			}
 
