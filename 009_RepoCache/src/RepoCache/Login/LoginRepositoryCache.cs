@@ -63,7 +63,7 @@ namespace QuanoLin.Mobile.Repositories.RepoCache
 
                 // Add by key users
                 if (result != null)
-                    m_dictionary[userName] = result;
+                    m_dictionary[userName] = result.CloneMe();
                 return result;
             }
         }
@@ -80,7 +80,7 @@ namespace QuanoLin.Mobile.Repositories.RepoCache
 
                 // Add by key users
                 if (result != null)
-                    m_dictionary[userName] = result;
+                    m_dictionary[userName] = result.CloneMe();
                 return result;
             }
         }
@@ -97,7 +97,7 @@ namespace QuanoLin.Mobile.Repositories.RepoCache
                 var result = _DecoratedObj.TryGetMostRecent();
 
                 if (result != null)
-                    m_dictionary[k_mostRecentKey] = result;
+                    m_dictionary[k_mostRecentKey] = result.CloneMe();
 
                 return result;
             }
