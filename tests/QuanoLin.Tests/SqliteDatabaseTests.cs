@@ -80,6 +80,18 @@ namespace QuanoLin.Tests
         }
 
         [Fact]
+        public void A_plant_read_and_changed_but_not_saved_leaves_the_stored_one_as_it_was()
+        {
+            m_db.Plants.AddOrUpdate(new Plant { GatewayId = "GW1", GatewaySerial = "S1", Name = "Home", WheType = eWheType.Velis });
+
+            // each first read fills the cache from the file
+            m_db.Plants.TryGetBySerial("S1").Name = "Changed";
+            m_db.Plants.TryGet("GW1").Name = "Changed";
+
+            Assert.Equal(("Home", "Home"), (m_db.Plants.TryGet("GW1").Name, m_db.Plants.TryGetBySerial("S1").Name));
+        }
+
+        [Fact]
         public void A_transaction_that_is_not_committed_leaves_nothing()
         {
             using (m_db.BeginTransaction())

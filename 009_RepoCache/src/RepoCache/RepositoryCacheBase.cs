@@ -120,7 +120,7 @@ namespace QuanoLin.Mobile.Repositories.RepoCache
                 result = m_decoratedObj.TryGet(primaryKey);
                 _AddToCache(result);
 
-                return result;
+                return result != null ? result.CloneMe() : null;
             }
         }
 
@@ -135,7 +135,7 @@ namespace QuanoLin.Mobile.Repositories.RepoCache
                 result = m_decoratedObj.Get(primaryKey);
                 _AddToCache(result);
 
-                return result;
+                return result.CloneMe();
             }
         }
 
@@ -152,6 +152,7 @@ namespace QuanoLin.Mobile.Repositories.RepoCache
         {
             lock (m_database)
             {
+                m_dictionary.Values.ToArray().Each(_RemoveFromCache);
                 m_dictionary.Clear();
                 m_decoratedObj.RemoveAll();
             }

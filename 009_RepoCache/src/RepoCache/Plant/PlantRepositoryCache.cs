@@ -49,7 +49,7 @@ namespace QuanoLin.Mobile.Repositories.RepoCache
 
                 result = _DecoratedObj.TryGetBySerial(gatewaySerial);
                 _SafeAddToCache(result);
-                return result;
+                return result != null ? result.CloneMe() : null;
             }
         }
 
