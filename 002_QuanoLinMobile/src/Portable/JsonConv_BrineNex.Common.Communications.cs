@@ -1022,7 +1022,7 @@ namespace QuanoLin.Mobile {
                 writer.WritePropertyName("slices");
                 writer.WriteStartArray();
                 foreach(var item in obj.Slices) {
-                    Serialize_BrineNex_Common_Communications_Models_Remote_TimeProg_PackedDaySliceDTO(item, writer);
+                    if (item == null) writer.WriteNull(); else Serialize_BrineNex_Common_Communications_Models_Remote_TimeProg_PackedDaySliceDTO(item, writer);
                 }
                 writer.WriteEndArray();
             }
@@ -1144,7 +1144,7 @@ namespace QuanoLin.Mobile {
                 writer.WritePropertyName("plans");
                 writer.WriteStartArray();
                 foreach(var item in obj.DailyPlans) {
-                    Serialize_BrineNex_Common_Communications_Models_Remote_TimeProg_PackedDailyPlanDTO(item, writer);
+                    if (item == null) writer.WriteNull(); else Serialize_BrineNex_Common_Communications_Models_Remote_TimeProg_PackedDailyPlanDTO(item, writer);
                 }
                 writer.WriteEndArray();
             }
@@ -1788,7 +1788,7 @@ namespace QuanoLin.Mobile {
                 writer.WritePropertyName("shws");
                 writer.WriteStartArray();
                 foreach(var item in obj.ScheduledShowers) {
-                    Serialize_BrineNex_Common_Communications_Models_Velis_TimeProg_ScheduledShowersDTO(item, writer);
+                    if (item == null) writer.WriteNull(); else Serialize_BrineNex_Common_Communications_Models_Velis_TimeProg_ScheduledShowersDTO(item, writer);
                 }
                 writer.WriteEndArray();
             }
@@ -1830,7 +1830,7 @@ namespace QuanoLin.Mobile {
                 writer.WritePropertyName("plans");
                 writer.WriteStartArray();
                 foreach(var item in obj.DailyPlans) {
-                    Serialize_BrineNex_Common_Communications_Models_Velis_TimeProg_PackedDailyPlanDTO(item, writer);
+                    if (item == null) writer.WriteNull(); else Serialize_BrineNex_Common_Communications_Models_Velis_TimeProg_PackedDailyPlanDTO(item, writer);
                 }
                 writer.WriteEndArray();
             }

@@ -555,7 +555,7 @@ namespace JsonGen
                                     using (helper.BeginScope("foreach (var item in obj." + pair.Value.Name + ")"))
                                     {
                                         var t = _FullName(pair.Value.ArrayElementType).Replace(".", "_");
-                                        helper.WriteLine("Serialize_" + t + "(item, writer);");
+                                        helper.WriteLine((pair.Value.ArrayElementType.IsValueType ? "" : "if (item == null) writer.WriteNull(); else ") + "Serialize_" + t + "(item, writer);");
                                     }
                                 }
                                 helper.WriteLine("writer.WriteEndArray();");
@@ -573,7 +573,7 @@ namespace JsonGen
                                     else
                                     {
                                         var t = _FullName(pair.Value.DictionaryValueType).Replace(".", "_");
-                                        helper.WriteLine("Serialize_" + t + "(pair.Value, writer);");
+                                        helper.WriteLine((pair.Value.DictionaryValueType.IsValueType ? "" : "if (pair.Value == null) writer.WriteNull(); else ") + "Serialize_" + t + "(pair.Value, writer);");
                                     }
                                 }
                                 helper.WriteLine("writer.WriteEndObject();");
