@@ -244,16 +244,15 @@ namespace JsonGen
 		{
 			if (iso8601.EndsWith("Z"))
 			{
-				return DateTime.ParseExact(iso8601, "yyyy-MM-ddTHH:mm:ss.fffffffZ", CultureInfo.CurrentCulture).ToKind(DateTimeKind.Utc);
+				return DateTime.ParseExact(iso8601, "yyyy-MM-ddTHH:mm:ss.fffffffZ", CultureInfo.InvariantCulture).ToKind(DateTimeKind.Utc);
 			}
 			int i1 = iso8601.LastIndexOf('+');
 			int i2 = iso8601.LastIndexOf('-');
 			if (i1 == iso8601.Length-6 || i2 == iso8601.Length-6)
 			{
-				iso8601 = iso8601.Left(i1 == iso8601.Length-6 ? i1 : i2);
-				return DateTime.ParseExact(iso8601, "yyyy-MM-ddTHH:mm:ss.fffffff", CultureInfo.CurrentCulture).ToKind(DateTimeKind.Local);
+				return DateTimeOffset.ParseExact(iso8601, "yyyy-MM-ddTHH:mm:ss.fffffffzzz", CultureInfo.InvariantCulture).LocalDateTime;
 			}
-			return DateTime.ParseExact(iso8601, "yyyy-MM-ddTHH:mm:ss.fffffff", CultureInfo.CurrentCulture).ToKind(DateTimeKind.Unspecified);
+			return DateTime.ParseExact(iso8601, "yyyy-MM-ddTHH:mm:ss.fffffff", CultureInfo.InvariantCulture).ToKind(DateTimeKind.Unspecified);
 		}
 
 		////////////////////////////////////////////////////////////////////////////////
@@ -315,17 +314,23 @@ namespace JsonGen
 
 			List<T> list = null;
 			int count = 0;
+			// a property's parser hands the reader over on the array's start: the first token read is then an element
+			bool started = reader.TokenType == JsonToken.StartArray;
 			while (reader.Read())
 			{
 				count++;
 				var t = reader.TokenType;
-				if (count == 1 && t == JsonToken.Null)
+				if (count == 1 && !started && t == JsonToken.Null)
 				{
 					return null;
 				}
-				if (t == JsonToken.StartArray)
+				if (t == JsonToken.StartArray && count == 1 && !started)
 				{
 					list = new List<T>();
+				}
+				else if (t == JsonToken.StartArray)
+				{
+					(list ?? (list = new List<T>())).Add(Parse<T>(reader));
 				}
 				else if (t == JsonToken.EndArray)
 				{
@@ -338,6 +343,10 @@ namespace JsonGen
 						var valueStr = reader.Value.ToString()!;
 						var value = ParsePrimitive<T>(valueStr);
 						(list ?? (list = new List<T>())).Add(value);
+					}
+					else if (t == JsonToken.Null)
+					{
+						(list ?? (list = new List<T>())).Add(default(T)!);
 					}
 				}
 				else if (t == JsonToken.StartObject)
