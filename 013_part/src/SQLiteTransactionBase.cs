@@ -24,13 +24,22 @@ namespace SQLite
             m_connection = connection;
             m_database = database;
             m_threadId = Thread.CurrentThread.ManagedThreadId;
+            bool started = false;
             try
             {
                 connection.BeginTransaction();
+                started = true;
             }
             catch (InvalidOperationException)
             {
                 throw new FatalException("SQLite transactions cannot be nested");
+            }
+            finally
+            {
+                if (!started)
+                {
+                    Monitor.Exit(database);
+                }
             }
         }
 
