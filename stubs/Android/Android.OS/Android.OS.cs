@@ -65,6 +65,12 @@ namespace Android.OS
         {
             return new Message();
         }
+
+        /// <summary>A copy of the message (Android recycles the original once it is handled).</summary>
+        public static Message Obtain(Message orig)
+        {
+            return new Message { What = orig.What, Arg1 = orig.Arg1, Arg2 = orig.Arg2, Obj = orig.Obj };
+        }
     }
 
     /// <summary>Runs work and messages on the UI thread (the only looper of the stand-in).</summary>

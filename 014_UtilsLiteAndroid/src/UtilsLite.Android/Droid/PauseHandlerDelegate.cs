@@ -86,7 +86,7 @@ namespace UtilsLite.Droid
             {
                 if (m_storeMessage == null || m_storeMessage(message))
                 {
-                    m_pausedMessages.Enqueue(message);
+                    m_pausedMessages.Enqueue(Message.Obtain(message));
                 }
                 return;
             }
