@@ -54,6 +54,9 @@ namespace QuanoLin.Tests
             Assert.StartsWith("== LoginActivity ==", screens.Last());
             Assert.Contains("textUsrLogin EditText \"demo\"", screens.Last());
             Assert.Contains("textPwdLogin EditText \"\"", screens.Last());
+            // the log goes on after the first start's lines
+            var log = File.ReadAllText(Path.Combine(m_dataFolder, "files", "Logs", "brineNex.log"));
+            Assert.Equal(2, log.Split("+++ APPLICATION STARTED").Length - 1);
         }
 
         [Fact]

@@ -73,7 +73,7 @@ namespace UtilsLite.IO {
 			for (int fileNo = 1; fileNo < 100; ++fileNo) {
 
 				try {
-					m_stream = new FileStream(fullFilePath, FileMode.OpenOrCreate, FileAccess.Write, FileShare.Read);
+					m_stream = new FileStream(fullFilePath, FileMode.Append, FileAccess.Write, FileShare.Read);
 				} catch (Exception) {
 					// File could not be created (probably file being used by another process).
 					m_stream = null;
