@@ -503,17 +503,22 @@ namespace UtilsLite.Net.Ftp {
                     return;
                 }
 
-                using (Stream stream = ftpRequest.EndGetRequestStream(asyncResult)) {
-                    using (var fileStream = new FileStream(localFile.FullName, FileMode.Open, FileAccess.Read, FileShare.Read)) {
-                        var buffer = new byte[2048];
-                        int readed = fileStream.Read(buffer, 0, k_bufferSize);
-                        while (readed != 0) {
-                            stream.Write(buffer, 0, readed);
-                            readed = fileStream.Read(buffer, 0, k_bufferSize);
+                try {
+                    using (Stream stream = ftpRequest.EndGetRequestStream(asyncResult)) {
+                        using (var fileStream = new FileStream(localFile.FullName, FileMode.Open, FileAccess.Read, FileShare.Read)) {
+                            var buffer = new byte[2048];
+                            int readed = fileStream.Read(buffer, 0, k_bufferSize);
+                            while (readed != 0) {
+                                stream.Write(buffer, 0, readed);
+                                readed = fileStream.Read(buffer, 0, k_bufferSize);
+                            }
                         }
                     }
+                    source.TrySetResult(true);
+                } catch (Exception error) {
+                    ExceptionManager.Manage(error);
+                    source.TrySetException(error);
                 }
-                source.TrySetResult(true);
             };
             stopwatch.Start();
             ftpRequest.BeginGetRequestStream(asyncCallback, ftpRequest);
