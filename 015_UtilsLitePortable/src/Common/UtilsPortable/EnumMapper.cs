@@ -101,8 +101,11 @@ namespace UtilsLite
             where TSource : struct, IComparable, IFormattable
             where TDest : struct, IComparable, IFormattable
         {
+            var funcMap = ms_funcMap;
+            if (funcMap == null)
+                return null;
             var key = Tuple.Create(typeof(TSource), typeof(TDest));
-            var func = ms_funcMap.Get(key);
+            var func = funcMap.Get(key);
             if(!func.IsDefined)
                 return null;
             
