@@ -43,7 +43,7 @@ namespace UtilsLite
 
     public void AppendBits(ulong value, byte numOfBits)
     {
-      ulong max = (ulong)(Math.Pow(2, numOfBits) - 1);
+      ulong max = numOfBits >= 64 ? ulong.MaxValue : ((1UL << numOfBits) - 1);
 
       Check
         .That<PreCondition>()
