@@ -13,7 +13,10 @@ namespace UtilsLite.Diagnostics
 		public static double Ceiling( double value, int digits )
 		{
 			var scale = Math.Pow( 10, digits );
-			return Math.Ceiling( value * scale ) / scale;
+			var scaled = value * scale;
+			if ( Math.Round( scaled ) / scale == value )
+				return value;
+			return Math.Ceiling( scaled ) / scale;
 		}
 	}
 }
