@@ -26,7 +26,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         public async Task<ProxyResult<MedPlantDataDTO>> GetData(AuthToken authToken, string gatewayId, CancellationToken cancellationToken)
         {
             ProxyResult<MedPlantDataDTO> resultWrapper = await this.m_plantProxy.GetData(authToken, gatewayId, cancellationToken);
-            if ((int)resultWrapper.StatusCode == 405
+            if (resultWrapper.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService._, cancellationToken))
             {
                 resultWrapper = await this.m_plantProxy.GetData(authToken, gatewayId, cancellationToken);
@@ -42,7 +42,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         public async Task<ProxyResult<Null>> SetPlantMode(AuthToken authToken, string gatewayId, eMedPlantMode mode, eMedPlantMode oldMode, CancellationToken cancellationToken)
         {
             ProxyResult<Null> resultWrapper = await this.m_plantProxy.SetPlantMode(authToken, gatewayId, mode, oldMode, cancellationToken);
-            if ((int)resultWrapper.StatusCode == 405
+            if (resultWrapper.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService._, cancellationToken))
             {
                 resultWrapper = await this.m_plantProxy.SetPlantMode(authToken, gatewayId, mode, oldMode, cancellationToken);
@@ -58,7 +58,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         public async Task<ProxyResult<Null>> SwitchEco(AuthToken authToken, string gatewayId, bool turnOn, CancellationToken cancellationToken)
         {
             ProxyResult<Null> resultWrapper = await this.m_plantProxy.SwitchEco(authToken, gatewayId, turnOn, cancellationToken);
-            if ((int)resultWrapper.StatusCode == 405
+            if (resultWrapper.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService._, cancellationToken))
             {
                 resultWrapper = await this.m_plantProxy.SwitchEco(authToken, gatewayId, turnOn, cancellationToken);
@@ -74,7 +74,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         public async Task<ProxyResult<Null>> Switch(AuthToken authToken, string gatewayId, bool turnOn, CancellationToken cancellationToken)
         {
             ProxyResult<Null> resultWrapper = await this.m_plantProxy.Switch(authToken, gatewayId, turnOn, cancellationToken);
-            if ((int)resultWrapper.StatusCode == 405
+            if (resultWrapper.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService._, cancellationToken))
             {
                 resultWrapper = await this.m_plantProxy.Switch(authToken, gatewayId, turnOn, cancellationToken);
@@ -90,7 +90,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         public async Task<ProxyResult<Null>> SetRequestedTemperature(AuthToken authToken, string gatewayId, decimal newTemperature, decimal oldTemperature, bool ecoActive, CancellationToken cancellationToken)
         {
             ProxyResult<Null> resultWrapper = await this.m_plantProxy.SetRequestedTemperature(authToken, gatewayId, newTemperature, oldTemperature, ecoActive, cancellationToken);
-            if ((int)resultWrapper.StatusCode == 405
+            if (resultWrapper.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService._, cancellationToken))
             {
                 resultWrapper = await this.m_plantProxy.SetRequestedTemperature(authToken, gatewayId, newTemperature, oldTemperature, ecoActive, cancellationToken);
@@ -103,7 +103,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
     {
         ProxyResult<Dictionary<ePlantSettingIdDTO, decimal>> resultWrapper = await this.m_plantProxy.GetSettings(authToken, gatewayId, wheType, cancellationToken);
 
-        if ((int)resultWrapper.StatusCode == 405
+        if (resultWrapper.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
             && await authToken.TryRenewAsync(RenewalService._, cancellationToken))
         {
             resultWrapper = await this.m_plantProxy.GetSettings(authToken, gatewayId, wheType, cancellationToken);
@@ -117,7 +117,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> resultWrapper = await this.m_plantProxy.SetSettings(authToken, gatewayId, dict, cancellationToken);
 
-            if ((int)resultWrapper.StatusCode == 405
+            if (resultWrapper.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService._, cancellationToken))
             {
                 resultWrapper = await this.m_plantProxy.SetSettings(authToken, gatewayId, dict, cancellationToken);
@@ -130,7 +130,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             ProxyResult<Null> resultWrapper = await this.m_plantProxy.SwitchPowerOption(authToken, gatewayId, turnOn, cancellationToken);
 
-            if ((int)resultWrapper.StatusCode == 405
+            if (resultWrapper.StatusCode == System.Net.HttpStatusCode.MethodNotAllowed
                 && await authToken.TryRenewAsync(RenewalService._, cancellationToken))
             {
                 resultWrapper = await this.m_plantProxy.SwitchPowerOption(authToken, gatewayId, turnOn, cancellationToken);

@@ -41,7 +41,7 @@ namespace QuanoLin.Mobile.Demo
             }
             else
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
             }
 
             var rv = new LoginResultDTO_V2()
@@ -68,7 +68,7 @@ namespace QuanoLin.Mobile.Demo
             }
             else
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
             }
 
             var rv = new AccountDTO
@@ -91,7 +91,7 @@ namespace QuanoLin.Mobile.Demo
             }
             else
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
             }            
 
             return new ProxyResult<UtilsLite.Null>(true, 200, UtilsLite.Null.Instance);

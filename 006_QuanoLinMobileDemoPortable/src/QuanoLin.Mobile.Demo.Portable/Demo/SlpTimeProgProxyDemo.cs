@@ -37,7 +37,7 @@ namespace QuanoLin.Mobile.Demo
             }
             else
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
 
                 var slpTimeProg = Database._.SlpTimeProgs.TryGet(gatewayId);
                 if (slpTimeProg == null)
@@ -58,7 +58,7 @@ namespace QuanoLin.Mobile.Demo
             }
             else
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
         }

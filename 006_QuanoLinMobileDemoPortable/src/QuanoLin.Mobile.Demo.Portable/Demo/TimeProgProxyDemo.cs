@@ -35,7 +35,7 @@ namespace QuanoLin.Mobile.Demo
             }
             else
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 var timeProg = Database._.TimeProgs.Get(gatewayId);
                 var g = PackedWeeklyPlan.FromWeeklyPlan(timeProg.WeeklyPlan);
                 var result = DemoObjMapper._.Map(g, new PackedWeeklyPlanDTO());
@@ -52,7 +52,7 @@ namespace QuanoLin.Mobile.Demo
             }
             else
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
         }

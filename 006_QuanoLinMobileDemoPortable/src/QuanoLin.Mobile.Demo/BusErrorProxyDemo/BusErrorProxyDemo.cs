@@ -67,7 +67,7 @@ namespace QuanoLin.Mobile.Demo
                 result.Add(busError);
             }
 
-            await Task.Delay(500, cancellationToken);
+            await Task.Delay(Delay, cancellationToken);
             return new ProxyResult<List<BusErrorDTO>>(success: true, statusCode: 200, result: result);
         }
 
@@ -78,7 +78,7 @@ namespace QuanoLin.Mobile.Demo
                 return await m_busErrorProxy.Reset(authToken, gatewayId, faultIndex, multiplicity, cancellationToken);
             }
 
-            await Task.Delay(500, cancellationToken);
+            await Task.Delay(Delay, cancellationToken);
             return new ProxyResult<Null>(success: true, statusCode: 200, result: Null.Instance);
         }
     }

@@ -33,7 +33,7 @@ namespace QuanoLin.Mobile.Demo
 			else
 			{
 				SlpPlantData plant = Database.Value.SlpPlantData.Get(gatewayId);
-				await Task.Delay(500, cancellationToken);
+				await Task.Delay(Delay, cancellationToken);
 
 				SlpPlantDataDTO slpPlantDataDTO = new SlpPlantDataDTO()
 				{
@@ -63,7 +63,7 @@ namespace QuanoLin.Mobile.Demo
 			}
 			else
 			{
-				await Task.Delay(500, cancellationToken);
+				await Task.Delay(Delay, cancellationToken);
 				return new ProxyResult<Null>(true, 200, null);
 			}
 		}
@@ -76,7 +76,7 @@ namespace QuanoLin.Mobile.Demo
 			}
 			else
 			{
-				await Task.Delay(500, cancellationToken);
+				await Task.Delay(Delay, cancellationToken);
 				return new ProxyResult<Null>(true, 200, null);
 			}
 		}
@@ -89,7 +89,7 @@ namespace QuanoLin.Mobile.Demo
 			}
 			else
 			{
-				await Task.Delay(500, cancellationToken);
+				await Task.Delay(Delay, cancellationToken);
 				return new ProxyResult<Null>(true, 200, null);
 			}
 		}
@@ -102,7 +102,7 @@ namespace QuanoLin.Mobile.Demo
 			}
 			else
 			{
-				await Task.Delay(500, cancellationToken);
+				await Task.Delay(Delay, cancellationToken);
 				return new ProxyResult<Null>(true, 200, null);
 			}
 		}
@@ -115,7 +115,7 @@ namespace QuanoLin.Mobile.Demo
 			}
 			else
 			{
-				await Task.Delay(500, cancellationToken);
+				await Task.Delay(Delay, cancellationToken);
 				Dictionary<ePlantSettingIdDTO, decimal> d = (from x in Database.Value.PlantSettings.Where(gatewayId) select x).ToDictionary(x => EnumMapper.Map<ePlantSettingId>(x.SettingId).To<ePlantSettingIdDTO>(), v => v.Value);
 				return new ProxyResult<Dictionary<ePlantSettingIdDTO, decimal>>(true, 200, d);
 			}
@@ -129,7 +129,7 @@ namespace QuanoLin.Mobile.Demo
 			}
 			else
 			{
-				await Task.Delay(500, cancellationToken);
+				await Task.Delay(Delay, cancellationToken);
 				return new ProxyResult<Null>(true, 200, null);
 			}
 		}
@@ -142,7 +142,7 @@ namespace QuanoLin.Mobile.Demo
 			}
 			else
 			{
-				await Task.Delay(500, cancellationToken);
+				await Task.Delay(Delay, cancellationToken);
 				return new ProxyResult<Null>(true, 200, null);
 			}
 		}
@@ -155,7 +155,7 @@ namespace QuanoLin.Mobile.Demo
 			}
 			else
 			{
-				await Task.Delay(500, cancellationToken);
+				await Task.Delay(Delay, cancellationToken);
 				return new ProxyResult<Null>(true, 200, null);
 			}
 		}
@@ -168,7 +168,7 @@ namespace QuanoLin.Mobile.Demo
 			}
 			else
 			{
-				await Task.Delay(500, cancellationToken);
+				await Task.Delay(Delay, cancellationToken);
 				return new ProxyResult<Null>(true, 200, null);
 			}
 		}

@@ -33,7 +33,7 @@ public class NotThreadSafeMapFactory : IConcurrentMapFactory
         #region IEnumerable<...>
         public IEnumerator<KeyValuePair<TKey, TValue>> GetEnumerator()
         {
-            return (IEnumerator<KeyValuePair<TKey, TValue>>)m_dict.GetEnumerator();
+            return m_dict.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()

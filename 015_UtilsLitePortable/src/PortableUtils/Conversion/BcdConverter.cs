@@ -35,10 +35,8 @@ namespace UtilsLite
     /// <returns>A BCD representation of the value parameter</returns>
     public static ulong ToBcd(ulong value)
     {
-      var val = System.Convert.ToUInt64(value);
-
       // http://www.codeproject.com/Articles/1293/Binary-Coded-Decimal-BCD-Converter-Component-NET
-      string s = val.ToString("0000000000000000");
+      string s = value.ToString("0000000000000000");
       byte[] bytes = ms_encoding.GetBytes(s);
 
       var newBytes = new List<byte>();

@@ -49,7 +49,7 @@ namespace QuanoLin.Mobile
       holidayList.SetOnScrollListener(m_adapter);
       holidayList.ItemClick += _Handle_ListView_ItemClick;
 
-      this.SetResult((Result)Android.App.Result.Canceled);
+      this.SetResult(Result.Canceled);
 
       if (slpPlantData.HolidayUntil != null)
         _SetListViewIndex(holidayList, m_adapter.GetIndexOf((DateTime)slpPlantData.HolidayUntil));

@@ -377,7 +377,7 @@ namespace QuanoLin.Mobile
 			}
 			else if (msg.What == k_disableSwipeMessage)
 			{
-				if (msg.Arg1 == 1)
+				if (msg.Arg1 == (int)eTrackingTouch.Stop)
 				{
 					IPagerActivity pagerActivity = Activity as IPagerActivity;
 

@@ -25,7 +25,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var proxyResult = await m_timeProgProxy.GetTimeProg(authToken, gatewayId, cancellationToken);
 
-            if ((int)proxyResult.StatusCode == (int)HttpStatusCode.MethodNotAllowed &&
+            if (proxyResult.StatusCode == HttpStatusCode.MethodNotAllowed &&
                 await authToken.TryRenewAsync(RenewalService, cancellationToken))
             {
                 proxyResult = await m_timeProgProxy.GetTimeProg(authToken, gatewayId, cancellationToken);
@@ -38,7 +38,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
         {
             var proxyResult = await m_timeProgProxy.SetTimeProg(authToken, gatewayId, packedWeeklyPlan, cancellationToken);
 
-            if ((int)proxyResult.StatusCode == (int)HttpStatusCode.MethodNotAllowed &&
+            if (proxyResult.StatusCode == HttpStatusCode.MethodNotAllowed &&
                 await authToken.TryRenewAsync(RenewalService, cancellationToken))
             {
                 proxyResult = await m_timeProgProxy.SetTimeProg(authToken, gatewayId, packedWeeklyPlan, cancellationToken);

@@ -37,7 +37,7 @@ namespace QuanoLin.Mobile.Demo
 
             PlantData plantData = Database.Get.PlantData.Get(gatewayId);
 
-            await Task.Delay(500, cancellationToken);
+            await Task.Delay(Delay, cancellationToken);
 
             var plantDataDTO = new PlantDataDTO
                 {
@@ -75,7 +75,7 @@ namespace QuanoLin.Mobile.Demo
                 return await m_plantDataProxy.SetPlantMode(authToken, gatewayId, mode, oldMode, cancellationToken);
             }
 
-			await Task.Delay(500, cancellationToken);
+			await Task.Delay(Delay, cancellationToken);
 
             return new ProxyResult<Null>(true, 200, null);
          }
@@ -87,7 +87,7 @@ namespace QuanoLin.Mobile.Demo
                 return await m_plantDataProxy.Switch(authToken, gatewayId, turnOn, cancellationToken);
             }
 
-            await Task.Delay(500, cancellationToken);
+            await Task.Delay(Delay, cancellationToken);
 
             return new ProxyResult<Null>(true, 200, null);
         }
@@ -99,7 +99,7 @@ namespace QuanoLin.Mobile.Demo
                 return await m_plantDataProxy.SwitchEco(authToken, gatewayId, turnOn, cancellationToken);
             }
 
-            await Task.Delay(500, cancellationToken);
+            await Task.Delay(Delay, cancellationToken);
 
             return new ProxyResult<Null>(true, 200, null);
         }
@@ -111,7 +111,7 @@ namespace QuanoLin.Mobile.Demo
                 return await m_plantDataProxy.SetRequestedShowers(authToken, gatewayId, newShowers, oldShowers, cancellationToken);
             }
 
-            await Task.Delay(500, cancellationToken);
+            await Task.Delay(Delay, cancellationToken);
 
             return new ProxyResult<Null>(true, 200, null);
         }

@@ -35,7 +35,7 @@ namespace QuanoLin.Mobile.Demo
 			}
 			var calculator = this.WheCalculatorFactory.get().Create(gatewayId);
 			var plantData = this.Database.get().SePlantData.Get(gatewayId);
-			await Task.Delay(500, cancellationToken);
+			await Task.Delay(Delay, cancellationToken);
 			var result = new SePlantDataDTO
 							   {
 								   Mode = (int)plantData.Mode,
@@ -62,7 +62,7 @@ namespace QuanoLin.Mobile.Demo
 			{
 				return await this.m_plantDataProxy.Switch(authToken, gatewayId, turnOn, cancellationToken);
 			}
-			await Task.Delay(500, cancellationToken);
+			await Task.Delay(Delay, cancellationToken);
 
 			return new ProxyResult<Null>(true, 200, null);
 		}
@@ -78,7 +78,7 @@ namespace QuanoLin.Mobile.Demo
 			{
 				return await this.m_plantDataProxy.SetPlantMode(authToken, gatewayId, newMode, oldMode, cancellationToken);
 			}
-			await Task.Delay(500, cancellationToken);
+			await Task.Delay(Delay, cancellationToken);
 
 			return new ProxyResult<Null>(true, 200, null);
 		}
@@ -100,7 +100,7 @@ namespace QuanoLin.Mobile.Demo
 					cancellationToken);
 			}
 
-			await Task.Delay(500, cancellationToken);
+			await Task.Delay(Delay, cancellationToken);
 
 			return new ProxyResult<Null>(true, 200, null);
 		}
@@ -121,7 +121,7 @@ namespace QuanoLin.Mobile.Demo
 					oldTemperature,
 					cancellationToken);
 			}
-			await Task.Delay(500, cancellationToken);
+			await Task.Delay(Delay, cancellationToken);
 
 			return new ProxyResult<Null>(true, 200, null);
 		}
@@ -135,7 +135,7 @@ namespace QuanoLin.Mobile.Demo
 				return await this.m_plantDataProxy.GetSettings(authToken, gatewayId, cancellationToken);
 			}
 
-			await Task.Delay(500, cancellationToken);
+			await Task.Delay(Delay, cancellationToken);
 			var dict = this.Database.get().PlantSettings.Where(gatewayId).ToDictionary(
 				x => x.SettingId.Map().To<ePlantSettingIdDTO>(),
 				v => v.Value);
@@ -152,7 +152,7 @@ namespace QuanoLin.Mobile.Demo
 			{
 				return await this.m_plantDataProxy.SetSettings(authToken, gatewayId, dict, cancellationToken);
 			}
-			await Task.Delay(500, cancellationToken);
+			await Task.Delay(Delay, cancellationToken);
 
 			return new ProxyResult<Null>(true, 200, null);
 		}

@@ -38,7 +38,7 @@ namespace QuanoLin.Mobile.Demo
                 var wheCalc = WheCalculatorFactory.Get.Create(gatewayId);
                 var data = Database.Get.MedPlantData.Get(gatewayId);
 
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
 
                 var ret = new MedPlantDataDTO
                     {
@@ -75,7 +75,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState.Get.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
             else
@@ -94,7 +94,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState.Get.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
             else
@@ -112,7 +112,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState.Get.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
 
                 return new ProxyResult<Null>(true, 200, null);
             }
@@ -133,7 +133,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState.Get.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
             else
@@ -152,7 +152,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState.Get.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 var ret = Database.Get.PlantSettings.Where(gatewayId)
                     .ToDictionary(x => EnumMapper.Map<ePlantSettingId>(x.SettingId).To<ePlantSettingIdDTO>(false), v => v.Value);
                 return new ProxyResult<Dictionary<ePlantSettingIdDTO, decimal>>(true, 200, ret);
@@ -172,7 +172,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState.Get.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
             else
@@ -190,7 +190,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState.Get.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
             else

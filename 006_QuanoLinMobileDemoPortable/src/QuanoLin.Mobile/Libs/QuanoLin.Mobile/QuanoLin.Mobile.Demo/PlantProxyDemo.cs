@@ -34,7 +34,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 // the product registration user has no plant yet
                 var plants = Environment._.IsRegisterProductUser(authToken.UserName) ? new List<VelisPlantDTO>() : Database._.Plants.All().Select(Map).ToList();
                 return new ProxyResult<List<VelisPlantDTO>>(true, 200, plants);
@@ -47,7 +47,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -58,7 +58,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -69,7 +69,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -80,7 +80,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -91,7 +91,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -102,7 +102,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -113,7 +113,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 var items = Database._.FuncStepItems.Where(gatewayId).Select(x => DemoObjMapper._.Map(x, new FuncStepItemDTO())).ToList();
                 return new ProxyResult<List<FuncStepItemDTO>>(true, 200, items);
             }
@@ -147,7 +147,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, Null.Instance);
             }
 
@@ -158,7 +158,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -170,7 +170,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<GatewayInfoDTO>(true, 200, new GatewayInfoDTO() {IsOnline = true});
             }
 
@@ -181,7 +181,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 
@@ -192,7 +192,7 @@ namespace QuanoLin.Mobile.Demo
         {
             if (AppState._.DemoMode)
             {
-                await Task.Delay(500, cancellationToken);
+                await Task.Delay(Delay, cancellationToken);
                 return new ProxyResult<Null>(true, 200, null);
             }
 

@@ -457,7 +457,7 @@ namespace QuanoLin.Mobile.SlpTimeProgramming
                 if (page == null)
                     return;
                 
-                if ((int) result == ((int) Android.App.Result.Ok))
+                if (result == Android.App.Result.Ok)
                 {
 		            string userInputName = intent.GetStringExtra("ScenarioName");
 

@@ -80,7 +80,7 @@ namespace QuanoLin.Mobile.Bridge.WiFiConfiguration
 
 		private static bool _IsOreoOrAbove
 		{
-			get { return (int) Build.VERSION.SdkInt >= (int) BuildVersionCodes.O; }
+			get { return Build.VERSION.SdkInt >= BuildVersionCodes.O; }
 		}
 
 		public string CurrentGateway()

@@ -148,7 +148,7 @@ namespace QuanoLin.Mobile
             BoostModeButton.Click += _Handle_BoostMode_Click;
 
             m_seekBar.SetMinSettableTemp( 40 );
-            m_seekBar.SetTempRange( 5, ( int ) ViewModel.Value.MaxDesiredTemperature.Value );
+            m_seekBar.SetTempRange( k_minSeekTemp, ( int ) ViewModel.Value.MaxDesiredTemperature.Value );
             m_seekBar.StartTrackingTouch -= _Handle_SeekBar_StartTrackingTouch;
             m_seekBar.StartTrackingTouch += _Handle_SeekBar_StartTrackingTouch;
             m_seekBar.StopTrackingTouch  -= _Handle_SeekBar_StopTrackingTouch;
