@@ -32,7 +32,7 @@ namespace QuanoLin.Mobile
 
         private LinearLayout m_layoutStateOne;
         private LinearLayout m_layoutStateTwo;
-        private LinearLayout m_layoutStateTree;
+        private LinearLayout m_layoutStateThree;
         private BusError m_busError;
         private const string k_catPhone = "4005550100";
 
@@ -47,7 +47,7 @@ namespace QuanoLin.Mobile
 
             m_layoutStateOne = FindViewById<LinearLayout>(Resource.Id.layout_none_state_one);
             m_layoutStateTwo = FindViewById<LinearLayout>(Resource.Id.layout_none_state_two);
-            m_layoutStateTree = FindViewById<LinearLayout>(Resource.Id.layout_none_state_tree);
+            m_layoutStateThree = FindViewById<LinearLayout>(Resource.Id.layout_none_state_tree);
 
             m_busError = new BusError
             {
@@ -241,7 +241,7 @@ namespace QuanoLin.Mobile
                 return;
             }
             SetCommonErrorLayout(
-                m_layoutStateTree,
+                m_layoutStateThree,
                 Resource.Id.lab_none_state_3_error_part1,
                 Resource.Id.lab_none_state_3_error_part2,
                 Resource.Id.btn_none_state_2,
@@ -261,7 +261,7 @@ namespace QuanoLin.Mobile
         {
             m_layoutStateOne.Visibility = ViewStates.Gone;
             m_layoutStateTwo.Visibility = ViewStates.Gone;
-            m_layoutStateTree.Visibility = ViewStates.Gone;
+            m_layoutStateThree.Visibility = ViewStates.Gone;
             l.Visibility = ViewStates.Visible;
             l.FindViewById<TextView>(part1Id).Text =
                 Resources.GetString(Resource.String.status_message_user_driven_error_part1) +

@@ -16,9 +16,9 @@ namespace QuanoLin.Mobile
                 .WithId("710201000308")
                 .IsNotNull(temperature);
             TemperatureListFragment f = new TemperatureListFragment();
-            Bundle audioProfileSettingsBundle = new Bundle();
-            BundleHelper.PutNumericVariable(audioProfileSettingsBundle, k_temperature, temperature);
-            f.Arguments = audioProfileSettingsBundle;
+            Bundle args = new Bundle();
+            BundleHelper.PutNumericVariable(args, k_temperature, temperature);
+            f.Arguments = args;
             return f;
         }
 

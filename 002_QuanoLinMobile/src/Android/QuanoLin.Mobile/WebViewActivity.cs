@@ -71,7 +71,7 @@ namespace QuanoLin.Mobile {
             wv.Settings.LoadWithOverviewMode  = true;
             var ctx = new MyWebViewClientContext
             {
-                AcceptingGdprTermsAndsConds = _IsGpdr,
+                AcceptingGdprTermsAndsConds = _IsGdpr,
             };
             wv.SetWebViewClient(new MyWebViewClient(ctx));
             wv.SetDownloadListener(this);
@@ -81,7 +81,7 @@ namespace QuanoLin.Mobile {
         }
 
         //BEHAVIORS
-        bool _IsGpdr =>
+        bool _IsGdpr =>
             Intent.GetBooleanExtra(IntentKeys.Gpdr, false);
 
 
@@ -90,7 +90,7 @@ namespace QuanoLin.Mobile {
 
         public override void OnBackPressed()
         {
-            if (_IsGpdr)
+            if (_IsGdpr)
                 return;
             base.OnBackPressed();
         }
@@ -207,8 +207,8 @@ namespace QuanoLin.Mobile {
                                 MainActivity.StartAsRoot(activity, m_appState.Value.CurrentGatewayId, m_database.Value);
                                 return;
                             }
-                        } catch (Exception to_be_managed) {
-                            ms_exceptionManager.Manage(to_be_managed);
+                        } catch (Exception ex) {
+                            ms_exceptionManager.Manage(ex);
                             return;
                         }                        
                     }
@@ -224,9 +224,9 @@ namespace QuanoLin.Mobile {
 
                     activity.FindViewById<ProgressBar>(Resource.Id.progress_bar).Visibility = ViewStates.Gone;
                 }
-                catch (Exception to_be_managed)
+                catch (Exception ex)
                 {
-                    ms_exceptionManager.Manage(to_be_managed);
+                    ms_exceptionManager.Manage(ex);
                     activity.FindViewById<ProgressBar>(Resource.Id.progress_bar).Visibility = ViewStates.Gone;
                     m_messageBox.Value.ShowError(activity, activity.Resources.GetString(Resource.String.SQLSERVERERROR));
                 }
@@ -241,9 +241,9 @@ namespace QuanoLin.Mobile {
                     var activity = (Activity)view.Context;
                     m_messageBox.Value.ShowError(activity, activity.Resources.GetString(Resource.String.SQLSERVERERROR));
                 }
-                catch (Exception to_be_managed)
+                catch (Exception ex)
                 {
-                    ms_exceptionManager.Manage(to_be_managed);
+                    ms_exceptionManager.Manage(ex);
                 }
             }
         }

@@ -111,12 +111,12 @@ namespace QuanoLin.Mobile.SlpTimeProgramming
             Window.SetBackgroundDrawable(new ColorDrawable(new Color(red: 159, green: 168, blue: 174)));
       
             // make the dialog fill the screen
-            var amount = new WindowManagerLayoutParams();
-            amount.CopyFrom(Window.Attributes);
-            amount.Width = ViewGroup.LayoutParams.MatchParent;
-            amount.Height = ViewGroup.LayoutParams.MatchParent;
-            amount.Gravity = GravityFlags.Top;
-            Window.Attributes = amount;
+            var layoutParams = new WindowManagerLayoutParams();
+            layoutParams.CopyFrom(Window.Attributes);
+            layoutParams.Width = ViewGroup.LayoutParams.MatchParent;
+            layoutParams.Height = ViewGroup.LayoutParams.MatchParent;
+            layoutParams.Gravity = GravityFlags.Top;
+            Window.Attributes = layoutParams;
 
             var view = LayoutInflater.Inflate(Resource.Layout.time_list, base.FindViewById<LinearLayout>(Resource.Id.dialog_root), attachToRoot: true);
 

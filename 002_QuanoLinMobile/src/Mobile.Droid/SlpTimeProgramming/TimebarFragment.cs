@@ -314,8 +314,8 @@ namespace QuanoLin.Mobile.SlpTimeProgramming
                         segments.Add(new SegmentItem(weight: weight, isComfort: slice.TemperatureId == 1));
                         continue;
                     }
-                    var uncoveredRegion = range.Intersect(slice);
-                    var intersectDuration = uncoveredRegion.UpperBound.Subtract(uncoveredRegion.LowerBound);
+                    var overlap = range.Intersect(slice);
+                    var intersectDuration = overlap.UpperBound.Subtract(overlap.LowerBound);
                     var intersectSegmentNumber = ((int) MathEx.Ceiling(intersectDuration.TotalMinutes, 0))/Tick;
                     segments.Add(new SegmentItem(weight: intersectSegmentNumber, isComfort: slice.TemperatureId == 1));
                 }

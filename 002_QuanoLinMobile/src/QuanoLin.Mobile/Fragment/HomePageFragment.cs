@@ -391,16 +391,16 @@ namespace QuanoLin.Mobile
 
         private void _SetStateInProgress(int showerIdx)
         {
-            var showerTransaction = AnimationUtils.LoadAnimation(Activity, Resource.Animation.rotateDocciaAnim);
-            var barTransaction = AnimationUtils.LoadAnimation(Activity, Resource.Animation.alphaBarAnim);
+            var showerAnimation = AnimationUtils.LoadAnimation(Activity, Resource.Animation.rotateDocciaAnim);
+            var barAnimation = AnimationUtils.LoadAnimation(Activity, Resource.Animation.alphaBarAnim);
 
 
             m_tuples[showerIdx].BarAnim.Visibility = ViewStates.Visible;
             m_tuples[showerIdx].BarOn.Visibility = ViewStates.Gone;
             m_tuples[showerIdx].BarOff.Visibility = ViewStates.Gone;
 
-            m_tuples[showerIdx].Shower.StartAnimation(showerTransaction);
-            m_tuples[showerIdx].BarAnim.StartAnimation(barTransaction);
+            m_tuples[showerIdx].Shower.StartAnimation(showerAnimation);
+            m_tuples[showerIdx].BarAnim.StartAnimation(barAnimation);
 
             m_tuples[showerIdx].Shower.Checked = true;
             m_tuples[showerIdx].Man.Checked = true;

@@ -26,9 +26,9 @@ namespace QuanoLin.Mobile.Infrastructure
 
         public override Android.Views.View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            var parseOnCreateView = base.OnCreateView(inflater, container, savedInstanceState);
+            var view = base.OnCreateView(inflater, container, savedInstanceState);
             m_state.Load(savedInstanceState);
-            return parseOnCreateView;
+            return view;
         }
 
 

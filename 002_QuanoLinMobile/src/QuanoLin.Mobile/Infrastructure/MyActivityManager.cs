@@ -44,9 +44,9 @@ namespace QuanoLin.Mobile.Infrastructure
         {
             Dialer._.DisconnectAsync();
 
-            var currentOrStartWiFiWizard = WiFiConfigWizard.Current;
+            var currentWizard = WiFiConfigWizard.Current;
 
-            if (currentOrStartWiFiWizard != null && !(currentOrStartWiFiWizard.CurrentOrStartStep is GatewayRegistrationStep))
+            if (currentWizard != null && !(currentWizard.CurrentOrStartStep is GatewayRegistrationStep))
             {
                 WiFiConfigWizard.RewindRequired = true; 
             }

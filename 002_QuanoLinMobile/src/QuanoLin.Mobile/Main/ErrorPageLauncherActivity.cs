@@ -23,28 +23,28 @@ namespace QuanoLin.Mobile
     {
       base.OnCreate(bundle);
 
-      var licenseNumber = Intent.GetStringExtra(IntentKeys.GatewayId);
+      var gatewayId = Intent.GetStringExtra(IntentKeys.GatewayId);
       var faultDescription = Intent.GetStringExtra(IntentKeys.Description);
       var faultCode = Intent.GetStringExtra(IntentKeys.FaultCode);
       var isBlockingFault = Intent.GetBooleanExtra(IntentKeys.IsBlocking, false);
       var isResettableFault = Intent.GetBooleanExtra(IntentKeys.IsResettable, false);
       var faultIndex = Intent.GetIntExtra(IntentKeys.FaultIndex, -1);
       var multiplicity = Intent.GetIntExtra(IntentKeys.Multiplicity, -1);
-      var tipsIntent = new Intent(this, typeof(ErrorPageActivity));
+      var errorPageIntent = new Intent(this, typeof(ErrorPageActivity));
 
-      tipsIntent.PutExtra(IntentKeys.GatewayId, licenseNumber);
-      tipsIntent.PutExtra(IntentKeys.Description, faultDescription);
-      tipsIntent.PutExtra(IntentKeys.FaultCode, faultCode);
-      tipsIntent.PutExtra(IntentKeys.IsBlocking, isBlockingFault);
-      tipsIntent.PutExtra(IntentKeys.IsResettable, isResettableFault);
-      tipsIntent.PutExtra(IntentKeys.FaultIndex, faultIndex);
-      tipsIntent.PutExtra(IntentKeys.Multiplicity, multiplicity);
+      errorPageIntent.PutExtra(IntentKeys.GatewayId, gatewayId);
+      errorPageIntent.PutExtra(IntentKeys.Description, faultDescription);
+      errorPageIntent.PutExtra(IntentKeys.FaultCode, faultCode);
+      errorPageIntent.PutExtra(IntentKeys.IsBlocking, isBlockingFault);
+      errorPageIntent.PutExtra(IntentKeys.IsResettable, isResettableFault);
+      errorPageIntent.PutExtra(IntentKeys.FaultIndex, faultIndex);
+      errorPageIntent.PutExtra(IntentKeys.Multiplicity, multiplicity);
 
       // Check if FAULT is outside APP or not
       if (!AppState.AuthToken.Authenticated)
-        tipsIntent.PutExtra(ErrorPageActivity.IntentKeys.LaunchAppOnBackPressed, true);
+        errorPageIntent.PutExtra(ErrorPageActivity.IntentKeys.LaunchAppOnBackPressed, true);
 
-      StartActivity(tipsIntent);
+      StartActivity(errorPageIntent);
 
       // Don't add launch animation as this activity has no display
       Finish();

@@ -34,8 +34,8 @@ namespace QuanoLin.Mobile.NewWiFiConfiguration
                 .ToUIElement(enabled => linkSkipWiFiConfig.Visible(enabled))
                 .Add();
 
-            var linkActiveColor = Resources.GetString(Resource.String.WiFiCfgCounterBalance_WhatAreYouDoing_HtmlText_Fmt);
-            linkSkipWiFiConfig.TextFormatted = Html.FromHtml(linkActiveColor.FormatMe(QuanoLin.Mobile.Infrastructure.MyLink.WiFiCfg.SkipWiFiConfig));
+            var skipLinkHtmlFormat = Resources.GetString(Resource.String.WiFiCfgCounterBalance_WhatAreYouDoing_HtmlText_Fmt);
+            linkSkipWiFiConfig.TextFormatted = Html.FromHtml(skipLinkHtmlFormat.FormatMe(QuanoLin.Mobile.Infrastructure.MyLink.WiFiCfg.SkipWiFiConfig));
             linkSkipWiFiConfig.MovementMethod = Android.Text.Method.LinkMovementMethod.Instance;
 
             FontManager.SetTypefaceRecursive(m_rootView);

@@ -122,9 +122,9 @@ namespace QuanoLin.Mobile {
                 {
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.OPERATIONCANCELLED));
                 }
-                catch (Exception to_be_managed)
+                catch (Exception ex)
                 {
-                    ExceptionManager.Manage(to_be_managed);
+                    ExceptionManager.Manage(ex);
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.SQLSERVERERROR));
                 }
             }

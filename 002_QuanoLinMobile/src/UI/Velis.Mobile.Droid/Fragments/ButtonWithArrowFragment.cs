@@ -10,15 +10,15 @@ namespace QuanoLin.Mobile
     {
         public static ButtonWithArrowFragment NewInstance(string text, string identifier)
         {
-            var fruit = new ButtonWithArrowFragment();
+            var fragment = new ButtonWithArrowFragment();
             var args = new Bundle();
 
             args.PutString("text", text);
             args.PutString("identifier", identifier);
 
-            fruit.Arguments = args;
+            fragment.Arguments = args;
 
-            return fruit;
+            return fragment;
         }
 
         private View m_viewMain;

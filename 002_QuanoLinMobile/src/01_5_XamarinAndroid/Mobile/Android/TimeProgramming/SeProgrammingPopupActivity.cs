@@ -209,9 +209,9 @@ namespace QuanoLin.Mobile.TimeProgramming
 
 		private void _Handle_BtnDelete_Click(object sender, EventArgs e)
 		{
-			var temp = (Button)sender;
-			var parent = (LinearLayout)((RelativeLayout) temp.Parent).Parent;
-			var indexBar = _GetIndexHourBarByDeleteButton (temp);
+			var deleteButton = (Button)sender;
+			var parent = (LinearLayout)((RelativeLayout) deleteButton.Parent).Parent;
+			var indexBar = _GetIndexHourBarByDeleteButton (deleteButton);
 			m_scheduledShowersList[indexBar].Quantity = -1;
 			m_scheduledShowersList[indexBar].Temperature = -1;
 			m_showers [indexBar] = -1;

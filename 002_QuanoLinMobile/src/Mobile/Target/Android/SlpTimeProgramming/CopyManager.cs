@@ -87,8 +87,8 @@ namespace QuanoLin.Mobile.SlpTimeProgramming
                 
                 int curElemId = 0;
 
-                var dayOfWeekCore = new DayOfWeekMapper(SystemCulture.Current.DateTimeFormat.FirstDayOfWeek, (int) DayOfWeek.Monday);
-                var orderedDayOfWeek = EnumHelper<DayOfWeek>.Values.OrderBy(dayOfWeekCore.MappedValue);
+                var weekMapper = new DayOfWeekMapper(SystemCulture.Current.DateTimeFormat.FirstDayOfWeek, (int) DayOfWeek.Monday);
+                var orderedDayOfWeek = EnumHelper<DayOfWeek>.Values.OrderBy(weekMapper.MappedValue);
                 foreach (DayOfWeek dayOfWeek in orderedDayOfWeek)
                 {
                     TextView label = m_weekProgPageFragment.FindViewById<TextView>(ResourceHelper.DayLabelViewId(curElemId));
@@ -137,9 +137,9 @@ namespace QuanoLin.Mobile.SlpTimeProgramming
 
                                              if (wentFromNoneToCopying)
                                              {
-                                                 foreach (DayOfWeek sameWeekDay in EnumHelper<DayOfWeek>.Values.Where(x => x != m_source.Value))
+                                                 foreach (DayOfWeek otherDay in EnumHelper<DayOfWeek>.Values.Where(x => x != m_source.Value))
                                                  {
-                                                     _DrawCopyState(sameWeekDay, eCopyState.UnselectedTarget);
+                                                     _DrawCopyState(otherDay, eCopyState.UnselectedTarget);
                                                  }
 
                                                  if (CopyStarted != null)

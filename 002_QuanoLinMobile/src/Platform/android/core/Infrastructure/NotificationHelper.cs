@@ -15,7 +15,7 @@ namespace QuanoLin.Mobile.Infrastructure
 {
     public static class NotificationHelper
     {
-        private static readonly InterlockedBoolean ms_boolean = new InterlockedBoolean();
+        private static readonly InterlockedBoolean ms_channelCreated = new InterlockedBoolean();
 
         private static string _ChannelId()
         {
@@ -46,7 +46,7 @@ namespace QuanoLin.Mobile.Infrastructure
             builder.SetContentIntent(pendingIntent).SetSmallIcon(smallIconId).SetAutoCancel(true).SetContentTitle(title).SetSound(defaultSound).SetWhen(JavaSystem.CurrentTimeMillis());
             if (DroidVersion.IsAndroidOreoOrAbove())
             {
-                if (ms_boolean.True(false))
+                if (ms_channelCreated.True(false))
                 {
                     const string packageName = "com.calvidex.velis";
                     string suffix = packageName.Split('.').Last();

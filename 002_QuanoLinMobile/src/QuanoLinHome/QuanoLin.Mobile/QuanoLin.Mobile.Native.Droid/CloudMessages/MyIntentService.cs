@@ -69,22 +69,22 @@ namespace QuanoLin.Mobile.CloudMessages
                     if (plant == null)
                         return;
 
-                    var activity         = new Intent(this, typeof(CommunicationErrorActivity));
-                    activity.PutExtra("gatewayId", gatewayOffline.GatewayId);
-                    activity.PutExtra("gatewaySerial",plant.GatewaySerial);
-                    activity.PutExtra("isGatewayOffline48H", true);
+                    var communicationErrorIntent         = new Intent(this, typeof(CommunicationErrorActivity));
+                    communicationErrorIntent.PutExtra("gatewayId", gatewayOffline.GatewayId);
+                    communicationErrorIntent.PutExtra("gatewaySerial",plant.GatewaySerial);
+                    communicationErrorIntent.PutExtra("isGatewayOffline48H", true);
 
-                    var m = (int) (gatewayOffline.UtcTimestamp.Subtract(new DateTime(gatewayOffline.UtcTimestamp.Year, 1, 1)).TotalMilliseconds/100d);
+                    var notificationId = (int) (gatewayOffline.UtcTimestamp.Subtract(new DateTime(gatewayOffline.UtcTimestamp.Year, 1, 1)).TotalMilliseconds/100d);
 
-                    NotificationHelper.Notify(m, Resources.GetText(Resource.String.gatewayIsOffline48H), Resources.GetText(Resource.String.gatewayIsOffline48ModalMessage), Resource.Drawable.ic_stat_name, Resource.Color.gatewayIsOffline48H, activity);
+                    NotificationHelper.Notify(notificationId, Resources.GetText(Resource.String.gatewayIsOffline48H), Resources.GetText(Resource.String.gatewayIsOffline48ModalMessage), Resource.Drawable.ic_stat_name, Resource.Color.gatewayIsOffline48H, communicationErrorIntent);
                 }
 
                 if (MessageHelper.Is<ShowersReadyNotification>(message))
                 {
                     var notification = MessageHelper.As<ShowersReadyNotification>(message);
 
-                    var m = (int) (notification.UtcTimestamp.Subtract(new DateTime(notification.UtcTimestamp.Year, 1, 1)).TotalMilliseconds/100d);
-                    m = m ^ notification.GatewayId.GetHashCode();
+                    var notificationId = (int) (notification.UtcTimestamp.Subtract(new DateTime(notification.UtcTimestamp.Year, 1, 1)).TotalMilliseconds/100d);
+                    notificationId = notificationId ^ notification.GatewayId.GetHashCode();
 
                     var plant            = Database.@_.Plants.TryGet(notification.GatewayId);
 
@@ -98,7 +98,7 @@ namespace QuanoLin.Mobile.CloudMessages
                     {
                         var title = (notification.Message ?? Resources.GetString(Resource.String.readySanitaryHotWaterMessage))
                                     + " (" + plantName + ")";
-                        NotificationHelper.Notify(m, title, string.Empty,  Resource.Drawable.ic_stat_name, Resource.Color.info, intentActivity);
+                        NotificationHelper.Notify(notificationId, title, string.Empty,  Resource.Drawable.ic_stat_name, Resource.Color.info, intentActivity);
                     }
                 }
                 

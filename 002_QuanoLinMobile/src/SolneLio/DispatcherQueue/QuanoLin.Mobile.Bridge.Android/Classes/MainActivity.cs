@@ -153,8 +153,8 @@ namespace QuanoLin.Mobile
             {
                 if (traverser != null)
                 {
-                    var errInten = traverser.TryGetObject();
-                    if (errInten != null) { StartActivity(errInten); }
+                    var errorIntent = traverser.TryGetObject();
+                    if (errorIntent != null) { StartActivity(errorIntent); }
                 }
             }
         }
@@ -220,8 +220,8 @@ namespace QuanoLin.Mobile
                 bool askGdpr = !Database._.Logins.TryGetMostRecent().AcceptTermsAndCondsOfGdpr && !AppState.DemoMode;
                 if (askGdpr)
                 {
-                    Message msgMobileLogin = m_pauseHandler.ObtainMessage((int)eMessage.AskGdprTermsAndConds);
-                    m_pauseHandler.SendMessageDelayed(msgMobileLogin, 2000);
+                    Message askGdprMessage = m_pauseHandler.ObtainMessage((int)eMessage.AskGdprTermsAndConds);
+                    m_pauseHandler.SendMessageDelayed(askGdprMessage, 2000);
                 }
             }
             else
@@ -249,10 +249,10 @@ namespace QuanoLin.Mobile
         {
             base.OnStop();
 
-            Fragment t_currentPage = m_pager.CurrentFragment();
-            if (t_currentPage != null)
+            Fragment currentPage = m_pager.CurrentFragment();
+            if (currentPage != null)
             {
-                IFragmentLifecycle lifecycleAwarePage = t_currentPage as IFragmentLifecycle;
+                IFragmentLifecycle lifecycleAwarePage = currentPage as IFragmentLifecycle;
                 if (lifecycleAwarePage != null) { lifecycleAwarePage.OnStopFragment(); }
             }
 

@@ -51,8 +51,8 @@ namespace QuanoLin.Mobile.TimeProgramming
 
 			var adding = Intent.GetBooleanExtra(IntentKeys.Adding, false);
 
-			var scheduledShowersArray = (TempDataRegistry.Handle<ScheduledShowers[]>)Intent.GetStringExtra(IntentKeys.ScheduledShowersArray);
-			m_scheduledShowersList.AddRange(scheduledShowersArray.GetObject());
+			var scheduledShowersHandle = (TempDataRegistry.Handle<ScheduledShowers[]>)Intent.GetStringExtra(IntentKeys.ScheduledShowersArray);
+			m_scheduledShowersList.AddRange(scheduledShowersHandle.GetObject());
 			m_hours[0] = m_scheduledShowersList[0].TimeOfDay.Hours;
 			m_minutes[0] = m_scheduledShowersList[0].TimeOfDay.Minutes;
 			m_showers[0] = m_scheduledShowersList[0].Quantity;

@@ -39,7 +39,7 @@ namespace QuanoLin.Mobile
         PlotView m_weekPlotView;
         PlotView m_monthPlotView;
         PlotView m_yearPlotView;
-        static eSequencePeriod m_currentPeriod;
+        static eSequencePeriod ms_currentPeriod;
         View m_mainView;
         private TextView m_maxValueDay;
         private TextView m_maxValueWeek;
@@ -104,7 +104,7 @@ namespace QuanoLin.Mobile
             m_maxValueWeek = m_mainView.FindViewById<TextView>(Resource.Id.textView_maxValueWeek);
             m_maxValueMonth = m_mainView.FindViewById<TextView>(Resource.Id.textView_maxValueMonth);
             m_maxValueYear = m_mainView.FindViewById<TextView>(Resource.Id.textView_maxValueYear);
-            m_currentPeriod = eSequencePeriod.res10m;
+            ms_currentPeriod = eSequencePeriod.res10m;
 
             m_rbKwh = m_mainView.FindViewById<RadioButton>(Resource.Id.rbKwh);
             m_rbCurrency = m_mainView.FindViewById<RadioButton>(Resource.Id.rbCurrency);
@@ -124,7 +124,7 @@ namespace QuanoLin.Mobile
         private void _SetMaxValue()
         {
             var maxValue = ChartViewModels._.YMaxFormatted;
-            switch (m_currentPeriod)
+            switch (ms_currentPeriod)
             {
                 case eSequencePeriod.res10m:
                     m_maxValueDay.Text = maxValue;
@@ -214,7 +214,7 @@ namespace QuanoLin.Mobile
 
         private static void _SetCurrentPeriod(object sender)
         {
-            m_currentPeriod = (eSequencePeriod)(int.Parse(((ToggleButton)sender).Tag.ToString()) + 1);
+            ms_currentPeriod = (eSequencePeriod)(int.Parse(((ToggleButton)sender).Tag.ToString()) + 1);
         }
 
         private IChartViewModel _CurrentModel { get { return ChartViewModels._; } }
@@ -261,25 +261,25 @@ namespace QuanoLin.Mobile
 
             var currentModel = _CurrentModel;
             _CurrentModel.Commands[
-               m_currentPeriod == eSequencePeriod.res10m
+               ms_currentPeriod == eSequencePeriod.res10m
                   ? eChartCmdId.Set24HoursPeriod
-                  : m_currentPeriod == eSequencePeriod.res1h
+                  : ms_currentPeriod == eSequencePeriod.res1h
                      ? eChartCmdId.Set7DaysPeriod
-                     : m_currentPeriod == eSequencePeriod.res3h
+                     : ms_currentPeriod == eSequencePeriod.res3h
                         ? eChartCmdId.Set30DaysPeriod
-                        : m_currentPeriod == eSequencePeriod.res10y
+                        : ms_currentPeriod == eSequencePeriod.res10y
                            ? eChartCmdId.Set365DayPeriod
-                           : throw new ArgumentOutOfRangeException(nameof(m_currentPeriod))
+                           : throw new ArgumentOutOfRangeException(nameof(ms_currentPeriod))
             ].Execute(new CancellationTokenSource().Token).GetAwaiter().GetResult();
             currentModel.Refresh();
             int i = 0;
             foreach (var item in currentModel.XLabels)
             {
-                m_mainView.FindViewById<TextView>(ResourceHelper.ChartLabelViewId(i, m_currentPeriod)).Text = item;
+                m_mainView.FindViewById<TextView>(ResourceHelper.ChartLabelViewId(i, ms_currentPeriod)).Text = item;
                 i++;
             }
 
-            switch (m_currentPeriod)
+            switch (ms_currentPeriod)
             {
                 case eSequencePeriod.res10m:
                     m_dayPlotView.Model = result;
@@ -317,7 +317,7 @@ namespace QuanoLin.Mobile
 
         private void _SetChartVisible()
         {
-            switch (m_currentPeriod)
+            switch (ms_currentPeriod)
             {
                 case eSequencePeriod.res10m:
                     m_chartDay.Visibility = ViewStates.Visible;

@@ -24,12 +24,12 @@ namespace QuanoLin.Mobile
         public static SlpSelectOperativeModeFragment NewInstance(IEnumerable<eSlpOperativeMode> modes, eSlpOperativeMode currentMode)
         {
             Check.That<PreCondition>().WithId("181023125225").IsNotNullOrEmpty(modes);
-            var me = new SlpSelectOperativeModeFragment();
+            var fragment = new SlpSelectOperativeModeFragment();
             var args = new Bundle();
-            me.Arguments = args;
+            fragment.Arguments = args;
             args.PutString("csvModeOptions", modes.ToCommaSeparatedString());
             args.PutString("currentMode", currentMode.ToString());
-            return me;
+            return fragment;
         }
 
         public IEnumerable<eSlpOperativeMode> ModeOptions => Arguments.GetString("csvModeOptions").EmptyIfNull().FromCommaSeparatedString<eSlpOperativeMode>();

@@ -385,9 +385,9 @@ namespace QuanoLin.Mobile
 
 			if (result == Android.App.Result.Ok)
 			{
-				var msTicks = data.GetLongExtra("holiday", -1);
-				Check.That<Assertion>().WithId("181018151335").IsTrue(msTicks != -1);
-				var newHoliday = System.DateTime.FromBinary(msTicks);
+				var holidayBinary = data.GetLongExtra("holiday", -1);
+				Check.That<Assertion>().WithId("181018151335").IsTrue(holidayBinary != -1);
+				var newHoliday = System.DateTime.FromBinary(holidayBinary);
 				ViewModel._.SetHoliday.Execute(newHoliday);
 			}
 		}
