@@ -55,16 +55,16 @@ namespace QuanoLin.Mobile.Core
         /// <seealso cref="IDataSynchronizationExecutor.Execute" />
         public async Task Execute(AppStateSnapshot appState, CancellationToken cancellationToken)
         {
-            var evFiles = FileSystem.Value.EnumerateFiles(AppPaths.Value.LogsFolderPath, false, AppPaths.Value.PerfEventsFileName("*")).ToArray();
-            if (!evFiles.IsEmpty())
+            var perfEventsFiles = FileSystem.Value.EnumerateFiles(AppPaths.Value.LogsFolderPath, false, AppPaths.Value.PerfEventsFileName("*")).ToArray();
+            if (!perfEventsFiles.IsEmpty())
             {
-                var r0 = await DiagnosticProxy.Value.FtpSetup(appState.AuthToken, String.Empty, cancellationToken);
-                if (r0.Success)
+                var ftpSetupResult = await DiagnosticProxy.Value.FtpSetup(appState.AuthToken, String.Empty, cancellationToken);
+                if (ftpSetupResult.Success)
                 {
-                    var r2 = await FtpUploader.Value.UploadFiles(evFiles.Select(fi => fi.FullName), r0.Result, cancellationToken);
-                    if (r2.Success)
+                    var uploadResult = await FtpUploader.Value.UploadFiles(perfEventsFiles.Select(fi => fi.FullName), ftpSetupResult.Result, cancellationToken);
+                    if (uploadResult.Success)
                     {
-                        evFiles.Each(f => f.Delete());
+                        perfEventsFiles.Each(f => f.Delete());
                     }
                 }
             }

@@ -72,20 +72,20 @@ namespace QuanoLin.Mobile.Entities
 
     public T ValueAs<T>() where T : struct, IComparable
     {
-      Type enumType = typeof(T);
-      if (enumType == typeof(int))
+      Type valueType = typeof(T);
+      if (valueType == typeof(int))
       {
         return (T)(object)Convert.ToInt32(Value);
       }
-      else if (enumType == typeof(double))
+      else if (valueType == typeof(double))
       {
         return (T)(object)Convert.ToDouble(Value);
       }
-      else if (enumType.IsEnum)
+      else if (valueType.IsEnum)
       {
         return EnumHelper<T>.ParseOrInvalid(Convert.ToInt32(Value));
       }
-      else if (enumType == typeof(bool))
+      else if (valueType == typeof(bool))
       {
         return (T)(object)(Value != 0);
       }
@@ -97,24 +97,24 @@ namespace QuanoLin.Mobile.Entities
 
     public static decimal ToDecimal<T>(T newVal) where T : struct, IComparable
     {
-      Type enumType = typeof(T);
-      if (enumType == typeof(decimal))
+      Type valueType = typeof(T);
+      if (valueType == typeof(decimal))
       {
         return (decimal)(object)newVal;
       }
-      else if (enumType == typeof(int))
+      else if (valueType == typeof(int))
       {
         return (int)(object)newVal;
       }
-      else if (enumType == typeof(double))
+      else if (valueType == typeof(double))
       {
         return Convert.ToDecimal((double)(object)newVal);
       }
-      else if (enumType == typeof(bool))
+      else if (valueType == typeof(bool))
       {
         return ((bool)(object)newVal) ? 1 : 0;
       }
-      else if (enumType.IsEnum)
+      else if (valueType.IsEnum)
       {
         object o = Convert.ChangeType(newVal, typeof(decimal), CultureInfo.CurrentCulture);
         Check.That<Assertion>().WithId("170616151252").IsNotNull(o);

@@ -120,15 +120,15 @@ namespace QuanoLin.Mobile.Core.Services
    using (var transaction = Database.GetResult().BeginTransaction())
    {
     // Save retrieved settings to database
-    var velisSettings = settings.Select(x => new PlantSetting { GatewayId = gatewayId, Value = x.Value, SettingId = EnumMapper.Map(x.Key).To<ePlantSettingId>() }).ToArray();
+    var plantSettings = settings.Select(x => new PlantSetting { GatewayId = gatewayId, Value = x.Value, SettingId = EnumMapper.Map(x.Key).To<ePlantSettingId>() }).ToArray();
 
     Database.GetResult().PlantSettings.RemoveWhere(gatewayId);
 
-    velisSettings.Each(x => Database.GetResult().PlantSettings.AddOrUpdate(x));
+    plantSettings.Each(x => Database.GetResult().PlantSettings.AddOrUpdate(x));
 
     transaction.Commit();
 
-    return ResultInfo.Success(velisSettings);
+    return ResultInfo.Success(plantSettings);
    }
   }
 
@@ -149,15 +149,15 @@ namespace QuanoLin.Mobile.Core.Services
    using (var transaction = Database.GetResult().BeginTransaction())
    {
     // Save retrieved items to database
-    var velisSettings = proxyRes.Result.Select(x => CoreObjMapper.GetResult().Map(x, new FuncStepItem { GatewayId = gatewayId })).ToArray();
+    var funcStepItems = proxyRes.Result.Select(x => CoreObjMapper.GetResult().Map(x, new FuncStepItem { GatewayId = gatewayId })).ToArray();
 
     Database.GetResult().FuncStepItems.RemoveWhere(gatewayId);
 
-    velisSettings.Each(x => Database.GetResult().FuncStepItems.AddOrUpdate(x));
+    funcStepItems.Each(x => Database.GetResult().FuncStepItems.AddOrUpdate(x));
 
     transaction.Commit();
 
-    return ResultInfo.Success(velisSettings);
+    return ResultInfo.Success(funcStepItems);
    }
   }
 
@@ -243,8 +243,8 @@ namespace QuanoLin.Mobile.Core.Services
     {
      if (isFirstRoundTrip)
      {
-      var deviceOnline = await _IsGatewayOffline(authToken, gatewayId, cancellationToken);
-      Database.GetResult().Plants.TryUpdate(gatewayId, plant => plant.CommunicationState = deviceOnline ? eGwCommunicationState.ServerConnectedNoDevice : eGwCommunicationState.ServerDisconnected);
+      var gatewayOffline = await _IsGatewayOffline(authToken, gatewayId, cancellationToken);
+      Database.GetResult().Plants.TryUpdate(gatewayId, plant => plant.CommunicationState = gatewayOffline ? eGwCommunicationState.ServerConnectedNoDevice : eGwCommunicationState.ServerDisconnected);
      }
 
      return ResultInfo.Failure<PlantData>(proxyRes.StatusCode.ToFailureReason());
@@ -283,8 +283,8 @@ namespace QuanoLin.Mobile.Core.Services
     {
      if (isFirstRoundTrip)
      {
-      var deviceOnline = await _IsGatewayOffline(authToken, gatewayId, cancellationToken);
-      Database.GetResult().Plants.TryUpdate(gatewayId, plant => plant.CommunicationState = deviceOnline ? eGwCommunicationState.ServerConnectedNoDevice : eGwCommunicationState.ServerDisconnected);
+      var gatewayOffline = await _IsGatewayOffline(authToken, gatewayId, cancellationToken);
+      Database.GetResult().Plants.TryUpdate(gatewayId, plant => plant.CommunicationState = gatewayOffline ? eGwCommunicationState.ServerConnectedNoDevice : eGwCommunicationState.ServerDisconnected);
      }
 
      return ResultInfo.Failure<SePlantData>(proxyRes.StatusCode.ToFailureReason());
@@ -323,8 +323,8 @@ namespace QuanoLin.Mobile.Core.Services
     {
      if (isFirstRoundTrip)
      {
-      var deviceOnline = await _IsGatewayOffline(authToken, gatewayId, cancellationToken);
-      Database.GetResult().Plants.TryUpdate(gatewayId, plant => plant.CommunicationState = deviceOnline ? eGwCommunicationState.ServerConnectedNoDevice : eGwCommunicationState.ServerDisconnected);
+      var gatewayOffline = await _IsGatewayOffline(authToken, gatewayId, cancellationToken);
+      Database.GetResult().Plants.TryUpdate(gatewayId, plant => plant.CommunicationState = gatewayOffline ? eGwCommunicationState.ServerConnectedNoDevice : eGwCommunicationState.ServerDisconnected);
      }
 
      return ResultInfo.Failure<MedPlantData>(proxyRes.StatusCode.ToFailureReason());
@@ -363,8 +363,8 @@ namespace QuanoLin.Mobile.Core.Services
     {
      if (isFirstRoundTrip)
      {
-      var deviceOnline = await _IsGatewayOffline(authToken, gatewayId, cancellationToken);
-      Database.GetResult().Plants.TryUpdate(gatewayId, plant => plant.CommunicationState = deviceOnline ? eGwCommunicationState.ServerConnectedNoDevice : eGwCommunicationState.ServerDisconnected);
+      var gatewayOffline = await _IsGatewayOffline(authToken, gatewayId, cancellationToken);
+      Database.GetResult().Plants.TryUpdate(gatewayId, plant => plant.CommunicationState = gatewayOffline ? eGwCommunicationState.ServerConnectedNoDevice : eGwCommunicationState.ServerDisconnected);
      }
 
      return ResultInfo.Failure<SlpPlantData>(proxyRes.StatusCode.ToFailureReason());

@@ -12,7 +12,7 @@ namespace QuanoLin.Mobile.Core.Infrastructure
 
         #region Data Members
 
-        static readonly Regex ms_emailRegex = new Regex(RegexPattern);
+        static readonly Regex ms_serialNumberRegex = new Regex(RegexPattern);
 
         #endregion
 
@@ -24,7 +24,7 @@ namespace QuanoLin.Mobile.Core.Infrastructure
                 return false;
 
 
-            return ms_emailRegex.IsMatch(sn);
+            return ms_serialNumberRegex.IsMatch(sn);
         }
 
         #endregion

@@ -22,7 +22,7 @@ namespace QuanoLin.Mobile.Presentation.Reports
 		{
 			CurrentPeriod = eSequencePeriod.Set24HoursPeriod;
 			
-			Commands.Register(_CreateSet1DaysPeriodCommand());
+			Commands.Register(_CreateSet24HoursPeriodCommand());
 			Commands.Register(_CreateSet7DaysPeriodCommand());
 			Commands.Register(_CreateSet365DaysPeriodCommand());
 			Commands.Register(_CreateSet30DaysPeriodCommand());
@@ -30,7 +30,7 @@ namespace QuanoLin.Mobile.Presentation.Reports
 
 
 
-		ICommand<eChartCmdId> _CreateSet1DaysPeriodCommand()
+		ICommand<eChartCmdId> _CreateSet24HoursPeriodCommand()
 		{
 			return new RelayCommand<eChartCmdId>(eChartCmdId.Set24HoursPeriod, (token, objects) =>
 			{
@@ -95,9 +95,9 @@ namespace QuanoLin.Mobile.Presentation.Reports
 		{
 			IsCurrencyKwhSwitchVisible = AppSettings.@_.ConsumptionsAsCurrencyEnabled;
 			var plant = Database.@_.Plants.Get(AppState.@_.CurrentGatewayId);
-			var days = _Filter(Database.@_.Sequences.Where(AppState.@_.CurrentGatewayId, CurrentPeriod))
+			var sequences = _Filter(Database.@_.Sequences.Where(AppState.@_.CurrentGatewayId, CurrentPeriod))
 				.OrderByDescending(x => x.YValues.Count).ToArray();
-			var sequence = days.FirstOrDefault();
+			var sequence = sequences.FirstOrDefault();
 			var mutableXLabels = new List<string>();
 			DateTime startDate;
 			if (sequence == null || sequence.YValues.IsEmpty())
@@ -137,22 +137,22 @@ namespace QuanoLin.Mobile.Presentation.Reports
 				switch (CurrentPeriod)
 				{
 					case eSequencePeriod.Set24HoursPeriod:
-						startDate = sequence.FirstXValue.AddHours(-24 + days.First().YValues.Count * 2);
+						startDate = sequence.FirstXValue.AddHours(-24 + sequences.First().YValues.Count * 2);
 						break;
 					case eSequencePeriod.Set7DaysPeriod:
-						startDate = sequence.FirstXValue.AddDays(-7 + days.First().YValues.Count);
+						startDate = sequence.FirstXValue.AddDays(-7 + sequences.First().YValues.Count);
 						break;
 					case eSequencePeriod.Set30DaysPeriod:
-						startDate = sequence.FirstXValue.AddDays(-30 + days.First().YValues.Count * 2);
+						startDate = sequence.FirstXValue.AddDays(-30 + sequences.First().YValues.Count * 2);
 						break;
 					case eSequencePeriod.Set365DaysPeriod:
-						startDate = sequence.FirstXValue.AddMonths(-12 + days.First().YValues.Count);
+						startDate = sequence.FirstXValue.AddMonths(-12 + sequences.First().YValues.Count);
 						break;
 					default:
 						throw new ArgumentOutOfRangeException();
 				}
-				var dictionary = days.ToDictionary(s => s.Kind, s => s.YValues);
-				YMax = _CalculateMax(days);
+				var dictionary = sequences.ToDictionary(s => s.Kind, s => s.YValues);
+				YMax = _CalculateMax(sequences);
 				if (ShowAsCurrency)
 				{
 					YMax = CustomRoundFunction.RoundCurrency(YMax*(decimal)plant.ElectricityCost.ValueOrDefault());

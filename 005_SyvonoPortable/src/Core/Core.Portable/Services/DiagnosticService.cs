@@ -44,16 +44,16 @@ namespace QuanoLin.Mobile.Core.Services
             logger?.WriteInfo($"Log file rotated", this.GetType());
 
             // Two most recent history log files
-            var files1 = this.FileSystem.@_.EnumerateFiles(this.AppPaths.@_.LogsFolderPath, false, k_historicLogFilePattern)
+            var historicLogFiles = this.FileSystem.@_.EnumerateFiles(this.AppPaths.@_.LogsFolderPath, false, k_historicLogFilePattern)
                 .OrderByDescending(fi => fi.LastWriteTimeUtc)
                 .Take(k_historicFilesToTake)
                 .Select(fi => fi.FullName);
 
             // All database files
-            var files2 = this.FileSystem.@_.EnumerateFiles(this.AppPaths.@_.DbFolderPath, false, k_databaseFilePattern)
+            var databaseFiles = this.FileSystem.@_.EnumerateFiles(this.AppPaths.@_.DbFolderPath, false, k_databaseFilePattern)
                 .Select(fi => fi.FullName);
 
-            var files = files1.Concat(files2);
+            var files = historicLogFiles.Concat(databaseFiles);
 
             var result = await this.FtpUploader.@_.UploadFiles(files, ftpSetupResult.Result, cancellationToken, ftpTimeout);
 

@@ -40,8 +40,8 @@ namespace QuanoLin.Mobile.Core.Services
         SlpTimeProg timeProg = null;
         if (resultInfo.Result != null)
         {
-          var weeklyPlanDto = CoreObjMapper._.Map(resultInfo.Result, new PackedWeeklyPlan());
-          timeProg = new SlpTimeProg { GatewayId = gatewayId, WeeklyPlan = weeklyPlanDto.ToWeeklyPlan() };
+          var packedWeeklyPlan = CoreObjMapper._.Map(resultInfo.Result, new PackedWeeklyPlan());
+          timeProg = new SlpTimeProg { GatewayId = gatewayId, WeeklyPlan = packedWeeklyPlan.ToWeeklyPlan() };
           Database._.SlpTimeProgs.AddOrUpdate(timeProg);
         }
         else

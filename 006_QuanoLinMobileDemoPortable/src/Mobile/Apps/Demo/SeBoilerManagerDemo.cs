@@ -61,9 +61,9 @@ namespace QuanoLin.Mobile.Demo
 
                     var wheCalculator = WheCalculatorFactory._.Create(gatewayId);
                     var requiredTime = wheCalculator.TimeRequiredToHeatWater(Probe._.Value, nearestTemperatureSetpoint.Item2);
-                    var timeNow = nearestTemperatureSetpoint.Item1.Subtract(now);
+                    var timeToSetpoint = nearestTemperatureSetpoint.Item1.Subtract(now);
 
-                    heatRequestForProgramMode = timeNow <= requiredTime && sePlantData.RequestedTemperature > 16m;
+                    heatRequestForProgramMode = timeToSetpoint <= requiredTime && sePlantData.RequestedTemperature > 16m;
 
                     return heatRequestForProgramMode.ValueOrDefault() ? nearestTemperatureSetpoint.Item2 : 16m;
 

@@ -124,8 +124,8 @@ namespace QuanoLin.Mobile.Presentation.SlpSettings
         static void _AddToDict<T>(IDictionary<ePlantSettingId, decimal> dict, ePlantSettingId id, ObservableProperty<T> observable) where T : struct, IComparable
         {
             Decimal value;
-            var ex = observable as ObservablePropertyEx<T>;
-            if (ex != null && !ex.IsDirty)
+            var observableEx = observable as ObservablePropertyEx<T>;
+            if (observableEx != null && !observableEx.IsDirty)
                 return;
             if (typeof(T) == typeof(TimeSpan))
             {
@@ -139,44 +139,44 @@ namespace QuanoLin.Mobile.Presentation.SlpSettings
         }
         void _Refresh(IEnumerable<PlantSetting> plantSettings)
         {
-            foreach (var plant in plantSettings)
+            foreach (var setting in plantSettings)
             {
-                switch (plant.SettingId)
+                switch (setting.SettingId)
                 {
                     case ePlantSettingId.__10_DisableFullHpHourlyReset:
-                        AntiLegionellaEnabled.Value = plant.ValueAs<bool>();
+                        AntiLegionellaEnabled.Value = setting.ValueAs<bool>();
                         AntiLegionellaEnabled.ResetDirty(true);
                         break;
 
                     case ePlantSettingId.__11_DisableSlpEngine:
-                        PreHeatingEnabled.Value = plant.ValueAs<bool>();
+                        PreHeatingEnabled.Value = setting.ValueAs<bool>();
                         PreHeatingEnabled.ResetDirty(true);
                         break;
 
                     case ePlantSettingId.__01_AlarmTemperatureMaxValue:
-                        MaxTemperature.Value = plant.Value;
+                        MaxTemperature.Value = setting.Value;
                         MaxTemperature.ResetDirty(true);
                         break;
 
                     case ePlantSettingId.__02_AlarmTemperatureMinRange:
-                        MaxTemperatureRange.Value = new Range<Decimal>(plant.Value, MaxTemperatureRange.Value.UpperBound);
+                        MaxTemperatureRange.Value = new Range<Decimal>(setting.Value, MaxTemperatureRange.Value.UpperBound);
                         break;
 
                     case ePlantSettingId.__03_AlarmTemperatureMaxRange:
-                        MaxTemperatureRange.Value = new Range<Decimal>(MaxTemperatureRange.Value.LowerBound, plant.Value);
+                        MaxTemperatureRange.Value = new Range<Decimal>(MaxTemperatureRange.Value.LowerBound, setting.Value);
                         break;
 
                     case ePlantSettingId.__04_AlarmTemperatureMinValue:
-                        MinTemperature.Value = plant.Value;
+                        MinTemperature.Value = setting.Value;
                         MinTemperature.ResetDirty(true);
                         break;
 
                     case ePlantSettingId.__05_AlarmTemperatureMinRange:
-                        MinTemperatureRange.Value = new Range<Decimal>(plant.Value, MinTemperatureRange.Value.UpperBound);
+                        MinTemperatureRange.Value = new Range<Decimal>(setting.Value, MinTemperatureRange.Value.UpperBound);
                         break;
 
                     case ePlantSettingId.__06_AlarmTemperatureMaxRange:
-                        MinTemperatureRange.Value = new Range<Decimal>(MinTemperatureRange.Value.LowerBound, plant.Value);
+                        MinTemperatureRange.Value = new Range<Decimal>(MinTemperatureRange.Value.LowerBound, setting.Value);
                         break;
                 }
             }

@@ -82,12 +82,12 @@ namespace QuanoLin.Mobile.Presentation.SeSettings
 				{
 					var snapshot = AppState.@_.TakeSnapshot();
 					Func<Task<IResultInfo<Null>>> func = () => PlantService.@_.SetSettings(snapshot.AuthToken, snapshot.CurrentGatewayId, newValues, token);
-					var get = new TrackableDelegateAsyncOperation(eOperationId.SeSettingsSetSettings, snapshot, func);
+					var setSettingsOperation = new TrackableDelegateAsyncOperation(eOperationId.SeSettingsSetSettings, snapshot, func);
 
-					OperationQueue.@_.Enqueue(get);
-					await get.Task;
+					OperationQueue.@_.Enqueue(setSettingsOperation);
+					await setSettingsOperation.Task;
 
-					if (get.Result.Success)
+					if (setSettingsOperation.Result.Success)
 					{
 						if (newValues.ContainsKey(ePlantSettingId.AntiLegionellaEnabled))
 						{
@@ -145,8 +145,8 @@ namespace QuanoLin.Mobile.Presentation.SeSettings
 		{
 			decimal value;
 
-			var ex = observable as ObservablePropertyEx<T>;
-			if (ex != null && !ex.IsDirty)
+			var observableEx = observable as ObservablePropertyEx<T>;
+			if (observableEx != null && !observableEx.IsDirty)
 				return;
 
 			if (typeof(T) == typeof(TimeSpan))
@@ -271,14 +271,14 @@ namespace QuanoLin.Mobile.Presentation.SeSettings
 				m_runOnce = true;
 
 				var snapshot = AppState.@_.TakeSnapshot();
-				Func<Task<IResultInfo<Null>>> noo = async () =>
+				Func<Task<IResultInfo<Null>>> getSettings = async () =>
 				{
 					var r = await PlantService.@_.GetSettings(snapshot.AuthToken, snapshot.CurrentGatewayId, CachePolicies.CacheExpirationPolicy.AlwaysExpired, CancellationToken.None);
 					return r.ToNullResult();
 				};
 
-				var gu = new TrackableDelegateAsyncOperation(eOperationId.SeSettingsGetSettings, snapshot, noo);
-				OperationQueue.@_.Enqueue(gu);
+				var getSettingsOperation = new TrackableDelegateAsyncOperation(eOperationId.SeSettingsGetSettings, snapshot, getSettings);
+				OperationQueue.@_.Enqueue(getSettingsOperation);
 			}
 		}
 

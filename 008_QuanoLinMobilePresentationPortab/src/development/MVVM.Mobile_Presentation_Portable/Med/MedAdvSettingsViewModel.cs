@@ -125,8 +125,8 @@ namespace QuanoLin.Mobile.Presentation.MedSettings
         private static void _AddToDict<T>(IDictionary<ePlantSettingId, decimal> dict, ePlantSettingId id, ObservableProperty<T> observable) where T : struct, IComparable
         {
             decimal val;
-            var ex = observable as ObservablePropertyEx<T>;
-            if (ex != null && !ex.IsDirty)
+            var observableEx = observable as ObservablePropertyEx<T>;
+            if (observableEx != null && !observableEx.IsDirty)
                 return;
             if (typeof(T) == typeof(TimeSpan))
             {

@@ -75,8 +75,8 @@ namespace QuanoLin.Mobile.Presentation.Reports
                 }
                 else
                 {
-                    decimal canNegativpb;
-                    if (!Decimal.TryParse(this.ElectricCost.Value, NumberStyles.AllowDecimalPoint, culture, out canNegativpb))
+                    decimal parsedCost;
+                    if (!Decimal.TryParse(this.ElectricCost.Value, NumberStyles.AllowDecimalPoint, culture, out parsedCost))
                     {
                         this.ElectricCost.ErrorText.Value = TextProvider._.ElectricCostMustBeADecimalNumber;
                     }
