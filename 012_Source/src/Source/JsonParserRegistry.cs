@@ -19,8 +19,8 @@ namespace JsonGen
 		static JsonParserRegistry ()
 		{
 			MapFactory = new SettableOnce<IConcurrentMapFactory>();
-			ms_parser = new Lazy<IJsonParser>(() => new JsonParser(m_dict));
-			MapFactory.Changed += static (_,_) => m_dict = MapFactory._.Create<Type,Func<JsonTextReader,IJsonParser,object>>();
+			ms_parser = new Lazy<IJsonParser>(() => new JsonParser(ms_dict));
+			MapFactory.Changed += static (_,_) => ms_dict = MapFactory._.Create<Type,Func<JsonTextReader,IJsonParser,object>>();
 		}
 
 		////////////////////////////////////////////////////////////////////////////////
@@ -32,14 +32,14 @@ namespace JsonGen
 				.WithId("191124082539").IsNotNull(func);
 			var objFunc = (JsonTextReader r, IJsonParser p) => func(r,p);
 			var type = typeof(T);
-			m_dict.TryAdd(type, objFunc);
+			ms_dict.TryAdd(type, objFunc);
 		}
 
 		public static IJsonParser Parser => ms_parser.Value;
 
 		////////////////////////////////////////////////////////////////////////////////
 
-		private static IConcurrentMap<Type,Func<JsonTextReader,IJsonParser,object>> m_dict;
+		private static IConcurrentMap<Type,Func<JsonTextReader,IJsonParser,object>> ms_dict;
 		private static readonly Lazy<IJsonParser> ms_parser;
 	}
 }

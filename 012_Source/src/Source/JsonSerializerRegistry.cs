@@ -19,8 +19,8 @@ namespace JsonGen
 		static JsonSerializerRegistry ()
 		{
 			MapFactory = new SettableOnce<IConcurrentMapFactory>();
-			ms_serializer = new Lazy<IJsonSerializer>(() => new JsonSerializer(m_dict));
-			MapFactory.Changed += static (_,_) => m_dict = MapFactory._.Create<Type,Action<object,JsonTextWriter>>();
+			ms_serializer = new Lazy<IJsonSerializer>(() => new JsonSerializer(ms_dict));
+			MapFactory.Changed += static (_,_) => ms_dict = MapFactory._.Create<Type,Action<object,JsonTextWriter>>();
 		}
 
 		public static void Register<T> (Action<T,JsonTextWriter> action)
@@ -30,14 +30,14 @@ namespace JsonGen
 				.WithId("191124082507").IsNotNull(action);
 			var objAction = (object obj, JsonTextWriter wr) => action((T)obj,wr);
 			var type = typeof(T);
-			m_dict.TryAdd(type, objAction);
+			ms_dict.TryAdd(type, objAction);
 		}
 
 		public static IJsonSerializer Serializer => ms_serializer.Value;
 
 		////////////////////////////////////////////////////////////////////////////////
 
-		private static IConcurrentMap<Type,Action<object,JsonTextWriter>> m_dict;
+		private static IConcurrentMap<Type,Action<object,JsonTextWriter>> ms_dict;
 		private static readonly Lazy<IJsonSerializer> ms_serializer;
 	}
 }

@@ -79,10 +79,10 @@ namespace UtilsLite.IO {
 					m_stream = null;
 
 					var baseFileName = m_baseFileName;
-					var iOf = baseFileName.IndexOf('~');
+					var tildeIndex = baseFileName.IndexOf('~');
 					
-					if (iOf >= 0) {
-						baseFileName = baseFileName.Substring(0, iOf);
+					if (tildeIndex >= 0) {
+						baseFileName = baseFileName.Substring(0, tildeIndex);
 					}
 
 					fullFilePath = Path.Combine(_ParentFolder.FullName, baseFileName + "~" + fileNo.ToString("00") + m_baseFileExtension);

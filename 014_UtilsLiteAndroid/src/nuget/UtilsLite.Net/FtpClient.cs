@@ -462,10 +462,10 @@ namespace UtilsLite.Net.Ftp {
             using (Stream stream = ftpRequest.GetRequestStream()) {
                 using (var fileStream = new FileStream(localFile.FullName, FileMode.Open, FileAccess.Read, FileShare.Read)) {
                     var buffer = new byte[2048];
-                    int readed = fileStream.Read(buffer, 0, k_bufferSize);
-                    while (readed != 0) {
-                        stream.Write(buffer, 0, readed);
-                        readed = fileStream.Read(buffer, 0, k_bufferSize);
+                    int bytesRead = fileStream.Read(buffer, 0, k_bufferSize);
+                    while (bytesRead != 0) {
+                        stream.Write(buffer, 0, bytesRead);
+                        bytesRead = fileStream.Read(buffer, 0, k_bufferSize);
                     }
                 }
             }
@@ -507,10 +507,10 @@ namespace UtilsLite.Net.Ftp {
                     using (Stream stream = ftpRequest.EndGetRequestStream(asyncResult)) {
                         using (var fileStream = new FileStream(localFile.FullName, FileMode.Open, FileAccess.Read, FileShare.Read)) {
                             var buffer = new byte[2048];
-                            int readed = fileStream.Read(buffer, 0, k_bufferSize);
-                            while (readed != 0) {
-                                stream.Write(buffer, 0, readed);
-                                readed = fileStream.Read(buffer, 0, k_bufferSize);
+                            int bytesRead = fileStream.Read(buffer, 0, k_bufferSize);
+                            while (bytesRead != 0) {
+                                stream.Write(buffer, 0, bytesRead);
+                                bytesRead = fileStream.Read(buffer, 0, k_bufferSize);
                             }
                         }
                     }

@@ -42,8 +42,8 @@ namespace UtilsLite.Collections
 			{
 				// If the same parent is assigned to this child, do 
 				// nothing
-				var orig1ne = this.Value;
-				if ( _Equals( value, orig1ne ) )
+				var originalOne = this.Value;
+				if ( _Equals( value, originalOne ) )
 					return;
 
 				// Assign the parent
@@ -53,11 +53,11 @@ namespace UtilsLite.Collections
 
 				// If this child has already been assigned to another  
 				// parent, ...
-				if ( orig1ne != null )
+				if ( originalOne != null )
 				{
 					// Remove this instance from the parent's collection 
 					// of children
-					var children = m_getManyProp( orig1ne );
+					var children = m_getManyProp( originalOne );
 					if ( children.Contains( m_manySide ) )
 					{
 						children.Remove( m_manySide );

@@ -7,11 +7,11 @@ namespace UtilsLite.Collections
 	/// <summary>
 	/// Merge policy that takes the last modified item as the final result.
 	/// </summary>
-	public class LastWinMergePolicy<TContent, TId, TTimestam> : IMergePolicy<TContent, TId, TTimestam>
-		where TTimestam : IComparable<TTimestam>
+	public class LastWinMergePolicy<TContent, TId, TTimestamp> : IMergePolicy<TContent, TId, TTimestamp>
+		where TTimestamp : IComparable<TTimestamp>
 	{
-		public IMergeableItem<TContent, TId, TTimestam> Merge( IMergeableItem<TContent, TId, TTimestam> left, 
-			IMergeableItem<TContent, TId, TTimestam> right )
+		public IMergeableItem<TContent, TId, TTimestamp> Merge( IMergeableItem<TContent, TId, TTimestamp> left, 
+			IMergeableItem<TContent, TId, TTimestamp> right )
 		{
 			Check.That<PreCondition>()
 				.WithId( "160706091644" ).IsNotNull( left )

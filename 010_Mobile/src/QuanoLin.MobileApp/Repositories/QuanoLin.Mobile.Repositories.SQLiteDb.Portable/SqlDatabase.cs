@@ -14,7 +14,7 @@ namespace QuanoLin.Mobile.Repositories.SQLiteDb
     #endregion
 
     /// <summary>
-    ///     Provides access to SqlLite database
+    ///     Provides access to SQLite database
     /// </summary>
     public class SqlDatabase : IDatabase
     {

@@ -104,8 +104,8 @@ namespace UtilsLite.Collections
 
 		public bool Remove( TMany item )
 		{
-			var child = m_getOneProp( item );
-			if ( m_oneSide.Equals( child ) )
+			var parent = m_getOneProp( item );
+			if ( m_oneSide.Equals( parent ) )
 				m_setOneProp( item, null );
 
 			return _WrappedCollection.Remove( item );
