@@ -193,7 +193,7 @@ namespace UtilsLite.Net.Ftp {
 
                     using (FileStream localFileStream = targetFileInfo.OpenWrite()) {
                         try {
-                            var buffer = new byte[2048];
+                            var buffer = new byte[k_bufferSize];
                             int read;
                             do {
                                 read = responseStream.Read(buffer, 0, buffer.Length);
@@ -249,7 +249,7 @@ namespace UtilsLite.Net.Ftp {
 
                             using (FileStream localFileStream = targetFileInfo.OpenWrite()) {
                                 try {
-                                    var buffer = new byte[2048];
+                                    var buffer = new byte[k_bufferSize];
                                     int read;
                                     do {
                                         read = responseStream.Read(buffer, 0, buffer.Length);
@@ -461,7 +461,7 @@ namespace UtilsLite.Net.Ftp {
 
             using (Stream stream = ftpRequest.GetRequestStream()) {
                 using (var fileStream = new FileStream(localFile.FullName, FileMode.Open, FileAccess.Read, FileShare.Read)) {
-                    var buffer = new byte[2048];
+                    var buffer = new byte[k_bufferSize];
                     int bytesRead = fileStream.Read(buffer, 0, k_bufferSize);
                     while (bytesRead != 0) {
                         stream.Write(buffer, 0, bytesRead);
@@ -506,7 +506,7 @@ namespace UtilsLite.Net.Ftp {
                 try {
                     using (Stream stream = ftpRequest.EndGetRequestStream(asyncResult)) {
                         using (var fileStream = new FileStream(localFile.FullName, FileMode.Open, FileAccess.Read, FileShare.Read)) {
-                            var buffer = new byte[2048];
+                            var buffer = new byte[k_bufferSize];
                             int bytesRead = fileStream.Read(buffer, 0, k_bufferSize);
                             while (bytesRead != 0) {
                                 stream.Write(buffer, 0, bytesRead);
