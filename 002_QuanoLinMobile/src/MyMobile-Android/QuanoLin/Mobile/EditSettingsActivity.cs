@@ -228,31 +228,35 @@ namespace QuanoLin.Mobile
             var checkBox = (CheckBox)sender;
             var prevChecked = !e.IsChecked;
             var cts = new CancellationTokenSource();
+            var saved = false;
             using (MessageBox.ShowWait(this, cts))
                 try
                 {
                     var result = await PlantService._.SetNotifyOnCondensateTankFullPreference(AppState.AuthToken, AppState.CurrentGatewayId, checkBox.Checked, cts.Token);
+                    saved = result.Success;
                     if (!result.Success)
                     {
-                        _RevertChecked(checkBox, prevChecked, _Handle_ChkTankWithCondense_CheckedChange);
                         MessageBox.ShowError(this, Resources.GetString(Resource.String.SettingsActionError));
                     }
                 }
                 catch (TaskCanceledException)
                 {
-                    _RevertChecked(checkBox, prevChecked, _Handle_ChkTankWithCondense_CheckedChange);
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.OperationCancelled));
                 }
                 catch (InternetUnreachableException)
                 {
-                    _RevertChecked(checkBox, prevChecked, _Handle_ChkTankWithCondense_CheckedChange);
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.NoInternetConnection));
                 }
                 catch (Exception ex)
                 {
-                    _RevertChecked(checkBox, prevChecked, _Handle_ChkTankWithCondense_CheckedChange);
                     ExceptionManager.Manage(ex);
                     MessageBox.ShowError(this, Resources.GetString(Resource.String.SettingsActionError));
+                }
+                finally
+                {
+                    // what was not saved is shown as it was
+                    if (!saved)
+                        _RevertChecked(checkBox, prevChecked, _Handle_ChkTankWithCondense_CheckedChange);
                 }
         }
 
@@ -266,31 +270,35 @@ namespace QuanoLin.Mobile
             var checkBox = (CheckBox)sender;
             var prevChecked = !e.IsChecked;
             var cts = new CancellationTokenSource();
+            var saved = false;
             using (MessageBox.ShowWait(this, cts))
                 try
                 {
                     var result = await PlantService._.SetNotifyOnReadyShowersPreference(AppState.AuthToken, AppState.CurrentGatewayId, checkBox.Checked, cts.Token);
+                    saved = result.Success;
                     if (!result.Success)
                     {
-                        _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyShowerReady_CheckedChange);
                         MessageBox.ShowError(this, Resources.GetString(Resource.String.SettingsActionError));
                     }
                 }
                 catch (TaskCanceledException)
                 {
-                    _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyShowerReady_CheckedChange);
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.OperationCancelled));
                 }
                 catch (InternetUnreachableException)
                 {
-                    _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyShowerReady_CheckedChange);
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.NoInternetConnection));
                 }
                 catch (Exception ex)
                 {
-                    _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyShowerReady_CheckedChange);
                     ExceptionManager.Manage(ex);
                     MessageBox.ShowError(this, Resources.GetString(Resource.String.SettingsActionError));
+                }
+                finally
+                {
+                    // what was not saved is shown as it was
+                    if (!saved)
+                        _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyShowerReady_CheckedChange);
                 }
         }
 
@@ -305,31 +313,35 @@ namespace QuanoLin.Mobile
             var checkBox = (CheckBox)sender;
             var prevChecked = !e.IsChecked;
             var cts = new CancellationTokenSource();
+            var saved = false;
             using (MessageBox.ShowWait(this, cts))
                 try
                 {
                     var result = await PlantService._.SetNotifyOnErrorsPreference(AppState.AuthToken, AppState.CurrentGatewayId, checkBox.Checked, cts.Token);
+                    saved = result.Success;
                     if (!result.Success)
                     {
-                        _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyOnError_CheckedChange);
                         MessageBox.ShowError(this, Resources.GetString(Resource.String.SettingsActionError));
                     }
                 }
                 catch (TaskCanceledException)
                 {
-                    _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyOnError_CheckedChange);
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.OperationCancelled));
                 }
                 catch (InternetUnreachableException)
                 {
-                    _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyOnError_CheckedChange);
                     MessageBox.ShowInfo(this, Resources.GetString(Resource.String.NoInternetConnection));
                 }
                 catch (Exception ex)
                 {
-                    _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyOnError_CheckedChange);
                     ExceptionManager.Manage(ex);
                     MessageBox.ShowError(this, Resources.GetString(Resource.String.SettingsActionError));
+                }
+                finally
+                {
+                    // what was not saved is shown as it was
+                    if (!saved)
+                        _RevertChecked(checkBox, prevChecked, _Handle_ChkNotifyOnError_CheckedChange);
                 }
         }
 
