@@ -35,10 +35,7 @@ namespace QuanoLin.Mobile.Bridge.Cryptography {
             var accounts = await _FindAccountsForServiceAsync(serviceId);
             accounts.RemoveAll(a => a.Username == account.Username);
             accounts.Add(account);
-            var value = _JsonSerialize(accounts.Select(x => new SecureStoreAccount {
-                UserName = x.Username,
-                Properties = SecureStoreAccount.Props.FromDictionary(x.Properties),
-            }).ToArray());
+            var value = _JsonSerializeAccounts(accounts);
             await SecureStorage.SetAsync(serviceId, value);
         }
 
@@ -77,15 +74,20 @@ namespace QuanoLin.Mobile.Bridge.Cryptography {
                 Logger.WriteDebug("Nothing to migrate");
             else {
                 Logger.WriteDebug ($"Migration perform on {accounts.Count()} accounts");
-                var value = _JsonSerialize(accounts.Select(x => new SecureStoreAccount {
-                    UserName = x.Username,
-                    Properties = SecureStoreAccount.Props.FromDictionary(x.Properties),
-                }).ToArray());
+                var value = _JsonSerializeAccounts(accounts);
                 await SecureStorage.SetAsync(serviceId, value);
             }
 
             await SecureStorage.SetAsync(k_serviceKey.FormatMe(serviceId), "1");
             Logger.WriteDebug("Migration to SecureStorage as been performed");
+        }
+
+        /// <summary>The accounts in the form the store keeps them (<see cref="SecureStoreAccount"/>).</summary>
+        private static string _JsonSerializeAccounts(IEnumerable<Xamarin.Auth.Account> accounts) {
+            return _JsonSerialize(accounts.Select(x => new SecureStoreAccount {
+                UserName = x.Username,
+                Properties = SecureStoreAccount.Props.FromDictionary(x.Properties),
+            }).ToArray());
         }
 
         private static string _JsonSerialize(object obj) {
