@@ -129,6 +129,19 @@ namespace QuanoLin.Tests
         }
 
         [Fact]
+        public async Task MobileAppLogin_PutsEachCredentialInItsOwnSegmentOfTheRoute()
+        {
+            using (var cloud = new LoopbackCloud(r => (200, "\"token-1\"")))
+            {
+                await new MobileAppProxy().Login("anna@example.com", "p/ss?w#rd", false, _Bounded());
+
+                var request = Assert.Single(cloud.Requests);
+                Assert.Equal(new[] { "", "api", "account", "login", "anna@example.com", "p/ss?w#rd" },
+                             Array.ConvertAll(request.Path.Split('/'), Uri.UnescapeDataString));
+            }
+        }
+
+        [Fact]
         public async Task PlantDataGet_SendsTheToken_AndParsesTheDto()
         {
             using (var cloud = new LoopbackCloud(r => (200, "{\"gw\":\"GW1\",\"on\":true,\"avShw\":3,\"temp\":41.5}")))

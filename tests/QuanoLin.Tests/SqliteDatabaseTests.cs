@@ -92,6 +92,19 @@ namespace QuanoLin.Tests
         }
 
         [Fact]
+        public void A_plant_read_by_serial_and_then_updated_or_removed_by_key_is_read_by_serial_as_stored()
+        {
+            m_db.Plants.AddOrUpdate(new Plant { GatewayId = "GW1", GatewaySerial = "S1", Name = "Home", WheType = eWheType.Velis });
+
+            m_db.Plants.TryGetBySerial("S1");
+            Assert.True(m_db.Plants.TryUpdate("GW1", x => x.Name = "Cottage"));
+            Assert.Equal("Cottage", m_db.Plants.TryGetBySerial("S1").Name);
+
+            m_db.Plants.RemoveWhere(x => x.GatewayId == "GW1");
+            Assert.Null(m_db.Plants.TryGetBySerial("S1"));
+        }
+
+        [Fact]
         public void A_transaction_that_is_not_committed_leaves_nothing()
         {
             using (m_db.BeginTransaction())

@@ -167,7 +167,7 @@ namespace QuanoLin.Mobile.Repositories.RepoCache
         /// <summary>
         /// Adds an entity to the repository cache.
         /// </summary>
-        private void _AddToCache(TEntity entity)
+        protected void _AddToCache(TEntity entity)
         {
             if (entity == null)
                 return;

@@ -19,7 +19,7 @@ namespace QuanoLin.Mobile.Communications.Proxies
 				.WithId("710201000451").IsNotNullOrEmpty(usr, true)
 				.WithId("710201000452").IsNotNullOrEmpty(pwd, true);
 
-			var addr = "account/login/{0}/{1}".FormatMe(usr, pwd);
+			var addr = "account/login/{0}/{1}".FormatMe(Uri.EscapeDataString(usr), Uri.EscapeDataString(pwd));
 
 			return Factory.Value
 						.Create<string>(addr, secure)

@@ -48,7 +48,7 @@ namespace QuanoLin.Mobile.Repositories.RepoCache
                     return result.CloneMe();
 
                 result = _DecoratedObj.TryGetBySerial(gatewaySerial);
-                _SafeAddToCache(result);
+                _AddToCache(result);
                 return result != null ? result.CloneMe() : null;
             }
         }
